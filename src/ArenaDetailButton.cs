@@ -1,0 +1,20 @@
+using UnityEngine;
+using Common.UI;
+
+public class ArenaDetailButton : ButtonSprite {
+
+	[SerializeField]
+	public GameObject target_;	// 情報表示パネルのオブジェクト
+
+	public override bool push()
+	{
+		// The popup is closed only when the base button accepts the press.
+		bool flag = base.push();
+		if(flag == true)
+		{
+			ArenaPlayerDetailPopup manager = target_.GetComponent<ArenaPlayerDetailPopup>();
+			manager.PushOKButton();
+		}
+		return flag;
+	}
+}

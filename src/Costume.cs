@@ -1,0 +1,7 @@
+using UnityEngine;
+#if UNITY_EDITOR
+using UnityEditor;
+#endif
+
+public class Costume : CostumeBase {
+}

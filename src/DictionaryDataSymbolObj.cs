@@ -1,0 +1,11 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Asset container holding one symbol record.
+/// </summary>
+[Serializable]
+public class DictionaryDataSymbolObj : ScriptableObject
+{
+	public DictionarySymbol param_ = new DictionarySymbol();
+}

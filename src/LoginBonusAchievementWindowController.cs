@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using WebClient.Struct;
+
+/// <summary>
+/// ログインボーナスの完了済み暦日までのログインボーナスを表示するシーンを
+/// 制御する振る舞いを提供します。
+/// </summary>
+public sealed class LoginBonusAchievementWindowController : LoginBonusWindowChainControllerBase<LoginBonusAchievementWindow> {
+    /// <summary>
+    /// <see cref="LoginBonusAchievementWindowController"/>クラスの新しいインスタンスを
+    /// 初期化します。
+    /// </summary>
+    public LoginBonusAchievementWindowController() : base("NextBonus") {
+    }
+
+    /// <summary>
+    /// 表示するログインボーナスのリストを取得します。
+    /// </summary>
+    protected override IEnumerable<LoginbonusData> Source {
+        // Returns the achievement login bonus list.
+        get { return GameSystem.instance.data_system.data_param.LoginbonusAchievementDataList; }
+    }
+}

@@ -1,0 +1,77 @@
+using UnityEngine;
+using System.Collections.Generic;
+using PrinovanSdk.BGScene;
+using System;
+
+/// <summary>
+/// Lua-callable command that rotates a character at a speed over a time.
+/// </summary>
+public class LuaSceneSetCharaMoveRotCommand
+{
+    private SceneLuaCommandData scene_data_ = null;
+    private System.Collections.IEnumerator enumerator_ = null;
+    private bool lua_ret_ = false;
+
+    public LuaSceneSetCharaMoveRotCommand()
+    {
+    }
+
+    public UniLua.CSharpFunctionDelegate get_command(SceneLuaCommandData in_scene_data)
+    {
+        scene_data_ = in_scene_data;
+        return command;
+    }
+
+    int command(UniLua.ILuaState in_lua)
+    {
+        // Arguments are read only when no run is in progress.
+        if (enumerator_ == null)
+        {
+			int chara_id = 0;
+            Vector3 speed = Vector3.zero;
+            float time = 0.0f;
+ 
+			chara_id = in_lua.L_CheckInteger (1);
+            speed = new Vector3(
+                    System.Convert.ToSingle(in_lua.L_CheckNumber(2)), 
+                    System.Convert.ToSingle(in_lua.L_CheckNumber(3)), 
+                    System.Convert.ToSingle(in_lua.L_CheckNumber(4))
+            );
+            time = System.Convert.ToSingle(in_lua.L_CheckNumber(5));
+
+			// The argument order differs from the Lua order: speed and time first, then the
+			// character id.
+			enumerator_ = coroutine(speed, time, chara_id);
+            scene_data_.lua_ctrl.SetLuaCoroutine(enumerator_, reset);
+        }
+
+        in_lua.PushBoolean(lua_ret_);
+
+        // On completion the enumerator is dropped so the next call re-reads its arguments.
+        if (!lua_ret_)
+        {
+            reset();
+        }
+
+        return 1;
+    }
+
+	System.Collections.IEnumerator coroutine(Vector3 in_speed, float in_time, int in_chara_id)
+    {
+		lua_ret_ = true;
+		scene_data_.scene_ctrl.SetCharaMoveRot (scene_data_.screen_no, in_speed, in_time, in_chara_id);
+		end();
+		yield return null;
+    }
+
+    public void end()
+    {
+        lua_ret_ = false;
+    }
+
+    public void reset()
+    {
+        enumerator_ = null;
+    }
+	
+}

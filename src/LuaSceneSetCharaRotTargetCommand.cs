@@ -1,0 +1,77 @@
+using UnityEngine;
+using System.Collections.Generic;
+using PrinovanSdk.BGScene;
+using System;
+
+/// <summary>
+/// Lua-callable command that rotates a character toward a target rotation over a time.
+/// </summary>
+public class LuaSceneSetCharaRotTargetCommand
+{
+    private SceneLuaCommandData scene_data_ = null;
+    private System.Collections.IEnumerator enumerator_ = null;
+    private bool lua_ret_ = false;
+
+    public LuaSceneSetCharaRotTargetCommand ()
+    {
+    }
+
+    public UniLua.CSharpFunctionDelegate get_command(SceneLuaCommandData in_scene_data)
+    {
+        scene_data_ = in_scene_data;
+
+        return command;
+    }
+
+	int command(UniLua.ILuaState in_lua)
+	{
+		// Argument parsing happens only at the start of a run.
+		if (enumerator_ == null)
+		{
+			int chara_id = 0;
+			Vector3 rot = Vector3.zero;
+			float time = 0.0f;
+
+			chara_id = in_lua.L_CheckInteger (1);
+			rot = new Vector3 (
+				System.Convert.ToSingle (in_lua.L_CheckNumber (2)), 
+				System.Convert.ToSingle (in_lua.L_CheckNumber (3)), 
+				System.Convert.ToSingle (in_lua.L_CheckNumber (4))
+			);
+			time = System.Convert.ToSingle (in_lua.L_CheckNumber (5));
+
+			enumerator_ = coroutine (chara_id, rot, time);
+			scene_data_.lua_ctrl.SetLuaCoroutine (enumerator_, reset);
+		}
+
+		in_lua.PushBoolean (lua_ret_);
+
+		// Finished runs drop their enumerator so the command can be called again.
+		if (!lua_ret_)
+		{
+			reset ();
+		}
+
+		return 1;
+	}
+
+	System.Collections.IEnumerator coroutine(int in_chara_id, Vector3 in_rot, float in_time)
+	{
+		lua_ret_ = true;
+		// The character id is passed last, after rotation and time.
+		scene_data_.scene_ctrl.SetCharaRotTarget (scene_data_.screen_no, in_rot, in_time, in_chara_id);
+		end ();
+		yield return null;
+	}
+
+    public void end()
+    {
+        lua_ret_ = false;
+    }
+
+    public void reset()
+    {
+        enumerator_ = null;
+    }
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to MenuPrefabBase.
+/// </summary>
+public class MenuGachaDebug : MenuPrefabBase
+{
+}

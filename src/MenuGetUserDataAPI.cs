@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections;
+
+public class MenuGetUserDataAPI : MenuPrefabBase
+{
+	//----------
+	
+	//API
+	private getUserDataAPI getUserDataAPI_ = new getUserDataAPI();
+	private getPackageListFromHomeAPI getPackageListFromHomeAPI_ = new getPackageListFromHomeAPI();
+	
+	//----------
+	
+	// Use this for initialization
+	void Start ()
+	{
+		// Fetches user data first, then the package list; either error leads to Failure.
+		StartCoroutine(GetAllInventoryCoroutine());
+	}
+
+	public void Request()
+	{
+		getUserDataAPI_.Request();
+	}
+	
+	// 解決チェック待機コルーチン
+	private IEnumerator GetAllInventoryCoroutine()
+	{
+		Request();
+		while( true )
+		{
+			if( getUserDataAPI_.is_end == true )
+					break;
+			
+			yield return null;
+		}
+		
+		//どーしても、APIもOK通信出来なかったので少し待って安全を確保しました。
+		yield return null;
+		
+		// Sent only after user data has finished, so the two requests never run together.
+		getPackageListFromHomeAPI_.Request();
+		while( true )
+		{
+			if( getPackageListFromHomeAPI_.is_end == true )
+				break;
+			
+			yield return null;
+		}		
+		
+		if( !getUserDataAPI_.is_error && !getPackageListFromHomeAPI_.is_error )
+		{
+			NextState( "Success" );
+		}
+		else
+		{
+			NextState( "Failure" );
+		}
+	}
+}

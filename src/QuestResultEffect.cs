@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+
+
+public class QuestResultEffect : MonoBehaviour {
+    //--------------------------
+    [SerializeField]
+    private List<UILabel> label_list_ = new List<UILabel>();
+    //-------------------------
+
+    public void setText(string in_text) {
+        int num = 0;
+
+        foreach(UILabel label in label_list_) {
+            label.text = in_text.Substring(num, 1);
+            num++;
+
+        }
+    }
+
+
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using BattleParam;
+
+[System.Serializable]
+public class WeaponKindParamObj : ScriptableObject
+{
+	/// <summary>
+	/// Asset wrapper for the weapon kind parameters.
+	/// </summary>
+	[SerializeField]
+	public WeaponKindParam param_ = new WeaponKindParam();
+
+}

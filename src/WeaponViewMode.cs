@@ -1,0 +1,11 @@
+//
+// WeaponViewMode.cs
+//
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no behaviour.
+/// </summary>
+public class WeaponViewMode : MonoBehaviour
+{
+}

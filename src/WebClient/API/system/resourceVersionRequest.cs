@@ -1,0 +1,22 @@
+using UnityEngine;
+using System.Security.Cryptography;
+using MiniJSON;
+using WebClient.Struct;
+
+namespace WebClient.API.system {
+	//======================
+	//
+	//		リクエスト
+	//
+	//======================
+	public class resourceVersionRequest {
+		/// <summary>
+		/// The app version string is the only posted field.
+		/// </summary>
+		public string app_version;
+
+		public resourceVersionRequest(string app_version) {
+			this.app_version = app_version;
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+
+namespace WebClient.Struct
+{
+	/// <summary>
+	/// Followed user entry; reciprocal and point are the fields this shape adds.
+	/// </summary>
+	[Serializable]
+	public class FollowUserList : ApiStructBase
+	{
+		public string name = string.Empty;
+
+		public string friend_code = string.Empty;
+
+		public int level;
+
+		public int last_login;
+
+		public int weapon_item_id;
+
+		public int weapon_level;
+
+		public int weapon_rarity;
+
+		public int costume_item_id;
+
+		public int costume_level;
+
+		public int costume_rarity;
+
+		public int reciprocal;
+
+		public int point;
+	}
+}

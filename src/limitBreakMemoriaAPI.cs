@@ -1,0 +1,93 @@
+using UnityEngine;
+using WebClient;
+using WebClient.API.debug;
+using WebClient.Enum;
+
+/// <summary>
+/// Debug request that tracks completion itself instead of using MenuAPIBase.
+/// </summary>
+public class limitBreakMemoriaAPI
+{
+    private bool is_end_ = false;
+    private bool is_error_ = false;
+    private WebClient.API.debug.limitBreakMemoriaAPI API_ = new WebClient.API.debug.limitBreakMemoriaAPI();
+    private string session_id_ = string.Empty;
+    private string friend_id_ = string.Empty;
+
+    public limitBreakMemoriaAPI() { }
+
+    /// <summary>
+    /// Session ID
+    /// </summary>
+    public string session_id
+    {
+        get { return this.session_id_; }
+        set { this.session_id_ = value; }
+    }
+    /// <summary>
+    /// friend ID
+    /// </summary>
+    public string friend_id
+    {
+        get { return this.friend_id_; }
+        set { this.friend_id_ = value; }
+    }
+
+    /// <summary>
+    /// API通信が終了しているか
+    /// </summary>
+    public bool is_end
+    {
+        get { return this.is_end_; }
+    }
+
+    /// <summary>
+    /// エラーになったかどうか
+    /// </summary>
+    public bool is_error
+    {
+        get { return this.is_error_; }
+    }
+
+    /// <summary>
+    /// Must run before Request: it attaches the handlers and resets both flags; without it is_end
+    /// never turns true.
+    /// </summary>
+    public void Init()
+    {
+        this.API_.success_handler = this.Success;
+        this.API_.failure_handler = this.Failure;
+
+        this.is_end_ = false;
+        this.is_error_ = false;
+    }
+
+    public void Request() {
+        GameSystem.instance.request_check_intimacy = true;
+        GameSystem.instance.request_get_all_inventory = true;
+        GameSystem.instance.request_get_package_list = true;
+        GameSystem.instance.request_get_user_data = true;
+
+        this.API_.Request(this.session_id_, this.friend_id_);
+    }
+
+    public void Success(WebClient.API.debug.limitBreakMemoriaResponse res)
+    {
+        // A result of 0 is only logged; is_end still becomes true and is_error stays false.
+        if (res.result == 0)
+        {
+            Debug.Log("データにエラーがありそうです");
+        }
+        this.is_end_ = true;
+    }
+
+    /// <summary>
+    /// Failure sets both flags, so callers should check is_error once is_end is true.
+    /// </summary>
+    public void Failure(WebClient.API.ErrorClass in_error)
+    {
+        Debug.Log("API Error code = " + in_error.code + " / msg = " + in_error.message);
+        this.is_error_ = true;
+        this.is_end_ = true;
+    }
+}
