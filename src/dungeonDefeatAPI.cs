@@ -9,7 +9,7 @@ using WebClient.Struct;
 /// <summary>
 /// Reports a defeat along with the party's remaining HP.
 /// </summary>
-public class dungeonDefeatAPI : MenuAPIBase<dungeonDefeatResponse, dungeonDefeatAPI>
+public class dungeonDefeatAPI : MenuAPIBase<dungeonDefeatResponse, WebClient.API.dungeon.dungeonDefeatAPI>
 {
 	// 初期化
 	public void Request()

@@ -1,7 +1,7 @@
 using WebClient.API.dungeon;
 using WebClient.Struct;
 
-public class dungeonResultAPI : MenuAPIBase<dungeonResultResponse, dungeonResultAPI>
+public class dungeonResultAPI : MenuAPIBase<dungeonResultResponse, WebClient.API.dungeon.dungeonResultAPI>
 {
 	// 初期化
 	public void Request(string in_session_id, string in_mission_action, int result_status)

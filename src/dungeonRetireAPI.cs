@@ -1,7 +1,7 @@
 using WebClient.API.dungeon;
 using WebClient.Struct;
 
-public class dungeonRetireAPI : MenuAPIBase<dungeonRetireResponse, dungeonRetireAPI>
+public class dungeonRetireAPI : MenuAPIBase<dungeonRetireResponse, WebClient.API.dungeon.dungeonRetireAPI>
 {
 	// 初期化
 	public void Request()

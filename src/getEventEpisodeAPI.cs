@@ -8,7 +8,7 @@ using WebClient.API.user;
 /// Wraps the event episode request; the response is only checked for a zero result, which is logged
 /// in red and large.
 /// </summary>
-public class getEventEpisodeAPI : MenuAPIBase<getEventEpisodeResponse, getEventEpisodeAPI>
+public class getEventEpisodeAPI : MenuAPIBase<getEventEpisodeResponse, WebClient.API.user.getEventEpisodeAPI>
 {
 	public getEventEpisodeAPI() : base()
 	{

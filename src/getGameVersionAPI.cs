@@ -8,7 +8,7 @@ using WebClient.API.system;
 /// Fetches server URLs for the sent app version and repoints the web client at the returned game
 /// URL.
 /// </summary>
-public class getGameVersionAPI : MenuAPIBase<getGameVersionResponse, getGameVersionAPI>
+public class getGameVersionAPI : MenuAPIBase<getGameVersionResponse, WebClient.API.system.getGameVersionAPI>
 {
 	private string		app_version_ = "";				// バーション
 

@@ -6,7 +6,7 @@ using WebClient.API.launcher;
 /// <summary>
 /// Stores the launcher list in the menu system before the base success handling runs.
 /// </summary>
-public class getLauncherAPI : MenuAPIBase<getLauncherResponse, getLauncherAPI>
+public class getLauncherAPI : MenuAPIBase<getLauncherResponse, WebClient.API.launcher.getLauncherAPI>
 {
 	public getLauncherAPI() : base()
 	{

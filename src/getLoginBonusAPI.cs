@@ -6,7 +6,7 @@ using WebClient.API.user;
 /// <summary>
 /// Requests the login bonus for one id; a zero result is only logged.
 /// </summary>
-public class getLoginBonusAPI : MenuAPIBase<getLoginBonusResponse,getLoginBonusAPI>
+public class getLoginBonusAPI : MenuAPIBase<getLoginBonusResponse,WebClient.API.user.getLoginBonusAPI>
 {
 	public getLoginBonusAPI() : base ()
 	{

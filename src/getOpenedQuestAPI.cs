@@ -8,7 +8,7 @@ using WebClient.API.quest;
 /// <summary>
 /// Stores the opened mission ids both in MissionSystem and on this instance for the caller.
 /// </summary>
-public class getOpenedQuestAPI : MenuAPIBase<getOpenedQuestResponse, getOpenedQuestAPI>
+public class getOpenedQuestAPI : MenuAPIBase<getOpenedQuestResponse, WebClient.API.quest.getOpenedQuestAPI>
 {
 	private List<ReleaseStatus>	mission_status_ = new List<ReleaseStatus>();
 

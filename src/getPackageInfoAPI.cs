@@ -7,7 +7,7 @@ using WebClient.API.shop;
 /// <summary>
 /// Keeps the shop item data of one package for the caller to read after success.
 /// </summary>
-public class getPackageInfoAPI : MenuAPIBase<getPackageInfoResponse, getPackageInfoAPI>
+public class getPackageInfoAPI : MenuAPIBase<getPackageInfoResponse, WebClient.API.shop.getPackageInfoAPI>
 {
 	private WebClient.Struct.ShopItemData item_data_ = new WebClient.Struct.ShopItemData();
 

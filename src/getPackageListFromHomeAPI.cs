@@ -6,7 +6,7 @@ using WebClient.API.shop;
 /// <summary>
 /// Always asks for the package list with a flag of 1, then replaces menu_system.package_info.
 /// </summary>
-public class getPackageListFromHomeAPI : MenuAPIBase<getPackageListFromHomeResponse, getPackageListFromHomeAPI>
+public class getPackageListFromHomeAPI : MenuAPIBase<getPackageListFromHomeResponse, WebClient.API.shop.getPackageListFromHomeAPI>
 {
 	public getPackageListFromHomeAPI() : base ()
 	{

@@ -8,7 +8,7 @@ using WebClient.API.quest;
 /// Reads the saved party presets for a mission and records the last used preset as a zero-based
 /// index.
 /// </summary>
-public class getPartyAPI : MenuAPIBase<getPartyResponse, getPartyAPI>
+public class getPartyAPI : MenuAPIBase<getPartyResponse, WebClient.API.quest.getPartyAPI>
 {
 	public int				last_preset_num_;	// 最後のプリセット番号
 	public List<PartyMemoriaIdList>	party_data_list_ = new List<PartyMemoriaIdList>();	// 前回使用したパーティプリセット情報

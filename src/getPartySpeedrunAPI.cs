@@ -7,7 +7,7 @@ using WebClient.API.quest;
 /// <summary>
 /// Reads three fixed speedrun presets, each holding several parties, for mission 2001.
 /// </summary>
-public class getPartySpeedrunAPI : MenuAPIBase<getPartySpeedrunResponse, getPartySpeedrunAPI>
+public class getPartySpeedrunAPI : MenuAPIBase<getPartySpeedrunResponse, WebClient.API.quest.getPartySpeedrunAPI>
 {
 	public int				last_preset_num_;	// 最後のプリセット番号
 	public List<PartyMemoriaIdList>	party_data_list_ = new List<PartyMemoriaIdList>();	// 前回使用したパーティプリセット情報

@@ -6,7 +6,7 @@ using WebClient.API.quest;
 /// <summary>
 /// Replaces MissionSystem's point reward list with the list for the given mission.
 /// </summary>
-public class getPointRewardAPI : MenuAPIBase<getPointRewardResponse, getPointRewardAPI>
+public class getPointRewardAPI : MenuAPIBase<getPointRewardResponse, WebClient.API.quest.getPointRewardAPI>
 {
 	public getPointRewardAPI() : base()
 	{

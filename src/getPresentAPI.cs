@@ -7,7 +7,7 @@ using WebClient.API.character;
 /// <summary>
 /// Fetches presents for the given session; a zero result is logged in red and large.
 /// </summary>
-public class getPresentAPI : MenuAPIBase<getPresentResponse, getPresentAPI>
+public class getPresentAPI : MenuAPIBase<getPresentResponse, WebClient.API.character.getPresentAPI>
 {
 	public getPresentAPI() : base()
 	{

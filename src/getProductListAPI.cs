@@ -8,7 +8,7 @@ using WebClient.API.shop;
 /// <summary>
 /// Holds the product and shop lists for the shop set in manage_shop_id before Request.
 /// </summary>
-public class getProductListAPI : MenuAPIBase<getProductListResponse, getProductListAPI>
+public class getProductListAPI : MenuAPIBase<getProductListResponse, WebClient.API.shop.getProductListAPI>
 {
 	private int manage_shop_id_;
 	private List<WebClient.Struct.ShopItemData> item_data_ = new List<WebClient.Struct.ShopItemData>();

@@ -6,7 +6,7 @@ using WebClient.API.raid;
 /// <summary>
 /// Turns buttons off for the request and back on only after a successful response.
 /// </summary>
-public class getRaidBossListAPI : MenuAPIBase<getRaidBossListResponse, getRaidBossListAPI>
+public class getRaidBossListAPI : MenuAPIBase<getRaidBossListResponse, WebClient.API.raid.getRaidBossListAPI>
 {
 	public getRaidBossListAPI() : base ()
 	{

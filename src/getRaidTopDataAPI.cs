@@ -6,7 +6,7 @@ using WebClient.API.raid;
 /// <summary>
 /// Turns buttons off before the request; nothing in this class turns them back on.
 /// </summary>
-public class getRaidTopDataAPI : MenuAPIBase<getRaidTopDataResponse, getRaidTopDataAPI>
+public class getRaidTopDataAPI : MenuAPIBase<getRaidTopDataResponse, WebClient.API.raid.getRaidTopDataAPI>
 {
 	public getRaidTopDataAPI() : base ()
 	{

@@ -6,7 +6,7 @@ using WebClient.API.character;
 /// <summary>
 /// Resets the new mark for the given character ids, passed as one string.
 /// </summary>
-public class getResetNewCharacterAPI : MenuAPIBase<resetNewCharacterResponse, resetNewCharacterAPI>
+public class getResetNewCharacterAPI : MenuAPIBase<resetNewCharacterResponse, WebClient.API.character.resetNewCharacterAPI>
 {
 	public getResetNewCharacterAPI() : base()
 	{

@@ -8,7 +8,7 @@ using WebClient.API.shop;
 /// <summary>
 /// Stores shop info and the stamina recovery limit before the base success handling runs.
 /// </summary>
-public class getShopListAPI : MenuAPIBase<getShopListResponse, getShopListAPI>
+public class getShopListAPI : MenuAPIBase<getShopListResponse, WebClient.API.shop.getShopListAPI>
 {
 	private List<WebClient.Struct.ShopInfo> shop_info_ = new List<WebClient.Struct.ShopInfo>();
 

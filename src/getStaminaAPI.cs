@@ -7,7 +7,7 @@ using WebClient.API.user;
 /// <summary>
 /// Entry 0 of stamina_list is stamina and entry 1 is arena points; both must be present.
 /// </summary>
-public class getStaminaAPI : MenuAPIBase<getStaminaResponse,getStaminaAPI>
+public class getStaminaAPI : MenuAPIBase<getStaminaResponse,WebClient.API.user.getStaminaAPI>
 {
 	public getStaminaAPI() : base ()
 	{

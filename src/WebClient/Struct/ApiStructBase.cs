@@ -3,6 +3,22 @@ using System.Collections.Generic;
 namespace WebClient.Struct
 {
     /// <summary>
+    /// Base of every answer's response part and of the records in it.
+    /// </summary>
+    [System.Serializable]
+    public class ApiStructBase
+    {
+        public int info_time;               //お知らせ更新時間
+
+        /// <summary>
+        /// Run on each parsed answer before it is handed on; the answers here need nothing more done.
+        /// </summary>
+        public void update()
+        {
+        }
+    }
+
+    /// <summary>
     /// arena_start_arena
     /// </summary>
     [System.Serializable]

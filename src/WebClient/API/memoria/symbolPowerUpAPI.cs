@@ -12,7 +12,7 @@ namespace WebClient.API.memoria
         {
             // Arguments are forwarded in the order session, instance, count, type; the request
             // object keeps that order for the posted fields.
-            base.Request<symbolPowerUp>(new symbolPowerUp(new symbolPowerUpRequest(session_id, instance_id, cnt, memoria_type), new symbolPowerUp.DelegateSymbolPowerUp(base.Success), new AppAPIRequest<symbolPowerUpResponse>.DelegateFailure(base.Failure), new AppAPIRequest<symbolPowerUpResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<symbolPowerUp>(new symbolPowerUp(new symbolPowerUpRequest(session_id, instance_id, cnt, memoria_type), new symbolPowerUp.DelegateSymbolPowerUp(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

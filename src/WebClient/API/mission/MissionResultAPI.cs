@@ -95,7 +95,7 @@ namespace WebClient.API.mission
     {
         public void Request(string session_id, string mission_action, int resultStatus)
         {
-            base.Request<MissionResult>(new MissionResult(new MissionResultRequest(session_id, mission_action, resultStatus), new MissionResult.DelegateMissionResult(base.Success), new AppAPIRequest<MissionResultResponse>.DelegateFailure(base.Failure), new AppAPIRequest<MissionResultResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<MissionResult>(new MissionResult(new MissionResultRequest(session_id, mission_action, resultStatus), new MissionResult.DelegateMissionResult(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

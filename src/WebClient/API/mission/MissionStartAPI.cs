@@ -82,7 +82,7 @@ namespace WebClient.API.mission
     {
         public void Request(string session_id, int mission_id, int party, string friend_data)
         {
-            base.Request<MissionStart>(new MissionStart(new MissionStartRequest(session_id, mission_id, party, friend_data), new MissionStart.DelegateMissionStart(base.Success), new AppAPIRequest<MissionStartResponse>.DelegateFailure(base.Failure), new AppAPIRequest<MissionStartResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<MissionStart>(new MissionStart(new MissionStartRequest(session_id, mission_id, party, friend_data), new MissionStart.DelegateMissionStart(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

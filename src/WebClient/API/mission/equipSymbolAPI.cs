@@ -83,7 +83,7 @@ namespace WebClient.API.mission
     {
         public void Request(string session_id, int equip_place)
         {
-            base.Request<equipSymbol>(new equipSymbol(new equipSymbolRequest(session_id, equip_place), new equipSymbol.DelegateEquipSymbol(base.Success), new AppAPIRequest<equipSymbolResponse>.DelegateFailure(base.Failure), new AppAPIRequest<equipSymbolResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<equipSymbol>(new equipSymbol(new equipSymbolRequest(session_id, equip_place), new equipSymbol.DelegateEquipSymbol(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

@@ -71,7 +71,7 @@ namespace WebClient.API.mission
     {
         public void Request(string session_id)
         {
-            base.Request<getAdvent>(new getAdvent(new getAdventRequest(session_id), new getAdvent.DelegateGetAdvent(base.Success), new AppAPIRequest<getAdventResponse>.DelegateFailure(base.Failure), new AppAPIRequest<getAdventResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<getAdvent>(new getAdvent(new getAdventRequest(session_id), new getAdvent.DelegateGetAdvent(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

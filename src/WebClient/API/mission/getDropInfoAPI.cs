@@ -75,7 +75,7 @@ namespace WebClient.API.mission
     {
         public void Request(string session_id, int mission_id)
         {
-            base.Request<getDropInfo>(new getDropInfo(new getDropInfoRequest(session_id, mission_id), new getDropInfo.DelegateGetDropInfo(base.Success), new AppAPIRequest<getDropInfoResponse>.DelegateFailure(base.Failure), new AppAPIRequest<getDropInfoResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<getDropInfo>(new getDropInfo(new getDropInfoRequest(session_id, mission_id), new getDropInfo.DelegateGetDropInfo(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

@@ -71,7 +71,7 @@ namespace WebClient.API.mission
     {
         public void Request(string session_id)
         {
-            base.Request<getEvent>(new getEvent(new getEventRequest(session_id), new getEvent.DelegateGetEvent(base.Success), new AppAPIRequest<getEventResponse>.DelegateFailure(base.Failure), new AppAPIRequest<getEventResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<getEvent>(new getEvent(new getEventRequest(session_id), new getEvent.DelegateGetEvent(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

@@ -72,7 +72,7 @@ namespace WebClient.API.mission
     {
         public void Request(string session_id)
         {
-            base.Request<getMainProgress>(new getMainProgress(new getMainProgressRequest(session_id), new getMainProgress.DelegateGetMainProgress(base.Success), new AppAPIRequest<getMainProgressResponse>.DelegateFailure(base.Failure), new AppAPIRequest<getMainProgressResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<getMainProgress>(new getMainProgress(new getMainProgressRequest(session_id), new getMainProgress.DelegateGetMainProgress(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

@@ -71,7 +71,7 @@ namespace WebClient.API.mission
     {
         public void Request(string session_id)
         {
-            base.Request<getNewIcon>(new getNewIcon(new getNewIconRequest(session_id), new getNewIcon.DelegateGetNewIcon(base.Success), new AppAPIRequest<getNewIconResponse>.DelegateFailure(base.Failure), new AppAPIRequest<getNewIconResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<getNewIcon>(new getNewIcon(new getNewIconRequest(session_id), new getNewIcon.DelegateGetNewIcon(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

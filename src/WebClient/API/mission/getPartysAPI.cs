@@ -59,7 +59,7 @@ namespace WebClient.API.mission
     {
         public void Request(string session_id)
         {
-            base.Request<getParty>(new getParty(new getPartyRequest(session_id), new getParty.DelegateGetParty(base.Success), new AppAPIRequest<getPartyResponse>.DelegateFailure(base.Failure), new AppAPIRequest<getPartyResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<getParty>(new getParty(new getPartyRequest(session_id), new getParty.DelegateGetParty(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

@@ -71,7 +71,7 @@ namespace WebClient.API.mission
     {
         public void Request(string session_id)
         {
-            base.Request<getSchedule>(new getSchedule(new getScheduleRequest(session_id), new getSchedule.DelegateGetSchedule(base.Success), new AppAPIRequest<getScheduleResponse>.DelegateFailure(base.Failure), new AppAPIRequest<getScheduleResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<getSchedule>(new getSchedule(new getScheduleRequest(session_id), new getSchedule.DelegateGetSchedule(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

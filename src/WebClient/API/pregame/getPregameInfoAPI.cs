@@ -81,7 +81,7 @@ namespace WebClient.API.pregame
     {
         public void Request(string session_id)
         {
-            base.Request<getPregameInfo>(new getPregameInfo(new getPregameInfoRequest(session_id), new getPregameInfo.DelegateGetPregameInfo(base.Success), new AppAPIRequest<getPregameInfoResponse>.DelegateFailure(base.Failure), new AppAPIRequest<getPregameInfoResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<getPregameInfo>(new getPregameInfo(new getPregameInfoRequest(session_id), new getPregameInfo.DelegateGetPregameInfo(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

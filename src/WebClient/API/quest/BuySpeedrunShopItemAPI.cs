@@ -74,7 +74,7 @@ namespace WebClient.API.quest
     {
         public void Request(string session_id, int item_id)
         {
-            base.Request<buySpeedrunShopItem>(new buySpeedrunShopItem(new buySpeedrunShopItemRequest(session_id, item_id), new buySpeedrunShopItem.DelegateBuySpeedrunShopItem(base.Success), new AppAPIRequest<buySpeedrunShopItemResponse>.DelegateFailure(base.Failure), new AppAPIRequest<buySpeedrunShopItemResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<buySpeedrunShopItem>(new buySpeedrunShopItem(new buySpeedrunShopItemRequest(session_id, item_id), new buySpeedrunShopItem.DelegateBuySpeedrunShopItem(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

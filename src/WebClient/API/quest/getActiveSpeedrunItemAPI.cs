@@ -73,7 +73,7 @@ namespace WebClient.API.quest
     {
         public void Request(string session_id)
         {
-            base.Request<getActiveSpeedrunItem>(new getActiveSpeedrunItem(new getActiveSpeedrunItemRequest(session_id), new getActiveSpeedrunItem.DelegateGetActiveSpeedrunItem(base.Success), new AppAPIRequest<getActiveSpeedrunItemResponse>.DelegateFailure(base.Failure), new AppAPIRequest<getActiveSpeedrunItemResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<getActiveSpeedrunItem>(new getActiveSpeedrunItem(new getActiveSpeedrunItemRequest(session_id), new getActiveSpeedrunItem.DelegateGetActiveSpeedrunItem(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

@@ -76,7 +76,7 @@ namespace WebClient.API.quest
     {
         public void Request(string session_id)
         {
-            base.Request<getContinueGem>(new getContinueGem(new getContinueGemRequest(session_id), new getContinueGem.DelegateGetContinueGem(base.Success), new AppAPIRequest<getContinueGemResponse>.DelegateFailure(base.Failure), new AppAPIRequest<getContinueGemResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<getContinueGem>(new getContinueGem(new getContinueGemRequest(session_id), new getContinueGem.DelegateGetContinueGem(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

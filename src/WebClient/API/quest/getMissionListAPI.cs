@@ -73,7 +73,7 @@ namespace WebClient.API.quest
     {
         public void Request(string session_id)
         {
-            base.Request<getMissionList>(new getMissionList(new getMissionListRequest(session_id), new getMissionList.DelegateGetMissionList(base.Success), new AppAPIRequest<getMissionListResponse>.DelegateFailure(base.Failure), new AppAPIRequest<getMissionListResponse>.DelegateTimeOut(base.TimeOut)));
+            base.Request<getMissionList>(new getMissionList(new getMissionListRequest(session_id), new getMissionList.DelegateGetMissionList(base.Success), new DelegateFailure(base.Failure), new DelegateTimeOut(base.TimeOut)));
         }
     }
 }

@@ -14,11 +14,11 @@ namespace WebClient.API.roulette {
 			(get_resultResponse res, ErrorClass error) => {
 				Success (res, error);
 			},
-			() => {
-				Failure ();
+			job => {
+				Failure(job);
 			},
-			() => {
-				TimeOut ();
+			job => {
+				TimeOut(job);
 			}
 			));
 		}

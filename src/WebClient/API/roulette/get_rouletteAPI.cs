@@ -17,11 +17,11 @@ namespace WebClient.API.roulette
 			(get_rouletteResponse res, ErrorClass error) => {
 				Success(res, error);
 			},
-			() => {
-				Failure();
+			job => {
+				Failure(job);
 			},
-			() => {
-				TimeOut();
+			job => {
+				TimeOut(job);
 			}
 			));
         }

@@ -16,11 +16,11 @@ namespace WebClient.API.shop
 			(getPackageListFromHomeResponse res, ErrorClass error) => {
 				Success(res, error);
 			},
-			() => {
-				Failure();
+			job => {
+				Failure(job);
 			},
-			() => {
-				TimeOut();
+			job => {
+				TimeOut(job);
 			}
 			));
         }

@@ -1,0 +1,5 @@
+/// アセット用データ(中身を読むところはない)
+[System.Serializable]
+public class DictionaryEnemySet
+{
+}

@@ -1,0 +1,5 @@
+/// レアリティ毎の獲得スキル
+[System.Serializable]
+public class EarnSkillData
+{
+}

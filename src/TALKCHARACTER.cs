@@ -1,0 +1,6 @@
+/// <summary>
+/// ボイスの発言者
+/// </summary>
+public enum TALKCHARACTER
+{
+}

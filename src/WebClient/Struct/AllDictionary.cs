@@ -1,0 +1,7 @@
+namespace WebClient.Struct
+{
+	[System.Serializable]
+	public class AllDictionary
+	{
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for the NGUI toolkit: UISpriteData, one sprite's rectangle and border inside an atlas (plain data).
+public class UISpriteData
+{
+	public string name = "Sprite";
+	public int x = 0;
+	public int y = 0;
+	public int width = 0;
+	public int height = 0;
+	public int borderLeft = 0;
+	public int borderRight = 0;
+	public int borderTop = 0;
+	public int borderBottom = 0;
+}

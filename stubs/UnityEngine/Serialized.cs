@@ -1,0 +1,193 @@
+// Stand-in for the Unity engine: what the engine does with serialized fields — copies them on Instantiate, and
+// sets blank placeholders where a scene or prefab (not written here) would have set a Component or GameObject field.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+	static class Serialized
+	{
+		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		static readonly Dictionary<Type, List<FieldInfo>> fields_ = new Dictionary<Type, List<FieldInfo>>();
+
+		/// The engine's own bookkeeping classes, whose fields are never copied.
+		static bool IsCore(Type t)
+		{
+			return t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(Transform) || t == typeof(GameObject);
+		}
+
+		/// The game's own classes: only the fields that the engine would serialize are kept.
+		static bool IsGame(Type t) { return t.Assembly.GetName().Name == "Assembly-CSharp"; }
+
+		internal static bool IsSerializedField(FieldInfo f)
+		{
+			if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
+			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+		}
+
+		static bool CanSerialize(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.IsArray) return t.GetArrayRank() == 1 && CanSerialize(t.GetElementType());
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return CanSerialize(t.GetGenericArguments()[0]);
+			if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t.IsGenericType) return false;
+			return t.IsValueType || t.IsDefined(typeof(SerializableAttribute), false);
+		}
+
+		/// The fields of type t (and its bases below the engine's core classes) that a copy carries over.
+		internal static List<FieldInfo> CopiedFields(Type type)
+		{
+			lock (fields_)
+			{
+				if (fields_.TryGetValue(type, out var list)) return list;
+				list = new List<FieldInfo>();
+				for (var t = type; t != null && t != typeof(object) && !IsCore(t); t = t.BaseType)
+					foreach (var f in t.GetFields(Fields))
+					{
+						if (f.IsStatic || f.IsLiteral) continue;
+						if (IsGame(t) ? IsSerializedField(f) && CanSerialize(f.FieldType) : !typeof(Delegate).IsAssignableFrom(f.FieldType))
+							list.Add(f);
+					}
+				fields_[type] = list;
+				return list;
+			}
+		}
+
+		// ---- Instantiate
+		internal static Object Copy(Object original, Transform parent, bool world_stays, Action<Transform> place = null)
+		{
+			if (original is null || original.destroyed_) throw new ArgumentException("The Object you want to instantiate is null.");
+			var go = original as GameObject ?? (original as Component)?.gameObject;
+			if (go == null) return original.CloneAsset();
+			var map = new Dictionary<Object, Object>();
+			var root = CopyTree(go, map);
+			root.name = go.name + "(Clone)";
+			foreach (var pair in map)
+				if (pair.Key is Component c && !(c is Transform))
+					CopyFields(c, pair.Value, map, 0);
+			var rt = root.transform;
+			if (parent != null)
+			{
+				if (world_stays) rt.SetParent(parent, true);
+				else
+				{
+					EngineLoop.RemoveRoot(root);
+					rt.parent_ = parent;
+					parent.children_.Add(rt);
+				}
+			}
+			place?.Invoke(rt);
+			root.active_self_ = go.active_self_;
+			if (root.activeInHierarchy) EngineLoop.OnActiveChanged(root, true);
+			return map[original];
+		}
+
+		/// Copies the object tree, all inactive at first so that no script wakes before its fields are set.
+		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
+		{
+			var copy = new GameObject(src.name);
+			copy.active_self_ = false;
+			copy.tag = src.tag;
+			copy.layer = src.layer;
+			copy.hideFlags = src.hideFlags;
+			map[src] = copy;
+			var st = src.transform;
+			var ct = copy.transform;
+			map[st] = ct;
+			ct.local_position_ = st.local_position_;
+			ct.local_rotation_ = st.local_rotation_;
+			ct.local_scale_ = st.local_scale_;
+			foreach (var c in src.components_)
+			{
+				if (c is Transform || c.destroyed_) continue;
+				var cc = EngineLoop.AddComponent(copy, c.GetType(), null, true);
+				if (c is Behaviour b) ((Behaviour)cc).enabled_ = b.enabled_;
+				map[c] = cc;
+			}
+			foreach (var child in st.children_)
+			{
+				var cg = CopyTree(child.game_object_, map);
+				EngineLoop.RemoveRoot(cg);
+				cg.transform.parent_ = ct;
+				ct.children_.Add(cg.transform);
+				cg.active_self_ = child.game_object_.active_self_;
+			}
+			return copy;
+		}
+
+		static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth)
+		{
+			foreach (var f in CopiedFields(src.GetType()))
+				f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
+		}
+
+		static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+		{
+			if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum) return v;
+			if (v is Object o) return map.TryGetValue(o, out var to) ? to : o;
+			if (depth > 7) return v;
+			var t = v.GetType();
+			if (v is Array a)
+			{
+				var b = Array.CreateInstance(t.GetElementType(), a.Length);
+				for (int i = 0; i < a.Length; ++i) b.SetValue(CopyValue(a.GetValue(i), map, depth + 1), i);
+				return b;
+			}
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				var list = (IList)Activator.CreateInstance(t);
+				foreach (var e in (IList)v) list.Add(CopyValue(e, map, depth + 1));
+				return list;
+			}
+			if (t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false) || t.IsGenericType || v is Delegate) return v;
+			var copy = RuntimeHelpers.GetUninitializedObject(t);
+			CopyFields(v, copy, map, depth + 1);
+			return copy;
+		}
+
+		// ---- placeholders for fields that a scene or prefab would set
+		static readonly Dictionary<Type, List<FieldInfo>> placeholder_fields_ = new Dictionary<Type, List<FieldInfo>>();
+
+		static List<FieldInfo> PlaceholderFields(Type type)
+		{
+			lock (placeholder_fields_)
+			{
+				if (placeholder_fields_.TryGetValue(type, out var list)) return list;
+				list = new List<FieldInfo>();
+				for (var t = type; t != null && t != typeof(object) && !IsCore(t); t = t.BaseType)
+					foreach (var f in t.GetFields(Fields))
+					{
+						var ft = f.FieldType;
+						if (!IsSerializedField(f) || ft.IsAbstract) continue;
+						if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) list.Add(f);
+					}
+				placeholder_fields_[type] = list;
+				return list;
+			}
+		}
+
+		/// Gives each empty serialized Component/GameObject field of c a new child object named after the field,
+		/// carrying that component, filled the same way; a type already on the chain above is left empty.
+		internal static void Fill(Component c, List<Type> chain)
+		{
+			chain.Add(c.GetType());
+			foreach (var f in PlaceholderFields(c.GetType()))
+			{
+				if (f.GetValue(c) is Object o && !o.destroyed_) continue;
+				var ft = f.FieldType;
+				if (chain.Contains(ft)) continue;
+				var child = new GameObject(f.Name);
+				child.active_self_ = false;
+				child.transform.SetParent(c.transform, false);
+				if (ft == typeof(GameObject)) f.SetValue(c, child);
+				else if (ft == typeof(Transform)) f.SetValue(c, child.transform);
+				else f.SetValue(c, EngineLoop.AddComponent(child, ft, chain, false));
+				child.SetActive(true);
+			}
+			chain.RemoveAt(chain.Count - 1);
+		}
+	}
+}

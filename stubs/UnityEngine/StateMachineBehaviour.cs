@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine: UnityEngine.StateMachineBehaviour, a script on an Animator state; the Animator calls it.
+namespace UnityEngine
+{
+	public abstract partial class StateMachineBehaviour : ScriptableObject
+	{
+		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
+		public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
+	}
+}
