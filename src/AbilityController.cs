@@ -590,7 +590,7 @@ public class AbilityController
 				buff_param.Condition_Mark = (ConditionKind)in_kind;
 				buff_param.BuffTurn = in_turn;
 				buff_param.Condition_Power = in_power;
-				in_character_control.AddBuff( buff_param );
+				in_character_control.AddBuff( buff_param, false, 0.0f, true );
 			}
 		}
 		else

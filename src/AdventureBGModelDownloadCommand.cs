@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using AdventureData;
+using static AdventureData;
 
 public class AdventureBGModelDownloadCommand
 {

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using AdventureData;
+using static AdventureData;
 
 /// <summary>
 /// Starts the mouth animation on one figure and ends at once; param_int_[0] picks the entry in

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using AdventureData;
+using static AdventureData;
 
 /// <summary>
 /// Stops the mouth animation on the figure at param_int_[0] right away; an index outside

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using AdventureData;
+using static AdventureData;
 
 /// <summary>
 /// Ends mouth-and-voice playback on the figure at param_int_[0] at once, without waiting for the

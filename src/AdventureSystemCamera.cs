@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using AdventureData;
+using static AdventureData;
 
 /// <summary>
 /// Animates camera_viewport.rect over in_frame frames: types 0 and 1 change width, 2 and 3 height;

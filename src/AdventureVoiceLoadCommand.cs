@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using AdventureData;
+using static AdventureData;
 
 /// <summary>
 /// Bridges the callback-based sound loader to a coroutine so an adventure command can wait until

@@ -132,7 +132,7 @@ public class BattleResourcesLoader : MonoBehaviour
             count++;
         }
 
-        state_manager_.EventCamera(false);
+        state_manager_.EventCamera(false, null);
 
         //バックアップ情報が存在するならば、
         BackupSystem backup_system = GameSystem.instance.backup_system;                             //バックアップシステムクラス

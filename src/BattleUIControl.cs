@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-//-- Model用
-using Models;
-
 /// <summary>
 /// Loads every battle overlay asynchronously from Resources, spawns it into a pool under a screen
 /// anchor, and keeps typed references for other systems.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Message;
 public class CharacterAiManager : MonoBehaviour {
 	private BattleStateManager state_maanger_;				//戦闘を管理しているマネージャー
 	private TargetPriority non_priority_ = new TargetPriority();
@@ -230,7 +229,7 @@ public class CharacterAiManager : MonoBehaviour {
 					if( condition.use_purpose == UsePurposeType.Add ){
 						if(!target_character.CheckCondition(condition.condition_id)){
 							var condition_param = state_maanger_.battle_main.battle_system_control.condition_manager_.ConditionParamList[condition.condition_id];
-							var resist_rate = target_character.CharaParam.condition_resist_parameter.condition_resist[(int)condition_param.m_resist];
+							float resist_rate = target_character.CharaParam.condition_resist_parameter.condition_resist[(int)condition_param.m_resist];
 							//すべて状態異常抵抗力
 							if(condition_param.m_type == BuffDeBuffType.DEBUFF){
 								resist_rate += target_character.CharaParam.condition_resist_parameter.condition_resist[(int)state_maanger_.battle_main.battle_system_control.condition_manager_.ConditionParamList[ConditionKind.kALL_DEBUFF].m_resist];

@@ -352,7 +352,7 @@ public class ConditionManager : MonoBehaviour {
 	// 状態異常付加処理
 	//
 	//=============================================================--
-	public BuffDebuffDetection CheckConditionInfection(ConditionKind condition_kind, ConditionParam conditionParam, CharacterControl target_character, float auto_skill_add, bool check_reject)
+	public BuffDebuffDetection CheckConditionInfection(ConditionKind condition_kind, ConditionParam conditionParam, CharacterControl target_character, float auto_skill_add = 0.0f, bool check_reject = true)
 	{
 		//弱化攻撃状態中なら確率低下
 		//弱化状態の倍率（弱化による状態異常成功率減少）

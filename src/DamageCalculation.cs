@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ConfigData;
 using BattleParam;
 
 /// <summary>
@@ -171,7 +170,7 @@ public class DamageCalculation
 				// condition's id.
 				int target_suppression_ability = 110000 + (int)a_param_list[i].condition_id;
 
-				foreach (CharacterControl chara in target_character.GetManager.GetForceList(target_character))
+				foreach (CharacterControl chara in target_character.GetManager.GetForceList(target_character, MotionTarget.CurrentSide))
 				{
 					foreach (DictionaryAbility ability_id in chara.CharaParam.ability_list)
 					{

@@ -592,10 +592,10 @@ public class DamageController : MonoBehaviour
 
         total_damage += damage_list[target_count].total_damage;
 
-        // Guts in its Exec state keeps the target alive and skips the overkill accounting
+        // Guts in its played state keeps the target alive and skips the overkill accounting
         // entirely.
         bool guts_flag = target_character.CheckCondition(ConditionKind.kGUTS);
-        if (guts_flag && (target_character.GutsFlags == GutsFlags.Exec))
+        if (guts_flag && (target_character.GutsFlags == GutsFlagsKind.kPlayed))
         {
             damage_list[target_count].dead = false;
             return;
@@ -625,9 +625,9 @@ public class DamageController : MonoBehaviour
 		{
 			damage_list[target_count].total_overkill_damage += damage_count;
 
-			// Relies on the Kind enum order: only kinds at or after kENEMY_NORMAL add to the
+			// Relies on the CharacterKind order: only kinds at or after kEnemy add to the
 			// battle-wide overkill total.
-			if (target_character.KIND >= CharacterUtility.Kind.kENEMY_NORMAL) {
+			if (target_character.KIND >= CharacterKind.kEnemy) {
 				var result = battle_main_.battle_system_control.battle_result_controller;
 				result.total_overkill_damage += damage_list[target_count].total_overkill_damage;
 			}

@@ -162,6 +162,40 @@ public class DataSystem : MonoBehaviour
 		quest_data_system_.Reset();
 	}
 
+	//--------------------------------------
+	/// <summary>
+	/// 敵パーティーの読み込み. The enemies of battle in_battle_count, from the dictionary at the
+	/// levels the quest gave; those at the boss places are bosses.
+	/// </summary>
+	//--------------------------------------
+	public EnemyParty EnemyPartyLoad( int in_battle_count )
+	{
+		EnemyParty party = battle_data_system_.enemy_param_org[ in_battle_count ];
+		party.EnemysParamList.Clear();
+		for( int i = 0; i < party.enemy_id_list.Count; ++i )
+		{
+			BattleParam.CharacterParam param = dictionary_data_system_.GetEnemyParam( party.enemy_id_list[ i ], party.enemy_level_list[ i ] );
+			if( party.boss_id.Contains( i ) )
+			{
+				param.kind_ = CharacterKind.kBoss;
+			}
+			party.EnemysParamList.Add( param );
+		}
+		return party;
+	}
+
+	//--------------------------------------
+	/// <summary>
+	/// ボスパーティーの読み込み (the quest's last battle).
+	/// </summary>
+	//--------------------------------------
+	public EnemyParty BossPartyLoad()
+	{
+		return EnemyPartyLoad( battle_data_system_.enemy_param_org.Count - 1 );
+	}
+
+	public BattleParam.CharacterParty battle_player_party	{ get { return battle_data_system_.battle_party; } }
+
 	public BattleDataSystem		battle_data_system		{ get { return battle_data_system_; } }
 	public DictionaryDataSystem	dictionary_data_system	{ get { return dictionary_data_system_; } }
 	public MenuSystem			menu_system				{ get { return menu_system_; } }

@@ -5,7 +5,6 @@ using WebClient.Struct;
 using WebClient.API;
 using WebClient.API.master;
 using BattleParam;
-using CommonClass;
 
 [System.Serializable]
 public class DictionaryParamPassiveActionSkillAttack

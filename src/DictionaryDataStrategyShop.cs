@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using WebClient.Struct;
 
 /// ストラテジーショップ辞書
 public class DictionaryDataStrategyShop : DictionaryDataBase<DictionaryParamStrategyShop, DictionaryStrategyShop>
@@ -9,11 +10,15 @@ public class DictionaryDataStrategyShop : DictionaryDataBase<DictionaryParamStra
 		Init();
 	}
 
-	/// <summary>
-	/// The master API carries no rows for this table, so the table keeps what it holds.
-	/// </summary>
-	public override void SetDictionaryData(WebClient.Struct.AllDictionary dic_struct)
+	public override void SetDictionaryData(AllDictionary dic_struct)
 	{
+		// The answer's rows are the table's own records.
+		List<DictionaryStrategyShop> in_list = dic_struct.strategy_shop;
+
+		// An empty list keeps the table already loaded.
+		if( in_list.Count == 0 ) return;
+
+		param_.list_ = new List<DictionaryStrategyShop>( in_list );
 	}
 
 	public override void SetParam(DictionaryParamStrategyShop in_param)

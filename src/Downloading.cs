@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using AssetBundles;
 using System.Collections.Generic;
 
 /// <summary>

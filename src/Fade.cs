@@ -1,5 +1,4 @@
 using UnityEngine;
-using AssemblyCSharp;
 
 public class Fade : FadeBase {
 

@@ -1,8 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AssemblyCSharp;
-using UtilityIO;
+using static UtilityIO;
 using LitJson;
 using tm;
 

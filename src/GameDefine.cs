@@ -618,6 +618,11 @@ public class GameDefine
         ITEM_KIND_COSTUME_STILL = 23,	// キャラクター精細
 
         ITEM_KIND_SELECT_TICKET = 30,    //選択チケット
+
+        ITEM_KIND_NONE = ITEM_KIND_NULL,
+        // ガチャの排出種別(マスターIDの種別)
+        ITEM_KIND_COSTUME = (int)TYPE.ITEM_TYPE_COSTUME,
+        ITEM_KIND_WEAPON = (int)TYPE.ITEM_TYPE_WEAPON,
     }
 
     public enum GEM : int	// ジェム
@@ -681,6 +686,21 @@ public class GameDefine
         ITEM_TYPE_EVENT_EPISODE = 40,	// イベントエピソード
         ITEM_TYPE_DUNGEON = 42,	// ダンジョン
         ITEM_TYPE_SUMMON = 43,	// 召喚
+
+        // 同じ種別の別名
+        ITEM_TYPE_SKILL = ITEM_TYPE_SUBSKILL,	// スキル
+        ITEM_TYPE_MOTION_ATTACK = ITEM_TYPE_SUBSKILL,	// アタックモーション
+        ITEM_TYPE_PASSIVE = ITEM_TYPE_PASSIVE_ACTION,	// パッシブスキル
+        ITEM_TYPE_ACCESSORY = ITEM_TYPE_ACCESSARY,	// アクセサリー
+        ITEM_TYPE_ACCESSORIE = ITEM_TYPE_ACCESSARY,	// アクセサリー
+        ITEM_TYPE_SUMMONS = ITEM_TYPE_SUMMON,	// 召喚
+        ITEM_TYPE_DEBRIS_ITEM = ITEM_TYPE_PIECES,	// 欠片
+        ITEM_TYPE_MATERIAL = ITEM_TYPE_ITEM,	// 素材
+        ITEM_TYPE_UNIQUE_CHARACTER = ITEM_TYPE_STIL,	// 静止画(アイテムIDに変換して使う)
+        ITEM_TYPE_ENEMY_FACE = ITEM_TYPE_ENEMY_AVATAR,	// エネミーアイコン
+        ITEM_TYPE_PRESENT_CHARACTER = ITEM_TYPE_CHARACTER_POSE,	// プレゼントのポーズ
+        ITEM_TYPE_LOGIN_ITEM = ITEM_TYPE_LOGINBONUS,	// ログインボーナスアイテム
+        ITEM_TYPE_PACKAGE_LIST = ITEM_TYPE_PACKAGE_TRIGGER,	// パッケージリスト
     }
 
     public enum OPEN_NUM : int// 解放チェック
@@ -864,6 +884,11 @@ public class GameDefine
         MEMORIA_STATUS_FIRST_GET = 7,//first time
     }
 
+    public enum EquipStatus : int	// 装備の所持状態
+    {
+        NEW = (int)MEMORIA_STATUS.MEMORIA_STATUS_NEW,	// 新規取得
+    }
+
     public enum SIDE_ICON_TYPE : int	// icon_side_type
     {
         SIDE_ICON_NONE = 0,	// なし
@@ -961,7 +986,8 @@ public class GameDefine
         TUTORIAL_FLAG_ADV_03 = 10,	// ストーリー3
         TUTORIAL_FLAG_ASK_PRELOAD_02 = 11,	// 事前ダウンロード確認2
         TUTORIAL_FLAG_PRELOAD_02 = 12,	// 事前ダウンロード2
-        TUTORIAL_FLAG_END = 13	//チュートリアル終了
+        TUTORIAL_FLAG_END = 13,	//チュートリアル終了
+        TUTORIAL_FLAG_INTRODUCTION_END = TUTORIAL_FLAG_END,	// 新人チュートリアルの終わり
     }
 
     /// <summary>
@@ -973,6 +999,7 @@ public class GameDefine
     public const int EVOLUTION_WEAPON_WIND = 30003; //風進化石ID
     public const int EVOLUTION_WEAPON_SHINE = 30004; //光進化石ID
     public const int EVOLUTION_WEAPON_DARK = 30005; //闇進化石ID
+    public const int StrengthenStoneID = 70200001; //強化ストーンID
 
     public enum AUTO_SKILL_AREA : int	// オートスキル適用範囲
     {

@@ -231,7 +231,7 @@ public class HPGaugeControl : BattleUIBase {
 
 	// 属性を変更する
 	void SetAttribute() {
-		if ( character_param.attribute_attack_ == BattleParam.BattleDefine.ELEMENTS.NONE ) {
+		if ( character_param.attribute_attack_ == Attribute.None ) {
 			main_attribute_sprite.gameObject.SetActive( false );
 		} else {
 			main_attribute_sprite.gameObject.SetActive( true );

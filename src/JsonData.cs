@@ -1,5 +1,5 @@
 using UnityEngine;
-using UtilityIO;
+using static UtilityIO;
 using LitJson; 
 using tm;
 

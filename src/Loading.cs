@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using AssetBundles;
 
 /// <summary>
 /// Same behaviour as Downloading: it drives the shared now-loading display and records when it was

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PrinovanSdk.BGScene;
 
 /// <summary>
 /// Lua-callable command that turns off a character's look-at.

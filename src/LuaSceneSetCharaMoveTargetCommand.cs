@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PrinovanSdk.BGScene;
 
 /// <summary>
 /// Lua-callable command that takes no arguments and calls no scene function; it finishes after one

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PrinovanSdk.BGScene;
 
 /// <summary>
 /// Lua-callable command that opens an item and keeps reporting running until the scene controller

@@ -131,16 +131,16 @@ public class LuaScript {
         lua_state_.Insert(engine);
         // One result is requested, so a missing return value reads as nil and ToBoolean yields
         // false.
-        var error = lua_state_.PCall(argc, 1, engine);
+        var error = lua_state_.PCall(argc, 1, argc >= 1 ? engine : 0);
         if(error != ThreadStatus.LUA_OK)
         {
             Debug.LogError(lua_state_.ToString(-1));
         }
-        if (in_argument != null)
-        {
-            lua_state_.Remove(argt);
-        }
         result = lua_state_.ToBoolean(-1);
+        if (argc >= 1)
+        {
+            lua_state_.Pop(1);
+        }
         lua_state_.Remove(engine);
         return result;
     }

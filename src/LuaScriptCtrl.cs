@@ -19,7 +19,7 @@ public class LuaScriptCtrl : MonoBehaviour {
 	/// The returned number is the list count at start time, and entries are removed as they finish,
 	/// so it is not a stable handle.
 	/// </summary>
-	public int SetLuaCoroutine(IEnumerator in_enumerator, System.Action in_callback, bool in_is_call)
+	public int SetLuaCoroutine(IEnumerator in_enumerator, System.Action in_callback, bool in_is_call = true)
 	{
 		int step = command_list_.Count;
 		CommandData data = new CommandData ();

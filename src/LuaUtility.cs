@@ -28,7 +28,7 @@ public class LuaUtility
 		return builder.ToString();
     }
 
-    public static List<string> ParamsToStringList(ILuaState lua, int start_index)
+    public static List<string> ParamsToStringList(ILuaState lua, int start_index = 1)
     {
         return ParamsToList<string>(lua, start_index, (iLua, index) =>
         {
@@ -44,7 +44,7 @@ public class LuaUtility
         });
     }
 
-	public static List<int> ParamsToIntList(ILuaState lua, int start_index)
+	public static List<int> ParamsToIntList(ILuaState lua, int start_index = 1)
 	{
 		return ParamsToList<int>(lua, start_index, (iLua, index) =>
 		{

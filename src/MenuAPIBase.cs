@@ -277,7 +277,7 @@ public abstract class MenuAPIBase<TRes, T_API> : I_APICommon, I_APIResponse<TRes
 	{
 		// Logging is opt-in: only classes marked with LogSelector print anything, as JSON or as
 		// formatted text.
-		var attribute = Attribute.GetCustomAttribute(this.GetType(), typeof(LogSelector));
+		var attribute = System.Attribute.GetCustomAttribute(this.GetType(), typeof(LogSelector));
 		var selector  = attribute as LogSelector;
 		if(selector == null) return;
 		

@@ -19,6 +19,9 @@ public class PassiveActionSkillMotionParam : ScriptableObject
 	[Header("対象との距離")]
 	public float							Distance = 5.5f;
 
+	[Header("ターゲット")]
+	public MotionTarget						attackTarget;
+
 	[Header("[スキルレベルによる上昇パラメーター]")]
 	public SkillLvupParameter				skill_lvup_param = new SkillLvupParameter();
 

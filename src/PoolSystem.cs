@@ -84,7 +84,7 @@ public class PoolSystem : MonoBehaviour
 	/// Returns null when the tag has not been created; this overload never creates it. Prefabs are
 	/// keyed by object name, so two different prefabs with the same name share one pool.
 	/// </summary>
-	public Transform Spawn(string in_tag_name, Transform in_body, Vector3 in_position, Quaternion in_quaternion, Transform in_parent)
+	public Transform Spawn(string in_tag_name, Transform in_body, Vector3 in_position, Quaternion in_quaternion, Transform in_parent = null)
 	{
 		Transform result = null;
 		TagData tagData = GetTagData(in_tag_name);
@@ -112,7 +112,7 @@ public class PoolSystem : MonoBehaviour
 	/// <summary>
 	/// Removes the tracking entry first, then despawns after in_time seconds.
 	/// </summary>
-	public void Despawn(string in_tag_name, Transform in_body, float in_time)
+	public void Despawn(string in_tag_name, Transform in_body, float in_time = 0f)
 	{
 		TagData tagData = GetTagData(in_tag_name);
 		if (tagData != null)

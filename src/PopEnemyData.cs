@@ -5,7 +5,6 @@ public class PopEnemyData : MonoBehaviour {
 	[SerializeField]	private GameObject	icon_;
 	[SerializeField]	private UILabel		name_;
 
-	[SerializeField]
 	public void SetData(){
 		GameObject obj = null;
 		UIPanel panel = null;

@@ -3,13 +3,22 @@ using System.Collections.Generic;
 using System.IO;
 using System;
 
-public class Seven
+public static class Seven
 {
 	public enum TextPattern
 	{
 		Remained,
 		Before,
 	}
+
+	/// 装備の辞書種別(GetDictionaryKindの値)
+	public enum DicKind
+	{
+		COSTUME = (int)GameDefine.TYPE.ITEM_TYPE_COSTUME,
+		WEAPON = (int)GameDefine.TYPE.ITEM_TYPE_WEAPON,
+	}
+	public const int DICTIONARY_KIND_EQUIP = (int)DicKind.COSTUME;
+	public const int DICTIONARY_KIND_WEAPON = (int)DicKind.WEAPON;
 
     public static int GetDictionaryKind(int in_master_id)
     {
@@ -34,7 +43,7 @@ public class Seven
         return hasKindFlag;
     }
 
-    public static GameDefine.TYPE GetDictionaryKind_Enum( int in_master_id )
+    public static GameDefine.TYPE GetDictionaryKind_Enum( this int in_master_id )
     {
         return (GameDefine.TYPE)GetDictionaryKind( in_master_id );
     }
@@ -55,7 +64,7 @@ public class Seven
         return (GameDefine.ITEM_KIND)(int.Parse( strEfid ));
     }
 
-	public static string GetName(int master_id)
+	public static string GetName(this int master_id)
 	{
         Func<string, string> func_get_text = (key) =>
         {
@@ -252,7 +261,7 @@ public class Seven
 		return GetCharacterId_Full(equip_param.id);
 	}
 
-	public static int GetCharacterId_Full(int costume_master_id)
+	public static int GetCharacterId_Full(this int costume_master_id)
 	{
 		DictionaryDataSystem data_system = GameSystem.instance.data_system.dictionary_data_system;
 		DictionaryCostume dict_data = data_system.GetCostumeDictionary(costume_master_id);
@@ -264,7 +273,7 @@ public class Seven
 		return dict_data_costume.character_id_ % 100;
 	}
 
-	public static int GetCharacterId_Short(UserEquipParam equip_param)
+	public static int GetCharacterId_Short(this UserEquipParam equip_param)
 	{
 		return GetCharacterId_Full(equip_param) % 100;
 	}

@@ -400,7 +400,7 @@ public class SoundCtrl : MonoBehaviour
     //------------
     //再生
     //------------
-    public int PlaySE(string in_name, bool in_loop)
+    public int PlaySE(string in_name, bool in_loop = false)
     {
         // A name already played this frame is rejected with -1, which keeps a stacked duplicate
         // from sounding louder.

@@ -75,9 +75,9 @@ public class TargetMarkerManager : MonoBehaviour
             }
         }
 
-        // Relies on Kind ordering: every value at or above ENEMY counts as an enemy, and PLAYER
-        // and below count as allies.
-        if (target.KIND >= CharacterControl.Kind.ENEMY)//敵の底辺円表示コントロール
+        // Relies on CharacterKind ordering: every value at or above kEnemy counts as an enemy, and
+        // kPlayer and below count as allies.
+        if (target.KIND >= CharacterKind.kEnemy)//敵の底辺円表示コントロール
         {
             // Turns the acting character toward the chosen enemy before circles and arrows are
             // placed.
@@ -301,7 +301,7 @@ public class TargetMarkerManager : MonoBehaviour
         target.HPGauge.DisplayHPgauge(true);//HP表示
         target.HPGauge.SetCursorMarker(true);//ターゲットマーカー表示
         // Only enemies get the gauge circle marker; allies get cursor and HP gauge only.
-        target.HPGauge.SetTargetCircleMarker(target.KIND >= CharacterControl.Kind.ENEMY);//円マーカー表示
+        target.HPGauge.SetTargetCircleMarker(target.KIND >= CharacterKind.kEnemy);//円マーカー表示
 
         SetAttributeAdvantageArrow(target);
         //矢印を表示
@@ -310,7 +310,7 @@ public class TargetMarkerManager : MonoBehaviour
     void SetAttributeAdvantageArrow(CharacterControl target)
     {
         // Allies never get a matchup arrow.
-        if (target.KIND <= CharacterControl.Kind.PLAYER)
+        if (target.KIND <= CharacterKind.kPlayer)
         {
             return;
         }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using UIParameter;
 
 public abstract class ToggleType : MonoBehaviour
 {

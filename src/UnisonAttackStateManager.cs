@@ -203,7 +203,7 @@ public class UnisonAttackStateManager : StateContextBase<UnisonAttackStateManage
 				}
 
 				context.battle_state_manager_.battle_effect.SetDamage(at_target_list[i],
-															context.battle_state_manager_.battle_main.battle_system_control.damage_controller_.GetDamage(at_target_list[i]),
+															context.battle_state_manager_.battle_main.battle_system_control.damage_controller_.GetDamage(at_target_list[i], 0),
 															Vector3.up * 1.2f + UnityEngine.Random.insideUnitSphere * 0.5f,
 															AttackResult.Hit,
 															CharacterKind.kPlayer, true);
@@ -215,7 +215,7 @@ public class UnisonAttackStateManager : StateContextBase<UnisonAttackStateManage
 				{
 					at_target_list[i].UpdateBuffTurn(DecrementType.NONE, false);
 				}
-				at_target_list[i].CheckDead();
+				at_target_list[i].CheckDead(false);
 			}
 
 			yield return new WaitForSeconds(0.2f);

@@ -430,8 +430,8 @@ public class UserEquipParam
 		}
 
 		//強化ストーン一定数追加
-		dic.AddIfNoKey(GameWebAPI.RespDataMA_GetItemInfoList.ItemInfo.StrengthenStoneId, 0);
-		dic[ GameWebAPI.RespDataMA_GetItemInfoList.ItemInfo.StrengthenStoneId ]
+		dic.AddIfNoKey(GameDefine.StrengthenStoneID, 0);
+		dic[ GameDefine.StrengthenStoneID ]
 			+= CalcStrengthenStone();
 
 		//シンボルの売却額も含める

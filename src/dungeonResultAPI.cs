@@ -51,7 +51,7 @@ public class dungeonResultAPI : MenuAPIBase<dungeonResultResponse, WebClient.API
 		}
 
 		// Rewards are recorded only for a win; other results keep the previous floor's drops.
-		if ( data_system.speedrun_system.result_type_ == SpeedrunSystem.TYPE.WIN ) {
+		if ( data_system.speedrun_system.result_type_ == SpeedrunResultType.WIN ) {
 			data_system.speedrun_system.get_item_data.Clear();
 
 			// 報酬を入れる.

@@ -9,7 +9,7 @@ using WebClient.Struct;
 /// Debug trigger for the master dictionary request. It needs no session.
 /// </summary>
 public class getDictionary : MonoBehaviour {
-    private getDictionaryAPI api_ = new getDictionaryAPI();
+    private WebClient.API.master.getDictionaryAPI api_ = new WebClient.API.master.getDictionaryAPI();
     public void Start () {
         // Fades in immediately, so the debug scene is visible without a normal scene transition.
         GameSystem.instance.fade.fade_in(0);

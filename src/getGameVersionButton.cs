@@ -6,7 +6,7 @@ using WebClient.API.system;
 /// Debug button for the version check. app_version is set in the inspector.
 /// </summary>
 public class getGameVersionButton : UnityEngine.MonoBehaviour {
-    private getGameVersionAPI api_ = new getGameVersionAPI();
+    private WebClient.API.system.getGameVersionAPI api_ = new WebClient.API.system.getGameVersionAPI();
     public string app_version = "0.0.0";
 
     public void Success(WebClient.API.system.getGameVersionResponse res) {

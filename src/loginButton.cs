@@ -9,7 +9,7 @@ public class loginButton : UnityEngine.MonoBehaviour {
     /// <summary>
     /// Debug login button. auth_id and app_version are set in the inspector.
     /// </summary>
-    private loginAPI api_ = new loginAPI();
+    private WebClient.API.user.loginAPI api_ = new WebClient.API.user.loginAPI();
 
     public string auth_id = string.Empty;
     public string app_version = "0.0.0";

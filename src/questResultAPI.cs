@@ -108,7 +108,7 @@ public class questResultAPI : MenuAPIBase<rs, quest>
 
 		quest_system.result_data.exp = res.exp;
 		quest_system.result_data.rank_up = res.rank_up;
-		quest_system.result_data.total_gold = res.gold;
+		quest_system.result_data.gold = res.gold;
 
 		quest_system.result_data.total_exp = res.total_exp;
 		quest_system.result_data.material = res.material;
@@ -134,26 +134,27 @@ public class questResultAPI : MenuAPIBase<rs, quest>
 			}
 		}
 
-        foreach(var add_memoria in res.drop_memoria_list)
+        foreach(var add_memoria in res.memoria)
         {
             // When an entry is found, only the local variable is reassigned and the stored list is
             // not changed. Only new instance ids change the list.
-            var exist_memoria = user_param.get_equip_data_by_instance_id(add_memoria.instance_id);
+            var exist_memoria = user_param.get_memoria_instance_data(add_memoria.instance_id);
             if(exist_memoria != null)
             {
                 // すでに存在しているものは更新
-                exist_memoria = add_memoria;
+                exist_memoria = new UserEquipParam( add_memoria );
             }
             else
             {
                 // 新規のインスタンスIDなどは追加
-                user_param.equip_data.Add( add_memoria );
+                var memoria = new UserEquipParam( add_memoria );
+                ( memoria.kind_ == MemoriaKind.Costume ? user_param.costume_list : user_param.weapon_list ).Add( memoria );
             }            
         }
 
-        foreach(var add_summons in res.drop_summon_list)
+        foreach(var add_summons in res.summon_info)
         {
-            var exist_summons = user_param.get_summons_data_by_instance_id(add_summons.instance_id);
+            var exist_summons = user_param.get_summon_instance_data(add_summons.summon_id);
             if(exist_summons != null)
             {
                 // すでに存在しているものは更新
@@ -162,7 +163,7 @@ public class questResultAPI : MenuAPIBase<rs, quest>
             else
             {
                 // 新規のインスタンスIDなどは追加
-                user_param.summons_list.Add( add_summons );
+                user_param.summon_list.Add( add_summons );
             }            
         }
 

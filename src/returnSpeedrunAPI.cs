@@ -25,7 +25,7 @@ public class returnSpeedrunAPI : MenuAPIBase<returnSpeedrunResponse, WebClient.A
             Debug.Log("データにエラーがありそうです");
         }
 
-        speedrunSystem.floor_data.floorData = res.resume_floor;
+        speedrunSystem.floor_data = res.resume_floor;
         speedrunSystem.floor_data.point= res.floor_point;
 
         data_ = res;

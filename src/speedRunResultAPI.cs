@@ -66,7 +66,7 @@ public class speedRunResultAPI : MenuAPIBase<speedRunResultResponse, WebClient.A
         // Only WIN rebuilds the item lists. Any other result type leaves get_item_data as it was.
         switch (GameSystem.instance.data_system.speedrun_system.result_type_)
         {
-            case SpeedrunPotassiumStatusAPI.RESULT_TYPE.WIN:
+            case SpeedrunResultType.WIN:
                 // get_item_data is cleared so that it holds this run's rewards only.
                 dataSystem.speedrun_system.get_item_data.Clear();
 

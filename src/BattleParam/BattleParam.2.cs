@@ -397,6 +397,16 @@ namespace BattleParam {
 		public int condition_turn			= 0;
 		[HeaderAttribute("成功率")]
 		public int condition_rate			= 100;
+
+		// The condition table (ConditionParamObj, keyed by m_conditionKind) uses the same class.
+		public ConditionKind		m_conditionKind;	//!< 種類
+		public BuffDeBuffType		m_type;				//!< バフ、デバフ区分
+		public int					m_resist;			//!< 耐性の添字 (ConditionResistParameter.condition_resist)
+		public ConditionAddType		m_addType;			//!< 重ね掛けの扱い
+		public DecrementType		m_decrement_type;	//!< ターンを減らす時機
+		public IconRenderType		icon_type;			//!< アイコンの数値表示
+		public bool					m_isHitEffectType;	//!< ターン毎にダメージを与えるか
+		public int					ai_condition_priority;	//!< 敵AIの評価値
 		public ConditionParam() {
 		}
 
@@ -412,7 +422,7 @@ namespace BattleParam {
 		[HeaderAttribute("弱点属性")]
 		public AttackAttribyute weaknes;
 		[HeaderAttribute("弱点係数")]
-		public int waknes_power				= 0;	//	弱点係数
+		public float waknes_power				= 0;	//	弱点係数
 	}
 
 	/// <summary> ユニット所持スキルパラメータ </summary>

@@ -47,15 +47,11 @@ namespace WebClient
 		public abstract ApiStructBase GetResponse();
 
 		/// <summary>
-		/// An answer without a response part gives the class's defaults.
+		/// Parsed by the engine's rules, so a list or record that the answer leaves out is empty, never null.
 		/// </summary>
-		protected T ParseResponse<T>(string in_json) where T : ApiStructBase, new()
+		protected T ParseResponse<T>(string in_json) where T : ApiStructBase
 		{
-			if (string.IsNullOrEmpty(in_json))
-			{
-				return new T();
-			}
-			return LitJson.JsonMapper.ToObject<T>(in_json);
+			return JsonUtility.FromJson<T>(string.IsNullOrEmpty(in_json) ? "{}" : in_json);
 		}
 
 		public void decode(string text)
@@ -101,7 +97,7 @@ namespace WebClient
 			}
 			if (answer.ContainsKey("error") && answer["error"] != null)
 			{
-				error = LitJson.JsonMapper.ToObject<ErrorClass>(answer["error"].ToJson());
+				error = JsonUtility.FromJson<ErrorClass>(answer["error"].ToJson());
 			}
 		}
 

@@ -34,3 +34,44 @@ namespace WebClient.API.informationId
 namespace WebClient.API.resource
 {
 }
+
+// Namespaces outside the client that the game's API files name in a using directive but take nothing from.
+namespace ProjectTeate.Define
+{
+}
+
+namespace _ExternalAssets.Scripts.Wrappers
+{
+}
+
+namespace ZWrapper
+{
+}
+
+namespace Fingers
+{
+}
+
+namespace Constant
+{
+}
+
+namespace ConnectSetting
+{
+}
+
+namespace ManageIdTable
+{
+}
+
+namespace Quest
+{
+}
+
+namespace Party
+{
+}
+
+namespace WebClient.Enum.SpeedrunPotassiumStatus
+{
+}

@@ -4,7 +4,7 @@ using UnityEngine;
 public static class NGUIMath
 {
 	/// Pivot as a 0..1 point of the rectangle, (0, 0) being bottom-left.
-	public static Vector2 GetPivotOffset(UIWidget.Pivot pv)
+	internal static Vector2 GetPivotOffset(UIWidget.Pivot pv)
 	{
 		Vector2 v = Vector2.zero;
 		if (pv == UIWidget.Pivot.Top || pv == UIWidget.Pivot.Center || pv == UIWidget.Pivot.Bottom) v.x = 0.5f;
@@ -20,36 +20,29 @@ public static class NGUIMath
 		return Encapsulate(trans, null);
 	}
 
-	/// Bounds of the enabled widgets under trans, in trans's own space.
+	/// Bounds of the enabled widgets under trans (trans included), in trans's own space.
 	public static Bounds CalculateRelativeWidgetBounds(Transform trans)
 	{
-		return CalculateRelativeWidgetBounds(trans, trans);
-	}
-
-	/// Bounds of the enabled widgets under content, in relative_to's space.
-	public static Bounds CalculateRelativeWidgetBounds(Transform relative_to, Transform content)
-	{
-		return Encapsulate(content, relative_to);
+		return Encapsulate(trans, trans);
 	}
 
 	static Bounds Encapsulate(Transform content, Transform space)
 	{
 		if (content == null) return new Bounds(Vector3.zero, Vector3.zero);
 		bool any = false;
-		Bounds b = new Bounds(Vector3.zero, Vector3.zero);
+		Vector3 min = Vector3.zero, max = Vector3.zero;
 		foreach (UIWidget w in content.GetComponentsInChildren<UIWidget>())
 		{
 			if (!w.enabled) continue;
 			foreach (Vector3 c in w.worldCorners)
 			{
 				Vector3 p = space == null ? c : space.InverseTransformPoint(c);
-				if (!any) b = new Bounds(p, Vector3.zero);
-				else b.Encapsulate(p);
+				min = any ? new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z)) : p;
+				max = any ? new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z)) : p;
 				any = true;
 			}
 		}
-		if (!any && space != null) b.center = space.InverseTransformPoint(content.position);
-		else if (!any) b.center = content.position;
-		return b;
+		if (!any) return new Bounds(space == null ? content.position : space.InverseTransformPoint(content.position), Vector3.zero);
+		return new Bounds((min + max) * 0.5f, max - min);
 	}
 }

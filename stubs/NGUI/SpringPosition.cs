@@ -5,21 +5,17 @@ public class SpringPosition : MonoBehaviour
 {
 	public delegate void OnFinished();
 
-	public Vector3 target = Vector3.zero;
+	public Vector3 target = Vector3.zero;	//!< local position to reach
 	public float strength = 10f;	//!< higher is faster
-	public bool worldSpace = false;
-	public bool ignoreTimeScale = false;
 	public OnFinished onFinished;	//!< called once the target is reached
 
 	void Update()
 	{
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		Vector3 now = worldSpace ? transform.position : transform.localPosition;
-		Vector3 next = Vector3.Lerp(now, target, 1f - (float)System.Math.Exp(-strength * delta));
+		Vector3 now = transform.localPosition;
+		Vector3 next = Vector3.Lerp(now, target, 1f - (float)System.Math.Exp(-strength * Time.deltaTime));
 		bool done = (next - target).sqrMagnitude < 0.0001f;
 		if (done) next = target;
-		if (worldSpace) transform.position = next;
-		else transform.localPosition = next;
+		transform.localPosition = next;
 		if (!done) return;
 		enabled = false;
 		if (onFinished != null) onFinished();

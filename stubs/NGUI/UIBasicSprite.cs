@@ -12,15 +12,6 @@ public abstract class UIBasicSprite : UIWidget
 		Advanced,
 	}
 
-	public enum FillDirection
-	{
-		Horizontal,
-		Vertical,
-		Radial90,
-		Radial180,
-		Radial360,
-	}
-
 	public enum Flip
 	{
 		Nothing,
@@ -33,8 +24,6 @@ public abstract class UIBasicSprite : UIWidget
 	protected Vector4 mBorder = Vector4.zero;	//!< left, bottom, right, top
 
 	public Type type = Type.Simple;
-	public FillDirection fillDirection = FillDirection.Radial360;
-	public bool invert = false;
 	public Flip flip = Flip.Nothing;
 	public bool applyGradient = false;
 	public Color gradientTop = Color.white;

@@ -11,7 +11,6 @@ public class UICamera : MonoBehaviour
 		public Vector2 delta;	//!< movement since the last frame
 		public GameObject current;	//!< object under the touch
 		public GameObject pressed;	//!< object the touch went down on
-		public float clickTime = 0f;
 	}
 
 	public static List<UICamera> list = new List<UICamera>();	//!< every UI camera, highest depth first after a sort
@@ -21,7 +20,7 @@ public class UICamera : MonoBehaviour
 	public static GameObject hoveredObject;	//!< object under the touch of the event being sent
 	public static Vector2 lastEventPosition = Vector2.zero;
 
-	public Camera cachedCamera { get { return GetComponent<Camera>(); } }
+	internal Camera cachedCamera { get { return GetComponent<Camera>(); } }
 
 	/// A touch is on a UI object.
 	public static bool isOverUI { get { return currentTouch != null ? currentTouch.current != null : hoveredObject != null; } }
@@ -122,7 +121,6 @@ public class UICamera : MonoBehaviour
 		MouseOrTouch touch = new MouseOrTouch();
 		touch.current = go;
 		touch.pressed = go;
-		touch.clickTime = Time.unscaledTime;
 		if (currentCamera != null) touch.pos = currentCamera.WorldToScreenPoint(go.transform.position);
 		lastEventPosition = touch.pos;
 		currentTouch = touch;

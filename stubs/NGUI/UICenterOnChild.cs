@@ -5,7 +5,6 @@ public class UICenterOnChild : MonoBehaviour
 {
 	public delegate void OnCenterCallback(GameObject centeredObject);
 
-	public float springStrength = 8f;
 	public SpringPanel.OnFinished onFinished;	//!< handed to the spring of each centring
 	public OnCenterCallback onCenter;	//!< called with each newly centred child
 
@@ -29,8 +28,6 @@ public class UICenterOnChild : MonoBehaviour
 	{
 		if (mScrollView != null && mScrollView.centerOnChild == this) mScrollView.centerOnChild = null;
 	}
-
-	void Start() { Recenter(); }
 
 	static Vector3 ViewCenter(UIPanel panel)
 	{
@@ -69,7 +66,7 @@ public class UICenterOnChild : MonoBehaviour
 		if (!mScrollView.canMoveVertically) offset.y = 0f;
 		offset.z = 0f;
 		mScrollView.currentMomentum = Vector3.zero;
-		SpringPanel.Begin(panel.gameObject, pt.localPosition - offset, springStrength).onFinished = onFinished;
+		SpringPanel.Begin(panel.gameObject, pt.localPosition - offset, 8f).onFinished = onFinished;
 		mCenteredObject = target.gameObject;
 		if (onCenter != null) onCenter(mCenteredObject);
 	}

@@ -3,7 +3,4 @@ using UnityEngine;
 
 public class UIDragDropContainer : MonoBehaviour
 {
-	Transform mReparentTarget;	//!< where dropped items go, the container itself when none
-
-	public Transform reparentTarget { get { return mReparentTarget; } set { mReparentTarget = value; } }
 }

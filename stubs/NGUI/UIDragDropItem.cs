@@ -77,7 +77,7 @@ public class UIDragDropItem : MonoBehaviour
 			Destroy(gameObject);
 			return;
 		}
-		Transform to = container == null ? mParent : (container.reparentTarget != null ? container.reparentTarget : container.transform);
+		Transform to = container == null ? mParent : container.transform;
 		mTrans.SetParent(to, true);
 		UIDragScrollView drag = GetComponent<UIDragScrollView>();
 		if (drag != null) drag.enabled = true;

@@ -83,7 +83,7 @@ public class UIGrid : MonoBehaviour
 		foreach (Transform t in list) t.localPosition -= shift;
 	}
 
-	public static int SortByName(Transform a, Transform b) { return string.Compare(a.name, b.name, System.StringComparison.Ordinal); }
+	static int SortByName(Transform a, Transform b) { return string.Compare(a.name, b.name, System.StringComparison.Ordinal); }
 	public static int SortHorizontal(Transform a, Transform b) { return a.localPosition.x.CompareTo(b.localPosition.x); }
 	public static int SortVertical(Transform a, Transform b) { return b.localPosition.y.CompareTo(a.localPosition.y); }
 }

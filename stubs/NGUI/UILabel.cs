@@ -12,21 +12,12 @@ public class UILabel : UIWidget
 		Outline8,
 	}
 
-	public enum Overflow
-	{
-		ShrinkContent,
-		ClampContent,
-		ResizeFreely,
-		ResizeHeight,
-	}
-
 	static readonly Regex sMarkup = new Regex(@"\[(?:[0-9a-fA-F]{6}|[0-9a-fA-F]{8}|-|/?[bius]|/?sub|/?sup|/?url(?:=[^\]]*)?|c|/c)\]");
 
 	string mText = "";
 	int mFontSize = 16;
 	UIFont mFont;
 	Color mEffectColor = Color.black;
-	Overflow mOverflow = Overflow.ShrinkContent;
 
 	public Effect effectStyle = Effect.None;
 	public Vector2 effectDistance = Vector2.one;
@@ -34,31 +25,18 @@ public class UILabel : UIWidget
 	public bool applyGradient = false;
 	public Color gradientTop = Color.white;
 	public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f);
-	public int spacingX = 0;
-	public int spacingY = 0;
 
-	public string text
-	{
-		get { return mText; }
-		set
-		{
-			mText = value ?? "";
-			FitToText();
-		}
-	}
-
-	public int fontSize { get { return mFontSize; } set { mFontSize = Mathf.Max(value, 1); FitToText(); } }
+	public string text { get { return mText; } set { mText = value ?? ""; } }
+	public int fontSize { get { return mFontSize; } set { mFontSize = Mathf.Max(value, 1); } }
 	public UIFont bitmapFont { get { return mFont; } set { mFont = value; } }
 	public virtual Color effectColor { get { return mEffectColor; } set { mEffectColor = value; } }
-	public Overflow overflowMethod { get { return mOverflow; } set { mOverflow = value; FitToText(); } }
 
 	/// Size the text takes: each line measured at half the font size for a narrow character and the whole
-	/// size for a wide one, markup left out; lines wrap at the width unless the label resizes freely.
+	/// size for a wide one, markup left out; lines wrap at the width.
 	public Vector2 printedSize
 	{
 		get
 		{
-			float wrap = mOverflow == Overflow.ResizeFreely ? float.MaxValue : mWidth;
 			float w = 0f;
 			int lines = 0;
 			foreach (string line in sMarkup.Replace(mText, "").Split('\n'))
@@ -67,8 +45,8 @@ public class UILabel : UIWidget
 				++lines;
 				foreach (char ch in line)
 				{
-					float cw = (ch < 0x2000 ? mFontSize * 0.5f : mFontSize) + spacingX;
-					if (x > 0f && x + cw > wrap)
+					float cw = ch < 0x2000 ? mFontSize * 0.5f : mFontSize;
+					if (x > 0f && x + cw > mWidth)
 					{
 						w = Mathf.Max(w, x);
 						x = 0f;
@@ -78,27 +56,7 @@ public class UILabel : UIWidget
 				}
 				w = Mathf.Max(w, x);
 			}
-			return new Vector2(w, lines * mFontSize + (lines - 1) * spacingY);
+			return new Vector2(w, lines * mFontSize);
 		}
-	}
-
-	/// A label that resizes to its text takes its printed size.
-	void FitToText()
-	{
-		if (mOverflow == Overflow.ResizeFreely)
-		{
-			Vector2 s = printedSize;
-			SetDimensions(Mathf.CeilToInt(s.x), Mathf.CeilToInt(s.y));
-		}
-		else if (mOverflow == Overflow.ResizeHeight)
-		{
-			SetDimensions(mWidth, Mathf.CeilToInt(printedSize.y));
-		}
-	}
-
-	public override void MakePixelPerfect()
-	{
-		base.MakePixelPerfect();
-		if (mOverflow == Overflow.ResizeFreely || mOverflow == Overflow.ResizeHeight) FitToText();
 	}
 }

@@ -12,7 +12,7 @@ public class UIPanel : UIRect
 	public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
 	public Vector2 clipSoftness = new Vector2(4f, 4f);
 	public Vector4 baseClipRegion = new Vector4(0f, 0f, 300f, 400f);	//!< centre x, y and size x, y in the panel's space
-	public OnClippingMoved onClipMove;	//!< called when the clip offset changes
+	internal OnClippingMoved onClipMove;	//!< called when the clip offset changes
 
 	public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
@@ -30,7 +30,7 @@ public class UIPanel : UIRect
 	}
 
 	/// The clip region after the offset; with no clipping, the screen around the panel's origin.
-	public Vector4 finalClipRegion
+	internal Vector4 finalClipRegion
 	{
 		get
 		{
@@ -69,25 +69,9 @@ public class UIPanel : UIRect
 		}
 	}
 
-	/// How far content with these local bounds must move to lie inside the visible area (soft edges taken off);
-	/// content smaller than the area is placed at the side that pivot names.
-	public Vector3 CalculateConstrainOffset(Vector2 min, Vector2 max, Vector2 pivot)
+	/// Takes in the widgets now under the panel: each looks up its panel again.
+	public void Refresh()
 	{
-		Vector4 r = finalClipRegion;
-		float hx = r.z * 0.5f, hy = r.w * 0.5f;
-		if (clipping == UIDrawCall.Clipping.SoftClip)
-		{
-			hx -= clipSoftness.x;
-			hy -= clipSoftness.y;
-		}
-		return new Vector3(ConstrainAxis(min.x, max.x, r.x - hx, r.x + hx, pivot.x), ConstrainAxis(min.y, max.y, r.y - hy, r.y + hy, pivot.y), 0f);
-	}
-
-	static float ConstrainAxis(float min, float max, float view_min, float view_max, float pivot)
-	{
-		if (max - min < view_max - view_min) return Mathf.Lerp(view_min, view_max - (max - min), pivot) - min;
-		if (min > view_min) return view_min - min;
-		if (max < view_max) return view_max - max;
-		return 0f;
+		foreach (UIWidget w in GetComponentsInChildren<UIWidget>(true)) w.ParentHasChanged();
 	}
 }

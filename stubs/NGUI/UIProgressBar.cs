@@ -16,7 +16,6 @@ public class UIProgressBar : MonoBehaviour
 
 	protected Transform mThumb;
 	protected UIWidget mFG;
-	protected UIWidget mBG;
 	protected float mValue = 1f;
 
 	public FillDirection fillDirection = FillDirection.LeftToRight;
@@ -25,9 +24,8 @@ public class UIProgressBar : MonoBehaviour
 
 	public Transform thumb { get { return mThumb; } set { mThumb = value; } }
 	public UIWidget foregroundWidget { get { return mFG; } set { mFG = value; } }
-	public UIWidget backgroundWidget { get { return mBG; } set { mBG = value; } }
 	public bool isHorizontal { get { return fillDirection == FillDirection.LeftToRight || fillDirection == FillDirection.RightToLeft; } }
-	public bool isInverted { get { return fillDirection == FillDirection.RightToLeft || fillDirection == FillDirection.TopToBottom; } }
+	protected bool isInverted { get { return fillDirection == FillDirection.RightToLeft || fillDirection == FillDirection.TopToBottom; } }
 
 	public float value
 	{
@@ -42,15 +40,14 @@ public class UIProgressBar : MonoBehaviour
 		}
 	}
 
-	/// Shows the value: a filled foreground takes it as its fill amount, and the thumb goes to the value's point of the bar.
-	public void ForceUpdate()
+	/// Shows the value: a filled foreground takes it as its fill amount, and the thumb goes to the value's point along it.
+	protected void ForceUpdate()
 	{
 		float v = isInverted ? 1f - mValue : mValue;
 		UIBasicSprite fg = mFG as UIBasicSprite;
 		if (fg != null && fg.type == UIBasicSprite.Type.Filled) fg.fillAmount = mValue;
-		UIWidget bar = mBG != null ? mBG : mFG;
-		if (mThumb == null || bar == null) return;
-		Vector3[] c = bar.worldCorners;
+		if (mThumb == null || mFG == null) return;
+		Vector3[] c = mFG.worldCorners;
 		SetThumbPosition(isHorizontal
 			? Vector3.Lerp(Vector3.Lerp(c[0], c[1], 0.5f), Vector3.Lerp(c[3], c[2], 0.5f), v)
 			: Vector3.Lerp(Vector3.Lerp(c[0], c[3], 0.5f), Vector3.Lerp(c[1], c[2], 0.5f), v));

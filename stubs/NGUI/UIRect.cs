@@ -7,8 +7,7 @@ public abstract class UIRect : MonoBehaviour
 	public class AnchorPoint
 	{
 		public Transform target;	//!< followed transform, null when the edge is free
-		public float relative = 0f;	//!< 0..1 point of the target's side
-		public int absolute = 0;	//!< pixel offset from that point
+		public int absolute = 0;	//!< pixel offset from the target's side
 	}
 
 	public AnchorPoint leftAnchor = new AnchorPoint();
@@ -19,13 +18,23 @@ public abstract class UIRect : MonoBehaviour
 	protected Transform mTrans;	//!< this object's transform, cached on Awake
 
 	public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
-	public GameObject cachedGameObject { get { return gameObject; } }
 
 	public abstract float alpha { get; set; }
 
+	/// Anchors all four edges to t, keeping their offsets.
+	public void SetAnchor(Transform t)
+	{
+		leftAnchor.target = t;
+		rightAnchor.target = t;
+		bottomAnchor.target = t;
+		topAnchor.target = t;
+	}
+
+	/// Anchors are plain state here: nothing is cached from their targets, so nothing needs refreshing.
+	public void ResetAnchors() { }
+
 	protected virtual void Awake() { mTrans = transform; }
 	protected virtual void OnEnable() { }
-	protected virtual void OnDisable() { }
 	/// Anchors are plain state, so a frame only refreshes the cached transform.
 	protected void Update() { if (mTrans == null) mTrans = transform; }
 }

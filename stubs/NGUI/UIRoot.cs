@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-	public int manualHeight = 1136;	//!< the UI's design height (the game's comments measure against a 1136 high screen)
+	int mManualHeight = 1136;	//!< the UI's design height (the game's comments measure against a 1136 high screen)
 
-	public int activeHeight { get { return manualHeight; } }
+	public int activeHeight { get { return mManualHeight; } }
 }

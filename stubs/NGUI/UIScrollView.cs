@@ -8,23 +8,12 @@ public class UIScrollView : MonoBehaviour
 		Horizontal,
 		Vertical,
 		Unrestricted,
-		Custom,
-	}
-
-	public enum DragEffect
-	{
-		None,
-		Momentum,
-		MomentumAndSpring,
 	}
 
 	public delegate void OnDragNotification();
 
 	public Movement movement = Movement.Horizontal;
-	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
 	public bool restrictWithinPanel = true;
-	public float dampenStrength = 9f;	//!< how fast momentum dies
-	public Vector2 customMovement = new Vector2(1f, 0f);
 	public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 	public UIProgressBar horizontalScrollBar;
 	public UIProgressBar verticalScrollBar;
@@ -64,14 +53,14 @@ public class UIScrollView : MonoBehaviour
 			{
 				mCalculatedBounds = true;
 				mTrans = transform;
-				mBounds = NGUIMath.CalculateRelativeWidgetBounds(mTrans, mTrans);
+				mBounds = NGUIMath.CalculateRelativeWidgetBounds(mTrans);
 			}
 			return mBounds;
 		}
 	}
 
-	public bool canMoveHorizontally { get { return movement == Movement.Horizontal || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.x != 0f); } }
-	public bool canMoveVertically { get { return movement == Movement.Vertical || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.y != 0f); } }
+	internal bool canMoveHorizontally { get { return movement != Movement.Vertical; } }
+	internal bool canMoveVertically { get { return movement != Movement.Horizontal; } }
 
 	/// The content is wider than the panel's view.
 	public virtual bool shouldMoveHorizontally
@@ -110,7 +99,7 @@ public class UIScrollView : MonoBehaviour
 	public void InvalidateBounds() { mCalculatedBounds = false; }
 
 	/// Moves the content by relative while the clip region stays in place on screen.
-	public virtual void MoveRelative(Vector3 relative)
+	public void MoveRelative(Vector3 relative)
 	{
 		if (mTrans == null) mTrans = transform;
 		mTrans.localPosition += relative;
@@ -148,8 +137,9 @@ public class UIScrollView : MonoBehaviour
 		mCalculatedBounds = false;
 	}
 
-	/// Brings content that has left the view back inside it (a smaller content goes to its pivot side); tells whether it moved.
-	public bool RestrictWithinBounds(bool instant)
+	/// Brings content that has left the view back inside it (a smaller content goes to its pivot side),
+	/// springing there.
+	void RestrictWithinBounds()
 	{
 		Bounds b = bounds;
 		Vector2 vmin, vmax;
@@ -158,11 +148,9 @@ public class UIScrollView : MonoBehaviour
 		Vector3 offset = Vector3.zero;
 		if (canMoveHorizontally) offset.x = Constrain(b.min.x, b.max.x, vmin.x, vmax.x, pv.x);
 		if (canMoveVertically) offset.y = Constrain(b.min.y, b.max.y, vmin.y, vmax.y, pv.y);
-		if (offset.sqrMagnitude < 0.01f) return false;
+		if (offset.sqrMagnitude < 0.01f) return;
 		currentMomentum = Vector3.zero;
-		if (instant || dragEffect != DragEffect.MomentumAndSpring) MoveRelative(offset);
-		else SpringPanel.Begin(gameObject, mTrans.localPosition + offset, 13f);
-		return true;
+		SpringPanel.Begin(gameObject, mTrans.localPosition + offset, 13f);
 	}
 
 	static float Constrain(float min, float max, float view_min, float view_max, float pivot)
@@ -174,7 +162,7 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	/// Places the content by 0..1 amounts: x 0 shows its left end, y 0 its top.
-	public void SetDragAmount(float x, float y)
+	void SetDragAmount(float x, float y)
 	{
 		Bounds b = bounds;
 		Vector2 vmin, vmax;
@@ -231,7 +219,7 @@ public class UIScrollView : MonoBehaviour
 		mDragStarted = false;
 		if (was_dragging && onDragFinished != null) onDragFinished();
 		if (centerOnChild != null) centerOnChild.Recenter();
-		else if (restrictWithinPanel && panel.clipping != UIDrawCall.Clipping.None) RestrictWithinBounds(dragEffect == DragEffect.None);
+		else if (restrictWithinPanel && panel.clipping != UIDrawCall.Clipping.None) RestrictWithinBounds();
 	}
 
 	/// The pressed touch has moved by UICamera.currentTouch.delta.
@@ -246,7 +234,7 @@ public class UIScrollView : MonoBehaviour
 		Vector2 d = UICamera.currentTouch.delta;
 		Vector3 offset = new Vector3(canMoveHorizontally ? d.x : 0f, canMoveVertically ? d.y : 0f, 0f);
 		MoveRelative(offset);
-		if (dragEffect != DragEffect.None) currentMomentum = Vector3.Lerp(currentMomentum, offset / Mathf.Max(Time.unscaledDeltaTime, 0.001f), 0.5f);
+		currentMomentum = Vector3.Lerp(currentMomentum, offset / Mathf.Max(Time.unscaledDeltaTime, 0.001f), 0.5f);
 	}
 
 	void LateUpdate()
@@ -256,9 +244,9 @@ public class UIScrollView : MonoBehaviour
 		{
 			float delta = Time.unscaledDeltaTime;
 			MoveRelative(currentMomentum * delta);
-			currentMomentum *= (float)System.Math.Exp(-dampenStrength * delta);
+			currentMomentum *= (float)System.Math.Exp(-9f * delta);
 			if (currentMomentum.sqrMagnitude <= 1f && restrictWithinPanel && panel.clipping != UIDrawCall.Clipping.None)
-				RestrictWithinBounds(false);
+				RestrictWithinBounds();
 			return;
 		}
 		currentMomentum = Vector3.zero;

@@ -6,9 +6,8 @@ public class UISlider : UIProgressBar
 	/// A drag along the bar moves the value by the dragged part of the bar's length.
 	void OnDrag(Vector2 delta)
 	{
-		UIWidget bar = mBG != null ? mBG : mFG;
-		if (!enabled || bar == null) return;
-		float d = isHorizontal ? delta.x / bar.width : delta.y / bar.height;
+		if (!enabled || mFG == null) return;
+		float d = isHorizontal ? delta.x / mFG.width : delta.y / mFG.height;
 		value += isInverted ? -d : d;
 	}
 

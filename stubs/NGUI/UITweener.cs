@@ -31,9 +31,6 @@ public abstract class UITweener : MonoBehaviour
 	float mStartTime = -1f;	//!< time the current play begins (after its delay), -1 until a frame has seen it
 	readonly List<Action> mOnFinished = new List<Action>();
 
-	/// Position along the tween, 0 at the start and 1 at the end.
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); Sample(mFactor, false); } }
-
 	/// Adds a callback run each time the tween reaches its end (a callback already held is not added twice).
 	public void AddOnFinished(Action callback)
 	{
@@ -48,14 +45,6 @@ public abstract class UITweener : MonoBehaviour
 		mDirection = forward ? 1f : -1f;
 		mStartTime = -1f;
 		enabled = true;
-	}
-
-	/// Puts the tween back at the end it starts from in its current direction.
-	public void ResetToBeginning()
-	{
-		mStartTime = -1f;
-		mFactor = mDirection < 0f ? 1f : 0f;
-		Sample(mFactor, false);
 	}
 
 	void Update()

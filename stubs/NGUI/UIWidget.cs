@@ -31,40 +31,21 @@ public class UIWidget : UIRect
 	protected UIPanel mPanel;	//!< panel that holds the widget, found on first use
 
 	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
-	public float aspectRatio = 1f;	//!< width / height kept when keepAspectRatio is not Free
 
 	public virtual Color color { get { return mColor; } set { mColor = value; } }
 	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
-	public Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(mPivot); } }
 
-	public int width
-	{
-		get { return mWidth; }
-		set
-		{
-			mWidth = Mathf.Max(value, 2);
-			if (keepAspectRatio == AspectRatioSource.BasedOnWidth) mHeight = Mathf.RoundToInt(mWidth / aspectRatio);
-		}
-	}
-
-	public int height
-	{
-		get { return mHeight; }
-		set
-		{
-			mHeight = Mathf.Max(value, 2);
-			if (keepAspectRatio == AspectRatioSource.BasedOnHeight) mWidth = Mathf.RoundToInt(mHeight * aspectRatio);
-		}
-	}
+	public int width { get { return mWidth; } set { mWidth = value; } }
+	public int height { get { return mHeight; } set { mHeight = value; } }
 
 	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
 	public void SetDimensions(int w, int h)
 	{
-		mWidth = Mathf.Max(w, 2);
-		mHeight = Mathf.Max(h, 2);
+		mWidth = w;
+		mHeight = h;
 	}
 
 	public virtual Texture mainTexture { get { return null; } set { } }
@@ -82,11 +63,11 @@ public class UIWidget : UIRect
 	public void ParentHasChanged() { mPanel = null; }
 
 	/// Corners in the widget's own space, bottom-left first, clockwise.
-	public Vector3[] localCorners
+	Vector3[] localCorners
 	{
 		get
 		{
-			Vector2 po = pivotOffset;
+			Vector2 po = NGUIMath.GetPivotOffset(mPivot);
 			float x0 = -po.x * mWidth, y0 = -po.y * mHeight;
 			float x1 = x0 + mWidth, y1 = y0 + mHeight;
 			return new Vector3[] { new Vector3(x0, y0), new Vector3(x0, y1), new Vector3(x1, y1), new Vector3(x1, y0) };

@@ -41,7 +41,7 @@ public class UIWrapContent : MonoBehaviour
 	}
 
 	/// Takes the children in the order of the scroll direction and lines them up from index 0.
-	public void SortBasedOnScrollMovement()
+	protected void SortBasedOnScrollMovement()
 	{
 		if (!CacheScrollView()) return;
 		mChildren.Clear();

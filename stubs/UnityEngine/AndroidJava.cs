@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public partial class AndroidJavaObject : IDisposable
 	{
 		public AndroidJavaObject(string class_name, params object[] args) { }
 
@@ -15,7 +15,7 @@ namespace UnityEngine
 		public void Dispose() { }
 	}
 
-	public class AndroidJavaClass : AndroidJavaObject
+	public partial class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass(string class_name) : base(class_name) { }
 	}

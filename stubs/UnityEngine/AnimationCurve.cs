@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	[Serializable]
-	public struct Keyframe
+	public partial struct Keyframe
 	{
 		public float time;
 		public float value;
@@ -17,7 +17,7 @@ namespace UnityEngine
 	}
 
 	[Serializable]
-	public class AnimationCurve
+	public partial class AnimationCurve
 	{
 		List<Keyframe> keys_ = new List<Keyframe>();
 

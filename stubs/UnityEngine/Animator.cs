@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Animator : Behaviour
+	public partial class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters_ = new Dictionary<string, object>();
 		readonly Dictionary<int, AnimatorStateInfo> states_ = new Dictionary<int, AnimatorStateInfo>();
@@ -52,7 +52,7 @@ namespace UnityEngine
 	}
 
 	// The clips behind a state are assets that are not here, so a state's length is 0 and it has finished as soon as it starts.
-	public struct AnimatorStateInfo
+	public partial struct AnimatorStateInfo
 	{
 		readonly int short_name_hash_;
 		readonly int full_path_hash_;
@@ -65,7 +65,7 @@ namespace UnityEngine
 		public bool IsName(string name) { int h = Animator.StringToHash(name); return h == short_name_hash_ || h == full_path_hash_; }
 	}
 
-	public class RuntimeAnimatorController : Object
+	public partial class RuntimeAnimatorController : Object
 	{
 	}
 

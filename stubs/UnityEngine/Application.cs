@@ -30,28 +30,17 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return Dir(Path.Combine(Root, "persistent")); } }
 		public static string temporaryCachePath { get { return Dir(Path.Combine(Root, "cache")); } }
 		public static string dataPath { get { return Dir(Path.Combine(Root, "data")); } }
-		public static string streamingAssetsPath { get { return Dir(Path.Combine(dataPath, "StreamingAssets")); } }
 
-		public static RuntimePlatform platform { get { return (RuntimePlatform)13; } }	// LinuxPlayer
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isFocused { get { return true; } }
 		public static string version { get { return "1.0"; } }
-		public static string unityVersion { get { return "5.6.0f1"; } }
-		public static string productName { get { return "Game"; } }
-		public static string identifier { get { return "game"; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static NetworkReachability internetReachability { get { return (NetworkReachability)2; } }	// ReachableViaLocalAreaNetwork
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
 		/// No licence is held here, so the engine's Pro licence check answers no.
 		public static bool HasProLicense() { return false; }
 
 		public static void OpenURL(string url) { }
 		public static void CaptureScreenshot(string filename) { }
-		public static void CaptureScreenshot(string filename, int superSize) { }
 
 		public static void Quit()
 		{
@@ -62,12 +51,5 @@ namespace UnityEngine
 		}
 
 		internal static void Reset() { root_ = null; }
-	}
-
-	public enum SystemLanguage
-	{
-		English = 10,
-		Japanese = 22,
-		Unknown = 42,
 	}
 }

@@ -9,20 +9,16 @@ namespace UnityEngine
 	{
 		readonly Dictionary<(string, Type), Object> assets_ = new Dictionary<(string, Type), Object>();
 
-		public Object mainAsset { get { return LoadAsset(name, typeof(GameObject)); } }
-
-		public Object LoadAsset(string name) { return LoadAsset(name, typeof(GameObject)); }
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-		public Object LoadAsset(string name, Type type)
+		Object LoadAsset(string name, Type type)
 		{
 			var key = (name, type);
 			if (!assets_.TryGetValue(key, out var asset) || !asset)
 				assets_[key] = asset = Resources.Placeholder(type, name.Substring(name.LastIndexOf('/') + 1));
 			return asset;
 		}
-		public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(GameObject)); }
 		public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
-		public AssetBundleRequest LoadAssetAsync(string name, Type type)
+		AssetBundleRequest LoadAssetAsync(string name, Type type)
 		{
 			var req = new AssetBundleRequest { asset_ = LoadAsset(name, type) };
 			req.Complete();
@@ -31,9 +27,7 @@ namespace UnityEngine
 		public void Unload(bool unload_all_loaded_objects) { destroyed_ = true; }
 
 		public static AssetBundle LoadFromFile(string path) { return new AssetBundle { name = path }; }
-		public static AssetBundle LoadFromMemory(byte[] binary) { return new AssetBundle(); }
 		public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return AssetBundleCreateRequest.Done(LoadFromFile(path)); }
-		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return AssetBundleCreateRequest.Done(LoadFromMemory(binary)); }
 	}
 
 	public class AssetBundleRequest : AsyncOperation

@@ -3,6 +3,7 @@ using System;
 
 namespace UnityEngine
 {
+	/// A field that the engine keeps (and Instantiate copies) though it is not public.
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute
 	{
@@ -13,27 +14,18 @@ namespace UnityEngine
 	{
 	}
 
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class DisallowMultipleComponent : Attribute
-	{
-	}
-
+	/// AddComponent adds the named component first when the object lacks it.
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
+		public readonly Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
 		public AddComponentMenu(string menuName) { }
-		public AddComponentMenu(string menuName, int order) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -42,25 +34,5 @@ namespace UnityEngine
 		public string menuName { get; set; }
 		public string fileName { get; set; }
 		public int order { get; set; }
-	}
-
-	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-	public sealed class ContextMenu : Attribute
-	{
-		public ContextMenu(string itemName) { }
-		public ContextMenu(string itemName, bool isValidateFunction) { }
-	}
-
-	public enum RuntimeInitializeLoadType
-	{
-		AfterSceneLoad = 0,
-		BeforeSceneLoad = 1,
-	}
-
-	[AttributeUsage(AttributeTargets.Method)]
-	public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
-	{
-		public RuntimeInitializeOnLoadMethodAttribute() { }
-		public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { }
 	}
 }

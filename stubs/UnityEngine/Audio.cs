@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class AudioSource : Behaviour
+	public partial class AudioSource : Behaviour
 	{
 		bool playing_;
 		float started_at_;
@@ -27,7 +27,7 @@ namespace UnityEngine
 	}
 
 	// A clip's sound data is an asset that is not here: its length is 0 and it counts as loaded.
-	public class AudioClip : Object
+	public partial class AudioClip : Object
 	{
 		public float length { get { return 0f; } }
 		public AudioDataLoadState loadState { get { return AudioDataLoadState.Loaded; } }

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class Camera : Behaviour
+	public partial class Camera : Behaviour
 	{
 		public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;

@@ -3,12 +3,12 @@ using System;
 
 namespace UnityEngine
 {
-	public class Collider : Component
+	public partial class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
 	}
 
-	public class BoxCollider : Collider
+	public partial class BoxCollider : Collider
 	{
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
 	[Serializable]
-	public struct Color : IEquatable<Color>
+	public partial struct Color : IEquatable<Color>
 	{
 		public float r;
 		public float g;
@@ -19,16 +19,8 @@ namespace UnityEngine
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
 
 		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
 		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
@@ -46,7 +38,7 @@ namespace UnityEngine
 	}
 
 	[Serializable]
-	public struct Color32
+	public partial struct Color32
 	{
 		public byte r;
 		public byte g;

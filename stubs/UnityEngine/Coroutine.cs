@@ -112,10 +112,6 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -138,29 +134,12 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return predicate_(); } }
 	}
 
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float until_;
-		public WaitForSecondsRealtime(float time) { until_ = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < until_; } }
-	}
-
 	/// An operation that ends later (a scene load, a resource load); a coroutine may wait for it.
 	public partial class AsyncOperation : YieldInstruction
 	{
-		internal bool is_done_;
-		internal float progress_;
+		bool is_done_;
 		public bool isDone { get { return is_done_; } }
-		public float progress { get { return is_done_ ? 1f : progress_; } }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
-		public event Action<AsyncOperation> completed;
-		internal void Complete()
-		{
-			if (is_done_) return;
-			is_done_ = true;
-			progress_ = 1f;
-			completed?.Invoke(this);
-		}
+		public float progress { get { return is_done_ ? 1f : 0f; } }
+		internal void Complete() { is_done_ = true; }
 	}
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -16,17 +15,7 @@ namespace UnityEngine
 		static readonly List<Transform> roots_ = new List<Transform>();
 		static readonly List<MonoBehaviour> behaviours_ = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines_ = new List<Coroutine>();
-		static readonly List<KeyValuePair<Object, float>> destroys_ = new List<KeyValuePair<Object, float>>();
-		static readonly List<Invocation> invokes_ = new List<Invocation>();
-		internal static readonly List<Action> end_of_frame_ = new List<Action>();
-
-		class Invocation
-		{
-			public MonoBehaviour target;
-			public string method;
-			public float at;
-			public float repeat;
-		}
+		static readonly List<Object> destroys_ = new List<Object>();
 
 		/// True once Application.Quit has been called.
 		public static bool quitRequested { get; internal set; }
@@ -46,12 +35,10 @@ namespace UnityEngine
 			var live = LiveBehaviours();
 			foreach (var mb in live) if (mb.live_ && mb.started_) CallBack(mb, "FixedUpdate");
 			foreach (var mb in live) if (mb.live_ && mb.started_) CallBack(mb, "Update");
-			RunInvokes();
 			foreach (var co in coroutines_.ToArray()) if (co.Ready(false)) co.Advance();
 			foreach (var mb in LiveBehaviours()) if (mb.live_ && mb.started_) CallBack(mb, "LateUpdate");
 			foreach (var co in coroutines_.ToArray()) if (co.Ready(true)) co.Advance();
 			coroutines_.RemoveAll(c => c.done_);
-			foreach (var a in end_of_frame_.ToArray()) a();
 			RunDestroys();
 			SceneManagement.SceneManager.RunPendingLoads();
 		}
@@ -80,8 +67,6 @@ namespace UnityEngine
 			behaviours_.Clear();
 			coroutines_.Clear();
 			destroys_.Clear();
-			invokes_.Clear();
-			end_of_frame_.Clear();
 			quitRequested = false;
 			Time.Reset();
 			Application.Reset();
@@ -92,7 +77,6 @@ namespace UnityEngine
 		}
 
 		// ---- objects
-		internal static void Register(GameObject go) { roots_.Add(go.transform); }
 		internal static void AddRoot(GameObject go) { roots_.Add(go.transform); }
 		internal static void RemoveRoot(GameObject go) { roots_.Remove(go.transform); }
 		internal static List<Transform> Roots() { return roots_; }
@@ -130,8 +114,7 @@ namespace UnityEngine
 			}
 			if (!copying)
 				foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-					foreach (var rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-						if (rt != null && go.GetComponent(rt) == null) AddComponent(go, rt, chain, false);
+					if (go.GetComponent(req.m_Type0) == null) AddComponent(go, req.m_Type0, chain, false);
 			Component c;
 			try { c = (Component)Activator.CreateInstance(type, true); }
 			catch (TargetInvocationException e)
@@ -141,12 +124,13 @@ namespace UnityEngine
 			}
 			c.game_object_ = go;
 			go.components_.Add(c);
-			if (chain != null) Serialized.Fill(c, chain);
+			var placeholders = chain != null ? Serialized.Fill(c, chain) : null;
 			if (c is MonoBehaviour mb)
 			{
 				behaviours_.Add(mb);
 				if (go.activeInHierarchy) Activate(mb);
 			}
+			if (placeholders != null) foreach (var p in placeholders) p.SetActive(true);
 			return c;
 		}
 
@@ -196,16 +180,13 @@ namespace UnityEngine
 		}
 
 		// ---- destroying
-		internal static void QueueDestroy(Object obj, float delay)
-		{
-			destroys_.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
-		}
+		internal static void QueueDestroy(Object obj) { destroys_.Add(obj); }
 
 		static void RunDestroys()
 		{
-			var due = destroys_.Where(d => d.Value <= Time.time).ToList();
-			destroys_.RemoveAll(d => d.Value <= Time.time);
-			foreach (var d in due) DestroyNow(d.Key);
+			var due = destroys_.ToArray();
+			destroys_.Clear();
+			foreach (var obj in due) DestroyNow(obj);
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -243,7 +224,6 @@ namespace UnityEngine
 			if (c is MonoBehaviour mb)
 			{
 				Deactivate(mb, true);
-				CancelInvoke(mb, null);
 				if (mb.awoken_) CallBack(mb, "OnDestroy");
 				behaviours_.Remove(mb);
 			}
@@ -319,33 +299,6 @@ namespace UnityEngine
 			return got;
 		}
 
-		// ---- Invoke
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
-		{
-			invokes_.Add(new Invocation { target = mb, method = method, at = Time.time + time, repeat = repeat });
-		}
-		internal static void CancelInvoke(MonoBehaviour mb, string method)
-		{
-			invokes_.RemoveAll(i => i.target == (object)mb && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour mb, string method)
-		{
-			return invokes_.Any(i => i.target == (object)mb && (method == null || i.method == method));
-		}
-		static void RunInvokes()
-		{
-			foreach (var i in invokes_.ToArray())
-			{
-				if (i.at > Time.time || !invokes_.Contains(i)) continue;
-				if (i.repeat > 0f) i.at += i.repeat;
-				else invokes_.Remove(i);
-				if (i.target.destroyed_) { invokes_.Remove(i); continue; }
-				var m = FindMethod(i.target.GetType(), i.method, null);
-				if (m != null) Call(i.target, m, null);
-				else Debug.LogError("Trying to Invoke method: " + i.target.GetType().Name + "." + i.method + " couldn't be called.");
-			}
-		}
-
 		// ---- application messages
 		internal static void SendToAll(string name, object value)
 		{
@@ -356,7 +309,5 @@ namespace UnityEngine
 				if (m != null) Call(mb, m, value);
 			}
 		}
-
-		internal static IEnumerable<MonoBehaviour> Behaviours() { return behaviours_; }
 	}
 }

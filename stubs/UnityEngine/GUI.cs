@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public static class GUI
+	public static partial class GUI
 	{
 		public static Color backgroundColor { get; set; } = Color.white;
 
@@ -13,12 +13,12 @@ namespace UnityEngine
 		public static void Label(Rect position, string text, GUIStyle style) { }
 	}
 
-	public class GUIStyle
+	public partial class GUIStyle
 	{
 		public GUIStyleState normal { get; set; } = new GUIStyleState();
 	}
 
-	public class GUIStyleState
+	public partial class GUIStyleState
 	{
 		public Texture2D background { get; set; }
 		public Color textColor { get; set; }

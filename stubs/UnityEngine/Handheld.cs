@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public static class Handheld
+	public static partial class Handheld
 	{
 		public static bool PlayFullScreenMovie(string path, Color background, FullScreenMovieControlMode mode) { return false; }
 	}

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public static class Input
+	public static partial class Input
 	{
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
@@ -11,7 +11,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return false; }
 	}
 
-	public struct Touch
+	public partial struct Touch
 	{
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }

@@ -3,19 +3,19 @@ using System;
 
 namespace UnityEngine
 {
-	public abstract class PropertyAttribute : Attribute
+	public abstract partial class PropertyAttribute : Attribute
 	{
 	}
 
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-	public class HeaderAttribute : PropertyAttribute
+	public partial class HeaderAttribute : PropertyAttribute
 	{
 		public readonly string header;
 		public HeaderAttribute(string header) { this.header = header; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Class | AttributeTargets.Struct, Inherited = true, AllowMultiple = true)]
-	public class SpaceAttribute : PropertyAttribute
+	public partial class SpaceAttribute : PropertyAttribute
 	{
 		public readonly float height;
 		public SpaceAttribute() { height = 8f; }
@@ -23,7 +23,7 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-	public class RangeAttribute : PropertyAttribute
+	public partial class RangeAttribute : PropertyAttribute
 	{
 		public readonly float min;
 		public readonly float max;
@@ -31,19 +31,19 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-	public class TooltipAttribute : PropertyAttribute
+	public partial class TooltipAttribute : PropertyAttribute
 	{
 		public readonly string tooltip;
 		public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-	public class TextAreaAttribute : PropertyAttribute
+	public partial class TextAreaAttribute : PropertyAttribute
 	{
 	}
 
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-	public class HideInInspector : Attribute
+	public partial class HideInInspector : Attribute
 	{
 	}
 }
@@ -51,7 +51,7 @@ namespace UnityEngine
 namespace UnityEngine.Serialization
 {
 	[AttributeUsage(AttributeTargets.Field, Inherited = false, AllowMultiple = true)]
-	public class FormerlySerializedAsAttribute : Attribute
+	public partial class FormerlySerializedAsAttribute : Attribute
 	{
 		public string oldName { get; }
 		public FormerlySerializedAsAttribute(string old_name) { oldName = old_name; }

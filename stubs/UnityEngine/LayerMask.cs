@@ -1,15 +1,13 @@
-// Stand-in for the Unity engine: UnityEngine.LayerMask, a bit set of layers, and the table of layer names.
+// Stand-in for the Unity engine: UnityEngine.LayerMask, a set of layers, and the table of layer names.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	[Serializable]
-	public struct LayerMask
+	public partial struct LayerMask
 	{
-		int mask_;
-
-		public int value { get { return mask_; } set { mask_ = value; } }
+		int mask_;	//!< one bit a layer
 
 		public static implicit operator int(LayerMask mask) { return mask.mask_; }
 		public static implicit operator LayerMask(int mask) { LayerMask m = new LayerMask(); m.mask_ = mask; return m; }
@@ -20,18 +18,14 @@ namespace UnityEngine
 
 		public static int NameToLayer(string layer_name)
 		{
+			if (string.IsNullOrEmpty(layer_name)) return -1;
 			lock (names_) {
 				int i = names_.IndexOf(layer_name);
-				if (i >= 0 && layer_name != "") return i;
-				if (string.IsNullOrEmpty(layer_name) || names_.Count >= 32) return -1;
+				if (i >= 0) return i;
+				if (names_.Count >= 32) return -1;
 				names_.Add(layer_name);
 				return names_.Count - 1;
 			}
-		}
-
-		public static string LayerToName(int layer)
-		{
-			lock (names_) return layer >= 0 && layer < names_.Count ? names_[layer] : "";
 		}
 	}
 }

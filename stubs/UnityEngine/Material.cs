@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Material : Object
+	public partial class Material : Object
 	{
 		readonly Dictionary<string, object> values_ = new Dictionary<string, object>();
 
@@ -16,7 +16,18 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) { values_[name] = value; }
 	}
 
-	public class Shader : Object
+	// The shaders are engine assets that are not here: one that is asked for by name is a blank one of that name.
+	public partial class Shader : Object
 	{
+		static readonly Dictionary<string, Shader> found_ = new Dictionary<string, Shader>();
+
+		public static Shader Find(string name)
+		{
+			lock (found_) {
+				Shader shader;
+				if (!found_.TryGetValue(name, out shader)) found_[name] = shader = new Shader { name = name };
+				return shader;
+			}
+		}
 	}
 }

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class Mesh : Object
+	public partial class Mesh : Object
 	{
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public int[] triangles { get; set; } = new int[0];

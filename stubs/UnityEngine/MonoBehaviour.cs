@@ -13,13 +13,8 @@ namespace UnityEngine
 		internal bool live_;		//!< OnEnable has run and OnDisable not since
 		internal readonly List<Coroutine> coroutines_ = new List<Coroutine>();
 
-		public bool useGUILayout { get; set; }
-
-		public static void print(object message) { Debug.Log(message); }
-
 		// ---- coroutines
 		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine, null); }
 		public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
 		public Coroutine StartCoroutine(string method, object value)
 		{
@@ -66,13 +61,5 @@ namespace UnityEngine
 		{
 			foreach (var co in coroutines_.ToArray()) co.Stop();
 		}
-
-		// ---- delayed calls
-		public void Invoke(string method, float time) { EngineLoop.AddInvoke(this, method, time, -1f); }
-		public void InvokeRepeating(string method, float time, float repeat_rate) { EngineLoop.AddInvoke(this, method, time, repeat_rate); }
-		public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
-		public void CancelInvoke(string method) { EngineLoop.CancelInvoke(this, method); }
-		public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
-		public bool IsInvoking(string method) { return EngineLoop.IsInvoking(this, method); }
 	}
 }

@@ -8,14 +8,7 @@ namespace UnityEngine
 	public enum HideFlags
 	{
 		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32,
 		DontSave = 52,
-		HideAndDontSave = 61,
 	}
 
 	public partial class Object
@@ -44,18 +37,14 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
-		// ---- destroying
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
+		// ---- destroying (at the end of the frame) and keeping over scene loads
+		public static void Destroy(Object obj)
 		{
 			if (IsNull(obj)) return;
-			if (obj is GameObject || obj is Component) EngineLoop.QueueDestroy(obj, t);
+			if (obj is GameObject || obj is Component) EngineLoop.QueueDestroy(obj);
 			else obj.destroyed_ = true;
 		}
 		public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allow_destroying_assets) { EngineLoop.DestroyNow(obj); }
-		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -63,47 +52,34 @@ namespace UnityEngine
 			if (go != null) go.keep_on_load_ = true;
 		}
 
-		// ---- finding
-		public static Object FindObjectOfType(Type type)
+		// ---- finding among the active objects of the scene
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			var all = FindObjectsOfType(type);
+			var all = FindObjectsOfType<T>();
 			return all.Length > 0 ? all[0] : null;
-		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			var list = new List<Object>();
-			foreach (var go in EngineLoop.AllObjects())
-			{
-				if (!go.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(go)) list.Add(go);
-				foreach (var c in go.components_) if (!c.destroyed_ && type.IsInstanceOfType(c)) list.Add(c);
-			}
-			return list.ToArray();
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			var all = FindObjectsOfType(typeof(T));
-			var result = new T[all.Length];
-			for (int i = 0; i < all.Length; ++i) result[i] = (T)all[i];
-			return result;
+			var list = new List<T>();
+			foreach (var go in EngineLoop.AllObjects())
+			{
+				if (!go.activeInHierarchy) continue;
+				if (go is T g) list.Add(g);
+				foreach (var c in go.components_) if (!c.destroyed_ && c is T t) list.Add(t);
+			}
+			return list.ToArray();
 		}
 
 		// ---- copying
-		public static Object Instantiate(Object original) { return Serialized.Copy(original, null, false); }
-		public static Object Instantiate(Object original, Transform parent) { return Serialized.Copy(original, parent, false); }
-		public static Object Instantiate(Object original, Transform parent, bool world_position_stays) { return Serialized.Copy(original, parent, world_position_stays); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, position, rotation, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+		public static Object Instantiate(Object original) { return Serialized.Copy(original, null, null); }
+		public static Object Instantiate(Object original, Transform parent) { return Serialized.Copy(original, parent, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			var copy = Serialized.Copy(original, parent, false, t => { t.position = position; t.rotation = rotation; });
-			return copy;
+			return Serialized.Copy(original, null, t => { t.position = position; t.rotation = rotation; });
 		}
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool world_position_stays) where T : Object { return (T)Instantiate((Object)original, parent, world_position_stays); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
 		/// A copy of an object that is no GameObject or Component (a material, a texture, a ScriptableObject).
 		internal Object CloneAsset()

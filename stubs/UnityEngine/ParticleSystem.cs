@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class ParticleSystem : Component
+	public partial class ParticleSystem : Component
 	{
 		bool playing_;
 		float started_at_;

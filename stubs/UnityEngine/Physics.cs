@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public static class Physics
+	public static partial class Physics
 	{
 		public static bool Raycast(Ray ray, out RaycastHit hit, float max_distance, int layer_mask)
 		{
@@ -12,7 +12,7 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Ray
+	public partial struct Ray
 	{
 		Vector3 origin_;
 		Vector3 direction_;
@@ -23,7 +23,7 @@ namespace UnityEngine
 		public Vector3 direction { get { return direction_; } }
 	}
 
-	public struct RaycastHit
+	public partial struct RaycastHit
 	{
 		public Collider collider { get { return null; } }
 	}

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, string> values_;	//!< key -> type letter (i, f, s), ':', value
+		static Dictionary<string, string> values_;	//!< key -> type letter (i, s), ':', value
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
@@ -36,33 +36,15 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int default_value)
+		public static int GetInt(string key)
 		{
 			var v = Get(key, 'i');
-			return v == null ? default_value : int.Parse(v, CultureInfo.InvariantCulture);
+			return v == null ? 0 : int.Parse(v, CultureInfo.InvariantCulture);
 		}
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float default_value)
-		{
-			var v = Get(key, 'f');
-			return v == null ? default_value : float.Parse(v, CultureInfo.InvariantCulture);
-		}
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string default_value) { return Get(key, 's') ?? default_value; }
 		public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key)) Save();
-		}
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
 		public static void Save()
 		{
 			if (values_ == null) return;

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public static class QualitySettings
+	public static partial class QualitySettings
 	{
 		static int level_;
 

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
 	[Serializable]
-	public struct Quaternion : IEquatable<Quaternion>
+	public partial struct Quaternion : IEquatable<Quaternion>
 	{
 		public float x;
 		public float y;
@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
 		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
-		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+		static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
 		public static Quaternion Inverse(Quaternion q)
 		{
@@ -44,7 +44,7 @@ namespace UnityEngine
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
 
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
 			Vector3 a = axis.normalized;
 			double h = angle * Mathf.Deg2Rad * 0.5;
@@ -79,7 +79,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float Wrap(float deg)
@@ -123,25 +122,6 @@ namespace UnityEngine
 		{
 			float n = (float)Math.Sqrt(Dot(q, q));
 			return n < 1e-12f ? identity : new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
-		}
-
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float d = Dot(a, b);
-			if (d < 0f) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
-			if (d > 0.9995f) return Lerp(a, b, t);
-			double theta = Math.Acos(d);
-			float sa = (float)(Math.Sin((1 - t) * theta) / Math.Sin(theta));
-			float sb = (float)(Math.Sin(t * theta) / Math.Sin(theta));
-			return Normalize(new Quaternion(a.x * sa + b.x * sb, a.y * sa + b.y * sb, a.z * sa + b.z * sb, a.w * sa + b.w * sb));
 		}
 
 		public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public static class RenderSettings
+	public static partial class RenderSettings
 	{
 		public static bool fog { get; set; }
 		public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class Renderer : Component
+	public partial class Renderer : Component
 	{
 		Material[] materials_ = new Material[0];
 
@@ -22,11 +22,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshRenderer : Renderer
+	public partial class MeshRenderer : Renderer
 	{
 	}
 
-	public class SkinnedMeshRenderer : Renderer
+	public partial class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh { get; set; }
 	}

@@ -12,7 +12,7 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return Load(path, typeof(GameObject)); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load(string path, Type type)
+		static Object Load(string path, Type type)
 		{
 			var key = (path, type);
 			if (!loaded_.TryGetValue(key, out var asset) || !asset)
@@ -21,7 +21,7 @@ namespace UnityEngine
 		}
 		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(GameObject)); }
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-		public static ResourceRequest LoadAsync(string path, Type type)
+		static ResourceRequest LoadAsync(string path, Type type)
 		{
 			var req = new ResourceRequest { asset_ = Load(path, type) };
 			req.Complete();

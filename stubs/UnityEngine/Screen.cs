@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public static class Screen
+	public static partial class Screen
 	{
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
@@ -12,7 +12,7 @@ namespace UnityEngine
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 	}
 
-	public static class SleepTimeout
+	public static partial class SleepTimeout
 	{
 		public const int NeverSleep = -1;
 		public const int SystemSetting = -2;

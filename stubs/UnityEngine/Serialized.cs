@@ -57,7 +57,7 @@ namespace UnityEngine
 		}
 
 		// ---- Instantiate
-		internal static Object Copy(Object original, Transform parent, bool world_stays, Action<Transform> place = null)
+		internal static Object Copy(Object original, Transform parent, Action<Transform> place)
 		{
 			if (original is null || original.destroyed_) throw new ArgumentException("The Object you want to instantiate is null.");
 			var go = original as GameObject ?? (original as Component)?.gameObject;
@@ -71,13 +71,9 @@ namespace UnityEngine
 			var rt = root.transform;
 			if (parent != null)
 			{
-				if (world_stays) rt.SetParent(parent, true);
-				else
-				{
-					EngineLoop.RemoveRoot(root);
-					rt.parent_ = parent;
-					parent.children_.Add(rt);
-				}
+				EngineLoop.RemoveRoot(root);
+				rt.parent_ = parent;
+				parent.children_.Add(rt);
 			}
 			place?.Invoke(rt);
 			root.active_self_ = go.active_self_;
@@ -90,7 +86,6 @@ namespace UnityEngine
 		{
 			var copy = new GameObject(src.name);
 			copy.active_self_ = false;
-			copy.tag = src.tag;
 			copy.layer = src.layer;
 			copy.hideFlags = src.hideFlags;
 			map[src] = copy;
@@ -151,43 +146,66 @@ namespace UnityEngine
 		// ---- placeholders for fields that a scene or prefab would set
 		static readonly Dictionary<Type, List<FieldInfo>> placeholder_fields_ = new Dictionary<Type, List<FieldInfo>>();
 
-		static List<FieldInfo> PlaceholderFields(Type type)
+		/// The serialized fields of the game's own classes in type (and its bases).
+		static List<FieldInfo> SceneFields(Type type)
 		{
 			lock (placeholder_fields_)
 			{
 				if (placeholder_fields_.TryGetValue(type, out var list)) return list;
 				list = new List<FieldInfo>();
 				for (var t = type; t != null && t != typeof(object) && !IsCore(t); t = t.BaseType)
-					foreach (var f in t.GetFields(Fields))
-					{
-						var ft = f.FieldType;
-						if (!IsSerializedField(f) || ft.IsAbstract) continue;
-						if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) list.Add(f);
-					}
+					if (IsGame(t))
+						foreach (var f in t.GetFields(Fields))
+							if (IsSerializedField(f) && CanSerialize(f.FieldType)) list.Add(f);
 				placeholder_fields_[type] = list;
 				return list;
 			}
 		}
 
-		/// Gives each empty serialized Component/GameObject field of c a new child object named after the field,
-		/// carrying that component, filled the same way; a type already on the chain above is left empty.
-		internal static void Fill(Component c, List<Type> chain)
+		/// Sets what a scene would have set in c's empty serialized fields: a list or array is empty, a string blank, a
+		/// serializable class made; a Component or GameObject field gets a new child object named after the field,
+		/// carrying that component, filled the same way (a type already on the chain above is left empty). The new
+		/// children are handed back inactive, so that they wake after c, as a parent before its children.
+		internal static List<GameObject> Fill(Component c, List<Type> chain)
 		{
+			var made = new List<GameObject>();
 			chain.Add(c.GetType());
-			foreach (var f in PlaceholderFields(c.GetType()))
+			foreach (var f in SceneFields(c.GetType()))
 			{
-				if (f.GetValue(c) is Object o && !o.destroyed_) continue;
+				var v = f.GetValue(c);
+				if (v is Object o ? !o.destroyed_ : v != null) continue;
 				var ft = f.FieldType;
-				if (chain.Contains(ft)) continue;
-				var child = new GameObject(f.Name);
-				child.active_self_ = false;
-				child.transform.SetParent(c.transform, false);
-				if (ft == typeof(GameObject)) f.SetValue(c, child);
-				else if (ft == typeof(Transform)) f.SetValue(c, child.transform);
-				else f.SetValue(c, EngineLoop.AddComponent(child, ft, chain, false));
-				child.SetActive(true);
+				if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
+				{
+					if (ft.IsAbstract || chain.Contains(ft)) continue;
+					var child = new GameObject(f.Name);
+					child.active_self_ = false;
+					child.transform.SetParent(c.transform, false);
+					if (ft == typeof(GameObject)) f.SetValue(c, child);
+					else if (ft == typeof(Transform)) f.SetValue(c, child.transform);
+					else f.SetValue(c, EngineLoop.AddComponent(child, ft, chain, false));
+					made.Add(child);
+				}
+				else if (!typeof(Object).IsAssignableFrom(ft)) f.SetValue(c, Blank(ft, 0));
 			}
 			chain.RemoveAt(chain.Count - 1);
+			return made;
+		}
+
+		/// The value that the engine gives an empty serialized field of type t.
+		static object Blank(Type t, int depth)
+		{
+			if (t == typeof(string)) return "";
+			if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+			if (t.IsValueType || depth > 7) return null;
+			object v;
+			try { v = Activator.CreateInstance(t, true); }
+			catch (Exception) { return null; }
+			if (!(v is IList))
+				foreach (var f in CopiedFields(t))
+					if (f.GetValue(v) == null && !typeof(Object).IsAssignableFrom(f.FieldType) && CanSerialize(f.FieldType))
+						f.SetValue(v, Blank(f.FieldType, depth + 1));
+			return v;
 		}
 	}
 }

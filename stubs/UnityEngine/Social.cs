@@ -4,7 +4,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-	public static class Social
+	public static partial class Social
 	{
 		static readonly LocalUser local_user_ = new LocalUser();
 

@@ -4,7 +4,7 @@ using System.Diagnostics;
 
 namespace UnityEngine
 {
-	public static class StackTraceUtility
+	public static partial class StackTraceUtility
 	{
 		public static string ExtractStackTrace() { return new StackTrace(1, true).ToString(); }
 		public static string ExtractStringFromException(object exception) { return exception == null ? "" : exception.ToString(); }

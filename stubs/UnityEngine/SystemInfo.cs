@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
-	public static class SystemInfo
+	public static partial class SystemInfo
 	{
 		public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
 		public static string deviceModel { get { return RuntimeInformation.OSArchitecture + " desktop"; } }

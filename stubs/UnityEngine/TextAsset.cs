@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class TextAsset : Object
+	public partial class TextAsset : Object
 	{
 		public TextAsset() : this("") { }
 		public TextAsset(string text) { this.text = text; }

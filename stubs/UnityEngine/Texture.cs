@@ -5,13 +5,13 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-	public class Texture : Object
+	public partial class Texture : Object
 	{
 		public int width { get; protected set; }
 		public int height { get; protected set; }
 	}
 
-	public class Texture2D : Texture
+	public partial class Texture2D : Texture
 	{
 		byte[] png_;	//!< the PNG this texture was loaded from, while it is unchanged
 
@@ -99,12 +99,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class RenderTexture : Texture
+	public partial class RenderTexture : Texture
 	{
 	}
 
 	// a desktop here has no camera: no devices, and playing shows nothing
-	public class WebCamTexture : Texture
+	public partial class WebCamTexture : Texture
 	{
 		public WebCamTexture(int requested_width, int requested_height) { width = requested_width; height = requested_height; }
 
@@ -113,7 +113,7 @@ namespace UnityEngine
 		public void Stop() { }
 	}
 
-	public struct WebCamDevice
+	public partial struct WebCamDevice
 	{
 	}
 

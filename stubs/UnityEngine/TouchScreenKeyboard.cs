@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class TouchScreenKeyboard
+	public partial class TouchScreenKeyboard
 	{
 		TouchScreenKeyboard(string text) { this.text = text; }
 

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
 	[Serializable]
-	public struct Vector4 : IEquatable<Vector4>
+	public partial struct Vector4 : IEquatable<Vector4>
 	{
 		public float x;
 		public float y;

@@ -20,18 +20,12 @@ namespace UnityEngine
 		readonly Task task_;
 		byte[] bytes_ = new byte[0];
 		string error_;
-		Texture2D texture_;
-		AssetBundle asset_bundle_;
 
-		public string url { get; private set; }
-		public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] post_data) : this(url, post_data, null) { }
-		public WWW(string url, byte[] post_data, Dictionary<string, string> headers)
+		WWW(string url, byte[] post_data, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			task_ = Send(url, post_data, headers);
 			lock (pending_) pending_.Add(this);
 		}
@@ -61,11 +55,6 @@ namespace UnityEngine
 				using (var response = await client_.SendAsync(request, cancel_.Token))
 				{
 					bytes_ = await response.Content.ReadAsByteArrayAsync();
-					var answer = new Dictionary<string, string>();
-					foreach (var h in response.Headers) answer[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					foreach (var h in response.Content.Headers) answer[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					answer["STATUS"] = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
-					responseHeaders = answer;
 					if (!response.IsSuccessStatusCode) error_ = (int)response.StatusCode + " " + response.ReasonPhrase;
 				}
 			}
@@ -82,23 +71,16 @@ namespace UnityEngine
 		public bool isDone { get { return task_.IsCompleted; } }
 		public override bool keepWaiting { get { return !isDone; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public float uploadProgress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? error_ : null; } }
-		public byte[] bytes { get { return isDone ? bytes_ : new byte[0]; } }
-		public int bytesDownloaded { get { return bytes.Length; } }
 		public string text
 		{
 			get
 			{
-				var b = bytes;
+				var b = isDone ? bytes_ : new byte[0];
 				int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
 				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}
 		}
-		/// Downloaded images are not decoded: a blank texture of the asked type stands for them.
-		public Texture2D texture { get { return texture_ ?? (texture_ = (Texture2D)Resources.Placeholder(typeof(Texture2D), url)); } }
-		public Texture2D textureNonReadable { get { return texture; } }
-		public AssetBundle assetBundle { get { return asset_bundle_ ?? (asset_bundle_ = new AssetBundle { name = url }); } }
 
 		public void Dispose()
 		{
@@ -106,8 +88,6 @@ namespace UnityEngine
 		}
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
-		public static string EscapeURL(string s, Encoding e) { return WebUtility.UrlEncode(s); }
-		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
 
 		/// Blocks until the requests in flight have their answers (at most 30 s), so that frames, which don't sleep,
 		/// see an answer come in the frame after the request as a quick local server would give it.
@@ -132,56 +112,30 @@ namespace UnityEngine
 		}
 	}
 
-	/// Form fields for a WWW post, sent url-encoded (or multipart when binary data is added).
+	/// Form fields for a WWW post, sent url-encoded.
 	public sealed class WWWForm
 	{
 		readonly List<KeyValuePair<string, string>> fields_ = new List<KeyValuePair<string, string>>();
-		readonly List<(string name, byte[] data, string file, string mime)> files_ = new List<(string, byte[], string, string)>();
-		readonly string boundary_ = "----form" + Guid.NewGuid().ToString("N");
 
 		public void AddField(string field_name, string value) { fields_.Add(new KeyValuePair<string, string>(field_name, value ?? "")); }
-		public void AddField(string field_name, string value, Encoding e) { AddField(field_name, value); }
 		public void AddField(string field_name, int i) { AddField(field_name, i.ToString()); }
-		public void AddBinaryData(string field_name, byte[] contents) { AddBinaryData(field_name, contents, "file.dat", "application/octet-stream"); }
-		public void AddBinaryData(string field_name, byte[] contents, string file_name) { AddBinaryData(field_name, contents, file_name, "application/octet-stream"); }
-		public void AddBinaryData(string field_name, byte[] contents, string file_name, string mime_type) { files_.Add((field_name, contents, file_name, mime_type)); }
 
-		public Dictionary<string, string> headers
+		internal Dictionary<string, string> headers
 		{
-			get
-			{
-				return new Dictionary<string, string> {
-					{ "Content-Type", files_.Count == 0 ? "application/x-www-form-urlencoded" : "multipart/form-data; boundary=" + boundary_ }
-				};
-			}
+			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
 		}
 
-		public byte[] data
+		internal byte[] data
 		{
 			get
 			{
-				if (files_.Count == 0)
-				{
-					var sb = new StringBuilder();
-					foreach (var f in fields_)
-					{
-						if (sb.Length > 0) sb.Append('&');
-						sb.Append(WebUtility.UrlEncode(f.Key)).Append('=').Append(WebUtility.UrlEncode(f.Value));
-					}
-					return Encoding.UTF8.GetBytes(sb.ToString());
-				}
-				var ms = new MemoryStream();
-				void Write(string s) { var b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
+				var sb = new StringBuilder();
 				foreach (var f in fields_)
-					Write("--" + boundary_ + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
-				foreach (var f in files_)
 				{
-					Write("--" + boundary_ + "\r\nContent-Disposition: form-data; name=\"" + f.name + "\"; filename=\"" + f.file + "\"\r\nContent-Type: " + f.mime + "\r\n\r\n");
-					ms.Write(f.data, 0, f.data.Length);
-					Write("\r\n");
+					if (sb.Length > 0) sb.Append('&');
+					sb.Append(WebUtility.UrlEncode(f.Key)).Append('=').Append(WebUtility.UrlEncode(f.Value));
 				}
-				Write("--" + boundary_ + "--\r\n");
-				return ms.ToArray();
+				return Encoding.UTF8.GetBytes(sb.ToString());
 			}
 		}
 	}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Bit;
 
 
 namespace Battle.UI

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Interface;
 using System;
 
 namespace Common.UI {

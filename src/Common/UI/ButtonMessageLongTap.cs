@@ -1,5 +1,4 @@
 using UnityEngine;
-using Interface;
 using Common.UI;
 
 namespace Common.UI {

@@ -7,7 +7,7 @@ namespace WebClient.API
 	[System.Serializable]
 	public class ErrorClass
 	{
-		public int code;			//!< エラーコード
+		public string code;		//!< エラーコード
 		public string message;		//!< 表示用メッセージ
 		public int command;			//!< クライアントの対応
 	}

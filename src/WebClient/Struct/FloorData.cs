@@ -33,6 +33,8 @@ namespace WebClient.Struct
 
 		public int exp;
 
+		public int point;
+
 		/// <summary>
 		/// seed defaults to zero when the key is absent.
 		/// </summary>

@@ -95,15 +95,16 @@ namespace UniLua
 		static int Trampoline(IntPtr state)
 		{
 			var lua = KeraLua.Lua.FromIntPtr(state);
-			Shared shared;
-			lock (states_)
-			{
-				states_[(int)lua.ToInteger(KeraLua.Lua.UpValueIndex(1))].TryGetTarget(out shared);
-			}
-			var entry = shared.functions_[(int)lua.ToInteger(KeraLua.Lua.UpValueIndex(2))];
 			int n;
+			// No exception may leave this callback: it would pass through the native Lua.
 			try
 			{
+				Shared shared;
+				lock (states_)
+				{
+					states_[(int)lua.ToInteger(KeraLua.Lua.UpValueIndex(1))].TryGetTarget(out shared);
+				}
+				var entry = shared.functions_[(int)lua.ToInteger(KeraLua.Lua.UpValueIndex(2))];
 				n = entry.Key(new LuaState(lua, shared, entry.Value));
 			}
 			catch (Exception e)

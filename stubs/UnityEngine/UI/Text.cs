@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: UnityEngine.UI.Text, the engine's own UI label (the game draws with NGUI; only named).
 namespace UnityEngine.UI
 {
-	public class Text : Component
+	public partial class Text : Component
 	{
 	}
 }

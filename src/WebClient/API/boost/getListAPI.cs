@@ -66,6 +66,14 @@ namespace WebClient.API.boost
 		public delegate void DelegateGetList( getListResponse res , ErrorClass error );
 
 		/// <summary>
+		/// 一覧の種別 (getListRequest.type)
+		/// </summary>
+		public enum BoostListType
+		{
+			All = 0,	//!< 全て
+		}
+
+		/// <summary>
 		/// ブースト一覧取得
 		/// </summary>
 		public getList( getListRequest req, DelegateGetList func, DelegateFailure failure , DelegateTimeOut time_out ) : base(failure,time_out)

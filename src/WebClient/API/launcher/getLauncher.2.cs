@@ -4,6 +4,7 @@ using System.Net;
 using ProjectTeate.Define;
 using WebClient;
 using WebClient.API;
+using WebClient.Struct;
 
 namespace WebClient.API.launcher
 {

@@ -4,27 +4,6 @@ using WebClient.Struct;
 namespace WebClient.API.user
 {
     /// <summary>
-    /// Body for the user/login call. Each field is sent as a POST parameter of the same name.
-    /// </summary>
-    public class loginRequest
-    {
-        public string auth_id;
-        public string app_version;
-        public string uuid;
-        public int os;
-        public string os_version;
-        public string term_name;
-        public loginRequest (string auth_id, string app_version, string uuid, int os, string os_version, string term_name)
-        {
-            this.auth_id = auth_id;
-            this.app_version = app_version;
-            this.uuid = uuid;
-            this.os = os;
-            this.os_version = os_version;
-            this.term_name = term_name;
-        }
-    }
-    /// <summary>
     /// Login request. It sets no EncryptionKey or EncryptionVI, unlike the session-based user calls
     /// in this folder, so whatever the base class holds by default is used.
     /// </summary>

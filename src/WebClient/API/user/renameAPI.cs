@@ -32,7 +32,7 @@ namespace WebClient.API.user
 /// </summary>
 public class userRenameButton : MonoBehaviour
 {
-    private renameAPI api_ = new renameAPI();
+    private WebClient.API.user.renameAPI api_ = new WebClient.API.user.renameAPI();
     public string session_id = string.Empty;
     public string new_name = string.Empty;
 

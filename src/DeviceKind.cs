@@ -1,0 +1,10 @@
+namespace SKU
+{
+	/// <summary>
+	/// The device kind that user/login sends as os.
+	/// </summary>
+	public enum DeviceKind
+	{
+		DEVICE_KIND_ANDROID,
+	}
+}

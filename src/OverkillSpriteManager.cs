@@ -1,0 +1,6 @@
+/// <summary>
+/// オーバーキルの表示
+/// </summary>
+public class OverkillSpriteManager : BattleUIBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// A window's button callback.
+/// </summary>
+public delegate void PiyoOkCallBack();
