@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.GUI and GUIStyle, the immediate-mode debug GUI; nothing is drawn and no button is ever pressed.
+// Stand-in for the Unity engine: UnityEngine.GUI, GUIUtility and GUIStyle, the immediate-mode debug GUI; nothing is drawn and no button is ever pressed.
 using System;
 
 namespace UnityEngine
@@ -11,6 +11,12 @@ namespace UnityEngine
 		// nothing is typed, so the text comes back as it was
 		public static string TextField(Rect position, string text, int max_length) { return text; }
 		public static void Label(Rect position, string text, GUIStyle style) { }
+	}
+
+	public static partial class GUIUtility
+	{
+		// the system's copy buffer, kept here as a plain value
+		public static string systemCopyBuffer { get; set; } = "";
 	}
 
 	public partial class GUIStyle
