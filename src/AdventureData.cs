@@ -221,6 +221,7 @@ public class AdventureData : MonoBehaviour
 				var	command = new Command();
 				command.name_ = in_param_str[i];
 				command.param_int_.Add( Utility.intParse( in_param_str[i + 1] ) );
+				command.param_int_.Add( Utility.intParse( in_param_str[i + 2] ) );
 				param_.command_list_.Add( command );
 			}
 			else
@@ -386,6 +387,7 @@ public class AdventureData : MonoBehaviour
 				var	command = new Command();
 				command.name_ = in_param_str[i];
 				command.param_str_.Add( in_param_str[i + 1] );
+				command.param_str_.Add( in_param_str[i + 2] );
 				param_.command_list_.Add( command );
 			}
 			else
@@ -394,6 +396,7 @@ public class AdventureData : MonoBehaviour
 				var	command = new Command();
 				command.name_ = in_param_str[i];
 				command.param_str_.Add( in_param_str[i + 1] );
+				command.param_str_.Add( in_param_str[i + 2] );
 				param_.command_list_.Add( command );
 			}
 		}

@@ -39,7 +39,7 @@ public abstract class AssetDeployerBase<T_ASSET> where T_ASSET : UnityEngine.Obj
     }
 
     // 各アセットを個別に展開
-    public void Deploy(List<T_ASSET> assets_list, string folder_path, System.Action<List<T_ASSET>> on_all_deployed, Action<T_ASSET> on_each_asset_deployed)
+    public void Deploy(List<T_ASSET> assets_list, string folder_path, System.Action<List<T_ASSET>> on_all_deployed = null, Action<T_ASSET> on_each_asset_deployed = null)
     {
         // そもそも展開されているかどうか確認する
         Dictionary<bool, List<T_ASSET>> separated_dictionary = GroupByExist(assets_list, folder_path);

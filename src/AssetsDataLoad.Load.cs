@@ -59,7 +59,7 @@ public partial class AssetsDataLoad
   /// </summary>
   /// <param name="in_data">格納アセットデータ</param>
   /// <returns>処理列挙値</returns>
-  private IEnumerator AssetBundleLoadFromFile( AssetsData in_data ){
+  public IEnumerator AssetBundleLoadFromFile( AssetsData in_data ){
     in_data.is_assets = false;
     AssetBundleCreateRequest  create_request  = AssetBundle.LoadFromFileAsync( getLocalPath( in_data ) + in_data.name );
     AssetBundleRequest        asset_request   = null;

@@ -448,11 +448,11 @@ public class CharacterControl : MonoBehaviour
 			{
 				case BuffDeBuffType.BUFF:
 					GameSystem.instance.data_system.battle_data_system.voice_manager.Play(
-						BattleVoiceManager.SOUNDTYPE.BUFF, talk_character_id);
+						BattleVoiceManager.SOUNDTYPE.BUFF, talk_character_id, false);
 					break;
 				case BuffDeBuffType.DEBUFF:
 					GameSystem.instance.data_system.battle_data_system.voice_manager.Play(
-						BattleVoiceManager.SOUNDTYPE.DEBUFF, talk_character_id);
+						BattleVoiceManager.SOUNDTYPE.DEBUFF, talk_character_id, false);
 					break;
 				default:
 					break;

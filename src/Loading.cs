@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using AssetBundles;
 
 /// <summary>
 /// Same behaviour as Downloading: it drives the shared now-loading display and records when it was

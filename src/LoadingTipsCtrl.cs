@@ -10,6 +10,14 @@ using UnityEngine;
 /// </summary>
 public class LoadingTipsCtrl : MonoBehaviour
 {
+    /// <summary>
+    /// ロード演出の種類 (the tips category that play takes)
+    /// </summary>
+    public enum LOADING_TYPE
+    {
+        SIMPLE = 201,   //!< メニュー間の黒いロード
+    }
+
     //  読み込むデータ
     [System.Serializable]
     public class TexParam

@@ -321,9 +321,9 @@ public class MenuCommonIcon :TextureRequestorBase
 		TextureRequest icon_request = new TextureRequest(
 		                             bundle_path: "AssetBundle/Icon/",
 		                             bundle_name: bundle_path,
-		                             asset_name: asset_name,
-		                             is_apply_external_storage: true,
-		                             cache: true );
+		                             file_name: asset_name,
+		                             allow_hold_on_memory: true,
+		                             need_deploy: true );
 		Request( icon_request );
 	}
 	

@@ -9,7 +9,7 @@ using UnityEngine;
 /// main state's "BackButton" while the scene runs.
 /// </summary>
 //--------------------------------------
-public class MenuMainBase : MonoBehaviour
+public abstract class MenuMainBase : MonoBehaviour
 {
 	static MenuMainBase	current_scene_main_ = null;
 

@@ -79,11 +79,11 @@ public class MissionEventPlate : MonoBehaviour
 			{
 				if(Seven.ID_Kind.Mission.ReturnTypeNumber(index_) == 3)
 				{
-        			asset.LoadTexture("AssetBundle/Banner/", "eventmission", "banner_event_speedrun");
+        			asset.LoadTexture("AssetBundle/Banner/", "eventmission", "banner_event_speedrun", true);
 				}
 				else
 				{
-					asset.LoadTexture("AssetBundle/Banner/", "eventmission", resource.banner_name);
+					asset.LoadTexture("AssetBundle/Banner/", "eventmission", resource.banner_name, true);
 				}
 				break;
 			}

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Seven;
+using static Seven;
 using WebClient.Struct;
 
 public sealed class MissionInit : MenuPrefabBase

@@ -13,8 +13,15 @@ public class MoveToTransform : MonoBehaviour
 
 	public void SetTarget( Transform target )
 	{
-		StopAllCoroutines();
+		Stop();
 		StartCoroutine( Move( target ) );
+	}
+
+	/// <summary> 移動をやめる (where it is) </summary>
+	protected void Stop()
+	{
+		StopAllCoroutines();
+		is_moving = false;
 	}
 
 	IEnumerator Move( Transform target )

@@ -72,7 +72,7 @@ public class PoolSystem : MonoBehaviour
 	/// Resets local position and scale after parenting, so a spawned object sits at the parent
 	/// origin with unit scale whatever state it was pooled in.
 	/// </summary>
-	public Transform Spawn(string in_tag_name, Transform in_body, Transform in_parent)
+	public Transform Spawn(string in_tag_name, Transform in_body, Transform in_parent = null)
 	{
 		Transform transform = Spawn(in_tag_name, in_body.transform, Vector3.zero, Quaternion.identity, in_parent);
 		transform.localPosition = Vector3.zero;

@@ -266,7 +266,7 @@ public class QuestEventLuaCtrl : LuaScriptCtrl
 
 		while( true )
 		{
-			if( menu_button.current_state == QuestMenu.STATE.NORMAL )
+			if( menu_button.current_state == QuestMenu.State.CLOSE )
 			{
 				break;
 			}

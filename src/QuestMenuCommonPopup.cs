@@ -75,7 +75,7 @@ public class QuestMenuCommonPopup : PopupBase
         { 
             // バトル中であればここをバトル用に書き換え
             // シーン名を取得する
-            MainCtrl main_ctrl = GameSystem.instance.scene_ctrl;
+            SceneCtrl main_ctrl = GameSystem.instance.scene_ctrl;
             // "retire_confirm" is replaced by the key for the scene: adventure, then arena battle,
             // otherwise normal battle.
             if (main_ctrl.current_scene.name_ == "Adventure")

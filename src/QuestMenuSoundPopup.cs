@@ -186,7 +186,7 @@ public class QuestMenuSoundPopup : PopupBase
         {
             parent_popup_.Open();
         }
-        else if (parent_type_ == QuestMenu.ScenType.GIRL)
+        else if (parent_type_ == QuestMenu.ScenType.ADVENTURE)
         {
             // Story mode reopens the story menu only if one is assigned, then always fires
             // callBack_backbutton when set.

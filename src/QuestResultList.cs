@@ -49,7 +49,7 @@ public class QuestResultList : MonoBehaviour
 		foreach( QuestResultPlate.Param param in in_param.list )
 		{
 			// 初期化
-			GameObjectPoolSystem pool = GameSystem.instance.pool_system;
+			PoolSystem pool = GameSystem.instance.pool_system;
 			// Plates come from the "QuestResult" pool tag, which QuestResult.Init creates before
 			// calling this, so that tag must exist first.
 			GameObject target = pool.Spawn("QuestResult", prefab_item_.transform, Vector3.zero, Quaternion.identity, null).gameObject;

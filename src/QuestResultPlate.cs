@@ -85,7 +85,7 @@ public class QuestResultPlate : MonoBehaviour
 			float item_pos_y = ( 40f + 140f * ( i / 7 ) );
 
 			// 項目の作成
-			GameObjectPoolSystem pool = GameSystem.instance.pool_system;
+			PoolSystem pool = GameSystem.instance.pool_system;
 			// Items share the "QuestResult" pool tag with the plates themselves.
 			GameObject target = pool.Spawn("QuestResult", prefab_item_.transform, Vector3.zero, Quaternion.identity, null).gameObject;
 

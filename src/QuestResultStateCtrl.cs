@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 using WebClient;
-using WebClient.API.battle;
 using WebClient.API.memoria;
 using WebClient.API.quest;
 using WebClient.Struct;

@@ -278,7 +278,7 @@ public class SoundCtrl : MonoBehaviour
 //----------------------------------------------------------------
 //  SoundParam
 //----------------------------------------------------------------
-    public void SoundVoiceParamLoad(string in_name, System.Action in_callback)
+    public void SoundVoiceParamLoad(string in_name, System.Action in_callback = null)
     {
          voice_data_.load(in_name,in_callback);
     }
@@ -286,7 +286,7 @@ public class SoundCtrl : MonoBehaviour
 	//----------
 	//名前のリストからサウンドを読み込む
 	//----------
-	public void SoundDataLoadList(string in_path, string in_name, System.Action in_callback)
+	public void SoundDataLoadList(string in_path, string in_name, System.Action in_callback = null)
 	{
 		// If the tag is already loaded, the callback runs at once without loading again. A null
 		// callback is allowed.
@@ -774,7 +774,7 @@ public class SoundCtrl : MonoBehaviour
     //----------
     //再生
     //----------
-    public int PlayVoice(string in_name, bool in_loop)
+    public int PlayVoice(string in_name, bool in_loop = false)
     {
         int audiosource_id = this.GetVoiceAudioSource();
         if (audiosource_id >= 0)

@@ -9,7 +9,11 @@ public class StateContextBase<ContextType, StartupType>
     {
     }
 
-    private void Start()
+    protected virtual void Awake()
+    {
+    }
+
+    protected virtual void Start()
     {
         // The machine exists only from Start onward, so SetState, Machine and the listener helpers
         // must not be used on this object before its first Start.

@@ -10,5 +10,6 @@ namespace tm.Extensions
 		public static string Green(this string text) { return "<color=green>" + text + "</color>"; }
 		public static string Large(this string text) { return "<size=20>" + text + "</size>"; }
 		public static string Bold(this string text) { return "<b>" + text + "</b>"; }
+		public static string Coloring(this string text, string color) { return "<color=" + color + ">" + text + "</color>"; }
 	}
 }

@@ -5,7 +5,7 @@ public class TextureRequest
 {
     public enum BundleType { Icon, Banner, Still }
 
-    public TextureRequest(string bundle_path, string bundle_name, string file_name, bool allow_hold_on_memory, bool need_deploy)
+    public TextureRequest(string bundle_path, string bundle_name, string file_name, bool allow_hold_on_memory = false, bool need_deploy = false)
     {
         this.bundle_path = bundle_path;
         this.bundle_name = bundle_name;

@@ -263,10 +263,10 @@ public static class Utility
 	{
 		foreach( GameObject root in in_group )
 		{
-			T component = root.GetComponentInChildren<T>( true );
-			if( component != null )
+			T[] components = root.GetComponentsInChildren<T>( true );
+			if( components.Length > 0 )
 			{
-				return component;
+				return components[ 0 ];
 			}
 		}
 		return null;

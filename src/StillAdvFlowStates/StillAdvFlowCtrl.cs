@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using Seven;
+using static Seven;
 using InstantAdventure;
 
 
@@ -183,7 +183,7 @@ namespace StillAdvFlowStates
             still_ctrl_.get_graphic_font_color = Color.clear;
             bool still_loaded = false;
 
-            var path_filename_pair = still_id_.ToStillAdvLocation();
+            var path_filename_pair = ResourcePath.ToStillAdvLocation(still_id_);
 
             if (HasAdv(path_filename_pair))
             {

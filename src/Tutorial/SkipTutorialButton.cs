@@ -2,12 +2,12 @@ using UnityEngine;
 
 using tm.Extensions;
 
-using AssetsDataLoad;
-using GameDefine;
-using SceneCtrl;
+using static AssetsDataLoad;
+using static GameDefine;
+using static SceneCtrl;
 using WebClient;
 using WebClient.Struct;
-using Seven;
+using static Seven;
 
 namespace Tutorial
 {

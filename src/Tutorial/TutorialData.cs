@@ -1,5 +1,5 @@
 using System;
-using GameDefine;
+using static GameDefine;
 
 namespace Tutorial
 {

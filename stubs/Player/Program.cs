@@ -1,10 +1,61 @@
-// The engine's part in starting the game: makes the Boot scene's objects and runs the frame loop.
+// The engine's part in starting the game: makes the Boot scene's objects and runs the frame loop on typed input.
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
 namespace Player
 {
+	/// <summary>
+	/// Starts the game (Boot) and reads the player's input a line at a time:
+	///   press NAME   a touch on the active object of that name (as the engine hands a touch to NGUI)
+	///   frames N     runs N frames
+	///   quit         ends
+	/// At the end of the input the game quits. The log goes to the console, with each scene load.
+	/// </summary>
 	public static class Program
 	{
-		public static void Main(string[] args)
+		public static int Main(string[] args)
 		{
+			SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[Player] scene loaded: " + scene.name);
+			Boot.Start();
+
+			string line;
+			while (!EngineLoop.quitRequested && (line = Console.ReadLine()) != null)
+			{
+				string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+				if (words.Length == 0) continue;
+				switch (words[0])
+				{
+				case "frames":
+					int n;
+					if (words.Length < 2 || !int.TryParse(words[1], out n) || n < 0)
+					{
+						Console.WriteLine("[Player] frames takes a count: frames N");
+						break;
+					}
+					EngineLoop.RunFrames(n);
+					break;
+				case "press":
+					GameObject target = words.Length < 2 ? null : GameObject.Find(words[1]);
+					if (target == null)
+					{
+						Console.WriteLine("[Player] no active object named " + (words.Length < 2 ? "(none)" : words[1]));
+						break;
+					}
+					Console.WriteLine("[Player] press " + words[1]);
+					UICamera.Click(target);
+					EngineLoop.RunFrame();
+					break;
+				case "quit":
+					Application.Quit();
+					break;
+				default:
+					Console.WriteLine("[Player] unknown input: " + line.Trim() + " (press NAME, frames N, quit)");
+					break;
+				}
+			}
+			Application.Quit();
+			return 0;
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the game's server (not rebuilt): takes every path the client posts to, in the client's wire format, and keeps
-// users, sessions and what each user set in memory. It holds no game data: other calls answer a bare success.
+// users, sessions and what each user set in memory. It holds no game data: other calls answer a success (result 1) alone.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,12 +27,16 @@ namespace Server
 		const string KEY_CHARS = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
 		const int COMMAND_OTHER = 0;		//!< the caller's failure handler shows the message
 		const int COMMAND_RESTART = 1;		//!< the client goes back to the title
+		const int COMMAND_MAINTENANCE = 2;	//!< the same, as maintenance
+		const int COMMAND_RETRY = 3;		//!< the client offers to send the call again
 
 		class User
 		{
 			public string auth_id;
 			public string uuid;
 			public string name;
+			public string friend_id;		//!< the code others find and follow the user by
+			public List<User> follows = new List<User>();
 			public string access_token;		//!< what user/register linked, for user/inherit
 			public string session_id;		//!< the last login's session; an older one is no longer valid
 			public Dictionary<string, Dictionary<string, string>> stored = new Dictionary<string, Dictionary<string, string>>();	//!< fields of set/update calls by what they set
@@ -48,6 +52,7 @@ namespace Server
 		{
 			base_url = "http://127.0.0.1:" + port + "/";
 			listener_.Prefixes.Add(base_url);
+			listener_.Prefixes.Add("http://localhost:" + port + "/");	// the same loopback, as a setting may name it
 			listener_.Start();
 			new Thread(Serve) { IsBackground = true, Name = "GameServer" }.Start();
 		}
@@ -86,8 +91,8 @@ namespace Server
 		}
 
 		/// <summary>
-		/// The key that a path's request and answer use whatever the session: GAME_VERSION_KEY, DUMMY_TYPE, or "" for the two
-		/// unencrypted paths; null for the rest, whose answer takes the session's key (their request takes DUMMY_TYPE).
+		/// The key of a path's answer whatever the session: GAME_VERSION_KEY, DUMMY_TYPE, or "" for the two unencrypted
+		/// answers; null for the rest, which take the session's key. Every request is under DUMMY_TYPE but the version's.
 		/// </summary>
 		static string FixedKey(string path)
 		{
@@ -109,7 +114,7 @@ namespace Server
 		void Answer(HttpListenerContext ctx, string path, string value)
 		{
 			string key = FixedKey(path);
-			string text = key == string.Empty ? value : Crypt(key ?? DUMMY_TYPE, Convert.FromBase64String(value), false);
+			string text = Crypt(key == GAME_VERSION_KEY ? key : DUMMY_TYPE, Convert.FromBase64String(value), false);
 			Dictionary<string, string> fields = Pairs(Encoding.UTF8.GetString(Convert.FromBase64String(text)), false);
 
 			User user = null;
@@ -124,7 +129,8 @@ namespace Server
 				}
 				else
 				{
-					user = users_.Find(u => u.session_id != null && (u.auth_id == fields.GetValueOrDefault("auth_id") || u.uuid == fields.GetValueOrDefault("uuid")));
+					string auth_id = fields.GetValueOrDefault("auth_id"), uuid = fields.GetValueOrDefault("uuid");
+					user = users_.FindLast(u => u.session_id != null && (auth_id != null && u.auth_id == auth_id || uuid != null && u.uuid == uuid));
 					key = user == null ? null : session_keys_[user.session_id];
 				}
 				// a session that a later login replaced is answered under its own key; one never given out can only be
@@ -153,7 +159,7 @@ namespace Server
 				response["game_url"] = base_url;
 				break;
 			case "user/create_user":
-				user = new User { auth_id = Guid.NewGuid().ToString("N"), uuid = fields.GetValueOrDefault("uuid"), name = fields.GetValueOrDefault("name") };
+				user = new User { auth_id = Guid.NewGuid().ToString("N"), uuid = fields.GetValueOrDefault("uuid"), name = fields.GetValueOrDefault("name"), friend_id = (users_.Count + 1).ToString("D8") };
 				users_.Add(user);
 				response["auth_id"] = user.auth_id;
 				response["user_data"] = UserData(user);
@@ -165,6 +171,7 @@ namespace Server
 					error = Error(COMMAND_OTHER, "No such user.");
 					break;
 				}
+				user.uuid = fields.GetValueOrDefault("uuid") ?? user.uuid;	// the device that logged in last, as after an inherit
 				user.session_id = Guid.NewGuid().ToString("N");
 				session_keys_[user.session_id] = RandomNumberGenerator.GetString(KEY_CHARS, 32);
 				response["session_id"] = user.session_id;
@@ -189,6 +196,37 @@ namespace Server
 			case "user/get_user_data":
 				response["user_data"] = UserData(user);
 				break;
+			case "user/get_stamina":
+				response["stamina_list"] = Stamina();
+				break;
+			case "debug/cause_restart":
+			case "debug/cause_maintenance":
+			case "debug/cause_failed":
+			case "debug/cause_error":
+				// the client's own calls for an error answer: restart, maintenance, retry, other
+				error = Error(path.EndsWith("restart") ? COMMAND_RESTART : path.EndsWith("maintenance") ? COMMAND_MAINTENANCE
+					: path.EndsWith("failed") ? COMMAND_RETRY : COMMAND_OTHER, "Error caused by " + path + ".");
+				break;
+			case "follow/find_user":
+			case "follow/add_user":
+			case "follow/release_user":
+				User target = users_.Find(u => u.friend_id == fields.GetValueOrDefault("target_friend_code"));
+				if (target == null)
+				{
+					error = Error(COMMAND_OTHER, "No user has this code.");
+					break;
+				}
+				if (path == "follow/find_user") response["user_list"] = Users(new[] { target }, 0, 1);
+				user.follows.Remove(target);
+				if (path == "follow/add_user") user.follows.Add(target);
+				break;
+			case "follow/get_user_list":
+				response["user_list"] = Users(user.follows, Int(fields, "offset"), Int(fields, "count"));
+				response["follower_count"] = users_.Count(u => u.follows.Contains(user));
+				break;
+			case "follow/get_recommend_user_list":
+				response["user_list"] = Users(users_.Where(u => u != user && !user.follows.Contains(u)), Int(fields, "offset"), Int(fields, "count"));
+				break;
 			default:
 				if (user == null) break;
 				int cut = path.LastIndexOf('/') + 1;
@@ -205,12 +243,30 @@ namespace Server
 
 		static JsonObject UserData(User user)
 		{
-			return new JsonObject { ["user_info"] = new JsonObject { ["name"] = user.name ?? string.Empty } };
+			return new JsonObject { ["user_info"] = new JsonObject { ["name"] = user.name ?? string.Empty, ["friend_id"] = user.friend_id }, ["stamina_list"] = Stamina() };
+		}
+
+		/// <summary>
+		/// The two records that the client reads by index (stamina, arena points), with nothing in them.
+		/// </summary>
+		static JsonArray Stamina()
+		{
+			return new JsonArray(new JsonObject(), new JsonObject());
+		}
+
+		static JsonArray Users(IEnumerable<User> users, int offset, int count)
+		{
+			return new JsonArray(users.Skip(offset).Take(count).Select(u => (JsonNode)new JsonObject { ["friend_code"] = u.friend_id, ["name"] = u.name ?? string.Empty }).ToArray());
+		}
+
+		static int Int(Dictionary<string, string> fields, string name)
+		{
+			return int.TryParse(fields.GetValueOrDefault(name), out int i) ? i : 0;
 		}
 
 		static JsonObject Error(int command, string message)
 		{
-			return new JsonObject { ["code"] = command, ["message"] = message, ["command"] = command };
+			return new JsonObject { ["code"] = command.ToString(), ["message"] = message, ["command"] = command };
 		}
 
 		/// <summary>

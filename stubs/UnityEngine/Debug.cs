@@ -8,30 +8,19 @@ namespace UnityEngine
 		/// This stands for a release player, not a development build.
 		public static bool isDebugBuild { get { return false; } }
 
-		/// Each line logged goes here too (tests may watch it); the console always gets it.
-		public static event Action<LogType, string> logged;
-
-		static void Write(LogType type, object message)
+		/// A plain line goes to standard output; a warning, error or exception to standard error under its kind.
+		static void Write(string kind, object message)
 		{
 			var text = message == null ? "Null" : message.ToString();
-			var line = type == LogType.Log ? text : type + ": " + text;
-			(type == LogType.Log ? Console.Out : Console.Error).WriteLine(line);
-			logged?.Invoke(type, text);
+			if (kind == null) Console.Out.WriteLine(text);
+			else Console.Error.WriteLine(kind + ": " + text);
 		}
 
-		public static void Log(object message) { Write(LogType.Log, message); }
-		public static void LogWarning(object message) { Write(LogType.Warning, message); }
-		public static void LogError(object message) { Write(LogType.Error, message); }
-		public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-		public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
-		public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception); }
-	}
-
-	public enum LogType
-	{
-		Error = 0,
-		Warning = 2,
-		Log = 3,
-		Exception = 4,
+		public static void Log(object message) { Write(null, message); }
+		public static void LogWarning(object message) { Write("Warning", message); }
+		public static void LogError(object message) { Write("Error", message); }
+		public static void LogError(object message, Object context) { Write("Error", message); }
+		public static void LogException(Exception exception) { Write("Exception", exception); }
+		public static void LogException(Exception exception, Object context) { Write("Exception", exception); }
 	}
 }

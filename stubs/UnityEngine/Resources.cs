@@ -1,11 +1,12 @@
-// Stand-in for the Unity engine: UnityEngine.Resources — no art or prefab is shipped, so a load hands back a blank
-// placeholder of the asked type (a prefab is an object outside the scene, its serialized fields filled with placeholders).
+// Stand-in for the Unity engine: UnityEngine.Resources, handing back blank placeholders of the asked type.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
+	/// No art or prefab is shipped: a load hands back a blank placeholder of the asked type (a prefab is an object
+	/// outside the scene, its serialized fields filled with placeholders).
 	public static class Resources
 	{
 		static readonly Dictionary<(string, Type), Object> loaded_ = new Dictionary<(string, Type), Object>();
@@ -45,6 +46,7 @@ namespace UnityEngine
 				return go.AddComponent(type);
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) return ScriptableObject.CreateInstance(type);
+			if (type.IsAbstract) return null;
 			Object obj;
 			try { obj = (Object)Activator.CreateInstance(type, true); }
 			catch (MissingMethodException) { obj = (Object)RuntimeHelpers.GetUninitializedObject(type); }

@@ -8,6 +8,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
+			Serialized.FillValues(so);
 			foreach (var message in new[] { "Awake", "OnEnable" })
 			{
 				var m = EngineLoop.FindMethod(type, message, null);

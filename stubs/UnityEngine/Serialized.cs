@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: what the engine does with serialized fields — copies them on Instantiate, and
-// sets blank placeholders where a scene or prefab (not written here) would have set a Component or GameObject field.
+// Stand-in for the Unity engine: its handling of serialized fields (Instantiate's copy, placeholders for scene references).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -69,7 +68,12 @@ namespace UnityEngine
 				if (pair.Key is Component c && !(c is Transform))
 					CopyFields(c, pair.Value, map, 0);
 			var rt = root.transform;
-			if (parent != null)
+			if (parent == null)
+			{
+				rt.local_position_ = go.transform.position;
+				rt.local_rotation_ = go.transform.rotation;
+			}
+			else
 			{
 				EngineLoop.RemoveRoot(root);
 				rt.parent_ = parent;
@@ -78,7 +82,7 @@ namespace UnityEngine
 			place?.Invoke(rt);
 			root.active_self_ = go.active_self_;
 			if (root.activeInHierarchy) EngineLoop.OnActiveChanged(root, true);
-			return map[original];
+			return map.TryGetValue(original, out var result) ? result : null;
 		}
 
 		/// Copies the object tree, all inactive at first so that no script wakes before its fields are set.
@@ -99,6 +103,7 @@ namespace UnityEngine
 			{
 				if (c is Transform || c.destroyed_) continue;
 				var cc = EngineLoop.AddComponent(copy, c.GetType(), null, true);
+				if (cc == null) continue;
 				if (c is Behaviour b) ((Behaviour)cc).enabled_ = b.enabled_;
 				map[c] = cc;
 			}
@@ -162,21 +167,19 @@ namespace UnityEngine
 			}
 		}
 
-		/// Sets what a scene would have set in c's empty serialized fields: a list or array is empty, a string blank, a
-		/// serializable class made; a Component or GameObject field gets a new child object named after the field,
-		/// carrying that component, filled the same way (a type already on the chain above is left empty). The new
-		/// children are handed back inactive, so that they wake after c, as a parent before its children.
+		/// Sets what a scene would have set in c's empty serialized fields (FillValues); a Component or GameObject field
+		/// gets a new child object named after the field, carrying that component, filled the same way (a type already
+		/// on the chain above is left empty). The new children are handed back inactive, so that they wake after c.
 		internal static List<GameObject> Fill(Component c, List<Type> chain)
 		{
 			var made = new List<GameObject>();
 			chain.Add(c.GetType());
 			foreach (var f in SceneFields(c.GetType()))
 			{
-				var v = f.GetValue(c);
-				if (v is Object o ? !o.destroyed_ : v != null) continue;
 				var ft = f.FieldType;
 				if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
 				{
+					if (f.GetValue(c) is Object o && !o.destroyed_) continue;
 					if (ft.IsAbstract || chain.Contains(ft)) continue;
 					var child = new GameObject(f.Name);
 					child.active_self_ = false;
@@ -186,10 +189,18 @@ namespace UnityEngine
 					else f.SetValue(c, EngineLoop.AddComponent(child, ft, chain, false));
 					made.Add(child);
 				}
-				else if (!typeof(Object).IsAssignableFrom(ft)) f.SetValue(c, Blank(ft, 0));
 			}
+			FillValues(c);
 			chain.RemoveAt(chain.Count - 1);
 			return made;
+		}
+
+		/// A list or array of an empty serialized field is made empty, a string blank, a serializable class made.
+		internal static void FillValues(Object o)
+		{
+			foreach (var f in SceneFields(o.GetType()))
+				if (f.GetValue(o) == null && !typeof(Object).IsAssignableFrom(f.FieldType))
+					f.SetValue(o, Blank(f.FieldType, 0));
 		}
 
 		/// The value that the engine gives an empty serialized field of type t.

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.WWW, a web request really sent over HttpClient; a coroutine that
-// yields it waits for the answer.
+// Stand-in for the Unity engine: UnityEngine.WWW and WWWForm, web requests really sent over HttpClient.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -72,11 +71,12 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return !isDone; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? error_ : null; } }
+		public byte[] bytes { get { return isDone ? bytes_ : new byte[0]; } }
 		public string text
 		{
 			get
 			{
-				var b = isDone ? bytes_ : new byte[0];
+				var b = bytes;
 				int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
 				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}

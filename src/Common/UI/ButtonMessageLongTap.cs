@@ -1,4 +1,5 @@
 using UnityEngine;
+using Interface;
 using Common.UI;
 
 namespace Common.UI {

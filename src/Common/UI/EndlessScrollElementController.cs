@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using PoolSystem;
+using static PoolSystem;
 
 using System.Linq;
 
@@ -24,7 +24,7 @@ namespace Common.UI {
 
 		private List< Transform > spawned_transforms_;
 
-		private PoolSystem.PoolSystem pool_system {
+		private PoolSystem pool_system {
 			get {
 				return GameSystem.instance.pool_system;
 			}

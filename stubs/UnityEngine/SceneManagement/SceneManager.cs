@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.SceneManagement — a scene load replaces the objects not kept with
-// DontDestroyOnLoad by the scene's root component, taken from the scene table (sceneRoots) that stubs/Player fills.
+// Stand-in for the Unity engine: UnityEngine.SceneManagement, a load making the scene's root component from the scene table.
 using System;
 using System.Collections.Generic;
 
@@ -17,6 +16,8 @@ namespace UnityEngine.SceneManagement
 		public GameObject[] GetRootGameObjects() { return EngineLoop.Roots().ConvertAll(t => t.gameObject).ToArray(); }
 	}
 
+	/// A load destroys the objects not kept with DontDestroyOnLoad, then makes the root component that the scene table
+	/// (sceneRoots, filled by stubs/Player) names for the scene, on a new object named after the scene.
 	public static class SceneManager
 	{
 		/// The scene table: scene name -> the root component that loading it makes (on a new object named after it).

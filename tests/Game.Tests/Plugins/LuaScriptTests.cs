@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UniLua;
 using UnityEngine;
 using Xunit;
@@ -101,8 +102,6 @@ namespace Game.Tests.Plugins
 		[Fact]
 		public void CommandErrorsAreLoggedAndTheStateGoesOn()
 		{
-			var errors = new List<string>();
-			System.Action<LogType, string> watch = (type, text) => { if (type == LogType.Error) errors.Add(text); };
 			var script = new LuaScript();
 			script.Init();
 			script.LoadLua(
@@ -127,7 +126,9 @@ namespace Game.Tests.Plugins
 			script.InitLua();
 			int top = script.lua_state.GetTop();
 
-			Debug.logged += watch;
+			var log = new System.IO.StringWriter();
+			var console = System.Console.Error;
+			System.Console.SetError(log);
 			try
 			{
 				script.CallMethod(crash);
@@ -135,8 +136,9 @@ namespace Game.Tests.Plugins
 			}
 			finally
 			{
-				Debug.logged -= watch;
+				System.Console.SetError(console);
 			}
+			var errors = log.ToString().Split('\n').Where(line => line.StartsWith("Error: ")).ToList();
 
 			Assert.Equal(2, errors.Count);
 			Assert.Equal(top, script.lua_state.GetTop());

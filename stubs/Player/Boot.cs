@@ -1,0 +1,217 @@
+// The engine's part in starting the game: the Boot scene's objects (BootMain, the game-system prefab) and the scene table.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Player
+{
+	/// <summary>
+	/// Unity starts the game by loading the Boot scene: this makes its objects, as the scene and the game-system
+	/// prefab (not written here) would, and fills the engine's scene table with each scene's root component.
+	/// </summary>
+	public static class Boot
+	{
+		/// <summary>
+		/// Scene name -> the class of its root component. Where a scene's root only holds references and a state
+		/// controller drives the scene, the controller is the root (the scene's other objects hang under it).
+		/// </summary>
+		static readonly string[,] scene_table_ =
+		{
+			{ "Boot",					"BootMain" },
+			{ "Init",					"Boot.BootStateCtrl" },
+			{ "Title",					"TitleStateCtrl" },
+			{ "Opening",				"OpeningStateCtrl" },
+			{ "Loading",				"LoadingStateCtrl" },
+			{ "ClearCache",				"ClearCacheStateCtrl" },
+			{ "Home",					"HomeMain" },
+			{ "LoginBonus",				"LoginBonusMain" },
+			{ "Quest",					"QuestStateCtrl" },
+			{ "Battle",					"BattleMain" },
+			{ "Adventure",				"AdventureMain" },
+			{ "QuestResult",			"QuestResultStateCtrl" },
+			{ "SpeedrunResult",			"SpeedrunResultStateCtrl" },
+			{ "ArenaResult",			"ArenaResultStateCtrl" },
+			{ "BossArenaResult",		"BossArenaResultStateCtrl" },
+			{ "ArenaLoad",				"ArenaLoadStateCtrl" },
+			{ "Empty",					"UnityEngine.Transform, UnityEngine" },
+			{ "Menu_Album",				"AlbumMain" },
+			{ "Menu_Arena",				"ArenaMain" },
+			{ "Menu_Challenge",			"ChallengeMain" },
+			{ "Menu_Episode",			"EpisodeMain" },
+			{ "Menu_Follow",			"Follow.FollowMain" },
+			{ "Menu_Gacha",				"MenuGachaMain" },
+			{ "Menu_Lose",				"LoseMain" },
+			{ "Menu_Mailbox",			"MailboxMain" },
+			{ "Menu_Member",			"MemberMain" },
+			{ "Menu_Memoria",			"MenuMemoria.MemoriaMain" },
+			{ "Menu_Mission",			"MissionMain" },
+			{ "Menu_Option",			"OptionMain" },
+			{ "Menu_Party",				"PartyMain" },
+			{ "Menu_Piece",				"PieceMain" },
+			{ "Menu_Present",			"PresentMain" },
+			{ "Menu_Profile",			"ProfileMain" },
+			{ "Menu_Raid",				"RaidMain" },
+			{ "Menu_Shop",				"ShopMain" },
+			{ "Menu_Speedrun_Strategy",	"StrategyMain" },
+			{ "Menu_Speedrun_Top",		"SpeedrunMain" },
+			{ "Menu_Synthesis",			"SynthesisMain" },
+			{ "Menu_ViewCharacter",		"CharacterViewMain" },
+		};
+
+		/// <summary>
+		/// The game's class of that name (in the game's assembly unless the name says another), or null.
+		/// </summary>
+		public static Type GameType(string name)
+		{
+			return Type.GetType(name.Contains(",") ? name : name + ", Assembly-CSharp");
+		}
+
+		/// <summary>
+		/// Makes the Boot scene: the game-system object (kept across scenes) and BootMain, which starts the game.
+		/// </summary>
+		public static void Start()
+		{
+			for (int i = 0; i < scene_table_.GetLength(0); ++i)
+			{
+				Type root = GameType(scene_table_[i, 1]);
+				if (root == null)
+				{
+					Debug.LogWarning("[Player] scene " + scene_table_[i, 0] + ": root " + scene_table_[i, 1] + " is not in the game");
+					continue;
+				}
+				SceneManager.sceneRoots[scene_table_[i, 0]] = root;
+			}
+
+			SceneManager.sceneLoaded += MakeGameSystem;
+			SceneManager.sceneLoaded += (scene, mode) => { foreach (GameObject root in scene.GetRootGameObjects()) JoinUpwardReferences(root); };
+			SceneManager.LoadScene("Boot");
+			EngineLoop.RunFrame();
+		}
+
+		/// <summary>
+		/// The game-system object of the Boot scene (its Awake keeps it across scenes).
+		/// </summary>
+		static void MakeGameSystem(Scene scene, LoadSceneMode mode)
+		{
+			if (scene.name != "Boot") return;
+			SceneManager.sceneLoaded -= MakeGameSystem;
+			Type game_system = GameType("GameSystem");
+			if (game_system == null)
+			{
+				Debug.LogError("[Player] GameSystem is not in the game: nothing to start");
+				return;
+			}
+			Component system = new GameObject("GameSystem").AddComponent(game_system);
+			ShareSystems(system);
+			SetPrefabContents(system);
+		}
+
+		/// <summary>
+		/// In the game-system prefab every part refers to the one system of each kind that the game system holds
+		/// (a popup system, a thread file control, ...): the engine's blank placeholders made a separate one for each
+		/// such field, so those fields are pointed at the game system's own and the extra placeholders dropped.
+		/// </summary>
+		static void ShareSystems(Component system)
+		{
+			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			var shared = new Dictionary<Type, Component>();
+			foreach (FieldInfo field in system.GetType().GetFields(fields))
+				if (field.GetValue(system) is Component held && held != null) shared[held.GetType()] = held;
+			foreach (MonoBehaviour behaviour in system.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				if (behaviour == system) continue;
+				for (Type t = behaviour.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (FieldInfo field in t.GetFields(fields))
+					{
+						var value = field.GetValue(behaviour) as Component;
+						Component own;
+						if (value == null || !shared.TryGetValue(value.GetType(), out own) || own == value) continue;
+						field.SetValue(behaviour, own);
+						if (value.gameObject.name == field.Name) UnityEngine.Object.Destroy(value.gameObject);
+					}
+			}
+		}
+
+		/// <summary>
+		/// A scene's objects refer to the objects above them (a manager to its scene's main, a state to its
+		/// controller): the engine leaves such a field empty when it makes the scene (its type is already on the
+		/// way down), so it is set here to the nearest object above that carries that type of the game's.
+		/// </summary>
+		static void JoinUpwardReferences(GameObject root)
+		{
+			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				for (Type t = behaviour.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (FieldInfo field in t.GetFields(fields))
+					{
+						Type ft = field.FieldType;
+						if (ft.Assembly != behaviour.GetType().Assembly || !typeof(Component).IsAssignableFrom(ft)) continue;
+						if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), true)) continue;
+						if ((Component)field.GetValue(behaviour) != null) continue;
+						for (Transform up = behaviour.transform; up != null; up = up.parent)
+						{
+							Component found = up.GetComponent(ft);
+							if (found != null && found != behaviour)
+							{
+								field.SetValue(behaviour, found);
+								break;
+							}
+						}
+					}
+			}
+		}
+
+		/// <summary>
+		/// What the game-system prefab holds beyond its blank placeholders: a popup prefab for each popup mode (in
+		/// the order of PopupMode, as PopupSystem picks them), the sound control's audio sources (one for music,
+		/// a few for sounds and voices) and the back-key handler on the button manager.
+		/// </summary>
+		static void SetPrefabContents(Component system)
+		{
+			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+			Type popup_type = GameType("MenuCommonPopup");
+			Type mode_type = GameType("PopupMode");
+			object popup_system = system.GetType().GetProperty("popup_system").GetValue(system);
+			if (popup_type != null && mode_type != null && popup_system != null)
+			{
+				var prefabs = (List<Transform>)popup_system.GetType().GetField("prefab_list_", fields).GetValue(popup_system);
+				var prefab_root = new GameObject("PopupPrefabs");
+				prefab_root.SetActive(false);
+				prefab_root.transform.SetParent(system.transform, false);
+				foreach (object mode in Enum.GetValues(mode_type))
+				{
+					var prefab = new GameObject("Popup_" + mode);
+					prefab.transform.SetParent(prefab_root.transform, false);
+					prefab.AddComponent(popup_type);
+					prefabs.Add(prefab.transform);
+				}
+			}
+
+			var sound = (Component)system.GetType().GetProperty("sound_ctrl").GetValue(system);
+			Type audio_data_type = sound == null ? null : sound.GetType().GetNestedType("AudioData");
+			if (audio_data_type != null)
+				foreach (var (list_name, count) in new[] { ("audio_bgm_", 1), ("audio_se_", 8), ("audio_voice_", 4) })
+				{
+					var list = (IList)sound.GetType().GetField(list_name, fields).GetValue(sound);
+					for (int i = 0; i < count; ++i)
+					{
+						var source = new GameObject(list_name + i);
+						source.transform.SetParent(sound.transform, false);
+						object data = Activator.CreateInstance(audio_data_type);
+						audio_data_type.GetField("audio").SetValue(data, source.AddComponent<AudioSource>());
+						list.Add(data);
+					}
+				}
+
+			Type back_key_type = GameType("AndroidBackKey");
+			var button_manager = (Component)system.GetType().GetProperty("button_manager").GetValue(system);
+			if (back_key_type != null && button_manager != null && button_manager.GetComponent(back_key_type) == null)
+				button_manager.gameObject.AddComponent(back_key_type);
+		}
+	}
+}
