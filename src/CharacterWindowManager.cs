@@ -23,7 +23,7 @@ public class CharacterWindowManager : MenuPrefabBase {
 
 	}
 
-	public void SetWindowData(UserEquipParam weapon_param, UserEquipParam costume_param, System.Action on_window_closed)
+	public void SetWindowData(UserEquipParam weapon_param, UserEquipParam costume_param, System.Action on_window_closed = null)
 	{
 		weapon_param_ = weapon_param;
 		costume_param_ = costume_param;

@@ -64,7 +64,7 @@ public class EnterNamePopup : PopupBase
         // succeeds or fails.
         ButtonState origin_state = button_system.state;
 
-        WebClient.API.user.renameAPI method = new WebClient.API.user.renameAPI();
+        renameAPI method = new renameAPI();
 
         method.on_end += game_system.loading.end;
         // The lambda keeps origin_state, so the restore uses the state from before the lock, not

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Experimental.Director;
 
 using Common.UI;
-using DataSystem.Information;
 
 /// <summary>
 /// エフェクト再生の統括クラス。

@@ -15,7 +15,7 @@ public sealed class HomeLoginBonus3DADV : MenuPrefabBase {
 	public HomeCharacterManager home_character_manager {
 		get {
 			if (homecharactermanager_ == null) {
-				homecharactermanager_ = (current_scene_main as HomeMain).home_character_manager;
+				homecharactermanager_ = (MenuMainBase.current_scene_main as HomeMain).home_character_manager;
 			}
 			return homecharactermanager_;
 		}

@@ -8,7 +8,7 @@ public class HomeLoginBonusCheck : MenuPrefabBase {
 			NextState("HomeMain");
 		}else {
 			GameSystem.instance.data_system.menu_system.login_bonus_view_flag_ = 0;
-			HomeMain home = current_scene_main as HomeMain;
+			HomeMain home = MenuMainBase.current_scene_main as HomeMain;
 			// The home scene is released before switching to the LoginBonus scene.
 			home.Release();
 			GameSystem.instance.scene_ctrl.setScene("LoginBonus", false);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class HomeLoginBonusPayment : MenuPrefabBase {
 	void Start () {
-		HomeMain home = current_scene_main as HomeMain;
+		HomeMain home = MenuMainBase.current_scene_main as HomeMain;
 		HomeCharacterManager character_manager = home.home_character_manager;
 		// NextState("BonusEnd") is called right away; EndCallback later moves to HomeMain when the
 		// character login ends.

@@ -624,7 +624,7 @@ public class MenuLoginBonusModelList : MenuPrefabBase
 		AvatarParam param = GameSystem.instance.data_system.dictionary_data_system.GetCostumesetDictionary ( in_avatar_id ).GetAvatarParam();
 		
 		// コスチュームのロード
-		StartCoroutine(character_resouces_.loadCoroutine(param, CharacterResourcesManager.ControlType.Normal));
+		StartCoroutine(character_resouces_.loadCoroutine(param, CharacterResourcesManager.ControlType.Normal, null));
 		// Waits frame by frame until the costume has loaded, before moving or initialising it.
 		while (!character_resouces_.is_load)
 		{

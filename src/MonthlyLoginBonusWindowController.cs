@@ -140,7 +140,7 @@ public sealed class MonthlyLoginBonusWindowController : MenuPrefabBase
 		if(adventure.gameObject.activeSelf)
 		{
 			adventure.home_character_manager.AnimPlay();
-			StartCoroutine(adventure.home_character_manager.WaitAlpha(WaitCharaFadeCallBack));	
+			StartCoroutine(adventure.home_character_manager.WaitAlpha(WaitCharaFadeCallBack, null));	
 		}
 		else
 		{

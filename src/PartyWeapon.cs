@@ -47,7 +47,7 @@ public class CharacterParamObj
 	[Header("武器種類")]
 	public Weapon weapon_kind = Weapon.Katana;  //武器の種類
 	[Header("武器ID　Unity入力用")]
-	public BattleParam.Attribute attribute = BattleParam.Attribute.Fire;
+	public Attribute attribute = Attribute.Fire;
 	/// <summary>
 	/// The inspector limits this to 1..26, one value for each letter.
 	/// </summary>

@@ -259,17 +259,17 @@ public class PartyWindowManager : MenuPrefabBase
 			bool is_open = false;
 			if (data_system.mission_system.CheckMainMission(mission_id))
 			{
-				SectionData section_data = data_system.dictionary_data_system.GetSectionDataDictionary(mission_id);
+				DictionarySectionData section_data = data_system.dictionary_data_system.GetSectionDataDictionary(mission_id);
 				is_stamina = section_data.stamina > max_stamina;
 			}
 			else if (data_system.mission_system.CheckEventMission(mission_id))
 			{
-				UserEventQuestData section_data = data_system.mission_system.GetEventSectionDataDictionary(mission_id);
+				DictionarySectionData section_data = data_system.mission_system.GetEventSectionDataDictionary(mission_id);
 				is_stamina = section_data.stamina > max_stamina;
 			}
 			else
 			{
-				SectionData section_data = data_system.mission_system.GetAdventSectionDataDictionary(mission_id);
+				DictionarySectionData section_data = data_system.mission_system.GetAdventSectionDataDictionary(mission_id);
 				is_stamina = section_data.stamina > max_stamina;
 			}
 
@@ -998,7 +998,7 @@ public class PartyWindowManager : MenuPrefabBase
 			// 合わないのがコスチュームなら、ウェポンを外す
 			if (new_equip.kind_ == MemoriaKind.Costume) {
 				current_party.memoria_id_list_[slot].weapon_ = 0;
-				character_window_[slot].ResetWeapon(isDelete: true);
+				character_window_[slot].ResetWeapon(true);
 			}
 			// ウェポンなら、コスチュームを外す
 			else {
@@ -1008,10 +1008,10 @@ public class PartyWindowManager : MenuPrefabBase
 		}
 
 		if (new_equip.kind_ == MemoriaKind.Costume) {
-			character_window_[slot].SetCostumeIcon(new_equip, flag: true);
+			character_window_[slot].SetCostumeIcon(new_equip, true);
 		}
 		else {
-			character_window_[slot].SetWeaponIcon(new_equip, flag: true);
+			character_window_[slot].SetWeaponIcon(new_equip, true);
 		}
 
 		SetTeamPower();
@@ -1024,7 +1024,7 @@ public class PartyWindowManager : MenuPrefabBase
 		if ((paired_costume != null)
 			&& (selected_summon.IsPairableWith(paired_costume.id) != RequirementTuple.PairableResult.OK)) {
 			current_party.memoria_id_list_[0].weapon_ = 0;
-			character_window_[0].ResetWeapon(isDelete: true);
+			character_window_[0].ResetWeapon(true);
 		}
 
 		// 一つ目のスロットのコスチュームを確認

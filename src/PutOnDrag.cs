@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Enum.UI;
 
 /// <summary>
 /// Drag handle limited to one axis and a min/max target, which springs to the nearest attach point

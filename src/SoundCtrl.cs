@@ -582,7 +582,7 @@ public class SoundCtrl : MonoBehaviour
 
     }
     //一度bgmはポーズした方が良い
-    public void FadeBGMIn(string in_tag, string in_path ,string in_name, bool in_loop, float in_time = 15.0f)
+    public void FadeBGMIn(string in_tag, string in_path ,string in_name, bool in_loop = true, float in_time = 15.0f)
     {
 
         if (audio_bgm_[0].enumerator != null)

@@ -187,7 +187,7 @@ public class ViewModeCharacterManager : MonoBehaviour
 				sprite_target_tf_.gameObject.SetActive (false);
 			}
 			vcm.CharacterDespawn ();
-			GameSystem.instance.button_system.state = global::ButtonState.All;
+			GameSystem.instance.button_system.state = ButtonState.All;
 		}
 		// Finds the next free slot so the following MakeChara reuses the lowest empty index.
 		SetNextCreatIndex ();

@@ -19,6 +19,7 @@ namespace BattleParam
 		public float	critical_rate_;			//!< クリティカル率
 		public float	critical_power_;		//!< クリティカルダメージ
 		public int		height_;				//!< 身長
+		public int		pinch_hp_;				//!< ピンチとみなすHP (最大HPの%)
 		public ConditionResistParameter	condition_resist_parameter	= new ConditionResistParameter();	//!< 状態異常耐性
 		public AttributeResistParameter	attribute_resist_parameter	= new AttributeResistParameter();	//!< 属性耐性
 
@@ -36,6 +37,7 @@ namespace BattleParam
 			critical_rate_		= in_data.critical_rate_;
 			critical_power_		= in_data.critical_power_;
 			height_				= in_data.height_;
+			pinch_hp_			= in_data.pinch_hp_;
 			condition_resist_parameter	= in_data.condition_resist_parameter.Clone();
 			attribute_resist_parameter	= in_data.attribute_resist_parameter.Clone();
 		}

@@ -137,7 +137,7 @@ namespace MenuMemoria {
     private void CheckRarity() {
       // ルビーレアまたはルビー召還が混ざっている場合
       if (material_.rare >= 3) {
-        CreateSelectPopup("memoria_header_agreement_material", "memoria_agreement_high_rare", CheckHighSkill);
+        CreateSelectPopup("memoria_header_agreement_material", "memoria_agreement_high_rare", CheckHighSkill, null);
       } else {
         CheckHighSkill();
       }
@@ -162,7 +162,7 @@ namespace MenuMemoria {
       // スキルの上限を超えている場合
       if (is_skill_cap_over) {
         CreateSelectPopup("memoria_header_agreement_material", "memoria_agreement_high_skill",
-            TransitToConnectState);
+            TransitToConnectState, null);
       } else {
         TransitToConnectState();
       }

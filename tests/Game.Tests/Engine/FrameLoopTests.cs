@@ -1,3 +1,4 @@
+using Battle.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using WebClient;
@@ -70,6 +71,22 @@ namespace Game.Tests.Engine
 			Assert.Equal(HttpRequestStatus.ERROR, request.GetStatus);
 			Assert.False(string.IsNullOrEmpty(receiver.failure));
 			Assert.Null(receiver.text);
+		}
+	
+		// A battle order icon slides to its slot a step a frame; a new move stops the slide under way.
+		[Fact]
+		public void ANewSlideStopsTheOneUnderWay()
+		{
+			EngineLoop.Reset();
+			var icon = new GameObject("icon").AddComponent<BattleOrderIconBase>();
+			icon.MoveToIndexPosition(3, false);
+			EngineLoop.RunFrames(2);
+			Assert.True(icon.is_move);
+
+			icon.MoveToIndexPosition(1, false);
+			EngineLoop.RunFrames(20);
+			Assert.False(icon.is_move);
+			Assert.Equal(-100f, icon.transform.localPosition.x);
 		}
 	}
 }

@@ -1,0 +1,4 @@
+/// <summary>
+/// What the dismantle popup calls with the choice that was tapped.
+/// </summary>
+public delegate void DismantleCallBack( int in_index );

@@ -1,0 +1,4 @@
+/// <summary>
+/// What a character icon of the view mode calls when it is tapped.
+/// </summary>
+public delegate void SelectCharaCallBack( SelectCharaIcon in_icon );
