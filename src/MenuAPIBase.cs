@@ -6,7 +6,6 @@ using System.Text;
 using LitJson;
 using UnityEngine;
 using tm.Extensions;
-using TextKey = TextData.TextKey;
 using WebClient;
 using WebClient.UIAPI;
 using API = WebClient.API;

@@ -463,6 +463,12 @@ public static class Seven
         public static readonly int kDigit_MasterKind  = 10000000;
         public static readonly int kDigit_ItemKind    = 100000;
 
+        /// メモリアのインスタンスID(空きスロットは0)
+        public enum CostumeInstance
+        {
+            Empty = 0,
+        }
+
         public static GameDefine.STILL_TYPE ToStillType(int still_master_id)
         {
             var n = still_master_id / kDigit_ItemKind;

@@ -931,13 +931,13 @@ public class TitleStateCtrl : StateContextBase<TitleStateCtrl,TitleStateCtrl.Tit
       
       var game_system = GameSystem.instance;
 
-      // These four requests are flagged before loading starts. TitleEndState later opens the Home
-      // scene.
+      // These four requests are flagged before loading starts. The game version is asked for
+      // first, then loading follows; TitleEndState later opens the Home scene.
       game_system.request_check_intimacy    = true;
       game_system.request_get_all_inventory = true;
       game_system.request_get_package_list  = true;
       game_system.request_get_user_data     = true;
-      state_ctrl.SetState<TitleLoadState>();
+      state_ctrl.SetState<TitleGetGameVerState>();
     }
   }
   

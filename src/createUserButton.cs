@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class createUserButton : MonoBehaviour
 {
-    private createUserAPI api_ = new createUserAPI();
+    private WebClient.API.user.createUserAPI api_ = new WebClient.API.user.createUserAPI();
     public string uuid = string.Empty;
 
     public void Success(WebClient.API.user.createUserResponse res)

@@ -3,8 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	/// A field that the engine keeps (and Instantiate copies) though it is not public.
-	[AttributeUsage(AttributeTargets.Field)]
+	/// A field that the engine keeps (and Instantiate copies) though it is not public; the game puts it on a class too.
 	public sealed class SerializeField : Attribute
 	{
 	}

@@ -21,6 +21,9 @@ namespace UnityEngine
 		/// The game's own classes: only the fields that the engine would serialize are kept.
 		static bool IsGame(Type t) { return t.Assembly.GetName().Name == "Assembly-CSharp"; }
 
+		/// The classes whose serialized fields a scene or prefab sets: the game's own and NGUI's.
+		static bool IsScene(Type t) { return IsGame(t) || t.Assembly.GetName().Name == "NGUI"; }
+
 		internal static bool IsSerializedField(FieldInfo f)
 		{
 			if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
@@ -151,7 +154,7 @@ namespace UnityEngine
 		// ---- placeholders for fields that a scene or prefab would set
 		static readonly Dictionary<Type, List<FieldInfo>> placeholder_fields_ = new Dictionary<Type, List<FieldInfo>>();
 
-		/// The serialized fields of the game's own classes in type (and its bases).
+		/// The serialized fields of the game's own and NGUI's classes in type (and its bases).
 		static List<FieldInfo> SceneFields(Type type)
 		{
 			lock (placeholder_fields_)
@@ -159,7 +162,7 @@ namespace UnityEngine
 				if (placeholder_fields_.TryGetValue(type, out var list)) return list;
 				list = new List<FieldInfo>();
 				for (var t = type; t != null && t != typeof(object) && !IsCore(t); t = t.BaseType)
-					if (IsGame(t))
+					if (IsScene(t))
 						foreach (var f in t.GetFields(Fields))
 							if (IsSerializedField(f) && CanSerialize(f.FieldType)) list.Add(f);
 				placeholder_fields_[type] = list;
