@@ -544,7 +544,7 @@ public class BattleStateManager : StateContextBase<BattleStateManager, BattleSta
 				seane_name = "QuestResult";
 			}
 			else if(data_system.battle_data_system.battle_type == BattleDataSystem.BATTLE_TYPE.ARENA){
-				if(data_system.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kNORMAL){
+				if(data_system.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kPVP){
 					seane_name = "ArenaResult";
 				}
 				else if(data_system.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kBOSS){
@@ -643,7 +643,7 @@ public class BattleStateManager : StateContextBase<BattleStateManager, BattleSta
 			seane_name = "QuestResult";
 		}
 		if(battle_data_system.battle_type == BattleDataSystem.BATTLE_TYPE.ARENA){
-			if(game_system.data_system.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kNORMAL){
+			if(game_system.data_system.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kPVP){
 				seane_name = "ArenaResult";
 			}
 			else if(game_system.data_system.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kBOSS){
@@ -2016,7 +2016,7 @@ public class BattleStateManager : StateContextBase<BattleStateManager, BattleSta
 			//アリーナの勝利条件
 			if(data_system_.battle_data_system.battle_type == BattleDataSystem.BATTLE_TYPE.ARENA){
 
-				if( data_system_.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kNORMAL ){
+				if( data_system_.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kPVP ){
 					is_result = true;
 				}
 				else if( data_system_.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kBOSS ){
@@ -2213,7 +2213,7 @@ public class BattleStateManager : StateContextBase<BattleStateManager, BattleSta
 			var seane_name = "";
 			// Only arena battles name a result scene here.
 			if(data_system_.battle_data_system.battle_type == BattleDataSystem.BATTLE_TYPE.ARENA){
-				if( data_system_.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kNORMAL ){
+				if( data_system_.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kPVP ){
 					seane_name = "ArenaResult";
 				}
 				else if( data_system_.arena_system.Enemy_Type == ArenaSystem.ENEMY_TYPE.kBOSS ){

@@ -26,4 +26,13 @@ public static class CollectionExtension
         dictionary.Add(key, value);
         return true;
     }
+
+    /// <summary>
+    /// Adds the pair, or where the key is there already, sets its value to modify(old value, value).
+    /// </summary>
+    public static void AddOrMod<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value, System.Func<TValue, TValue, TValue> modify)
+    {
+        TValue current;
+        dictionary[key] = dictionary.TryGetValue(key, out current) ? modify(current, value) : value;
+    }
 }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DataSystem;
+using static DataSystem;
 using Common.UI;
 
 public class CostAmount : CommonCostUI 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using Common.UI;
-using DataSystem;
+using static DataSystem;
 
 public class CostButton : CommonCostUI
 {

@@ -1,7 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using WebClient.Struct;
-using GameDefine;
+using static GameDefine;
 
 public class GiftPopup : MailPopup
 {

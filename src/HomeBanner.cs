@@ -117,7 +117,7 @@ public class HomeBanner : MenuBannerBase
 				int banner_order = Int32.Parse(shop_order_str);
 
 				// jump_name のShopを検索
-				foreach (var shop_manage_id in ManageShopIDs.GemToItem)
+				foreach (ManageShopIDs shop_manage_id in ManageShopIDs.GemToItem)
 				{
 					if (banner_order == ManageShopIDs.To_iOSBasedID(shop_manage_id))
 					{
@@ -146,7 +146,7 @@ public class HomeBanner : MenuBannerBase
 				int banner_order = Int32.Parse(shop_order_str);
 
 				// jump_name のShopを検索
-				foreach (var shop_manage_id in ManageShopIDs.GemToItem)
+				foreach (ManageShopIDs shop_manage_id in ManageShopIDs.GemToItem)
 				{
 					if (banner_order == ManageShopIDs.To_iOSBasedID(shop_manage_id))
 					{

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using WebClient.Struct;
-using GameDefine;
+using static GameDefine;
 
 public class MailListHolder : MonoBehaviour
 {

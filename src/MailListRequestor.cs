@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using WebClient.API;
+using gift = WebClient.API.gift;
 
 public class MailListRequestor : MenuPrefabBase
 {

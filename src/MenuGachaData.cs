@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using WebCommonStruct = WebClient.Struct;
-using EntityGacha = WebClient.API.gatsha.List.GetEntityResponse;
+using EntityGacha = WebClient.API.gatsha.getListResponse;
+using UnityEngine;
 
 /// <summary>
 /// One draw entry. The lineup window picks the one whose lottery_id_ equals

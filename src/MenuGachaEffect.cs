@@ -536,7 +536,7 @@ public class MenuGachaEffect : MenuPrefabBase
 				DictionaryDataSystem data = GameSystem.instance.data_system.dictionary_data_system;
 				DictionaryCostume costume = data.GetCostumeDictionary (item_id);
 				AvatarParam param = data.GetCostumesetDictionary(costume.avatar_id_).GetAvatarParam();
-				StartCoroutine(character_resouces_.loadCoroutine(param, CharacterResourcesManager.ControlType.Normal));
+				StartCoroutine(character_resouces_.loadCoroutine(param, CharacterResourcesManager.ControlType.Normal, null));
 				// Loads run one after another, because each loader reports a single busy flag.
 				while(!character_resouces_.is_load){
 					yield return null;
@@ -545,7 +545,7 @@ public class MenuGachaEffect : MenuPrefabBase
 			//武器
 			else if(item_kind == 3)
 			{
-				DictionaryWeaponAvatar weapon_avatar_param
+				AvatarEquipmentClass weapon_avatar_param
 					= GameSystem.instance.data_system.resources_data_system.GetWeaponAvaterData( item_id );
 				AvatarEquipmentClass equipment = new AvatarEquipmentClass( weapon_avatar_param );
 				StartCoroutine(model_prefab_loader_.LoadAvatarModel(equipment));

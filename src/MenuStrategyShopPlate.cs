@@ -1,4 +1,5 @@
 using UnityEngine;
+using WebClient.Struct;
 
 /// <summary>
 /// One shop list entry; it shows price and remaining purchases and greys itself out when it cannot

@@ -183,10 +183,12 @@ public class OpenMailFlow : MenuPrefabBase, ILuaMessageReciever {
         GameSystem.instance.pool_system.Despawn("Menu", spawned);
 
         // This branch only runs when there are no items, so the popup is the MailPopup spawned
-        // above and the cast is valid. Here buttons are re-enabled instead of advancing the state.
+        // above and the cast is valid. Here buttons are re-enabled and the mail is deleted, which
+        // advances the state.
         if(!res_mail_data.has_item && (mail_interface as MailPopup).is_deletion_required) {
             // いや，NextStateしちゃだめでしょ．
             game_system.button_system.state = ButtonState.Normal;
+            StartCoroutine(DeleteFlow(res_mail_data.mail_id));
         } else {
             NextState();
         }

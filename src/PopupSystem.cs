@@ -177,6 +177,7 @@ public class PopupSystem : MonoBehaviour  {
 		get { return popup_ != null; }
 	}
 	public PopupParam param_ {
+		get { return popup_param_; }
 		set { popup_param_ = value; }
 	}
 }

@@ -47,7 +47,7 @@ public class ShopBoughtSummonWindow : MonoBehaviour
 		{
 			is_skill_up_ = true;
 		}
-		window.SetKey("summon_buy_raise_rack", Seven.GetName(summon_data.summon_id));
+		window.SetKey("summon_buy_raise_rack", new string[] { Seven.GetName(summon_data.summon_id) });
 		before_label_.Key = "memoria_rack_only_value";
 		// Limit break is taken as already raised, so the before value is one less.
 		before_label_.InsertText = new string[1] { (summon_data.limit_break - 1).ToString() };

@@ -1,0 +1,7 @@
+/// <summary>
+/// Order of the challenge list.
+/// </summary>
+public enum ChallengeSortType
+{
+	Category,	//!< カテゴリ順
+}

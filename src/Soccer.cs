@@ -1,0 +1,6 @@
+/// <summary>
+/// Namespace that the shop files name in using lines and take nothing from.
+/// </summary>
+namespace Soccer
+{
+}
