@@ -9,15 +9,15 @@ namespace WebClient.API.follow
 	/// </summary>
 	public class getUserListResponse : ApiStructBase
 	{
-		public List<FollowCommonData> user_list = new List<FollowCommonData>();
+		public List<FollowUserList> user_list = new List<FollowUserList>();
 		public int follower_count;
 
 		/// <summary>
-		/// A copy of the list, for the follow screens to keep.
+		/// The users as the follow screens hold them.
 		/// </summary>
 		public List<FollowCommonData> ToCastedList()
 		{
-			return new List<FollowCommonData>(user_list);
+			return user_list.ConvertAll(user => new FollowCommonData(user, true));
 		}
 	}
 }
