@@ -318,13 +318,14 @@ public class BattleDataSystem : MonoBehaviour
 			}
 			param.memoria_basic_param = param.Clone() as BattleParam.CharacterParameterBase;
 
-			foreach( SkillStatus skill in new EquipSkillList( weapon, costume ).sub_skills )
+			var skills = new EquipSkillList( weapon, costume ).sub_skills;
+			skills.AddRange( new EquipSkillList( costume, weapon ).sub_skills );
+			foreach( SkillStatus skill in skills )
 			{
-				param.sub_skill_id_list.Add( skill.skill_master_id );
-			}
-			foreach( SkillStatus skill in new EquipSkillList( costume, weapon ).sub_skills )
-			{
-				param.sub_skill_id_list.Add( skill.skill_master_id );
+				if( !param.sub_skill_id_list.Contains( skill.skill_master_id ) )
+				{
+					param.sub_skill_id_list.Add( skill.skill_master_id );
+				}
 			}
 			param.hp_ = param.max_hp_;
 

@@ -35,6 +35,26 @@ namespace WebClient.API.resource
 {
 }
 
+namespace WebClient.API.battle
+{
+}
+
+namespace WebClient.API.coupler
+{
+}
+
+namespace WebClient.API.item
+{
+}
+
+namespace WebClient.API.present
+{
+}
+
+namespace WebClient.API.returning
+{
+}
+
 // Namespaces outside the client that the game's API files name in a using directive but take nothing from.
 namespace ProjectTeate.Define
 {
