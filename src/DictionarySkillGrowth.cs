@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using WebClient.Struct;
 
 /// スキル成長テーブル辞書データ
 [Serializable]
