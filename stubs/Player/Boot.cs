@@ -188,6 +188,14 @@ namespace Player
 					var prefab = new GameObject("Popup_" + mode);
 					prefab.transform.SetParent(prefab_root.transform, false);
 					prefab.AddComponent(popup_type);
+					foreach (var (button_name, message) in new[] { ("OkButton", "PushOkButton"), ("BackButton", "PushBackButton"), ("CloseButton", "PushCloseButton") })
+					{
+						var button = new GameObject(button_name);
+						button.transform.SetParent(prefab.transform, false);
+						var sender = button.AddComponent<UIButtonMessage>();
+						sender.target = prefab;
+						sender.functionName = message;
+					}
 					prefabs.Add(prefab.transform);
 				}
 			}
