@@ -91,22 +91,29 @@ namespace Player
 			EngineLoop.RunFrame();
 		}
 
-		/// <summary>
-		/// The game-system object of the Boot scene (its Awake keeps it across scenes).
-		/// </summary>
 		static void MakeGameSystem(Scene scene, LoadSceneMode mode)
 		{
 			if (scene.name != "Boot") return;
 			SceneManager.sceneLoaded -= MakeGameSystem;
+			MakeGameSystem();
+		}
+
+		/// <summary>
+		/// The game-system object of the Boot scene, as its prefab makes it (its Awake keeps it across scenes).
+		/// </summary>
+		public static Component MakeGameSystem()
+		{
 			Type game_system = GameType("GameSystem");
 			if (game_system == null)
 			{
 				Debug.LogError("[Player] GameSystem is not in the game: nothing to start");
-				return;
+				return null;
 			}
 			Component system = new GameObject("GameSystem").AddComponent(game_system);
 			ShareSystems(system);
 			SetPrefabContents(system);
+			JoinUpwardReferences(system.gameObject);
+			return system;
 		}
 
 		/// <summary>
@@ -167,7 +174,7 @@ namespace Player
 
 		/// <summary>
 		/// What the game-system prefab holds beyond its blank placeholders: a popup prefab for each popup mode (in
-		/// the order of PopupMode, as PopupSystem picks them), the sound control's audio sources (one for music,
+		/// the order of PopupMode, as PopupSystem picks them) with its OK, back and close buttons, the sound control's audio sources (one for music,
 		/// a few for sounds and voices) and the back-key handler on the button manager.
 		/// </summary>
 		static void SetPrefabContents(Component system)
