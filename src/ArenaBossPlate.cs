@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stores;
 
 public delegate void ArenaBossPlateCallBack(ArenaBossPlate plate, int id);
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using WebClient.API.arena;
 
 ///<summary>
 ///ArenaResult用のStateManagerクラス

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using WebClient;
 using WebClient.API;
 using WebClient.API.arena;
-using TextManager;
+using static TextManager;
 using WebClient.Struct;
 
 /// <summary>
@@ -67,7 +67,7 @@ public class ArenaSystem : MonoBehaviour
 	private int add_gem_ = 0;							// 戦闘報酬、取得ジュエルの項目
 	private int add_exp_ = 0;							// 戦闘報酬、取得経験値の項目
 	private int connect_number_ = 0;						// 戦闘報酬、連番数
-	private List<ArenaReward> reward_prize_list_ = new List<ArenaReward>();						// 戦闘報酬のプレンゼントリスト
+	private List<WebClient.Struct.ArenaReward> reward_prize_list_ = new List<WebClient.Struct.ArenaReward>();						// 戦闘報酬のプレンゼントリスト
 	private bool flg_paid_update_ = false;				// 支払いがあり、アプリ側で手持ち表示値が変わったか
 	private bool flg_allwin_update_ = false;			// 全勝報酬を受け取れるか
 	private long last_reload_time_ = 0;					// 次に更新が起こるクールタイム
@@ -452,7 +452,7 @@ public class ArenaSystem : MonoBehaviour
 			connect_number_ = value;
 		}
 	}
-	public List<ArenaReward> reward_prize_list {
+	public List<WebClient.Struct.ArenaReward> reward_prize_list {
 		get {
 			return reward_prize_list_;
 		}
@@ -1104,7 +1104,7 @@ public class ArenaSystem : MonoBehaviour
 			
 			sender.reward_ = new List<ArenaRewardSoloData>();
 
-            foreach (ArenaReward ar in param.arena_reward)
+            foreach (WebClient.Struct.ArenaReward ar in param.arena_reward)
 			{
 				ArenaRewardSoloData yum_soldier = new ArenaRewardSoloData();
 

@@ -585,6 +585,15 @@ public class GameDefine
     public const int MAX_SKILL_LEVEL = 5;	// スキルレベルの最大値
     public const int MAX_SKILL_SET = 6;	// セットできるスキルの最大個数
 
+    /// <summary>
+    /// スキル一覧を取る条件: the count of skill slots that GetUseSubSkillList and kin look through;
+    /// SAT_COST looks through every slot.
+    /// </summary>
+    public enum SupportActionConditionType : int
+    {
+        SAT_COST = MAX_SKILL_SET,
+    }
+
     public const int API_SUCCESS_FLG = 1;	// API成功フラグ(1:成功)
 
     /// <summary>

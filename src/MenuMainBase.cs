@@ -19,6 +19,8 @@ public abstract class MenuMainBase : MonoBehaviour
 	public MenuAnimationManager		animation_manager_;		//!< アニメーション
 	public MenuLuaScriptLoader		lua_loader_;			//!< Luaスクリプトのロード
 	public LuaCallScriptController	lua_controller_;		//!< Luaスクリプト
+	[SerializeField]
+	protected CreateNameBoard		board_;					//!< 名前板のプレハブ
 
 	public static MenuMainBase current_scene_main { get { return current_scene_main_; } }
 

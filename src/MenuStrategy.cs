@@ -1,4 +1,3 @@
-using MaterialDataSystem;
 using UnityEngine;
 using WebClient;
 using WebClient.API.coupler;

@@ -1,5 +1,4 @@
 using Common.UI;
-using MaterialDataSystem;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -75,7 +74,7 @@ public class MenuStrategyCharacterIcon : MonoBehaviour
 		{
 			gray_out_.SetActive(value: false);
 		}
-		if (weaponDictionary.attribute == DictionaryWeapon.ATTRIBUTE.NONE)
+		if (weaponDictionary.attribute == Attribute.Non)
 		{
 			main_attribute_sprite.gameObject.SetActive(value: false);
 		}

@@ -15,7 +15,7 @@ public class StrategyDataController : MenuPrefabBase
 
 		//塔踏破の初期化
 		if( m_data.quest_data_system.quest_floor == 0 
-			&& m_data.battle_data_system.battle_result.result == WebClient.Battle.Header.EndType.WIN ) {
+			&& m_data.battle_data_system.battle_result.result == BattleDataSystem.BATTLE_RESULT.kCLEAR ) {
 			m_data.QuestDataInit();
 		}
 

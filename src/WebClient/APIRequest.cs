@@ -17,6 +17,8 @@ namespace WebClient
 		public SuccessHandle success_handler;
 		public FailureHandle failure_handler;
 
+		public bool is_end { get; private set; }	//!< 答えが届いたか (a success, or a failure handed to failure_handler)
+
 		private ApiRequestBase api_;
 		private HttpRequest http_request_;
 
@@ -32,6 +34,7 @@ namespace WebClient
 		protected void Request<T>(T api) where T : ApiRequestBase
 		{
 			api_ = api;
+			is_end = false;
 			HttpJobParam job = api.GetJobParam;
 			job.url_ = WebConfig.SERVER_PATH + api.Path;
 			job.setPostParameter();
@@ -57,6 +60,7 @@ namespace WebClient
 			EndHttpRequest();
 			if (error == null)
 			{
+				is_end = true;
 				if (success_handler != null) success_handler(res);
 				return;
 			}
@@ -69,6 +73,7 @@ namespace WebClient
 			case COMMAND_RESOURCE:		CommandResource(error);		break;
 			default:
 				CommandOther(error);
+				is_end = true;
 				if (failure_handler != null) failure_handler(error);
 				break;
 			}
@@ -77,12 +82,14 @@ namespace WebClient
 		protected void Failure(HttpJobParam job)
 		{
 			EndHttpRequest();
+			is_end = true;
 			if (failure_handler != null) failure_handler(new ErrorClass { message = "Failure", command = COMMAND_RETRY });
 		}
 
 		protected void TimeOut(HttpJobParam job)
 		{
 			EndHttpRequest();
+			is_end = true;
 			if (failure_handler != null) failure_handler(new ErrorClass { message = "TimeOut", command = COMMAND_RETRY });
 		}
 
