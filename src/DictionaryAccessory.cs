@@ -6,26 +6,26 @@ public class DictionaryAccessory
 {
 	public int		accesary_id	= 0;		//!< アクセサリID
 	public bool		hair_style	= false;	//!< 髪型を変えるか
-	// 装着部位(0以外が装着)
-	public int		hat			= 0;
-	public int		hair		= 0;
-	public int		face		= 0;
-	public int		mouth		= 0;
-	public int		back		= 0;
-	public int		hip			= 0;
-	public int		wrist		= 0;
+	// 装着部位
+	public bool		hat			= false;
+	public bool		hair		= false;
+	public bool		face		= false;
+	public bool		mouth		= false;
+	public bool		back		= false;
+	public bool		hip			= false;
+	public bool		wrist		= false;
 
 	/// <summary>
 	/// Two accessories conflict when both use one of the same places.
 	/// </summary>
 	public bool CheckConflict( DictionaryAccessory in_other )
 	{
-		return ( hat != 0 && in_other.hat != 0 )
-			|| ( hair != 0 && in_other.hair != 0 )
-			|| ( face != 0 && in_other.face != 0 )
-			|| ( mouth != 0 && in_other.mouth != 0 )
-			|| ( back != 0 && in_other.back != 0 )
-			|| ( hip != 0 && in_other.hip != 0 )
-			|| ( wrist != 0 && in_other.wrist != 0 );
+		return ( hat && in_other.hat )
+			|| ( hair && in_other.hair )
+			|| ( face && in_other.face )
+			|| ( mouth && in_other.mouth )
+			|| ( back && in_other.back )
+			|| ( hip && in_other.hip )
+			|| ( wrist && in_other.wrist );
 	}
 }

@@ -23,13 +23,13 @@ public class DictionaryDataAccessory : DictionaryDataBase<DictionaryParamAccesso
 			DictionaryAccessory member = new DictionaryAccessory();
 			member.accesary_id	= in_data.accesary_id;
 			member.hair_style	= in_data.hair_style != 0;
-			member.hat			= in_data.hat;
-			member.hair			= in_data.hair;
-			member.face			= in_data.face;
-			member.mouth		= in_data.mouth;
-			member.back			= in_data.back;
-			member.hip			= in_data.hip;
-			member.wrist		= in_data.wrist;
+			member.hat			= in_data.hat != 0;
+			member.hair			= in_data.hair != 0;
+			member.face			= in_data.face != 0;
+			member.mouth		= in_data.mouth != 0;
+			member.back			= in_data.back != 0;
+			member.hip			= in_data.hip != 0;
+			member.wrist		= in_data.wrist != 0;
 			param_.list_.Add( member );
 		}
 	}

@@ -37,7 +37,18 @@ public abstract class MenuSelectWindowController : MonoBehaviour
 	
 	/// <summary>表示リストの作成(必ずしてね・・・・・)</summary>
 	/// <param name="mode">ウィンドウのモード</param>
-	public abstract void SetWindowItem(SelectWindowMode mode);
+	public virtual void SetWindowItem(SelectWindowMode mode)
+	{
+		// The user's weapons in weapon mode, else the costumes, by instance id.
+		window_mode_ = mode;
+		bool is_weapon = mode == SelectWindowMode.Weapon;
+		List<int> item_list = new List<int>();
+		foreach(UserEquipParam equip in is_weapon ? data_system_.user_param.weapon_list : data_system_.user_param.costume_list)
+		{
+			item_list.Add((int)equip.instance_id);
+		}
+		window_.Init(is_weapon ? weapon_icon_prefab_ : costume_icon_prefab_, item_list);
+	}
 	
 	/// <summary>生成したタブのリスト</summary>
 	protected List<MenuSelectTabButton> tub_list_ = new List<MenuSelectTabButton>();

@@ -44,20 +44,17 @@ public class MotionControlBase : MonoBehaviour
 
 	//--------------------------------------
 	/// <summary>
-	/// モーション再生. in_restart plays the motion from its start even when it is playing.
+	/// モーション再生 (from its start). in_rebind first puts the model back in its bind pose.
 	/// </summary>
 	//--------------------------------------
-	public void AnimatorPlay( string in_name, bool in_restart = false )
+	public virtual void AnimatorPlay( string in_name, bool in_rebind = true )
 	{
 		pre_play_state_name = in_name;
-		if( in_restart )
+		if( in_rebind )
 		{
-			animator.Play( in_name, 0, 0.0f );
+			animator.Rebind();
 		}
-		else
-		{
-			animator.Play( in_name );
-		}
+		animator.Play( in_name, 0, 0.0f );
 	}
 
 	/// <summary>
