@@ -16,6 +16,15 @@ public class ButtonObj : Button, IButtonSound {
 
   public bool                              function_state      = true;	//!< 機能が使えるか
 
+  public string function_name{
+    get{
+      return functionName_;
+    }
+    set{
+      functionName_     = value;
+    }
+  }
+
   public string sound_on_push{
     get{
       return sound_on_push_;
