@@ -6,6 +6,6 @@ using WebClient.Struct;
 [Serializable]
 public class DictionarySkillGrowth
 {
-	public int				growth_id	= 0;						//!< 成長テーブルID
-	public List<SkillGrowth>	growth_list	= new List<SkillGrowth>();	//!< レベル毎の成長
+	public int					growth_id	= 0;							//!< 成長テーブルID
+	public List<SkillGrowth>	growth_list	= new List<SkillGrowth>();		//!< レベル毎の成長
 }

@@ -21,9 +21,9 @@ public class ThreadSystem : MonoBehaviour
 	
 	void OnApplicationQuit()
 	{
-		// Stops the endless worker loop; the resulting ThreadAbortException is filtered out in
-		// ThreadCatch.
-		thread_.Abort();
+		// Stops the endless worker loop at its next sleep; the resulting ThreadInterruptedException is
+		// filtered out in ThreadCatch.
+		thread_.Interrupt();
 	}
 
 
@@ -37,7 +37,7 @@ public class ThreadSystem : MonoBehaviour
 		{
 			// Any other exception, for example one thrown by a job's calc_, ends the worker, and
 			// no later job will run.
-			if ( ( ex is ThreadAbortException ) == false )
+			if ( ( ex is ThreadAbortException || ex is ThreadInterruptedException ) == false )
 			{
 				Debug.LogError( "Unexpected Death: " + ex.ToString() );
 			}

@@ -86,7 +86,14 @@ namespace Player
 			}
 
 			SceneManager.sceneLoaded += MakeGameSystem;
-			SceneManager.sceneLoaded += (scene, mode) => { foreach (GameObject root in scene.GetRootGameObjects()) JoinUpwardReferences(root); };
+			SceneManager.sceneLoaded += (scene, mode) =>
+			{
+				foreach (GameObject root in scene.GetRootGameObjects())
+				{
+					JoinUpwardReferences(root);
+					//SetButtonMessages(root);
+				}
+			};
 			SceneManager.LoadScene("Boot");
 			EngineLoop.RunFrame();
 		}
@@ -173,9 +180,23 @@ namespace Player
 		}
 
 		/// <summary>
+		/// A scene's game buttons (Common.UI.Button) send their click to their own push, as the scene sets their
+		/// message; a button whose message the scene would set otherwise is not here to say so.
+		/// </summary>
+		static void SetButtonMessages(GameObject root)
+		{
+			Type button_type = GameType("Common.UI.Button");
+			if (button_type == null) return;
+			foreach (UIButtonMessage button in root.GetComponentsInChildren<UIButtonMessage>(true))
+				if (button_type.IsInstanceOfType(button) && string.IsNullOrEmpty(button.functionName))
+					button.functionName = "push";
+		}
+
+		/// <summary>
 		/// What the game-system prefab holds beyond its blank placeholders: a popup prefab for each popup mode (in
-		/// the order of PopupMode, as PopupSystem picks them) with its OK, back and close buttons, the sound control's audio sources (one for music,
-		/// a few for sounds and voices) and the back-key handler on the button manager.
+		/// the order of PopupMode, as PopupSystem picks them) with its OK, back and close buttons, the sound control's
+		/// audio sources (one for music, a few for sounds and voices), its transition animations (fades and the like)
+		/// set to wait until played and to stop at their end, and the back-key handler on the button manager.
 		/// </summary>
 		static void SetPrefabContents(Component system)
 		{
@@ -221,6 +242,16 @@ namespace Player
 						audio_data_type.GetField("audio").SetValue(data, source.AddComponent<AudioSource>());
 						list.Add(data);
 					}
+				}
+
+			Type animation_type = GameType("BaseAnimation");
+			if (animation_type != null)
+				foreach (MonoBehaviour animation in system.GetComponentsInChildren<MonoBehaviour>(true))
+				{
+					if (!animation_type.IsInstanceOfType(animation)) continue;
+					animation_type.GetField("auto_play_", fields).SetValue(animation, false);
+					animation_type.GetField("auto_stop_", fields).SetValue(animation, true);
+					animation_type.GetMethod("init").Invoke(animation, null);
 				}
 
 			Type back_key_type = GameType("AndroidBackKey");

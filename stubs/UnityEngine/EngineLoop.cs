@@ -59,9 +59,11 @@ namespace UnityEngine
 			return done();
 		}
 
-		/// Destroys every object and clears the engine's state (for tests).
+		/// Ends the play as the editor's stop does (OnApplicationQuit, unless quit already), destroys every object and
+		/// clears the engine's state (for tests).
 		public static void Reset()
 		{
+			if (!quitRequested) SendToAll("OnApplicationQuit", null);
 			foreach (var t in roots_.ToArray()) DestroyNow(t.game_object_);
 			roots_.Clear();
 			behaviours_.Clear();

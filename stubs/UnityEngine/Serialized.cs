@@ -211,6 +211,8 @@ namespace UnityEngine
 		{
 			if (t == typeof(string)) return "";
 			if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+			// the curve that a scene would have drawn is unknown: one key at 0, so what plays it ends at once
+			if (t == typeof(AnimationCurve)) return new AnimationCurve(new Keyframe(0f, 0f));
 			if (t.IsValueType || depth > 7) return null;
 			object v;
 			try { v = Activator.CreateInstance(t, true); }

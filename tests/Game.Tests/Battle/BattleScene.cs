@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using System.Reflection;
+using BattleParam;
+using UnityEngine;
+
+namespace Game.Tests.Battle
+{
+	// The objects of a battle as the Battle scene holds them (GameSystem, BattleMain and what their
+	// serialized fields carry), with characters put on each side as the battle's loader puts them.
+	class BattleScene
+	{
+		public readonly GameSystem game;
+		public readonly BattleMain main;
+		public readonly BattleStateManager state;
+		public readonly BattleSystemManager system;
+		public readonly BattleDataSystem data;
+
+		public BattleScene()
+		{
+			EngineLoop.Reset();
+			BattleRandom.SetSeed(1);
+			game = new GameObject("GameSystem").AddComponent<GameSystem>();
+			data = game.data_system.battle_data_system;
+			main = new GameObject("Battle").AddComponent<BattleMain>();
+			state = main.battle_state;
+			system = main.battle_system_control;
+			// A scene links a child's field of its root's type to the root itself.
+			Link(state, "battle_main_", main);
+			Link(system.condition_manager_, "battle_main_", main);
+			Link(system.damage_controller_, "battle_main_", main);
+			system.Init(state);
+
+			// The battle's objects start (and its UI and effect tables are set up) before any
+			// character acts; the UI's overlays are then as BattleUIControl hands them out once
+			// loaded.
+			EngineLoop.RunFrame();
+			Overlay<KizunaGaugeController>("kizuna_gauge_controller");
+			Overlay<BattlUIHitCountManager>("hit_count_manager");
+			Overlay<BattleChainBonusController>("chain_bonus_controller");
+		}
+
+		T Overlay<T>(string property) where T : BattleUIBase
+		{
+			T overlay = new GameObject(typeof(T).Name).AddComponent<T>();
+			overlay.ui_control = main.ui_control;
+			typeof(BattleUIControl).GetProperty(property).SetValue(main.ui_control, overlay);
+			return overlay;
+		}
+
+		static void Link(object target, string field, object value)
+		{
+			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+		}
+
+		/// A condition's entry in the condition table (ConditionParamObj).
+		public void Condition(ConditionKind kind, BuffDeBuffType type, DecrementType decrement = DecrementType.After, ConditionAddType add = ConditionAddType.NEW_ADD)
+		{
+			data.conditionParam_dictionary[kind] = new ConditionParam { m_conditionKind = kind, m_type = type, m_resist = (int)kind, m_decrement_type = decrement, m_addType = add };
+		}
+
+		/// A debuff's entry, with those of the resistances that every debuff also meets.
+		public void Debuff(ConditionKind kind)
+		{
+			Condition(kind, BuffDeBuffType.DEBUFF);
+			Condition(ConditionKind.kALL_DEBUFF, BuffDeBuffType.OTHER);
+			Condition(ConditionKind.kALL_BUFF_DEBUFF, BuffDeBuffType.OTHER);
+		}
+
+		public CharacterControl Player(string name, Attribute attribute, int hp = 1000, int attack = 1000, int defense = 0, int speed = 100)
+		{
+			return Character(name, CharacterKind.kPlayer, attribute, hp, attack, defense, speed, state.player_list);
+		}
+
+		public CharacterControl Enemy(string name, Attribute attribute, int hp = 1000, int attack = 1000, int defense = 0, int speed = 100)
+		{
+			return Character(name, CharacterKind.kEnemy, attribute, hp, attack, defense, speed, state.enemy_list);
+		}
+
+		CharacterControl Character(string name, CharacterKind kind, Attribute attribute, int hp, int attack, int defense, int speed, List<CharacterControl> side)
+		{
+			var param = new CharacterParam { kind_ = kind, attribute_attack_ = attribute, attribute_defense_ = attribute, attack_ = attack, defense_ = defense, speed_ = speed };
+			param.max_hp_ = hp;
+			param.init_hp_ = hp;
+			param.memoria_basic_param = new CharacterParameterBase(param);
+			param.ability_lvup_param_list.Add(new SkillLvupParameter());
+
+			var chara = new GameObject(name).AddComponent<CharacterControl>();
+			chara.CharaParam = param;
+			chara.Init(state);
+			// The HP gauge as its Init leaves it (Init itself needs the gauge prefab's labels).
+			chara.HPGauge = new GameObject("HP - " + name).AddComponent<HPGaugeControl>();
+			chara.HPGauge.ui_control = main.ui_control;
+			Link(chara.HPGauge, "character_control", chara);
+			Link(chara.HPGauge, "character_param", param);
+			chara.player_number = side.Count;
+			side.Add(chara);
+			data.GetBattleParameter(param).attack_param = Skill(SkillKind.Normal, MotionTarget.Target, 100);
+			return chara;
+		}
+
+		/// A skill whose power is the user's attack in percent.
+		public static MotionParamClass Skill(SkillKind kind, MotionTarget target, int power, int wait_time = 100)
+		{
+			var skill = new MotionParamClass();
+			skill.attack_data.skillKind = kind;
+			skill.attack_data.attackTarget = target;
+			skill.attack_data.skill_wait_time = wait_time;
+			skill.attack_data.skillparam.Add(new SkillPowerParameterBase { player_attack_kind_ = COMMAND_SKILL_PARAMETER.kATTACK, target_ = COMMAND_SKILL_PARAMETER_TARGET.Myself, player_attack_correction_ = power });
+			return skill;
+		}
+	}
+}

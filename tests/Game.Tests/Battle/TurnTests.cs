@@ -1,0 +1,35 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Battle
+{
+	// The order of turns (TimeLineController, as BattleStateManager takes turns from it).
+	public class TurnTests
+	{
+		[Fact]
+		public void FasterCharacterActsFirstAndActorWaitsAgain()
+		{
+			var scene = new BattleScene();
+			CharacterControl slow = scene.Player("slow", Attribute.Fire, speed: 50);
+			CharacterControl fast = scene.Enemy("fast", Attribute.Water, speed: 200);
+			TimeLineController time_line = scene.system.time_line_controller;
+			time_line.InitOrder(slow);
+			time_line.InitOrder(fast);
+			time_line.InitStartOrder();
+
+			time_line.WaitTimeProgress();
+			scene.state.PushActionOrder();
+			Assert.Same(fast, scene.state.action_chara_);
+
+			fast.SelectSkill = BattleScene.Skill(SkillKind.Normal, MotionTarget.Target, 100, wait_time: 300);
+			time_line.SetSkillWaitTime();
+			time_line.AddCharacter(fast.order_control);
+			time_line.WaitTimeProgress();
+			scene.state.PushActionOrder();
+
+			// slow waited 200 at the start; fast's 50 passed, then its new wait is 300 / 2 = 150
+			Assert.Same(slow, scene.state.action_chara_);
+			Assert.Equal(200, scene.system.battle_result_controller.total_wait_time);
+		}
+	}
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using WebClient;
+using Xunit;
+
+namespace Game.Tests.HomeTitle
+{
+	// The game system as the Boot scene makes it, against the server stand-in in this process.
+	sealed class HomeTitleSession : IDisposable
+	{
+		public readonly Server.GameServer server;
+
+		public HomeTitleSession()
+		{
+			EngineLoop.Reset();
+			server = Server.Program.Start();
+			WebConfig.SERVER_PATH = server.base_url;
+			Player.Boot.MakeGameSystem();
+			EngineLoop.RunFrame();
+			// as the game version's answer gives it: the server stand-in hosts the (empty) resources too
+			game.data_system.resource_url = server.base_url;
+		}
+
+		public static GameSystem game { get { return GameSystem.instance; } }
+		public static UserParam user { get { return game.data_system.user_param; } }
+
+		/// A new player under that name, signed in through the game's own create-user and login calls.
+		public static void SignIn(string name)
+		{
+			var create = new createUserAPI { uuid = Guid.NewGuid().ToString() };
+			create.Request(name);
+			Assert.True(EngineLoop.RunUntil(() => create.is_end, 300));
+			LogIn();
+		}
+
+		public static void LogIn()
+		{
+			var login = new loginAPI { auth_id = user.auth_id };
+			login.Request();
+			Assert.True(EngineLoop.RunUntil(() => login.is_end, 300));
+			Assert.False(login.is_error);
+		}
+
+		static MenuCommonPopup open_popup
+		{
+			get { return UnityEngine.Object.FindObjectsOfType<MenuCommonPopup>().FirstOrDefault(p => p.is_open); }
+		}
+
+		/// Waits for the popup system's popup and presses its OK button, as a touch on it would.
+		public static void PressPopupOk()
+		{
+			Assert.True(EngineLoop.RunUntil(() => open_popup != null, 600));
+			open_popup.PushOkButton();
+		}
+
+		/// A serialized field as the scene or prefab sets it.
+		public static T Field<T>(object owner, string name)
+		{
+			for (Type t = owner.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null) return (T)f.GetValue(owner);
+			}
+			throw new MissingFieldException(owner.GetType().Name, name);
+		}
+
+		public void Dispose()
+		{
+			server.Dispose();
+			EngineLoop.Reset();
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.PartyMemoria
+{
+	public class PartyTests
+	{
+		// The party screen: a costume and weapon set in the leader's slot are saved into the preset being edited, and
+		// saving sends that preset's members to the server.
+		[Fact]
+		public void SavingThePartySendsTheEditedPresetsMembers()
+		{
+			using (var session = new PartyMemoriaSession())
+			{
+				var costume = new UserEquipParam { id = 20100001, instance_id = 11 };
+				var weapon = new UserEquipParam { id = 30100001, instance_id = 12 };
+				var master = new WebClient.Struct.AllDictionary();
+				master.costume.Add(new WebClient.Struct.DicCostume { costume_id = 20100001, character_id = 1000001 });
+				PartyMemoriaSession.Master(master);
+				PartyMemoriaSession.user.costume_list.Add(costume);
+				PartyMemoriaSession.user.weapon_list.Add(weapon);
+				GameSystem.instance.data_system.menu_system.set_preset_ = true;
+
+				var scene = new GameObject("Menu_Party");
+				scene.SetActive(false);
+				PartyMain main = scene.AddComponent<PartyMain>();
+				main.preset_data_.Add(new MenuPartyPresetData());
+				main.base_preset_data_.Add(new MenuPartyPresetData());
+				main.party_data_list_.Add(new PartyMemoriaIdList());
+				PartyWindowManager window = scene.AddComponent<PartyWindowManager>();
+				PartyMemoriaSession.SetField(window, "main_", main);
+				PartyMemoriaSession.SetField(window, "party_data_list_", main.party_data_list_);
+				var slots = (List<PartyMemoriaData>)PartyMemoriaSession.Field(window, "party_memoria_data_");
+				for (int i = 0; i < 4; ++i) slots.Add(new PartyMemoriaData());
+				slots[0].costume_ = costume;
+				slots[0].weapon_ = weapon;
+
+				window.SetParty();
+				EngineLoop.RunFrames(60);
+
+				Assert.Equal(11, main.preset_data_[0].party_data_[0].memoria_id_list_[0].costume_);
+				var stored = session.Stored("quest/get_party");
+				Assert.Equal("11", stored.GetProperty("party1_cos").GetString());
+				Assert.Equal("12", stored.GetProperty("party1_weapon").GetString());
+				Assert.Equal("0", stored.GetProperty("party2_cos").GetString());
+				Assert.Equal("1", stored.GetProperty("preset_num").GetString());
+			}
+		}
+	}
+}

@@ -1,0 +1,191 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests.QuestAdventure
+{
+	// A story scene written in Lua, played by the game's own Adventure screen (SceneState, AdventureStateCtrl,
+	// AdventureLuaCtrl and the adv command library) on the engine stand-in.
+	public class AdventureLuaTests
+	{
+		const string COMMON =
+			"-- run_steps makes a loop of steps, each answering true while its command runs.\n" +
+			"function run_steps(steps)\n" +
+			"	local index = 1\n" +
+			"	return function()\n" +
+			"		while index <= #steps do\n" +
+			"			if steps[index]() then return false end\n" +
+			"			index = index + 1\n" +
+			"		end\n" +
+			"		return true\n" +
+			"	end\n" +
+			"end\n" +
+			"return {}\n";
+
+		const string SCENE =
+			"local scene = {}\n" +
+			"local loop, loading\n" +
+			"function scene.adv_make() return true end\n" +
+			"function scene.adv_download() return true end\n" +
+			"function scene.adv_load()\n" +
+			"	loading = loading or run_steps({\n" +
+			"		function() return adv.message_load('data/story/', 'story_test_message') end,\n" +
+			"		function() return adv.figure_load('data/figure/', 'figure_0001') end,\n" +
+			"	})\n" +
+			"	return loading()\n" +
+			"end\n" +
+			"function scene.adv_init()\n" +
+			"	loop = run_steps({\n" +
+			"		function() return adv.window_open() end,\n" +
+			"		function() return adv.figure_pos(0, 0, 120, -40, 0) end,\n" +
+			"		function() return adv.show_message(0) end,\n" +
+			"		function() return adv.wait_message() end,\n" +
+			"		function() return adv.init_select(2) end,\n" +
+			"		function() return adv.set_select(0, 1) end,\n" +
+			"		function() return adv.set_select(1, 2) end,\n" +
+			"		function() return adv.show_select() end,\n" +
+			"		function() return adv.wait_select() end,\n" +
+			"		function() answer = adv.get_select() return false end,\n" +
+			"		function() return adv.show_message(3 + answer) end,\n" +
+			"		function() return adv.wait_message() end,\n" +
+			"		function() return adv.window_close() end,\n" +
+			"	})\n" +
+			"	return true\n" +
+			"end\n" +
+			"function scene.adv_loop() return loop() end\n" +
+			"return scene\n";
+
+		// a figure sheet: its atlas, then one type (normal) with its bust, no body and ten face and part patterns
+		static readonly string FIGURE = "figure,AssetBundle/Figure/,atlas_0001,normal,normal,0,bust,none,0,0," +
+			string.Concat(System.Linq.Enumerable.Repeat("p,face,0,0,,,,", 10));
+
+		const string MESSAGES = "0,Rin,0,,Good morning.,1,Rin,0,,Left,2,Rin,0,,Right,3,Rin,0,,You went left.,4,Rin,0,,You went right.,";
+
+		// What a prefab holds beyond the engine's blank placeholder: the component of its field.
+		static T Prefab<T>(Component owner, string field) where T : Component
+		{
+			GameObject prefab = Stage.Field<GameObject>(owner, field);
+			prefab.name = typeof(T).Name;
+			return prefab.AddComponent<T>();
+		}
+
+		// The prefabs' animations: a curve that they play once, stopping at its end.
+		static void Animations(GameObject root)
+		{
+			foreach (BaseAnimation animation in root.GetComponentsInChildren<BaseAnimation>(true))
+			{
+				Stage.SetField(animation, "animation_", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
+				Stage.SetField(animation, "auto_stop_", true);
+			}
+		}
+
+		// A file of the resource list, already downloaded to the local cache.
+		static void Downloaded(GameSystem game_system, string path, string name, string text, bool is_platform = false)
+		{
+			string dir = UtilityIO.getLocalPath() + (is_platform ? UtilityIO.getLocalPlatform() : string.Empty) + path;
+			Directory.CreateDirectory(dir);
+			File.WriteAllText(dir + name, text);
+			game_system.version_data_ctrl.version_data.list.Add(new VersionParam { path = path, name = name, ver = "1", is_load = true });
+		}
+
+		// The Adventure screen's prefab: AdventureMain driven by AdventureStateCtrl, with the message window's parts.
+		static GameObject AdventurePrefab()
+		{
+			GameObject prefab = Resources.Load<GameObject>("Test/AdventureMain");
+			AdventureMain main = prefab.AddComponent<AdventureMain>();
+			AdventureStateCtrl state = prefab.AddComponent<AdventureStateCtrl>();
+			Object.DestroyImmediate(Stage.Field<AdventureMain>(state, "adventure_main_").gameObject);
+			Stage.SetField(state, "adventure_main_", main);
+
+			MessageCtrl message = Stage.Field<MessageCtrl>(main, "prefab_message_ctrl_");
+			GameObject scene_message = new GameObject("MessageData");
+			scene_message.transform.SetParent(message.transform, false);
+			Stage.Field<List<MessageData>>(message, "message_data_").Add(scene_message.AddComponent<MessageData>());
+			MessageSelect select = Prefab<MessageSelect>(message, "prefab_select_");
+			Prefab<MessageSelectItem>(select, "prefab_item_");
+			UIButtonMessage item_button = Stage.Field<GameObject>(select, "prefab_item_").AddComponent<UIButtonMessage>();
+			item_button.target = item_button.gameObject;
+			item_button.functionName = "push";
+			Prefab<QuestMenu>(message, "prefab_menu_button_");
+			Prefab<MessageButton>(message, "prefab_message_button_log_");
+			Prefab<MessageButton>(message, "prefab_message_button_skip_");
+			MessageObj window = Prefab<MessageObj>(message, "prefab_message_");
+			window.button_obj.target_ = window.gameObject;
+			window.button_obj.functionName_ = "push";
+			Prefab<MessageLogItem>(Prefab<MessageLog>(message, "prefab_message_log_"), "prefab_item_");
+			Prefab<BalloonObj>(message, "prefab_balloon_l_");
+			Prefab<BalloonObj>(message, "prefab_balloon_s_");
+			FigureModel figure = Prefab<FigureModel>(Stage.Field<FigureCtrl>(main, "prefab_figure_ctrl_"), "prefab_figure_model_");
+			foreach (string parts in new[] { "sprite_face_list_", "sprite_parts_list_" })
+				for (int i = 0; i < 5; ++i)
+				{
+					GameObject part = new GameObject(parts + i);
+					part.transform.SetParent(figure.transform, false);
+					Stage.Field<List<UISprite>>(figure, parts).Add(part.AddComponent<UISprite>());
+				}
+			Animations(prefab);
+			return prefab;
+		}
+
+		static UILabel Label(Component owner, string field)
+		{
+			return Stage.Field<UILabel>(owner, field);
+		}
+
+		[Fact]
+		public void LuaScenePlacesItsFigureShowsItsMessagesTakesTheChoiceAndMovesOn()
+		{
+			GameSystem game_system = Stage.Start();
+			Downloaded(game_system, "data/story/", "adv_common.txt", COMMON);
+			Downloaded(game_system, "data/story/", "story_test.event.txt", SCENE);
+			Downloaded(game_system, "data/story/", "story_test_message.txt", MESSAGES);
+			Downloaded(game_system, "data/figure/", "figure_0001.txt", FIGURE);
+			Downloaded(game_system, "AssetBundle/Figure/", "atlas_0001", string.Empty, true);
+			// the game-system prefab's fades and loading screen (a tips card), and the tip that it shows between scenes
+			Animations(game_system.gameObject);
+			game_system.tips_data.param_list.Add(new TipsData.Param { category = 10000, weight = 100 });
+			GameObject tips = new GameObject("LoadingTips");
+			tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
+			Stage.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
+
+			AdventureDataSystem adventure = game_system.data_system.adventure_data_system;
+			adventure.adventure_path = "data/story/";
+			adventure.adventure_file = "story_test.event";
+			QuestDataSystem quest = game_system.data_system.quest_data_system;
+			quest.scene_count = 0;
+			quest.scene_list.Clear();
+			quest.scene_list.Add("Adventure");
+			quest.scene_list.Add("Home");
+
+			SceneState scene_state = new GameObject("SceneState").AddComponent<SceneState>();
+			Stage.SetField(scene_state, "prefab_adventure_main_", AdventurePrefab());
+
+			AdventureLuaCtrl lua_ctrl = null;
+			Assert.True(EngineLoop.RunUntil(() =>
+			{
+				AdventureMain main = Object.FindObjectOfType<AdventureMain>();
+				lua_ctrl = main != null ? main.adventure_lua_ctrl : null;
+				return lua_ctrl != null && lua_ctrl.is_load && !lua_ctrl.is_end;
+			}, 600));
+
+			MessageObj window = lua_ctrl.message_ctrl.message_obj;
+			Assert.True(EngineLoop.RunUntil(() => window.is_message_end, 300));
+			Assert.Equal("Good morning.", Label(window, "label_message_").text);
+			Assert.Equal(new Vector3(120f, -40f, 0f), lua_ctrl.figure_ctrl.figure_model_list[0].transform.localPosition);
+
+			UICamera.Click(window.button_obj.gameObject);
+			List<MessageSelectItem> items = Stage.Field<List<MessageSelectItem>>(Stage.Field<MessageSelect>(lua_ctrl.message_ctrl, "message_select_"), "item_list_");
+			Assert.True(EngineLoop.RunUntil(() => items.Count == 2 && items.TrueForAll(item => item.gameObject.activeInHierarchy), 300));
+			MessageSelectItem right = items.Find(item => Label(item, "label_select_").text == "Right");
+			UICamera.Click(right.gameObject);
+
+			Assert.True(EngineLoop.RunUntil(() => window.is_message_end && Label(window, "label_message_").text != "Good morning.", 300));
+			Assert.Equal("You went right.", Label(window, "label_message_").text);
+
+			UICamera.Click(window.button_obj.gameObject);
+			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home", 900));
+		}
+	}
+}

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using UnityEngine;
+using WebClient.Struct;
+using Xunit;
+
+namespace Game.Tests.ShopGacha
+{
+	// Buying in a shop list (ShopSaleList over ShopStateCtrl): a tapped item opens its confirmation, whose OK
+	// starts the buy (BuyConnect). Goods paid with gems are bought on the server (recover_item) and end in the
+	// "bought" window; gems paid with money go through the payment log on the server and the store
+	// (PurchaseSystem over the billing stand-in).
+	public class ShopTests
+	{
+		const System.Reflection.BindingFlags kFields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+
+		static Transform Prefab<T>(string name, System.Action<T> setup = null) where T : Component
+		{
+			var prefab = new GameObject(name);
+			prefab.SetActive(false);
+			T component = prefab.AddComponent<T>();
+			if (setup != null) setup(component);
+			return prefab.transform;
+		}
+
+		// The shop list as the shop's scene holds it, with the prefabs that it spawns.
+		static ShopSaleList OpenShopList(ShopGachaScene scene)
+		{
+			scene.game_system_.pool_system.CreateTag("Shop");
+			new GameObject("Jem").AddComponent<MenuStatusBar>();
+			var list_object = new GameObject("ShopSaleList");
+			list_object.SetActive(false);
+			var list = list_object.AddComponent<ShopSaleList>();
+			typeof(ShopStateCtrl).GetField("shop_fade_", kFields).SetValue(list, Prefab<UIPanel>("ShopFade"));
+			typeof(ShopStateCtrl).GetField("shop_failed_popup_", kFields).SetValue(list, Prefab<PayCancelWindow>("PayCancelWindow"));
+			typeof(SaleListBase).GetField("shop_end_window_", kFields).SetValue(list, Prefab<ShopEndWindow>("ShopEndWindow"));
+			typeof(SaleListBase).GetField("shop_check_window_", kFields).SetValue(list, Prefab<ShopCheckWindow>("ShopCheckWindow", check =>
+			{
+				typeof(ShopCheckWindow).GetField("menu_window_base_prefab_", kFields).SetValue(check, Prefab<MenuWindowBase>("MenuWindowBase"));
+				typeof(ShopCheckWindow).GetField("icon_prefab_", kFields).SetValue(check, Prefab<MenuCommonIcon>("Icon"));
+				typeof(ShopCheckWindow).GetField("ver_prefab_list_", kFields).SetValue(check, new List<GameObject> { new GameObject("Ver") });
+			}));
+			list_object.SetActive(true);
+			EngineLoop.RunFrame();
+			return list;
+		}
+
+		[Fact]
+		public void GoodsPaidWithGemsAreBoughtOnTheServer()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				const int kStrengthenStone = 70200001;
+				scene.Hold(500);
+				// master data and texts that the confirmation shows (the server stand-in holds no game data)
+				scene.game_system_.data_system.dictionary_data_system.item.param.list_.Add(new DicItem { item_id = kStrengthenStone, id = kStrengthenStone, icon_id = 1 });
+				var texts = ScriptableObject.CreateInstance<TextManager.TextDataObj>();
+				texts.name = "shop";
+				texts.list_.Add(new TextManager.TextData { key = "check_normal_buy", text = "{0} x{1}" });
+				var asset = new AssetsDataLoad.AssetsData();
+				asset.assets_list.Add(texts);
+				scene.game_system_.text_manager.SetTextData(asset, new[] { "shop" });
+				var list = OpenShopList(scene);
+
+				var goods = new ShopItemData { sale_item_id = 11, manage_shop_id = ManageShopIDs.GemToItem.Value, pay_item_id = ShopGachaScene.kGem, pay_count = 100 };
+				goods.item_id.Add(kStrengthenStone);
+				goods.count.Add(1);
+				list.BuyItem(goods);
+				list.BuyConnect(goods);
+
+				ShopGachaScene.Wait(() => list.GetComponentInChildren<ShopEndWindow>() != null);
+				Assert.Equal("buy_end", list.GetComponentInChildren<ShopEndWindow>().transform.Find("localize_").GetComponent<LocalizeUILabel>().Key);
+			}
+		}
+
+		[Fact]
+		public void GemsBoughtWithMoneyStayUnpaidAndTheRefusalIsShown()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				scene.Hold(0);
+				PurchaseSystem purchase = scene.game_system_.purchase_system;
+				purchase.Init(new List<PurchaseSystem.ProductData> { new PurchaseSystem.ProductData { name_ = "gem_120", id_ = "gem_120", store_ = "GooglePlay" } });
+				var list = OpenShopList(scene);
+
+				var gems = new ShopItemData { sale_item_id = 21, manage_shop_id = ManageShopIDs.Payment_Gem.Value, pay_item_id = 0, pay_count = 120, product_id = "gem_120" };
+				gems.item_id.Add(ShopGachaScene.kPayGem);
+				gems.count.Add(120);
+				list.BuyConnect(gems);
+
+				ShopGachaScene.Wait(() => list.GetComponentInChildren<PayCancelWindow>() != null);
+				Assert.True(purchase.is_failed);
+				Assert.False(purchase.is_purchase);
+				Assert.Equal(0, scene.user_param.get_item_count(ShopGachaScene.kGem));
+			}
+		}
+	}
+}

@@ -1,0 +1,141 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using WebClient;
+using WebClient.API;
+using Xunit;
+
+// (not Game.Tests.WebClient: that namespace would hide the game's WebClient namespace from every test in Game.Tests)
+namespace Game.Tests.WebClientCalls
+{
+	// The client's calls go out through the game's own wrappers, HttpRequest and WWW to the server stand-in, and come back
+	// through its answer handling. Each test starts a new engine, game system and server.
+	public class CallTests : IDisposable
+	{
+		readonly Server.GameServer server_;
+
+		public CallTests()
+		{
+			EngineLoop.Reset();
+			server_ = Server.Program.Start();
+			WebConfig.SERVER_PATH = server_.base_url;
+			Player.Boot.Start();
+		}
+
+		public void Dispose()
+		{
+			server_.Dispose();
+			EngineLoop.Reset();
+		}
+
+		static UserParam user { get { return GameSystem.instance.data_system.user_param; } }
+
+		/// <summary>
+		/// A new user, then its login through loginAPI, which keeps the session and the key in the user's data.
+		/// </summary>
+		static loginAPI CreateUserAndLogin(string name)
+		{
+			var create = new WebClient.API.user.createUserAPI();
+			WebClient.API.user.createUserResponse created = null;
+			create.success_handler = res => created = res;
+			create.Request("uuid-" + name, name, 0, "1.0", "term");
+			Assert.True(EngineLoop.RunUntil(() => created != null, 100));
+
+			var login = new loginAPI { auth_id = created.auth_id, app_version = "1.0" };
+			login.Request();
+			Assert.True(EngineLoop.RunUntil(() => login.is_end, 100));
+			return login;
+		}
+
+		[Fact]
+		public void CreateUserAndLoginKeepTheSessionAndKey()
+		{
+			loginAPI login = CreateUserAndLogin("alice");
+
+			Assert.False(login.is_error);
+			Assert.False(string.IsNullOrEmpty(login.response.session_id));
+			Assert.Equal(login.response.session_id, user.session_id);
+			Assert.Equal(login.response.encryption_key, user.api_key);
+		}
+
+		[Fact]
+		public void SessionCallAnswerIsReadWithTheLoginKey()
+		{
+			CreateUserAndLogin("bob");
+
+			var api = new WebClient.API.user.getUserDataAPI();
+			WebClient.API.user.getUserDataResponse answer = null;
+			api.success_handler = res => answer = res;
+			api.Request(user.session_id);
+			Assert.True(EngineLoop.RunUntil(() => answer != null, 100));
+
+			// the name comes back only when the answer was decrypted with the key that login gave
+			Assert.Equal("bob", answer.user_data.user_info.name);
+		}
+
+		[Fact]
+		public void LoginOfAnUnknownUserEndsInError()
+		{
+			var login = new loginAPI { auth_id = "nobody", app_version = "1.0" };
+			login.Request();
+			PopupSystem popup = GameSystem.instance.popup_system;
+			Assert.True(EngineLoop.RunUntil(() => popup.is_popup_open, 100));
+
+			// the server's message is shown, and the call ends in error once the player closes it
+			Assert.Equal("No such user.", popup.param_.popup_fixed_text_);
+			Assert.False(login.is_end);
+			popup.param_.ok_call_back_();
+			Assert.True(EngineLoop.RunUntil(() => login.is_end, 100));
+			Assert.True(login.is_error);
+			Assert.Equal(string.Empty, user.session_id);
+		}
+
+		[Fact]
+		public void ServerRetryErrorOpensTheRetryPopup()
+		{
+			CreateUserAndLogin("carol");
+
+			var api = new WebClient.API.debug.causeFailedAPI();
+			ErrorClass failed = null;
+			api.failure_handler = e => failed = e;
+			api.Request(user.session_id);
+			PopupSystem popup = GameSystem.instance.popup_system;
+			Assert.True(EngineLoop.RunUntil(() => popup.is_popup_open, 100));
+
+			Assert.Equal(PopupMode.ErrorSelect, popup.param_.popup_mode_);
+			Assert.Equal("common_API_failed", popup.param_.header_text_key_);
+			// declining the retry hands the error to the caller
+			popup.param_.no_call_back_();
+			Assert.True(EngineLoop.RunUntil(() => failed != null, 100));
+			Assert.Equal(3, failed.command);
+		}
+
+		[Fact]
+		public void StalledTransferEndsInTimeOut()
+		{
+			var silent = new TcpListener(IPAddress.Loopback, 0);
+			silent.Start();
+			try
+			{
+				WebConfig.SERVER_PATH = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/";
+				HttpJobParam timed_out = null;
+				var api = new WebClient.API.system.getGameVersion(
+					new WebClient.API.system.getGameVersionRequest("1.0"),
+					(res, error) => { }, job => { }, job => timed_out = job);
+				api.GetJobParam.timeOut_ = 100;
+				api.GetJobParam.retry_ = 0;
+
+				GameSystem.instance.api_manager.AddOrder(api.GetJobParam);
+				GameSystem.instance.api_manager.begin();
+				Assert.True(EngineLoop.RunUntil(() => timed_out != null, 100));
+
+				Assert.Same(api.GetJobParam, timed_out);
+			}
+			finally
+			{
+				silent.Stop();
+			}
+		}
+	}
+}
