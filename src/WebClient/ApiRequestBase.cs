@@ -59,6 +59,11 @@ namespace WebClient
 			if (IsEncryption)
 			{
 				encryption_.Decode(text, EncryptionKey, EncryptionVI, false);
+				// a server that does not know the session can answer its error only under the key of no session
+				if (encryption_.result_text.Length == 0 && EncryptionKey != WebConfig.DUMMY_TYPE)
+				{
+					encryption_.Decode(text, WebConfig.DUMMY_TYPE, EncryptionVI, false);
+				}
 			}
 			else
 			{

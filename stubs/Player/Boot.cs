@@ -91,7 +91,7 @@ namespace Player
 				foreach (GameObject root in scene.GetRootGameObjects())
 				{
 					JoinUpwardReferences(root);
-					//SetButtonMessages(root);
+					SetButtonMessages(root);
 				}
 			};
 			SceneManager.LoadScene("Boot");
@@ -116,10 +116,14 @@ namespace Player
 				Debug.LogError("[Player] GameSystem is not in the game: nothing to start");
 				return null;
 			}
-			Component system = new GameObject("GameSystem").AddComponent(game_system);
+			// as when the engine makes a prefab's objects, every part is there and joined before any of them wakes
+			var prefab = new GameObject("GameSystem");
+			prefab.SetActive(false);
+			Component system = prefab.AddComponent(game_system);
 			ShareSystems(system);
 			SetPrefabContents(system);
-			JoinUpwardReferences(system.gameObject);
+			JoinUpwardReferences(prefab);
+			prefab.SetActive(true);
 			return system;
 		}
 
@@ -136,7 +140,7 @@ namespace Player
 				if (field.GetValue(system) is Component held && held != null) shared[held.GetType()] = held;
 			foreach (MonoBehaviour behaviour in system.GetComponentsInChildren<MonoBehaviour>(true))
 			{
-				if (behaviour == system) continue;
+				if (behaviour == system || behaviour == null) continue;
 				for (Type t = behaviour.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 					foreach (FieldInfo field in t.GetFields(fields))
 					{
@@ -144,7 +148,7 @@ namespace Player
 						Component own;
 						if (value == null || !shared.TryGetValue(value.GetType(), out own) || own == value) continue;
 						field.SetValue(behaviour, own);
-						if (value.gameObject.name == field.Name) UnityEngine.Object.Destroy(value.gameObject);
+						if (value.gameObject.name == field.Name) UnityEngine.Object.DestroyImmediate(value.gameObject);
 					}
 			}
 		}
@@ -251,7 +255,6 @@ namespace Player
 					if (!animation_type.IsInstanceOfType(animation)) continue;
 					animation_type.GetField("auto_play_", fields).SetValue(animation, false);
 					animation_type.GetField("auto_stop_", fields).SetValue(animation, true);
-					animation_type.GetMethod("init").Invoke(animation, null);
 				}
 
 			Type back_key_type = GameType("AndroidBackKey");

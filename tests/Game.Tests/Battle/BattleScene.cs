@@ -5,8 +5,9 @@ using UnityEngine;
 
 namespace Game.Tests.Battle
 {
-	// The objects of a battle as the Battle scene holds them (GameSystem, BattleMain and what their
-	// serialized fields carry), with characters put on each side as the battle's loader puts them.
+	// The objects of a battle as the Battle scene holds them (GameSystem as its prefab makes it,
+	// BattleMain and what their serialized fields carry), with characters put on each side as the
+	// battle's loader puts them.
 	class BattleScene
 	{
 		public readonly GameSystem game;
@@ -19,7 +20,7 @@ namespace Game.Tests.Battle
 		{
 			EngineLoop.Reset();
 			BattleRandom.SetSeed(1);
-			game = new GameObject("GameSystem").AddComponent<GameSystem>();
+			game = (GameSystem)global::Player.Boot.MakeGameSystem();
 			data = game.data_system.battle_data_system;
 			main = new GameObject("Battle").AddComponent<BattleMain>();
 			state = main.battle_state;
@@ -29,6 +30,8 @@ namespace Game.Tests.Battle
 			Link(system.condition_manager_, "battle_main_", main);
 			Link(system.damage_controller_, "battle_main_", main);
 			system.Init(state);
+			// The background control, as the battle's loading hands it to the state manager.
+			Link(state, "back_ground_ctrl", data.back_ground_ctrl);
 
 			// The battle's objects start (and its UI and effect tables are set up) before any
 			// character acts; the UI's overlays are then as BattleUIControl hands them out once
@@ -37,6 +40,11 @@ namespace Game.Tests.Battle
 			Overlay<KizunaGaugeController>("kizuna_gauge_controller");
 			Overlay<BattlUIHitCountManager>("hit_count_manager");
 			Overlay<BattleChainBonusController>("chain_bonus_controller");
+			Overlay<BattleSpeedControl>("battle_speed_control");
+			// The win and lose animations' prefabs carry their animator.
+			BattleAnimeControl anime = Overlay<BattleAnimeControl>("anime_control");
+			foreach (string prefab in new[] { "battle_result_win_prefab_", "battle_result_lose_prefab_" })
+				((GameObject)anime.GetType().GetField(prefab, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(anime)).AddComponent<Animator>();
 		}
 
 		T Overlay<T>(string property) where T : BattleUIBase

@@ -77,5 +77,22 @@ namespace Game.Tests.Battle
 			Assert.Equal(BattleDataSystem.BATTLE_RESULT.kDEADPARTY, scene.data.battle_result.result);
 			Assert.Equal(1, scene.data.battle_result.total_battle_count);
 		}
+
+		[Fact]
+		public void RetiredArenaBattleIsCountedAndGoesToTheArenaResult()
+		{
+			var scene = new BattleScene();
+			scene.Player("player", Attribute.Fire);
+			scene.Enemy("enemy", Attribute.Water);
+			scene.data.battle_type = BattleDataSystem.BATTLE_TYPE.ARENA;
+			scene.game.data_system.arena_system.Enemy_Type = ArenaSystem.ENEMY_TYPE.kPVP;
+
+			// the menu's retire, once the lose animation has played
+			scene.state.OnRetire();
+
+			Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "ArenaResult", 200));
+			Assert.Equal(BattleDataSystem.BATTLE_RESULT.kRETIRE, scene.data.battle_result.result);
+			Assert.Equal(1, scene.data.battle_result.total_battle_count);
+		}
 	}
 }

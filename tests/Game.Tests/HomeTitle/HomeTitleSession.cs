@@ -1,6 +1,10 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using WebClient;
 using Xunit;
@@ -55,6 +59,35 @@ namespace Game.Tests.HomeTitle
 			open_popup.PushOkButton();
 		}
 
+		/// The game's next call is answered with this response, as the game's server would send it with data that
+		/// the server stand-in does not hold (it invents none); the calls after it go to the stand-in again.
+		public static IDisposable AnswerNext(string response)
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop();
+			var listener = new HttpListener();
+			listener.Prefixes.Add(url);
+			listener.Start();
+			string answer = new WebClient.Encryption().EncodeRJ128(user.api_key, user.api_vi, "{\"response\":" + response + ",\"error\":null}");
+			string server_path = WebConfig.SERVER_PATH;
+			new Thread(() =>
+			{
+				try { listener.GetContext().Response.Close(Encoding.UTF8.GetBytes(answer), false); }
+				catch (HttpListenerException) {}
+			}) { IsBackground = true }.Start();
+			WebConfig.SERVER_PATH = url;
+			return new Restore(() => { WebConfig.SERVER_PATH = server_path; listener.Close(); });
+		}
+
+		sealed class Restore : IDisposable
+		{
+			readonly Action restore_;
+			public Restore(Action restore) { restore_ = restore; }
+			public void Dispose() { restore_(); }
+		}
+
 		/// A serialized field as the scene or prefab sets it.
 		public static T Field<T>(object owner, string name)
 		{
@@ -62,6 +95,17 @@ namespace Game.Tests.HomeTitle
 			{
 				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
 				if (f != null) return (T)f.GetValue(owner);
+			}
+			throw new MissingFieldException(owner.GetType().Name, name);
+		}
+
+		/// A scene's reference that the engine stand-in leaves empty (one to an object above it).
+		public static void SetField(object owner, string name, object value)
+		{
+			for (Type t = owner.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null) { f.SetValue(owner, value); return; }
 			}
 			throw new MissingFieldException(owner.GetType().Name, name);
 		}

@@ -81,13 +81,23 @@ namespace Game.Tests.QuestAdventure
 			}
 		}
 
-		// A file of the resource list, already downloaded to the local cache.
-		static void Downloaded(GameSystem game_system, string path, string name, string text, bool is_platform = false)
+		// A file of the resource list as the game's downloader leaves it: in the local cache (temporaryCachePath), and listed
+		// as loaded in the version list that it saves (JsonUtility's text of VersionData under persistentDataPath/save/).
+		static void Downloaded(List<string> version_list, string path, string name, string text, bool is_platform = false)
 		{
 			string dir = UtilityIO.getLocalPath() + (is_platform ? UtilityIO.getLocalPlatform() : string.Empty) + path;
 			Directory.CreateDirectory(dir);
 			File.WriteAllText(dir + name, text);
-			game_system.version_data_ctrl.version_data.list.Add(new VersionParam { path = path, name = name, ver = "1", is_load = true });
+			version_list.Add("{\"path\":\"" + path + "\",\"name\":\"" + name + "\",\"ver\":\"1\",\"is_load\":true}");
+		}
+
+		// What the player's `press NAME` does: a touch on the active object of that name, then a frame.
+		static void Press(string name)
+		{
+			GameObject target = GameObject.Find(name);
+			Assert.True(target != null, "no active object named " + name);
+			UICamera.Click(target);
+			EngineLoop.RunFrame();
 		}
 
 		// The Adventure screen's prefab: AdventureMain driven by AdventureStateCtrl, with the message window's parts.
@@ -138,11 +148,15 @@ namespace Game.Tests.QuestAdventure
 		public void LuaScenePlacesItsFigureShowsItsMessagesTakesTheChoiceAndMovesOn()
 		{
 			GameSystem game_system = Stage.Start();
-			Downloaded(game_system, "data/story/", "adv_common.txt", COMMON);
-			Downloaded(game_system, "data/story/", "story_test.event.txt", SCENE);
-			Downloaded(game_system, "data/story/", "story_test_message.txt", MESSAGES);
-			Downloaded(game_system, "data/figure/", "figure_0001.txt", FIGURE);
-			Downloaded(game_system, "AssetBundle/Figure/", "atlas_0001", string.Empty, true);
+			var version_list = new List<string>();
+			Downloaded(version_list, "data/story/", "adv_common.txt", COMMON);
+			Downloaded(version_list, "data/story/", "story_test.event.txt", SCENE);
+			Downloaded(version_list, "data/story/", "story_test_message.txt", MESSAGES);
+			Downloaded(version_list, "data/figure/", "figure_0001.txt", FIGURE);
+			Downloaded(version_list, "AssetBundle/Figure/", "atlas_0001", string.Empty, true);
+			string version_file = UtilityIO.getSavePath() + "save/Seven_Data_VersionData";
+			Directory.CreateDirectory(Path.GetDirectoryName(version_file));
+			File.WriteAllText(version_file, "{\"name\":\"android_c.csv\",\"list\":[" + string.Join(",", version_list) + "]}");
 			// the game-system prefab's fades and loading screen (a tips card), and the tip that it shows between scenes
 			Animations(game_system.gameObject);
 			game_system.tips_data.param_list.Add(new TipsData.Param { category = 10000, weight = 100 });
@@ -150,42 +164,67 @@ namespace Game.Tests.QuestAdventure
 			tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
 			Stage.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
 
-			AdventureDataSystem adventure = game_system.data_system.adventure_data_system;
-			adventure.adventure_path = "data/story/";
-			adventure.adventure_file = "story_test.event";
-			QuestDataSystem quest = game_system.data_system.quest_data_system;
-			quest.scene_count = 0;
-			quest.scene_list.Clear();
-			quest.scene_list.Add("Adventure");
-			quest.scene_list.Add("Home");
-
-			SceneState scene_state = new GameObject("SceneState").AddComponent<SceneState>();
-			Stage.SetField(scene_state, "prefab_adventure_main_", AdventurePrefab());
-
-			AdventureLuaCtrl lua_ctrl = null;
-			Assert.True(EngineLoop.RunUntil(() =>
+			// the Adventure scene: its SceneState makes the screen's prefab, the next part of the scene list
+			GameObject prefab = AdventurePrefab();
+			System.Type scene_root;
+			bool had_root = SceneManager.sceneRoots.TryGetValue("Adventure", out scene_root);
+			SceneManager.sceneRoots["Adventure"] = typeof(SceneState);
+			System.Action<Scene, LoadSceneMode> made = (scene, mode) =>
 			{
-				AdventureMain main = Object.FindObjectOfType<AdventureMain>();
-				lua_ctrl = main != null ? main.adventure_lua_ctrl : null;
-				return lua_ctrl != null && lua_ctrl.is_load && !lua_ctrl.is_end;
-			}, 600));
+				if (scene.name == "Adventure") Stage.SetField(Object.FindObjectOfType<SceneState>(), "prefab_adventure_main_", prefab);
+			};
+			SceneManager.sceneLoaded += made;
+			try
+			{
+				// the version list that the opening reads back
+				game_system.version_data_ctrl.LoadData();
+				Assert.True(EngineLoop.RunUntil(() => game_system.version_data_ctrl.is_end, 300));
+				Assert.True(game_system.version_data_ctrl.is_load);
 
-			MessageObj window = lua_ctrl.message_ctrl.message_obj;
-			Assert.True(EngineLoop.RunUntil(() => window.is_message_end, 300));
-			Assert.Equal("Good morning.", Label(window, "label_message_").text);
-			Assert.Equal(new Vector3(120f, -40f, 0f), lua_ctrl.figure_ctrl.figure_model_list[0].transform.localPosition);
+				// as a story of the home, an episode or a quest's floor starts it: the story, then the scene after it
+				AdventureDataSystem adventure = game_system.data_system.adventure_data_system;
+				adventure.adventure_path = "data/story/";
+				adventure.adventure_file = "story_test.event";
+				QuestDataSystem quest = game_system.data_system.quest_data_system;
+				quest.scene_count = 0;
+				quest.scene_list.Clear();
+				quest.scene_list.Add("Adventure");
+				quest.scene_list.Add("Home");
+				game_system.scene_ctrl.setScene("Adventure", false);
 
-			UICamera.Click(window.button_obj.gameObject);
-			List<MessageSelectItem> items = Stage.Field<List<MessageSelectItem>>(Stage.Field<MessageSelect>(lua_ctrl.message_ctrl, "message_select_"), "item_list_");
-			Assert.True(EngineLoop.RunUntil(() => items.Count == 2 && items.TrueForAll(item => item.gameObject.activeInHierarchy), 300));
-			MessageSelectItem right = items.Find(item => Label(item, "label_select_").text == "Right");
-			UICamera.Click(right.gameObject);
+				AdventureLuaCtrl lua_ctrl = null;
+				Assert.True(EngineLoop.RunUntil(() =>
+				{
+					AdventureMain main = Object.FindObjectOfType<AdventureMain>();
+					lua_ctrl = main != null ? main.adventure_lua_ctrl : null;
+					return lua_ctrl != null && lua_ctrl.is_load && !lua_ctrl.is_end;
+				}, 900));
 
-			Assert.True(EngineLoop.RunUntil(() => window.is_message_end && Label(window, "label_message_").text != "Good morning.", 300));
-			Assert.Equal("You went right.", Label(window, "label_message_").text);
+				MessageObj window = lua_ctrl.message_ctrl.message_obj;
+				Assert.True(EngineLoop.RunUntil(() => window.is_message_end, 300));
+				Assert.Equal("Good morning.", Label(window, "label_message_").text);
+				Assert.Equal(new Vector3(120f, -40f, 0f), lua_ctrl.figure_ctrl.figure_model_list[0].transform.localPosition);
 
-			UICamera.Click(window.button_obj.gameObject);
-			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home", 900));
+				Press("MessageObj(Clone)/button_obj_");
+				List<MessageSelectItem> items = Stage.Field<List<MessageSelectItem>>(Stage.Field<MessageSelect>(lua_ctrl.message_ctrl, "message_select_"), "item_list_");
+				Assert.True(EngineLoop.RunUntil(() => items.Count == 2 && items.TrueForAll(item => item.gameObject.activeInHierarchy), 300));
+				Assert.Equal(new[] { "Left", "Right" }, items.ConvertAll(item => Label(item, "label_select_").text));
+				// the first choice that is shown is the one of that name that a press finds
+				Press("MessageSelectItem(Clone)");
+
+				Assert.True(EngineLoop.RunUntil(() => window.is_message_end && Label(window, "label_message_").text != "Good morning.", 300));
+				Assert.Equal("You went left.", Label(window, "label_message_").text);
+
+				Press("MessageObj(Clone)/button_obj_");
+				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home", 900));
+			}
+			finally
+			{
+				SceneManager.sceneLoaded -= made;
+				if (had_root) SceneManager.sceneRoots["Adventure"] = scene_root;
+				else SceneManager.sceneRoots.Remove("Adventure");
+				File.Delete(version_file);
+			}
 		}
 	}
 }

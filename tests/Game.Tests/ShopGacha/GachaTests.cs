@@ -1,12 +1,51 @@
+using System.Collections.Generic;
 using UnityEngine;
+using WebClient.Struct;
 using Xunit;
 
 namespace Game.Tests.ShopGacha
 {
 	// A draw's cost check: the pressed button's price against what the player holds (MenuGachaLotteryCheck
-	// through MenuGachaMain); a draw that can't be paid for is sent to the gem shop.
+	// through MenuGachaMain); a draw that can't be paid for is sent to the gem shop. A draw paid for is sent to
+	// the server (MenuGachaLotteryConnect), and its results (the server's pull answer) are shown capsule by
+	// capsule (MenuGachaResult).
 	public class GachaTests
 	{
+		const System.Reflection.BindingFlags kFields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+
+		static Transform Prefab<T>(string name, System.Action<T> setup = null) where T : Component
+		{
+			var prefab = new GameObject(name);
+			prefab.SetActive(false);
+			T component = prefab.AddComponent<T>();
+			if (setup != null) setup(component);
+			return prefab.transform;
+		}
+
+		static object Field(object target, string name)
+		{
+			return target.GetType().GetField(name, kFields).GetValue(target);
+		}
+
+		static void SetField(object target, string name, object value)
+		{
+			target.GetType().GetField(name, kFields).SetValue(target, value);
+		}
+
+		/// The server's answer to a pull of the given memoria (rarity 3), as gatshaPullAPI hands it on.
+		static bool Pulled(GachaSystem gacha_system, int status, params int[] master_ids)
+		{
+			var res = new WebClient.API.gatsha.pullResponse { result = 1, pull_list = new List<LotteryPull>() };
+			foreach (int id in master_ids) res.pull_list.Add(new LotteryPull { equip_data = new EquipData { master_id = id, rarity = 3, level = 1, status = status } });
+			return gacha_system.ConvGachaLotteryData(res);
+		}
+
+		static void MasterCostume(ShopGachaScene scene, int costume_id)
+		{
+			var master = new AllDictionary();
+			master.costume.Add(new DicCostume { costume_id = costume_id, character_id = 1000001 });
+			scene.game_system_.data_system.dictionary_data_system.SetDictionary(new WebClient.API.master.getDictionaryResponse { dictionary = master });
+		}
 		static MenuGachaData GemGacha(int lottery_id, int cost)
 		{
 			var data = new MenuGachaData();
@@ -61,6 +100,74 @@ namespace Game.Tests.ShopGacha
 				// the friend-point button is checked against friend points, not gems
 				gacha_system.select_button_id = 1;
 				Assert.Equal(MenuGachaMain.IsPlayGachaResult.FriendShortage_, main.IsPlayGacha());
+			}
+		}
+
+		[Fact]
+		public void DrawPaidForIsSentToTheServerAndTakesPaidGemsFirst()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				scene.Hold(500, (ShopGachaScene.kPayGem, 100), (ShopGachaScene.kGem, 600));
+				scene.user_param.pay_gem = 100;
+				var main = OpenGachaScreen(scene, GemGacha(1001, 300));
+				Assert.Equal(MenuGachaMain.IsPlayGachaResult.Ok_, main.IsPlayGacha());
+
+				new GameObject("LotteryConnect").AddComponent<MenuGachaLotteryConnect>().Init();
+				ShopGachaScene.Wait(() => scene.user_param.get_item_count(ShopGachaScene.kGem) != 600);
+
+				Assert.False(scene.game_system_.data_system.gacha_system.lottery_fail);
+				Assert.Equal(0, scene.user_param.pay_gem);
+				Assert.Equal(300, scene.user_param.free_gem);
+				Assert.Equal(300, scene.user_param.get_item_count(ShopGachaScene.kGem));
+			}
+		}
+
+		[Fact]
+		public void OnlyTheFirstCopyOfAMemoriaInOneDrawIsNewAndEveryCopyJoinsTheCollection()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				GachaSystem gacha_system = scene.game_system_.data_system.gacha_system;
+				int costumes = scene.user_param.costume_list.Count;
+
+				Assert.True(Pulled(gacha_system, (int)GameDefine.EquipStatus.NEW, 20000101, 20000101));
+				Assert.Equal(new[] { true, false }, gacha_system.get_item_list.ConvertAll(item => item.new_get));
+				Assert.Equal(costumes + 2, scene.user_param.costume_list.Count);
+				// an answer with nothing drawn leaves the last results as they were
+				Assert.False(Pulled(gacha_system, (int)GameDefine.EquipStatus.NEW));
+				Assert.Equal(2, gacha_system.get_item_list.Count);
+			}
+		}
+
+		[Fact]
+		public void ResultScreenOpensEachDrawnCapsuleAndThenOffersTheEnd()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				MasterCostume(scene, 20000101);
+				OpenGachaScreen(scene, GemGacha(1001, 300));
+				// copies the player already held, which open without the new-memoria effect
+				Pulled(scene.game_system_.data_system.gacha_system, 0, 20000101, 20000101);
+
+				// the result prefab as the scene holds it, with the capsule that it spawns
+				var result_object = new GameObject("MenuGachaResult");
+				result_object.SetActive(false);
+				var result = result_object.AddComponent<MenuGachaResult>();
+				SetField(result, "capsule_prefab_", Prefab<MenuGachaCapsule>("Capsule", capsule =>
+				{
+					capsule.gameObject.AddComponent<Common.UI.MenuGachaCapsuleButton>();
+					SetField(capsule, "prefab_list_", new List<Transform> { Prefab<MenuEquipIcon>("WeaponIcon"), Prefab<MenuEquipIcon>("CostumeIcon") });
+				}));
+				result_object.SetActive(true);
+				// the panel that NGUI's scroll view requires beside it
+				((UIScrollView)Field(Field(result, "scroll_list_"), "scroll_view_")).gameObject.AddComponent<UIPanel>();
+
+				result.Init();
+				var ok_button = (GameObject)Field(result, "ok_button_");
+				Assert.False(ok_button.activeSelf);
+				ShopGachaScene.Wait(() => ok_button.activeSelf);
+				Assert.Equal(2, result.GetComponentsInChildren<MenuGachaCapsule>().Length);
 			}
 		}
 	}

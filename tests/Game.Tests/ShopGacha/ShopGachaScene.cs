@@ -31,6 +31,10 @@ namespace Game.Tests.ShopGacha
 			server_ = Server.Program.Start();
 			WebConfig.SERVER_PATH = server_.base_url;
 
+			// the version check of the Init scene, which gives the game and resource URLs
+			var version = new getGameVersionAPI();
+			version.Request();
+			Wait(() => version.is_end);
 			var create = new createUserAPI();
 			create.uuid = Guid.NewGuid().ToString();
 			create.Request("player");

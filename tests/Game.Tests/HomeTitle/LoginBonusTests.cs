@@ -1,0 +1,35 @@
+using UnityEngine;
+using Xunit;
+using static Game.Tests.HomeTitle.HomeTitleSession;
+
+namespace Game.Tests.HomeTitle
+{
+	public class LoginBonusTests
+	{
+		// The server's answer to user/get_login_bonus: the second day of a bonus whose days give 50 and 100 gems.
+		const string kSecondDay = "{\"result\":1,\"login_bonus_info\":{\"login_bonus_id\":1001,\"login_days\":2,\"login_bonus_data\":["
+			+ "{\"day\":1,\"item_id\":70100001,\"item_cnt\":50},{\"day\":2,\"item_id\":70100001,\"item_cnt\":100}]},"
+			+ "\"next_day_login_bonus_data\":{\"day\":3,\"item_id\":70100001,\"item_cnt\":150},"
+			+ "\"title_color\":\"255,255,255\",\"title_frame_color\":\"0,0,0\",\"window_color\":\"255,0,0,128\"}";
+
+		[Fact]
+		public void TheLoginBonusShowsTheDayThatTheServerAnswers()
+		{
+			using (new HomeTitleSession())
+			{
+				SignIn("Aoba");
+				game.data_system.menu_system.login_bonus_id_ = 1001;
+				var main = new GameObject("LoginBonus").AddComponent<LoginBonusMain>();
+				SetField(main.state_ctrk_, "main_", main);
+				using (AnswerNext(kSecondDay))
+					Assert.True(EngineLoop.RunUntil(() => main.login_bonus_day != 0, 300));
+
+				Assert.Equal(1001, main.login_bonus_id);
+				Assert.Equal(2, main.GetTodayLoginBounsItem().day);
+				Assert.Equal(100, main.GetTodayLoginBounsItem().item_cnt);
+				Assert.Equal(150, main.tomorrow_item_info_.item_cnt);
+				Assert.Equal(new Color(1, 0, 0, 128 / 255f), main.window_color_);
+			}
+		}
+	}
+}
