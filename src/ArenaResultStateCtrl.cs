@@ -201,6 +201,8 @@ public class ArenaResultStateCtrl : StateContextBase<ArenaResultStateCtrl, Arena
 
 				int opponent_user_id = arena_system.battle_Player_id;//BattlePlayerIDを取得して入れる
 				
+				// The answer's scores are what the result's pvp plate shows.
+				arena_api_.success_handler = (arenaResultResponse res) => { arena_system.arena_pvp_response = res; };
 				//			APIクラスを初期化して結果だけ送る
 				arena_api_.Request (session_id, opponent_user_id, battle_result);
 

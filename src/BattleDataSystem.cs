@@ -18,7 +18,7 @@ public class BattleDataSystem : MonoBehaviour
 	public enum BATTLE_TYPE
 	{
 		NORMAL,		//!< 通常(ストーリー)
-		QUEST,		//!< クエスト
+		QUEST = NORMAL,	//!< クエスト (a story quest's battle: quests set NORMAL, the battle reads QUEST)
 		ARENA,		//!< アリーナ
 		SPEED_RUN,	//!< スピードラン(ダンジョン)
 	}

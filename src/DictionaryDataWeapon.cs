@@ -25,7 +25,7 @@ public class DictionaryDataWeapon : DictionaryDataBase<DictionaryParamWeapon, Di
 			member.parent_id			= in_data.parent_id;
 			member.rare					= in_data.rarity;
 			member.weapon_kind			= (Weapon)in_data.weapon_type;
-			member.attribute			= (Attribute)in_data.element;
+			member.attribute			= ((GameDefine.MASTER_ELEMENT)in_data.element).toAttribute();
 			member.can_use_magicstone	= in_data.is_stone != 0;
 
 			member.max_param_.max_hp_			= in_data.max_hp;

@@ -20,7 +20,13 @@ public class RaidStateCtrl : ArgumentalStateContextBase<RaidStateCtrl>
 	{
 		public override void OnEnter(RaidStateCtrl context)
 		{
-
+			// The top data is asked for first; the scene fades in once it has come.
+			var top_data_api = new getRaidTopDataAPI();
+			top_data_api.on_succeeded += (WebClient.API.raid.getRaidTopDataResponse res) =>
+			{
+				context.StartCoroutine(StartScene(res));
+			};
+			top_data_api.Request();
 		}
 
 		private IEnumerator StartScene( WebClient.API.raid.getRaidTopDataResponse res )
@@ -89,7 +95,12 @@ public class RaidStateCtrl : ArgumentalStateContextBase<RaidStateCtrl>
 
 		public override void OnEnter(RaidStateCtrl context)
 		{
+			// Pushed here and popped in OnExit; the back key leaves the raid for home.
+			game_system.button_system.back_key.Push(context.main.BackScene);
+			game_system.button_system.back_key.enabled = true;
 
+			// The boss list turns the buttons on once it has come.
+			new getRaidBossListAPI().Request();
 		}
 
 		public override void OnExit(RaidStateCtrl context)

@@ -92,6 +92,7 @@ namespace Player
 				{
 					JoinUpwardReferences(root);
 					SetButtonMessages(root);
+					SetPopupContents(root);
 				}
 			};
 			SceneManager.LoadScene("Boot");
@@ -116,6 +117,7 @@ namespace Player
 				Debug.LogError("[Player] GameSystem is not in the game: nothing to start");
 				return null;
 			}
+			MakeResourcePrefabs();
 			// as when the engine makes a prefab's objects, every part is there and joined before any of them wakes
 			var prefab = new GameObject("GameSystem");
 			prefab.SetActive(false);
@@ -125,6 +127,22 @@ namespace Player
 			JoinUpwardReferences(prefab);
 			prefab.SetActive(true);
 			return system;
+		}
+
+		/// <summary>
+		/// The prefabs under Resources whose parts the game's code takes, beyond a blank placeholder: the fade that a
+		/// popup puts behind itself (WindowLikeUIBase) holds its panel, the collider that takes the touches behind the
+		/// popup, and its dark sprite.
+		/// </summary>
+		static void MakeResourcePrefabs()
+		{
+			var popup_fade = Resources.Load<GameObject>("Prefabs/PopupFade");
+			if (popup_fade.GetComponent<UIPanel>() != null) return;
+			popup_fade.AddComponent<UIPanel>();
+			popup_fade.AddComponent<BoxCollider>();
+			var sprite = new GameObject("Sprite");
+			sprite.transform.SetParent(popup_fade.transform, false);
+			sprite.AddComponent<UISprite>();
 		}
 
 		/// <summary>
@@ -194,6 +212,43 @@ namespace Player
 			foreach (UIButtonMessage button in root.GetComponentsInChildren<UIButtonMessage>(true))
 				if (button_type.IsInstanceOfType(button) && string.IsNullOrEmpty(button.functionName))
 					button.functionName = "push";
+		}
+
+		/// <summary>
+		/// A scene popup's button that the scene joins to the popup: the popup's field, the message it sends the popup
+		/// when clicked, and whether it carries a collider (that the popup switches).
+		/// </summary>
+		static readonly (string popup, string field, string message, bool collider)[] popup_buttons_ =
+		{
+			("AgreementPopup",	"agree_button_",	"OnAgreed",		false),
+			("TitleNamePopup",	"decide_button_",	"PushDecide",	true),
+		};
+
+		/// <summary>
+		/// A scene's popups (WindowLikeUIBase) as the scene holds them: the animation that opens and closes each stops
+		/// at its end (the popup waits for that), and the buttons of popup_buttons_ send their message to their popup.
+		/// </summary>
+		static void SetPopupContents(GameObject root)
+		{
+			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			Type popup_type = GameType("WindowLikeUIBase");
+			if (popup_type == null) return;
+			foreach (MonoBehaviour popup in root.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				if (!popup_type.IsInstanceOfType(popup)) continue;
+				var animation = popup_type.GetField("_animation", fields).GetValue(popup) as MonoBehaviour;
+				if (animation != null) animation.GetType().GetField("auto_stop_", fields).SetValue(animation, true);
+				foreach (var (popup_name, field, message, collider) in popup_buttons_)
+				{
+					FieldInfo button_field = popup.GetType().Name == popup_name ? popup.GetType().GetField(field, fields) : null;
+					var button = button_field == null ? null : button_field.GetValue(popup) as GameObject;
+					if (button == null || button.GetComponent<UIButtonMessage>() != null) continue;
+					if (collider) button.AddComponent<BoxCollider>();
+					var sender = button.AddComponent<UIButtonMessage>();
+					sender.target = popup.gameObject;
+					sender.functionName = message;
+				}
+			}
 		}
 
 		/// <summary>

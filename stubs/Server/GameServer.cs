@@ -106,6 +106,9 @@ namespace Server
 			case "user/inherit":
 			case "system/resource_version":
 			case "master/get_dictionary": return DUMMY_TYPE;
+			case "debug/open_all_mission":
+			case "debug/open_all_still":
+			case "debug/open_oneday_still": return null;
 			}
 			if (path.StartsWith("test/") || path.StartsWith("debug/") && !path.StartsWith("debug/cause_")) return DUMMY_TYPE;
 			return null;

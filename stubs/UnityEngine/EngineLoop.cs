@@ -20,8 +20,18 @@ namespace UnityEngine
 		/// True once Application.Quit has been called.
 		public static bool quitRequested { get; internal set; }
 
+		/// True while a frame runs (the game's scripts are being called by the loop).
+		internal static bool inFrame { get; private set; }
+
 		// ---- running frames
 		public static void RunFrame()
+		{
+			inFrame = true;
+			try { RunFrameParts(); }
+			finally { inFrame = false; }
+		}
+
+		static void RunFrameParts()
 		{
 			WWW.AwaitPending();
 			Time.Advance();
@@ -132,7 +142,8 @@ namespace UnityEngine
 				behaviours_.Add(mb);
 				if (go.activeInHierarchy) Activate(mb);
 			}
-			if (placeholders != null) foreach (var p in placeholders) p.SetActive(true);
+			// the parts of an object that its own Awake destroyed (a duplicate of a kept-over object) never wake
+			if (placeholders != null && !destroys_.Contains(go)) foreach (var p in placeholders) p.SetActive(true);
 			return c;
 		}
 

@@ -17,6 +17,7 @@ namespace UnityEngine
 
 		readonly CancellationTokenSource cancel_ = new CancellationTokenSource();
 		readonly Task task_;
+		volatile bool done_;	//!< the answer handed to the game: at the start of the frame after it came, never within a frame
 		byte[] bytes_ = new byte[0];
 		string error_;
 
@@ -67,7 +68,18 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone { get { return task_.IsCompleted; } }
+		/// As the engine updates a request between frames, the game sees its answer from the next frame's start on, so a
+		/// request is never done within the call or frame that made it. A caller that waits without running frames gets
+		/// the answer at the look after the one that found it come.
+		public bool isDone
+		{
+			get
+			{
+				if (done_) return true;
+				if (!EngineLoop.inFrame && task_.IsCompleted) done_ = true;
+				return false;
+			}
+		}
 		public override bool keepWaiting { get { return !isDone; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? error_ : null; } }
@@ -89,17 +101,21 @@ namespace UnityEngine
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 
-		/// Blocks until the requests in flight have their answers (at most 30 s), so that frames, which don't sleep,
-		/// see an answer come in the frame after the request as a quick local server would give it.
+		/// At a frame's start: blocks until the requests in flight have their answers (at most 30 s), so that frames,
+		/// which don't sleep, see an answer come in the frame after the request as a quick local server would give it,
+		/// and hands each answer that has come to its request.
 		internal static void AwaitPending()
 		{
-			Task[] tasks;
+			WWW[] waiting;
+			lock (pending_) waiting = pending_.ToArray();
+			if (waiting.Length > 0) Task.WaitAll(Array.ConvertAll(waiting, w => w.task_), TimeSpan.FromSeconds(30));
 			lock (pending_)
-			{
-				pending_.RemoveAll(w => w.task_.IsCompleted);
-				tasks = pending_.ConvertAll(w => w.task_).ToArray();
-			}
-			if (tasks.Length > 0) Task.WaitAll(tasks, TimeSpan.FromSeconds(30));
+				foreach (var w in waiting)
+					if (w.task_.IsCompleted)
+					{
+						w.done_ = true;
+						pending_.Remove(w);
+					}
 		}
 
 		internal static void ResetAll()

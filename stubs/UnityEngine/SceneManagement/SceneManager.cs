@@ -55,10 +55,13 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
+		/// A new play: no scene, no table and no handler left from the last one.
 		internal static void Reset()
 		{
 			pending_.Clear();
 			active_ = "";
+			sceneRoots.Clear();
+			sceneLoaded = null;
 		}
 	}
 }

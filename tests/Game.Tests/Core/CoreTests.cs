@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -14,6 +15,27 @@ namespace Game.Tests.Core
 			var system = (GameSystem)Player.Boot.MakeGameSystem();
 			EngineLoop.RunFrames(2);
 			return system;
+		}
+
+		// The start as the Player runs it: the Boot scene's objects, then the game's own way through Init to the title,
+		// which waits for a touch; a click on its start button (the Player's press) is taken.
+		[Fact]
+		public void TheStartGoesThroughInitToTheTitleWhichTakesATouch()
+		{
+			EngineLoop.Reset();
+			using (Server.GameServer server = Server.Program.Start())
+			{
+				WebClient.WebConfig.SERVER_PATH = server.base_url;
+				var scenes = new List<string>();
+				SceneManager.sceneLoaded += (scene, mode) => scenes.Add(scene.name);
+				Player.Boot.Start();
+				System.Func<object> state = () => Object.FindObjectOfType<TitleStateCtrl>()?.Machine?.CurrentState;
+
+				Assert.True(EngineLoop.RunUntil(() => state() is TitleStateCtrl.TitlePlayState, 900));
+				Assert.Equal(new List<string> { "Boot", "Empty", "Init", "Empty", "Title" }, scenes);
+				UICamera.Click(GameObject.Find("start_button_"));
+				Assert.True(EngineLoop.RunUntil(() => !(state() is TitleStateCtrl.TitlePlayState), 300));
+			}
 		}
 
 		[Fact]

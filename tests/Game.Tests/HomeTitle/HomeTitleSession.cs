@@ -59,6 +59,44 @@ namespace Game.Tests.HomeTitle
 			open_popup.PushOkButton();
 		}
 
+		/// What the Title scene sets beyond the engine's blank placeholders: its buttons send their click to their push,
+		/// the name entry's decide button (with its collider) sends PushDecide and the agreement's buttons OnAgreed and
+		/// OnDisagreed, and its popups open and close with a curve that they play once.
+		public static void TitleScene(TitleStateCtrl title)
+		{
+			TitleSceneCtrl scene = title.title_main.title_scene_ctrl;
+			foreach (Common.UI.Button button in title.GetComponentsInChildren<Common.UI.Button>(true))
+				button.functionName = "push";
+			foreach (BaseAnimation animation in title.GetComponentsInChildren<BaseAnimation>(true))
+			{
+				SetField(animation, "animation_", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
+				SetField(animation, "auto_stop_", true);
+			}
+			GameObject decide = Field<GameObject>(scene.name_popup, "decide_button_");
+			decide.AddComponent<BoxCollider>();
+			Message(decide, scene.name_popup, "PushDecide");
+			Message(Field<GameObject>(scene.agreement_popup, "agree_button_"), scene.agreement_popup, "OnAgreed");
+			var disagree = new GameObject("disagree_button");
+			disagree.transform.SetParent(scene.agreement_popup.transform, false);
+			Message(disagree, scene.agreement_popup, "OnDisagreed");
+		}
+
+		static void Message(GameObject button, Component target, string function_name)
+		{
+			UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+			message.target = target.gameObject;
+			message.functionName = function_name;
+		}
+
+		/// What the player's `press NAME` does: a touch on the active object of that name, then a frame.
+		public static void Press(string name)
+		{
+			GameObject target = GameObject.Find(name);
+			Assert.True(target != null, "no active object named " + name);
+			UICamera.Click(target);
+			EngineLoop.RunFrame();
+		}
+
 		/// The game's next call is answered with this response, as the game's server would send it with data that
 		/// the server stand-in does not hold (it invents none); the calls after it go to the stand-in again.
 		public static IDisposable AnswerNext(string response)

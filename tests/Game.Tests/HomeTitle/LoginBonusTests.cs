@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using static Game.Tests.HomeTitle.HomeTitleSession;
 
@@ -29,6 +30,28 @@ namespace Game.Tests.HomeTitle
 				Assert.Equal(100, main.GetTodayLoginBounsItem().item_cnt);
 				Assert.Equal(150, main.tomorrow_item_info_.item_cnt);
 				Assert.Equal(new Color(1, 0, 0, 128 / 255f), main.window_color_);
+			}
+		}
+
+		[Fact]
+		public void AComebackBonusComesFirstThenTheDailyOneThenHome()
+		{
+			using (new HomeTitleSession())
+			{
+				SignIn("Aoba");
+				game.tutorial_system.newbie_tutorial_flag = GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_END;
+				game.data_system.menu_system.login_bonus_id_ = 1001;
+				game.data_system.menu_system.comeback_login_bonus_id_ = 2001;
+
+				foreach (var (bonus_id, next_scene) in new[] { (2001, "LoginBonus"), (1001, "Home") })
+				{
+					var state = new GameObject("LoginBonus").AddComponent<LoginBonusMain>().state_ctrk_;
+					EngineLoop.RunFrame();
+					Assert.Equal(bonus_id, state.GetCurrentStateLoginId());
+					// the bonus has been shown: the scene ends
+					state.SetState<LoginBonusStateCtrl.LoginBonusEndState>();
+					Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == next_scene, 300));
+				}
 			}
 		}
 	}

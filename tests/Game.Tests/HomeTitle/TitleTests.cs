@@ -7,21 +7,27 @@ namespace Game.Tests.HomeTitle
 	public class TitleTests
 	{
 		[Fact]
-		public void TheEnteredNameBecomesANewPlayerWhoIsLoggedIn()
+		public void ANewPlayerTapsTheTitleAgreesEntersANameAndIsLoggedIn()
 		{
 			using (new HomeTitleSession())
 			{
 				var title = new GameObject("Title").AddComponent<TitleStateCtrl>();
-				EngineLoop.RunFrame();
-				TitleNamePopup name_popup = title.title_main.title_scene_ctrl.name_popup;
-				Field<GameObject>(name_popup, "decide_button_").AddComponent<BoxCollider>();
+				TitleScene(title);
+				Assert.True(EngineLoop.RunUntil(() => title.currentState_.EndsWith("TitlePlayState"), 900));
 
-				// the name entry has closed with this name: the title makes the player and logs in
-				title.StopAllCoroutines();
-				name_popup.entered_name = "Aoba";
-				title.SetState<TitleStateCtrl.TitleUserState>();
+				// the press lines of a run: the title, a new play (not a transfer), the terms, the name
+				Press("start_button_");
+				PressPopupOk();
+				Assert.True(EngineLoop.RunUntil(() => title.title_main.title_scene_ctrl.agreement_popup.is_open, 300));
+				Press("agree_button_");
+				TitleNamePopup name_popup = title.title_main.title_scene_ctrl.name_popup;
+				Assert.True(EngineLoop.RunUntil(() => name_popup.is_open, 300));
+				Field<UILabel>(name_popup, "input_label_").text = "Aoba";
+				EngineLoop.RunFrame();
+				Press("decide_button_");
 				Assert.True(EngineLoop.RunUntil(() => game.has_session, 600));
 
+				Assert.False(user.is_last_policy);
 				Assert.NotEqual(string.Empty, user.auth_id);
 				Assert.Equal(GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_START, game.tutorial_system.newbie_tutorial_flag);
 				var user_data = new getUserDataAPI();
@@ -36,25 +42,22 @@ namespace Game.Tests.HomeTitle
 		{
 			using (new HomeTitleSession())
 			{
-				var name_popup = new GameObject("name_popup").AddComponent<TitleNamePopup>();
-				UILabel input = Field<UILabel>(name_popup, "input_label_");
-				// the scene's decide button: it takes touches and sends PushDecide to the popup
-				GameObject decide = Field<GameObject>(name_popup, "decide_button_");
-				decide.AddComponent<BoxCollider>();
-				UIButtonMessage message = decide.AddComponent<UIButtonMessage>();
-				message.target = name_popup.gameObject;
-				message.functionName = "PushDecide";
+				var title = new GameObject("Title").AddComponent<TitleStateCtrl>();
+				TitleScene(title);
 				EngineLoop.RunFrame();
+				title.StopAllCoroutines();
+				TitleNamePopup name_popup = title.title_main.title_scene_ctrl.name_popup;
+				UILabel input = Field<UILabel>(name_popup, "input_label_");
 				string offered = name_popup.entered_name;
 
 				input.text = "   ";
 				EngineLoop.RunFrame();
-				UICamera.Click(decide);
+				Press("decide_button_");
 				Assert.Equal(offered, name_popup.entered_name);
 
 				input.text = "Mei";
 				EngineLoop.RunFrame();
-				UICamera.Click(decide);
+				Press("decide_button_");
 				Assert.Equal("Mei", name_popup.entered_name);
 			}
 		}

@@ -13,7 +13,7 @@ namespace Game.Tests.MasterData
 		// A character, a weapon and a story of one chapter with one adventure section, as the answer carries them.
 		const string k_answer = "{\"dictionary\":{"
 			+ "\"character\":[{\"character_id\":10000005,\"personality\":2,\"select_flag\":1,\"str\":40}],"
-			+ "\"weapon\":[{\"weapon_id\":300000101,\"rarity\":3,\"weapon_type\":2,\"element\":1,\"max_atk\":800,"
+			+ "\"weapon\":[{\"weapon_id\":300000101,\"rarity\":3,\"weapon_type\":2,\"element\":2,\"max_atk\":800,"
 			+ "\"skill_list\":[{\"skill_id\":[80000101]}],\"attack_type\":[4],\"attack_value\":[2]}],"
 			+ "\"story_list\":[{\"title\":\"story\",\"chapter_list\":[{\"title\":\"chapter\",\"difficulty\":[{\"secsion_list\":["
 			+ "{\"mission_id\":131020103,\"type\":7,\"stamina\":5,\"enemy_list\":[{\"enemy_id\":90000001,\"is_boss\":1}]}]}]}]}]"
@@ -38,7 +38,7 @@ namespace Game.Tests.MasterData
 
 			DictionaryWeapon weapon = system.GetWeaponDictionary(300000101);
 			Assert.Equal((Weapon)2, weapon.weapon_kind);
-			Assert.Equal((Attribute)1, weapon.attribute);
+			Assert.Equal(Attribute.Fire, weapon.attribute);	// the server counts elements one above Attribute
 			Assert.Equal(3, weapon.rare);
 			Assert.Equal(800, weapon.max_param_.attack_);
 			Assert.Equal(new List<int> { 80000101 }, weapon.GetUseSubSkillList(1));

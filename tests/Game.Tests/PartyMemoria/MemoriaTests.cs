@@ -36,22 +36,135 @@ namespace Game.Tests.PartyMemoria
 			return button;
 		}
 
+		// The memoria screen with the fade that its main spawns.
+		static MemoriaStateCtrl MemoriaScreen()
+		{
+			var ctrl = new GameObject("MemoriaStateCtrl").AddComponent<MemoriaStateCtrl>();
+			typeof(MemoriaMain).GetProperty("menu_fade").SetValue(ctrl.memoria_main, new GameObject("MenuFade").AddComponent<MenuFade>());
+			EngineLoop.RunFrame();
+			return ctrl;
+		}
+
+		static UserEquipParam HeldWeapon(long instance_id)
+		{
+			var weapon = new UserEquipParam { id = 30100001, instance_id = instance_id, level = 10 };
+			PartyMemoriaSession.user.weapon_list.Add(weapon);
+			return weapon;
+		}
+
 		[Fact]
 		public void PowerupAsksTheServerThenPlaysTheTrainingEffect()
 		{
 			using (var session = new PartyMemoriaSession())
 			{
-				var weapon = new UserEquipParam { id = 30100001, instance_id = 5, level = 1 };
-				PartyMemoriaSession.user.weapon_list.Add(weapon);
-				var ctrl = new GameObject("MemoriaStateCtrl").AddComponent<MemoriaStateCtrl>();
-				// the screen's fade, as the memoria main spawns it
-				typeof(MemoriaMain).GetProperty("menu_fade").SetValue(ctrl.memoria_main, new GameObject("MenuFade").AddComponent<MenuFade>());
-				EngineLoop.RunFrame();
+				UserEquipParam weapon = HeldWeapon(5);
+				MemoriaStateCtrl ctrl = MemoriaScreen();
 
-				var state = new MemoriaTrainingConnectState(weapon) { owner = ctrl };
-				state.OnEnter(ctrl);
+				new MemoriaTrainingConnectState(weapon) { owner = ctrl }.OnEnter(ctrl);
 
 				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<MemoriaTrainingEffectState>(), 300));
+			}
+		}
+
+		[Fact]
+		public void EvolutionAsksTheServerThenPlaysTheEvolutionEffect()
+		{
+			using (var session = new PartyMemoriaSession())
+			{
+				UserEquipParam weapon = HeldWeapon(5);
+				MemoriaStateCtrl ctrl = MemoriaScreen();
+
+				new MemoriaEvolutionConnectState(weapon) { owner = ctrl }.OnEnter(ctrl);
+
+				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<MemoriaEvolutionEffectState>(), 300));
+			}
+		}
+
+		// Limit break (awakening): once the server has taken the picks, the target is replaced by the server's copy and
+		// the material copy is gone from the player's memoria.
+		[Fact]
+		public void LimitBreakConsumesTheMaterialThenPlaysItsEffect()
+		{
+			using (var session = new PartyMemoriaSession())
+			{
+				UserEquipParam weapon = HeldWeapon(5);
+				UserEquipParam material = HeldWeapon(6);
+				MemoriaStateCtrl ctrl = MemoriaScreen();
+
+				new MemoriaArosalConnectState(weapon, new List<UserEquipParam> { material }) { owner = ctrl }.OnEnter(ctrl);
+
+				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<MemoriaArosalEffectState>(), 300));
+				Assert.DoesNotContain(material, PartyMemoriaSession.user.weapon_list);
+				Assert.DoesNotContain(weapon, PartyMemoriaSession.user.weapon_list);
+				Assert.Single(PartyMemoriaSession.user.weapon_list);
+			}
+		}
+
+		// Dismantle: the memoria picked in the sell window are sold and gone; the others stay; the screen goes back to
+		// picking.
+		[Fact]
+		public void DismantleRemovesTheSoldMemoriaOnly()
+		{
+			using (var session = new PartyMemoriaSession())
+			{
+				UserEquipParam sold = HeldWeapon(5);
+				HeldWeapon(6);
+				MemoriaStateCtrl ctrl = MemoriaScreen();
+				// as the sell window keeps the picks
+				ctrl.memoria_main.costume_id_ = new List<long>();
+				ctrl.memoria_main.weapon_id_ = new List<long> { 5 };
+
+				new MemoriaDismantleConnectState(new List<UserEquipParam> { sold }) { owner = ctrl }.OnEnter(ctrl);
+
+				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<SelectSellEquipState>(), 300));
+				Assert.Equal(new long[] { 6 }, PartyMemoriaSession.user.weapon_list.Select(eq => eq.instance_id));
+			}
+		}
+
+		// Emblem powerup: the server powers up the first emblem; the stones it cost are taken from those held.
+		[Fact]
+		public void EmblemPowerupTakesItsCostThenPlaysItsEffect()
+		{
+			using (var session = new PartyMemoriaSession())
+			{
+				UserEquipParam weapon = HeldWeapon(5);
+				weapon.symbol.Add(new SymbolParam { instance_id = 9, master_id = 50100001, level = 1 });
+				HoldStones(10);
+				MemoriaStateCtrl ctrl = MemoriaScreen();
+
+				var cost = new KeyValuePair<CommonCostUI.CostKind, int>(CommonCostUI.CostKind.StrengthenStone, 3);
+				new MemoriaEmblemConnectState(weapon, cost) { owner = ctrl }.OnEnter(ctrl);
+
+				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<MemoriaEmblemEffectState>(), 300));
+				Assert.Equal(7, PartyMemoriaSession.user.item_list.Single().item_count);
+			}
+		}
+
+		// Favourite: the detail window's lock button marks the player's own copy as locked on the server, and the button
+		// shows it locked.
+		[Fact]
+		public void TheDetailWindowsLockButtonLocksTheMemoria()
+		{
+			using (var session = new PartyMemoriaSession())
+			{
+				UserEquipParam weapon = HeldWeapon(5);
+				var window = new GameObject("EquipDetailWindow").AddComponent<EquipDetailWindow>();
+				// the lock button as the window's prefab joins it
+				var lock_sprite = (UISprite)PartyMemoriaSession.Field(window, "favorite_button_");
+				var button = lock_sprite.gameObject.AddComponent<ButtonObj>();
+				button.functionName_ = "PushFavorite";
+				button.target_ = window.gameObject;
+				button.state = ButtonState.Window;
+				EngineLoop.RunFrame();
+
+				window.Open(new UserEquipParam { id = 30100001, instance_id = 5 }, null, null);
+				Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.button_system.state == ButtonState.Window, 300));
+				UICamera.Click(button.gameObject);
+
+				Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.popup_system.is_popup_open, 300));
+				Assert.True(weapon.is_lock);
+				Assert.Equal("memoria_button_lock_icon_on", lock_sprite.spriteName);
+				Assert.Equal("5", session.Stored("memoria/get_favorite").GetProperty("instance_id").GetString());
 			}
 		}
 
@@ -105,8 +218,8 @@ namespace Game.Tests.PartyMemoria
 			using (var session = new PartyMemoriaSession())
 			{
 				var master = new AllDictionary();
-				master.weapon.Add(new DicWeapon { weapon_id = 30100001, element = (int)Attribute.Fire });
-				master.weapon.Add(new DicWeapon { weapon_id = 30100002, element = (int)Attribute.Water });
+				master.weapon.Add(new DicWeapon { weapon_id = 30100001, element = (int)GameDefine.MASTER_ELEMENT.ELEMENT_FIRE });
+				master.weapon.Add(new DicWeapon { weapon_id = 30100002, element = (int)GameDefine.MASTER_ELEMENT.ELEMENT_WATER });
 				PartyMemoriaSession.Master(master);
 				var weapons = new List<UserEquipParam>
 				{

@@ -7,7 +7,8 @@ using Xunit;
 namespace Game.Tests.QuestAdventure
 {
 	// A story scene written in Lua, played by the game's own Adventure screen (SceneState, AdventureStateCtrl,
-	// AdventureLuaCtrl and the adv command library) on the engine stand-in.
+	// AdventureLuaCtrl and the adv command library) on the engine stand-in: the scene loaded as the game loads it, its
+	// files read as the downloader leaves them, its message and choice answered by presses as the player types them.
 	public class AdventureLuaTests
 	{
 		const string COMMON =
@@ -154,9 +155,20 @@ namespace Game.Tests.QuestAdventure
 			Downloaded(version_list, "data/story/", "story_test_message.txt", MESSAGES);
 			Downloaded(version_list, "data/figure/", "figure_0001.txt", FIGURE);
 			Downloaded(version_list, "AssetBundle/Figure/", "atlas_0001", string.Empty, true);
+			// the version list that the opening reads back
 			string version_file = UtilityIO.getSavePath() + "save/Seven_Data_VersionData";
 			Directory.CreateDirectory(Path.GetDirectoryName(version_file));
 			File.WriteAllText(version_file, "{\"name\":\"android_c.csv\",\"list\":[" + string.Join(",", version_list) + "]}");
+			try
+			{
+				game_system.version_data_ctrl.LoadData();
+				Assert.True(EngineLoop.RunUntil(() => game_system.version_data_ctrl.is_end, 300));
+				Assert.True(game_system.version_data_ctrl.is_load);
+			}
+			finally
+			{
+				File.Delete(version_file);
+			}
 			// the game-system prefab's fades and loading screen (a tips card), and the tip that it shows between scenes
 			Animations(game_system.gameObject);
 			game_system.tips_data.param_list.Add(new TipsData.Param { category = 10000, weight = 100 });
@@ -176,11 +188,6 @@ namespace Game.Tests.QuestAdventure
 			SceneManager.sceneLoaded += made;
 			try
 			{
-				// the version list that the opening reads back
-				game_system.version_data_ctrl.LoadData();
-				Assert.True(EngineLoop.RunUntil(() => game_system.version_data_ctrl.is_end, 300));
-				Assert.True(game_system.version_data_ctrl.is_load);
-
 				// as a story of the home, an episode or a quest's floor starts it: the story, then the scene after it
 				AdventureDataSystem adventure = game_system.data_system.adventure_data_system;
 				adventure.adventure_path = "data/story/";
@@ -223,7 +230,6 @@ namespace Game.Tests.QuestAdventure
 				SceneManager.sceneLoaded -= made;
 				if (had_root) SceneManager.sceneRoots["Adventure"] = scene_root;
 				else SceneManager.sceneRoots.Remove("Adventure");
-				File.Delete(version_file);
 			}
 		}
 	}

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using WebClient.Struct;
 using Xunit;
+using static Game.Tests.ShopGacha.ShopGachaScene;
 
 namespace Game.Tests.ShopGacha
 {
@@ -11,27 +12,6 @@ namespace Game.Tests.ShopGacha
 	// capsule (MenuGachaResult).
 	public class GachaTests
 	{
-		const System.Reflection.BindingFlags kFields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-
-		static Transform Prefab<T>(string name, System.Action<T> setup = null) where T : Component
-		{
-			var prefab = new GameObject(name);
-			prefab.SetActive(false);
-			T component = prefab.AddComponent<T>();
-			if (setup != null) setup(component);
-			return prefab.transform;
-		}
-
-		static object Field(object target, string name)
-		{
-			return target.GetType().GetField(name, kFields).GetValue(target);
-		}
-
-		static void SetField(object target, string name, object value)
-		{
-			target.GetType().GetField(name, kFields).SetValue(target, value);
-		}
-
 		/// The server's answer to a pull of the given memoria (rarity 3), as gatshaPullAPI hands it on.
 		static bool Pulled(GachaSystem gacha_system, int status, params int[] master_ids)
 		{

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using WebClient;
+using WebClient.Struct;
 
 namespace Game.Tests.ShopGacha
 {
@@ -71,6 +73,70 @@ namespace Game.Tests.ShopGacha
 				user_param.item_list.Add(item);
 			}
 			item.item_count = count;
+		}
+
+		/// A prefab that a screen spawns (inactive, as prefabs are), with its component set up as the prefab holds it.
+		public static Transform Prefab<T>(string name, Action<T> setup = null) where T : Component
+		{
+			var prefab = new GameObject(name);
+			prefab.SetActive(false);
+			T component = prefab.AddComponent<T>();
+			if (setup != null) setup(component);
+			return prefab.transform;
+		}
+
+		/// A serialized field (of the component's class or a base class) as the scene or prefab sets it.
+		public static object Field(object target, string name)
+		{
+			return FieldInfo(target, name).GetValue(target);
+		}
+
+		public static void SetField(object target, string name, object value)
+		{
+			FieldInfo(target, name).SetValue(target, value);
+		}
+
+		static System.Reflection.FieldInfo FieldInfo(object target, string name)
+		{
+			const System.Reflection.BindingFlags kFields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+			Type type = target.GetType();
+			while (type.GetField(name, kFields) == null) type = type.BaseType;
+			return type.GetField(name, kFields);
+		}
+
+		/// The master data of items, as the game's dictionary holds it.
+		public void MasterItems(params int[] ids)
+		{
+			foreach (int id in ids) game_system_.data_system.dictionary_data_system.item.param.list_.Add(new DicItem { item_id = id, id = id, icon_id = 1 });
+		}
+
+		/// Texts of the given keys (each its own key as text), as the game's text bundle of that name holds them.
+		public void Texts(string bundle_name, params string[] keys)
+		{
+			var texts = ScriptableObject.CreateInstance<TextManager.TextDataObj>();
+			texts.name = bundle_name;
+			foreach (string key in keys) texts.list_.Add(new TextManager.TextData { key = key, text = key });
+			var bundle = new AssetsDataLoad.AssetsData();
+			bundle.assets_list.Add(texts);
+			game_system_.text_manager.SetTextData(bundle, new[] { bundle_name });
+		}
+
+		/// The menu's Lua state machine over the prefab: each state name that the prefab hands on (NextState) is
+		/// passed to the state script's NextCallback, which here notes it in the list returned.
+		public static List<string> States(MenuPrefabBase prefab)
+		{
+			var states = new List<string>();
+			var machine_object = new GameObject("StateMachine");
+			var lua = machine_object.AddComponent<LuaCallScriptController>();
+			lua.loader_ = machine_object.AddComponent<MenuLuaScriptLoader>();
+			lua.loader_.lua_list_.Add(new MenuLuaData { name = "state", text = "local note = require 'note' return { NextCallback = function(name) note(name) end }" });
+			lua.AddLib("note", l => { l.PushCSharpFunction(call => { states.Add(call.ToString(1)); return 0; }); return 1; });
+			lua.AddMethod("NextCallback");
+			lua.LoadScript("state");
+			var machine = machine_object.AddComponent<MenuStateController>();
+			machine.SetLuaController(lua);
+			prefab.SetStateController(machine);
+			return states;
 		}
 
 		public static void Wait(Func<bool> done, int max_frames = 600)

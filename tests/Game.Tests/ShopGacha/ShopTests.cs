@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using WebClient.Struct;
 using Xunit;
+using static Game.Tests.ShopGacha.ShopGachaScene;
 
 namespace Game.Tests.ShopGacha
 {
@@ -11,17 +12,6 @@ namespace Game.Tests.ShopGacha
 	// (PurchaseSystem over the billing stand-in).
 	public class ShopTests
 	{
-		const System.Reflection.BindingFlags kFields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-
-		static Transform Prefab<T>(string name, System.Action<T> setup = null) where T : Component
-		{
-			var prefab = new GameObject(name);
-			prefab.SetActive(false);
-			T component = prefab.AddComponent<T>();
-			if (setup != null) setup(component);
-			return prefab.transform;
-		}
-
 		// The shop list as the shop's scene holds it, with the prefabs that it spawns.
 		static ShopSaleList OpenShopList(ShopGachaScene scene)
 		{
@@ -30,14 +20,14 @@ namespace Game.Tests.ShopGacha
 			var list_object = new GameObject("ShopSaleList");
 			list_object.SetActive(false);
 			var list = list_object.AddComponent<ShopSaleList>();
-			typeof(ShopStateCtrl).GetField("shop_fade_", kFields).SetValue(list, Prefab<UIPanel>("ShopFade"));
-			typeof(ShopStateCtrl).GetField("shop_failed_popup_", kFields).SetValue(list, Prefab<PayCancelWindow>("PayCancelWindow"));
-			typeof(SaleListBase).GetField("shop_end_window_", kFields).SetValue(list, Prefab<ShopEndWindow>("ShopEndWindow"));
-			typeof(SaleListBase).GetField("shop_check_window_", kFields).SetValue(list, Prefab<ShopCheckWindow>("ShopCheckWindow", check =>
+			SetField(list, "shop_fade_", Prefab<UIPanel>("ShopFade"));
+			SetField(list, "shop_failed_popup_", Prefab<PayCancelWindow>("PayCancelWindow"));
+			SetField(list, "shop_end_window_", Prefab<ShopEndWindow>("ShopEndWindow"));
+			SetField(list, "shop_check_window_", Prefab<ShopCheckWindow>("ShopCheckWindow", check =>
 			{
-				typeof(ShopCheckWindow).GetField("menu_window_base_prefab_", kFields).SetValue(check, Prefab<MenuWindowBase>("MenuWindowBase"));
-				typeof(ShopCheckWindow).GetField("icon_prefab_", kFields).SetValue(check, Prefab<MenuCommonIcon>("Icon"));
-				typeof(ShopCheckWindow).GetField("ver_prefab_list_", kFields).SetValue(check, new List<GameObject> { new GameObject("Ver") });
+				SetField(check, "menu_window_base_prefab_", Prefab<MenuWindowBase>("MenuWindowBase"));
+				SetField(check, "icon_prefab_", Prefab<MenuCommonIcon>("Icon"));
+				SetField(check, "ver_prefab_list_", new List<GameObject> { new GameObject("Ver") });
 			}));
 			list_object.SetActive(true);
 			EngineLoop.RunFrame();
@@ -52,7 +42,7 @@ namespace Game.Tests.ShopGacha
 				const int kStrengthenStone = 70200001;
 				scene.Hold(500);
 				// master data and texts that the confirmation shows (the server stand-in holds no game data)
-				scene.game_system_.data_system.dictionary_data_system.item.param.list_.Add(new DicItem { item_id = kStrengthenStone, id = kStrengthenStone, icon_id = 1 });
+				scene.MasterItems(kStrengthenStone);
 				var texts = ScriptableObject.CreateInstance<TextManager.TextDataObj>();
 				texts.name = "shop";
 				texts.list_.Add(new TextManager.TextData { key = "check_normal_buy", text = "{0} x{1}" });

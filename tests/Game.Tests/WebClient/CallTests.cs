@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using WebClient;
 using WebClient.API;
+using WebClient.Struct;
 using Xunit;
 
 // (not Game.Tests.WebClient: that namespace would hide the game's WebClient namespace from every test in Game.Tests)
@@ -91,8 +96,48 @@ namespace Game.Tests.WebClientCalls
 			Assert.Equal(string.Empty, user.session_id);
 		}
 
+		/// <summary>
+		/// Every request class goes out through its wrapper's own Request, with empty arguments but the user's session and
+		/// auth id, and comes back parsed to the wrapper's success handler; the server may refuse those that name an account
+		/// or a code. Login (a new session) and the server's error triggers (debug/cause_*) have their own tests.
+		/// </summary>
 		[Fact]
-		public void ServerRetryErrorOpensTheRetryPopup()
+		public void EveryApiCallComesBackToItsSuccessHandler()
+		{
+			var own = new Dictionary<string, object> { ["auth_id"] = CreateUserAndLogin("dave").auth_id, ["session_id"] = user.session_id };
+			var refused = new[] { "user/inherit", "follow/find_user", "follow/add_user", "follow/release_user" };
+			Func<Type, bool> apart = t => t.Namespace == "WebClient.API.debug" && t.Name.StartsWith("cause") || t.Namespace == "WebClient.API.user" && t.Name.StartsWith("login");
+			Type[] types = typeof(ApiRequestBase).Assembly.GetTypes();
+			var sent = new List<ApiRequestBase>();
+			var wrong = new List<string>();
+			foreach (Type type in types.Where(t => t.BaseType is { IsGenericType: true } && t.BaseType.GetGenericTypeDefinition() == typeof(AppAPIRequest<>) && !apart(t)))
+				foreach (MethodInfo request in type.GetMethods().Where(m => m.Name == "Request" && m.DeclaringType == type))
+				{
+					var outcome = (string)typeof(CallTests).GetMethod(nameof(Send), BindingFlags.NonPublic | BindingFlags.Static)
+						.MakeGenericMethod(type.BaseType.GetGenericArguments()[0]).Invoke(null, new[] { Activator.CreateInstance(type), request, own, sent });
+					if (outcome != null && !refused.Contains(sent[^1].Path)) wrong.Add(sent[^1].Path + ": " + outcome);
+				}
+
+			Assert.Empty(wrong);
+			Assert.Equal(types.Where(t => t.IsSubclassOf(typeof(ApiRequestBase)) && !apart(t)).OrderBy(t => t.FullName), sent.Select(a => a.GetType()).OrderBy(t => t.FullName));
+		}
+
+		// sends one call; null when its answer reached the success handler, else what did
+		static string Send<RES>(AppAPIRequest<RES> api, MethodInfo request, Dictionary<string, object> own, List<ApiRequestBase> sent) where RES : ApiStructBase
+		{
+			RES answer = null;
+			ErrorClass error = null;
+			api.success_handler = res => answer = res;
+			api.failure_handler = e => error = e;
+			request.Invoke(api, request.GetParameters().Select(p => own.GetValueOrDefault(p.Name)
+				?? (p.ParameterType == typeof(string) ? string.Empty : Activator.CreateInstance(p.ParameterType))).ToArray());
+			sent.Add((ApiRequestBase)typeof(APIRequest<RES>).GetField("api_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(api));
+			EngineLoop.RunUntil(() => answer != null || error != null, 100);
+			return answer != null ? null : error != null ? error.message : "no answer";
+		}
+
+		[Fact]
+		public void ServerRetryErrorIsSentAgainOrHandedToTheCaller()
 		{
 			CreateUserAndLogin("carol");
 
@@ -105,10 +150,48 @@ namespace Game.Tests.WebClientCalls
 
 			Assert.Equal(PopupMode.ErrorSelect, popup.param_.popup_mode_);
 			Assert.Equal("common_API_failed", popup.param_.header_text_key_);
+			// OK sends the same request again, which the server fails again
+			PopupParam first = popup.param_;
+			first.ok_call_back_();
+			Assert.True(EngineLoop.RunUntil(() => popup.is_popup_open && popup.param_ != first, 100));
 			// declining the retry hands the error to the caller
 			popup.param_.no_call_back_();
 			Assert.True(EngineLoop.RunUntil(() => failed != null, 100));
 			Assert.Equal(3, failed.command);
+		}
+
+		/// <summary>
+		/// Maintenance goes the restart's way: the server's message in the popup whose OK goes back to the title.
+		/// </summary>
+		[Fact]
+		public void MaintenanceErrorGoesBackToTheTitle()
+		{
+			CreateUserAndLogin("erin");
+
+			new WebClient.API.debug.causeMaintenanceAPI().Request(user.session_id);
+			PopupSystem popup = GameSystem.instance.popup_system;
+			Assert.True(EngineLoop.RunUntil(() => popup.is_popup_open, 100));
+
+			Assert.Equal("common_go_title", popup.param_.header_text_key_);
+			Assert.Equal("Error caused by debug/cause_maintenance.", popup.param_.popup_fixed_text_);
+			Assert.NotEqual("Init", SceneManager.GetActiveScene().name);
+			popup.param_.ok_call_back_();
+			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Init", 300));
+		}
+
+		/// <summary>
+		/// A session that the server does not know (as after the server restarted) is answered under the key of no
+		/// session with the restart command, which the client reads and shows.
+		/// </summary>
+		[Fact]
+		public void UnknownSessionGetsTheRestartPopup()
+		{
+			new WebClient.API.user.getUserDataAPI().Request("unknown");
+			PopupSystem popup = GameSystem.instance.popup_system;
+			Assert.True(EngineLoop.RunUntil(() => popup.is_popup_open, 100));
+
+			Assert.Equal("common_go_title", popup.param_.header_text_key_);
+			Assert.Equal("The session is no longer valid.", popup.param_.popup_fixed_text_);
 		}
 
 		[Fact]

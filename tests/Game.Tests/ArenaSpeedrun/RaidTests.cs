@@ -1,0 +1,26 @@
+using Common.UI;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.ArenaSpeedrun
+{
+	// The raid scene's state controller (Menu_Raid) through the game's own API wrappers against the server stand-in.
+	public class RaidTests
+	{
+		[Fact]
+		public void RaidTopComesAfterItsDataAndTheBossListTurnsTheButtonsOn()
+		{
+			using (new ArenaSpeedrunSession())
+			{
+				var raid = new GameObject("Menu_Raid").AddComponent<RaidStateCtrl>();
+				EngineLoop.RunFrame();
+				Assert.True(raid.StateIs<RaidStateCtrl.RaidInitState>());
+				Assert.Equal(ButtonState.Off, GameSystem.instance.button_system.state);
+
+				ArenaSpeedrunSession.Wait(() => raid.StateIs<RaidStateCtrl.RaidTopState>());
+				ArenaSpeedrunSession.Wait(() => GameSystem.instance.button_system.state == ButtonState.All);
+				Assert.True(GameSystem.instance.button_system.back_key.enabled);
+			}
+		}
+	}
+}

@@ -1,0 +1,168 @@
+using System.Collections.Generic;
+using Common.UI;
+using UnityEngine;
+using WebClient.Struct;
+using Xunit;
+
+namespace Game.Tests.ArenaSpeedrun
+{
+	// The speedrun's screens (Menu_Speedrun_Top: SpeedrunMain and its tower window; Menu_Speedrun_Strategy:
+	// StrategyMain and its windows) through the game's own API wrappers against the server stand-in.
+	public class SpeedrunTests
+	{
+		static SpeedrunSystem speedrun { get { return GameSystem.instance.data_system.speedrun_system; } }
+
+		[Fact]
+		public void ChosenDifficultyStartsTheDungeonOfItsFirstFloor()
+		{
+			using (new ArenaSpeedrunSession())
+			{
+				var area = new getAreaAPI();
+				area.Request();
+				ArenaSpeedrunSession.Wait(() => area.is_end);
+				Assert.False(area.is_error);
+				// the areas of the answer lie between two empty ends
+				Assert.Equal(2, speedrun.area_data_list.Count);
+				Assert.Equal(-1, speedrun.area_data_list[0].status);
+				// an open area, as the area list's answer holds it
+				var dungeon = new DungeonData { area_id = 1001002001, status = 1 };
+				dungeon.floor_list.Add(new FloorInfo { mission_id = 160100101 });
+				speedrun.area_data_list.Insert(1, dungeon);
+
+				var main = new GameObject("SpeedrunMain").AddComponent<SpeedrunMain>();
+				var window = new GameObject("SpeedrunTopWindow");
+				window.SetActive(false);
+				var top = window.AddComponent<SpeedrunTopWindow>();
+				ArenaSpeedrunSession.SetField(top, "system_", GameSystem.instance);
+				ArenaSpeedrunSession.SetField(top, "main_", main);
+				EngineLoop.RunFrame();
+				GameSystem.instance.button_system.state = ButtonState.All;
+
+				top.GoParty(1);
+				Assert.Equal(BattleDataSystem.BATTLE_TYPE.SPEED_RUN, GameSystem.instance.data_system.battle_data_system.battle_type);
+				Assert.Equal(160100101, GameSystem.instance.data_system.quest_data_system.mission_id);
+				Assert.Equal(1, speedrun.select_area_data);
+
+				// the party screen's start of the chosen dungeon
+				var start = new startDungeonAPI();
+				start.Request(GameSystem.instance.data_system.quest_data_system.mission_id);
+				ArenaSpeedrunSession.Wait(() => start.is_end);
+				Assert.False(start.is_error);
+				Assert.Equal(160100101, GameSystem.instance.data_system.user_param.last_dungeon_id);
+				Assert.Equal(BACKUP_SCENE.STRATEGY, GameSystem.instance.backup_system.battle_backup_system_.backup_battle_param.backup_scene_);
+			}
+		}
+
+		// The strategy menu's retire window over a floor: a wiped party retires and loses the drops gathered so far;
+		// the retire call to the server ends the run.
+		[Fact]
+		public void WipedPartyRetiresAndLosesTheGatheredDrops()
+		{
+			using (new ArenaSpeedrunSession())
+			{
+				BattleDataSystem battle = GameSystem.instance.data_system.battle_data_system;
+				battle.battle_type = BattleDataSystem.BATTLE_TYPE.SPEED_RUN;
+				battle.battle_result.result = BattleDataSystem.BATTLE_RESULT.kDEADPARTY;
+				speedrun.get_item_data.Add(new GetItemData { drop_id = 70200001, drop_cnt = 3 });
+				speedrun.party_number = 2;
+				GameSystem.instance.backup_system.battle_backup_system_.SetIsSpeedrunRevenge(true);
+				var retire = new GameObject("MenuStrategyRetireWindow").AddComponent<MenuStrategyRetireWindow>();
+				ArenaSpeedrunSession.Animated(retire);
+				EngineLoop.RunFrames(5);
+
+				retire.PushRetireButton();
+				ArenaSpeedrunSession.Wait(() => speedrun.result_type_ != SpeedrunResultType.None);
+				Assert.Equal(SpeedrunResultType.Retire, speedrun.result_type_);
+				Assert.Empty(speedrun.get_item_data);
+				Assert.Equal(0, speedrun.party_number);
+
+				// the "Retire" state of the strategy menu
+				var api = new GameObject("MenuSpeedrunRetireAPI").AddComponent<MenuSpeedrunRetireAPI>();
+				EngineLoop.RunFrame();
+				var call = ArenaSpeedrunSession.Field<dungeonRetireAPI>(api, "api_");
+				ArenaSpeedrunSession.Wait(() => call.is_end);
+				Assert.False(call.is_error);
+				Assert.False(GameSystem.instance.backup_system.battle_backup_system_.is_speedrun_revenge);
+			}
+		}
+
+		// A floor cleared: the window offers the return, which keeps everything gathered in the run as its drops, and
+		// the come-back call to the server ends the run.
+		[Fact]
+		public void ClearedFloorComesBackWithEverythingGathered()
+		{
+			using (new ArenaSpeedrunSession())
+			{
+				BattleDataSystem battle = GameSystem.instance.data_system.battle_data_system;
+				battle.battle_type = BattleDataSystem.BATTLE_TYPE.SPEED_RUN;
+				battle.battle_result.result = BattleDataSystem.BATTLE_RESULT.kCLEAR;
+				speedrun.result_data.get_all_item_data.Add(new GetItemData { drop_id = 70200001, drop_cnt = 3 });
+				GameSystem.instance.data_system.user_param.last_dungeon_id = 160100101;
+				ArenaSpeedrunSession.Texts("menu_speedrun", "return_window", "confirm_reward");
+				GameSystem.instance.data_system.dictionary_data_system.item.param.list_.Add(new DicItem { id = 70200001, item_id = 70200001, icon_id = 1 });
+				var window = new GameObject("MenuStrategyRetireWindow");
+				window.SetActive(false);
+				var retire = window.AddComponent<MenuStrategyRetireWindow>();
+				ArenaSpeedrunSession.Animated(retire);
+				// the return window that the retire window's prefab holds, with its item icons
+				Transform icon = ArenaSpeedrunSession.Prefab<StrategyItemIcon>("Icon", i =>
+					ArenaSpeedrunSession.SetField(i, "common_icon_", ArenaSpeedrunSession.Prefab<MenuCommonIcon>("CommonIcon")));
+				ArenaSpeedrunSession.SetField(retire, "return_window_trans_", ArenaSpeedrunSession.Prefab<MenuStrategyReturnWindow>("ReturnWindow", w =>
+				{
+					ArenaSpeedrunSession.Animated(w);
+					ArenaSpeedrunSession.SetField(w, "icon_", icon);
+					ArenaSpeedrunSession.SetField(w, "window_", ArenaSpeedrunSession.Prefab<MenuWindowBase>("Window"));
+					var scroll = new GameObject("Scroll");
+					scroll.transform.parent = w.transform;
+					scroll.AddComponent<UIPanel>();
+					ArenaSpeedrunSession.SetField(w, "scroll_", scroll.AddComponent<UIScrollView>());
+				}));
+				window.SetActive(true);
+				EngineLoop.RunFrames(5);
+
+				// the return window's yes
+				var yes = retire.GetComponentInChildren<MenuStrategyReturnWindow>();
+				yes.ok_call_back_();
+				ArenaSpeedrunSession.Wait(() => speedrun.result_type_ != SpeedrunResultType.None);
+				Assert.Equal(SpeedrunResultType.Return, speedrun.result_type_);
+				Assert.Equal(3, Assert.Single(speedrun.get_item_data).drop_cnt);
+
+				// the "Return" state of the strategy menu
+				var api = new GameObject("MenuQuestSpeedrunComeBackAPI").AddComponent<MenuQuestSpeedrunComeBackAPI>();
+				EngineLoop.RunFrame();
+				var call = ArenaSpeedrunSession.Field<dungeonComeBackAPI>(api, "dungeonComeBackAPI_");
+				ArenaSpeedrunSession.Wait(() => call.is_end);
+				Assert.False(call.is_error);
+				// no next floor was opened: the last dungeon stays
+				Assert.Equal(160100101, GameSystem.instance.data_system.user_param.last_dungeon_id);
+			}
+		}
+
+		// The floor's result sent to the server (dungeonResultAPI, as the result screen sends it): a floor won
+		// records the answer's drops in place of the last floor's, a retired one keeps them; an answer with no next
+		// floor ends the run on this one.
+		[Fact]
+		public void FloorResultRecordsTheDropsOfAWinOnlyAndEndsTheRunWithoutANextFloor()
+		{
+			using (new ArenaSpeedrunSession())
+			{
+				GameSystem.instance.data_system.quest_data_system.mission_id = 160100101;
+				var floor = new FloorData { point = 30 };
+				speedrun.floor_data = floor;
+
+				foreach (SpeedrunResultType result in new[] { SpeedrunResultType.Retire, SpeedrunResultType.None })
+				{
+					speedrun.get_item_data.Clear();
+					speedrun.get_item_data.Add(new GetItemData { drop_id = 70200001, drop_cnt = 3 });
+					speedrun.result_type_ = result;
+					var api = new dungeonResultAPI();
+					api.Request(GameSystem.instance.data_system.user_param.session_id, "{}", (int)GameDefine.MISSION_RESULT_TYPE.RESULT_CLEAR);
+					ArenaSpeedrunSession.Wait(() => speedrun.is_success);
+					Assert.Equal(result == SpeedrunResultType.Retire ? 1 : 0, speedrun.get_item_data.Count);
+				}
+				Assert.Equal(0, GameSystem.instance.data_system.quest_data_system.mission_id);
+				Assert.Same(floor, speedrun.floor_data);
+			}
+		}
+	}
+}

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using UnityEngine;
+using WebClient.Struct;
+using Xunit;
+
+namespace Game.Tests.ArenaSpeedrun
+{
+	// The strategy menu's shop (Menu_Speedrun_Strategy: StrategyMain, the shop list and its buy check) over the
+	// product list that the game asks the server stand-in for.
+	public class StrategyTests
+	{
+		const int kPotion = 71501001;
+
+		[Fact]
+		public void ShopItemIsBoughtWithRunPointsAndRefusedWhenTheyFallShort()
+		{
+			using (new ArenaSpeedrunSession())
+			{
+				SpeedrunSystem speedrun = GameSystem.instance.data_system.speedrun_system;
+				DictionaryDataSystem master = GameSystem.instance.data_system.dictionary_data_system;
+				for (int i = 1; i <= 3; ++i)
+				{
+					master.strategy_shop.param.list_.Add(new DictionaryStrategyShop { id = i, item_id = i, num = 1 });
+					master.item.param.list_.Add(new DicItem { id = kPotion + i - 1, item_id = kPotion + i - 1, icon_id = 1 });
+				}
+				ArenaSpeedrunSession.Texts("menu_speedrun", "Item_" + kPotion, "Item_" + (kPotion + 1), "Item_" + (kPotion + 2));
+				var main = new GameObject("StrategyMain").AddComponent<StrategyMain>();
+				var products = new GameObject("MenuGetProductListAPI").AddComponent<MenuGetProductListAPI>();
+				ArenaSpeedrunSession.Wait(() => speedrun.menuGetProductListAPI != null);
+				// the goods of the strategy shop, as the product list's answer holds them
+				for (int i = 0; i < 3; ++i)
+				{
+					var goods = new ShopItemData { pay_count = 50 + i, limit_max_pay_count = 2, buy_limit_flg = 1 };
+					goods.item_id.Add(kPotion + i);
+					products.Response.shop_item_list.Add(goods);
+				}
+
+				var shop_object = new GameObject("MenuStrategyShop");
+				shop_object.SetActive(false);
+				var shop = shop_object.AddComponent<MenuStrategyShop>();
+				shop.prefab_ = ArenaSpeedrunSession.Prefab<MenuStrategyShopPlate>("Plate");
+				shop_object.SetActive(true);
+				EngineLoop.RunFrame();
+				Assert.Equal(3, main.shop_plate_list.Count);
+				main.shop_plate_list[0].PushPlate();
+				StrategyShopData chosen = main.select_item_;
+				Assert.Equal(50, chosen.shop_data.price);
+
+				// the "Buy" state: its check refuses a buy that the run points don't pay for
+				GameSystem.instance.data_system.user_param.run_point = 49;
+				new GameObject("MenuStrategyShopCheck").AddComponent<MenuStrategyShopCheck>();
+				EngineLoop.RunFrames(2);
+				Assert.Equal(49, GameSystem.instance.data_system.user_param.run_point);
+				Assert.Equal(0, chosen.shop_data.buy_num);
+
+				GameSystem.instance.data_system.user_param.run_point = 120;
+				new GameObject("MenuStrategyShopCheck").AddComponent<MenuStrategyShopCheck>();
+				EngineLoop.RunFrames(2);
+				Assert.Equal(70, GameSystem.instance.data_system.user_param.run_point);
+				Assert.Equal(1, chosen.shop_data.buy_num);
+				Assert.Equal(kPotion, speedrun.select_item_id);
+			}
+		}
+
+		// The strategy menu's first state: the teams of the three parties as the battles left them, a party without
+		// members counted out, and the shop's goods, whose buy counts start again on the first floor.
+		[Fact]
+		public void TeamsAreMadeFromThePartiesAsTheBattlesLeftThem()
+		{
+			using (new ArenaSpeedrunSession())
+			{
+				DataSystem data = GameSystem.instance.data_system;
+				for (int i = 1; i <= 4; ++i) data.dictionary_data_system.strategy_shop.param.list_.Add(new DictionaryStrategyShop { id = i, item_id = i, buy_num = 2 });
+				BattleParam.CharacterParty party = data.battle_data_system.GetPartyData(0);
+				for (int i = 0; i < 2; ++i)
+				{
+					var member = new BattleParam.CharacterParam();
+					member.memoria_basic_param.max_hp_ = 100;
+					member.max_hp_ = 100;
+					member.hp_ = 40 + i;
+					party.param_list.Add(member);
+				}
+				data.quest_data_system.quest_floor = 2;
+				data.speedrun_system.is_first_floor = true;
+				var main = new GameObject("StrategyMain").AddComponent<StrategyMain>();
+
+				new GameObject("StrategyDataController").AddComponent<StrategyDataController>();
+				EngineLoop.RunFrame();
+
+				Assert.Equal(2, main.floor_);
+				Assert.Equal(3, main.party_data_.Count);
+				Assert.Equal(2, main.party_data_[0].character_data_.Count);
+				Assert.True(main.party_data_[0].character_data_[0].leader_);
+				Assert.False(main.party_data_[0].character_data_[1].leader_);
+				Assert.Equal(41, main.party_data_[0].character_data_[1].now_hp_);
+				Assert.Equal(100, main.party_data_[0].character_data_[1].max_hp_);
+				Assert.Equal(new[] { false, true, true }, data.speedrun_system.is_dead_party_);
+				Assert.Equal(4, main.shop_data_.Count);
+				Assert.All(main.shop_data_, shop => Assert.Equal(0, shop.shop_data.buy_num));
+			}
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using Xunit;
+using static Game.Tests.HomeTitle.HomeTitleSession;
+
+namespace Game.Tests.HomeTitle
+{
+	public class AgreementTests
+	{
+		[Fact]
+		public void ANewPlayerWhoDisagreesIsToldSoAndIsBackAtTheTitle()
+		{
+			using (new HomeTitleSession())
+			{
+				var title = new GameObject("Title").AddComponent<TitleStateCtrl>();
+				TitleScene(title);
+				EngineLoop.RunFrame();
+				title.StopAllCoroutines();
+
+				title.SetState<TitleStateCtrl.TitlePreCreateUserState>();
+				Assert.True(EngineLoop.RunUntil(() => title.title_main.title_scene_ctrl.agreement_popup.is_open, 60));
+				Press("disagree_button");
+				PressPopupOk();
+				Assert.True(EngineLoop.RunUntil(() => title.currentState_.EndsWith("TitlePlayState"), 300));
+				// the terms are asked again at the next tap
+				Assert.True(user.is_last_policy);
+				Assert.False(title.title_main.title_scene_ctrl.name_popup.is_open);
+			}
+		}
+	}
+}

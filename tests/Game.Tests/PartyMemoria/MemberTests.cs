@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using System.Linq;
+using Common.UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using WebClient.Struct;
+using Xunit;
+
+namespace Game.Tests.PartyMemoria
+{
+	public class MemberTests
+	{
+		// The member screen with the given number of characters in the master data, its list's prefabs and scroll view
+		// as the scene sets them (a member takes taps on its own collider and hands them to OnPush); loaded.
+		static MemberController[] MemberScreen(int characters)
+		{
+			var master = new AllDictionary();
+			for (int i = 1; i <= characters; ++i) master.character.Add(new DicCharacter { character_id = 10000000 + i });
+			PartyMemoriaSession.Master(master);
+
+			var scene = new GameObject("Menu_Member");
+			scene.SetActive(false);
+			MemberMain main = scene.AddComponent<MemberMain>();
+			main.MemberAtlas = new GameObject("MemberAtlas").AddComponent<UIAtlas>();
+			MemberListManager list = main.memberListManager;
+			((GameObject)PartyMemoriaSession.Field(list, "PrefMemberGroup")).AddComponent<UIGrid>();
+			var member = ((GameObject)PartyMemoriaSession.Field(list, "PrefMemberObj")).AddComponent<MemberController>();
+			member.memberCollider = member.gameObject.AddComponent<BoxCollider>();
+			member.gameObject.AddComponent<UIButtonMessage>().functionName = "OnPush";
+			((Transform)PartyMemoriaSession.Field(list, "scroll_pin_prefab_")).gameObject.AddComponent<ScrollPin>();
+			var view = new GameObject("ScrollView");
+			view.AddComponent<UIPanel>();
+			view.AddComponent<UIScrollView>();
+			view.transform.SetParent(scene.transform, false);
+			var grid = new GameObject("Grid");
+			grid.transform.SetParent(view.transform, false);
+			PartyMemoriaSession.SetField(list, "MemberRoot", grid.transform);
+			PartyMemoriaSession.SetField(list, "uiGrid", grid.AddComponent<UIGrid>());
+			PartyMemoriaSession.SetField(list, "centerChild", grid.AddComponent<UICenterOnChild>());
+			scene.SetActive(true);
+			Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.button_system.state == ButtonState.Normal, 300));
+			return grid.GetComponentsInChildren<MemberController>();
+		}
+
+		// The member list holds every character of the master data, five to a page; those the server doesn't list as
+		// met show no name and take no tap.
+		[Fact]
+		public void TheMemberListShowsUnmetCharactersLocked()
+		{
+			using (var session = new PartyMemoriaSession())
+			{
+				MemberController[] members = MemberScreen(7);
+
+				Assert.Equal(7, members.Length);
+				Assert.Equal(new[] { 5, 2 }, members.GroupBy(m => m.transform.parent).Select(page => page.Count()));
+				Assert.All(members, m => Assert.Equal("???", m.memberNameLabel.text));
+				UICamera.Click(members[2].gameObject);
+				Assert.NotEqual(ButtonState.Off, GameSystem.instance.button_system.state);
+				Assert.False(MemberBase<MemberMain>.Instance.is_runnning_api_);
+			}
+		}
+
+		// A met character's tap opens its profile, the character's details keyed by its id; the profile's episode
+		// button opens the character's episodes, which lead back to the profile.
+		[Fact]
+		public void AMembersTapOpensItsProfileWhichLeadsToItsEpisodes()
+		{
+			using (var session = new PartyMemoriaSession())
+			{
+				// the game-system prefab's loading screen: a tips card, and the tip that it shows between the menus
+				GameSystem game_system = GameSystem.instance;
+				game_system.tips_data.param_list.Add(new TipsData.Param { category = 201, weight = 100 });
+				var tips = new GameObject("LoadingTips");
+				tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
+				((List<LoadingTips>)PartyMemoriaSession.Field(game_system.loading_tips_ctrl, "tips_list_")).Add(tips.AddComponent<LoadingTips>());
+				MemberController member = MemberScreen(3)[2];
+				// as the list sets up a character that the server lists as met
+				member.SetCharacterData(new CharacterListData { master_id = 10000003, status = 1 }, false);
+				member.memberCollider.enabled = true;
+
+				UICamera.Click(member.gameObject);
+				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Menu_Profile", 600));
+
+				MenuSystem menu = GameSystem.instance.data_system.menu_system;
+				Assert.Equal(10000003, menu.SelectedMemberData.master_id);
+				EngineLoop.RunFrames(5);
+				ProfileViewManager profile = MemberBase<ProfileMain>.Instance.ProfileManager;
+				Assert.Equal("character_full_name_03", profile.Name_L.Key);
+				Assert.Equal("birthday_10000003", profile.BirthDay_L.Key);
+
+				var episode_button = new GameObject("EpisodeButton").AddComponent<ProfileButton>();
+				episode_button.OnPushButton();
+				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Menu_Episode", 600));
+				Assert.Equal("Menu_Profile", menu.EpisodeBackSceneName);
+			}
+		}
+	}
+}

@@ -1,0 +1,69 @@
+using UnityEngine;
+using WebClient.Struct;
+using Xunit;
+using static Game.Tests.ShopGacha.ShopGachaScene;
+
+namespace Game.Tests.ShopGacha
+{
+	// Synthesis (SynthesisMain): the recipes of the master data (SynthesisGetRecipeData) as plates
+	// (SynthesisManager); a recipe run takes its materials at once, and the recipes run are sent to the server
+	// when the screen ends.
+	public class SynthesisTests
+	{
+		const int kStone = 70200001, kBigStone = 70200002, kKey = 70200003;
+
+		[Fact]
+		public void RecipeRunTakesItsMaterialsAndIsSentWhenTheScreenEnds()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				var master = new AllDictionary();
+				master.exchange.Add(new DicExchangeRecipe { recipe_id = 1, material_id = kStone, material_num = 5, result_id = kBigStone, result_num = 1 });
+				master.exchange.Add(new DicExchangeRecipe { recipe_id = 2, material_id = kKey, material_num = 3, result_id = kBigStone, result_num = 1 });
+				scene.game_system_.data_system.dictionary_data_system.SetDictionary(new WebClient.API.master.getDictionaryResponse { dictionary = master });
+				scene.MasterItems(kStone, kBigStone, kKey);
+				scene.Texts("item", "item_name_" + kStone, "item_name_" + kBigStone, "item_name_" + kKey);
+				scene.Hold(0, (kStone, 12), (kBigStone, 0), (kKey, 2));
+
+				var main = new GameObject("SynthesisMain").AddComponent<SynthesisMain>();
+				EngineLoop.RunFrame();
+				var recipes = new GameObject("SynthesisGetRecipeData").AddComponent<SynthesisGetRecipeData>();
+				var recipe_states = States(recipes);
+				EngineLoop.RunFrame();
+				Assert.Equal(new[] { "End" }, recipe_states);
+
+				// the plate list prefab with its plate, the effect and the scroll view
+				var manager_object = new GameObject("SynthesisManager");
+				manager_object.SetActive(false);
+				var manager = manager_object.AddComponent<SynthesisManager>();
+				SetField(manager, "spawn_prefab_", Prefab<SynthesisPlate>("Plate", plate => SetField(plate, "spawn_common_icon_", Prefab<MenuCommonIcon>("Icon"))));
+				var effects = (SynthesisEffectManager)Field(manager, "effect_manager_");
+				SetField(effects, "manager_", manager);
+				SetField(effects, "spawn_effect", Prefab<SynthesisStartEffect>("Effect"));
+				manager_object.AddComponent<UIPanel>();
+				manager_object.AddComponent<UIScrollView>();
+				var states = States(manager);
+				manager_object.SetActive(true);
+				EngineLoop.RunFrames(3);
+
+				// the recipe whose materials are short can't be run
+				var plates = manager.GetComponentsInChildren<SynthesisPlate>();
+				Assert.Equal(2, plates.Length);
+				SynthesisPlate stones = System.Array.Find(plates, plate => ((BoxCollider)Field(plate, "button_collider_")).enabled);
+				Assert.Single(plates, plate => !((BoxCollider)Field(plate, "button_collider_")).enabled);
+				stones.PushButton();
+				Assert.Equal(7, scene.user_param.get_item_count(kStone));
+				Assert.Equal(1, scene.user_param.get_item_count(kBigStone));
+				Wait(() => states.Count == 2);
+				Assert.Equal(new[] { "PushButton", "PushScreen" }, states);
+				Assert.Equal("7", ((UILabel)Field(stones, "material_item_count_")).text);
+
+				// the scene's end, as the state machine runs it before the next scene
+				bool ended = false;
+				scene.game_system_.coroutine_manager.Run(main.state_manager_.main_state_controller.end_scene_coroutine_(), () => ended = true, null);
+				Wait(() => ended);
+				Assert.False(main.error_end_);
+			}
+		}
+	}
+}
