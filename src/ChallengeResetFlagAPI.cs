@@ -113,7 +113,7 @@ public class ChallengeResetFlagAPI : MenuPrefabBase
 	
 	///////////////////////////////////////////////////////////////////////////
 	// 終了時処理
-	void OnDespaend()
+	void OnDespawned()
 	{
 		api_.on_succeeded -= RemoveNewOrder;
 	}

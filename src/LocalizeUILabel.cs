@@ -31,7 +31,7 @@ public class LocalizeUILabel : UILabel
 	/// キーのテキストデータ
 	public TextManager.TextData GetTextData()
 	{
-		return GameSystem.instance.text_manager.GetTextData( key_ );
+		return string.IsNullOrEmpty( key_ ) ? null : GameSystem.instance.text_manager.GetTextData( key_ );
 	}
 
 	/// 固定テキストの設定

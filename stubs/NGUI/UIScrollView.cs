@@ -1,6 +1,7 @@
 // Stand-in for the NGUI toolkit: UIScrollView, which moves a clipped panel's content; its state, bounds, scroll bars and callbacks are kept for real.
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
 	public enum Movement

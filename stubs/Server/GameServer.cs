@@ -84,8 +84,13 @@ namespace Server
 				catch (Exception e)
 				{
 					Console.WriteLine(path + ": " + e.Message);
-					ctx.Response.StatusCode = 500;
-					ctx.Response.Close();
+					// a request whose client has gone, or still open when the server stops, has no answer to give
+					try
+					{
+						ctx.Response.StatusCode = 500;
+						ctx.Response.Close();
+					}
+					catch (Exception) { ctx.Response.Abort(); }
 				}
 			}
 		}

@@ -142,7 +142,7 @@ namespace UnityEngine
 				behaviours_.Add(mb);
 				if (go.activeInHierarchy) Activate(mb);
 			}
-			// the parts of an object that its own Awake destroyed (a duplicate of a kept-over object) never wake
+			// as in OnActiveChanged, the parts of an object that its own Awake destroyed never wake
 			if (placeholders != null && !destroys_.Contains(go)) foreach (var p in placeholders) p.SetActive(true);
 			return c;
 		}
@@ -178,7 +178,8 @@ namespace UnityEngine
 			else Deactivate(mb, false);
 		}
 
-		/// go's activeInHierarchy has changed: runs Awake/OnEnable or OnDisable down its subtree.
+		/// go's activeInHierarchy has changed: runs Awake/OnEnable or OnDisable down its subtree. The children of an
+		/// object that its own Awake destroyed (a duplicate of an object kept over scene loads) never wake.
 		internal static void OnActiveChanged(GameObject go, bool now_active)
 		{
 			if (go.active_self_ == false && now_active) return;
@@ -188,6 +189,7 @@ namespace UnityEngine
 				if (now_active && go.activeInHierarchy) Activate(mb);
 				else if (!now_active) Deactivate(mb, true);
 			}
+			if (now_active && destroys_.Contains(go)) return;
 			foreach (var child in go.transform.children_.ToArray())
 				if (child.game_object_.active_self_) OnActiveChanged(child.game_object_, now_active);
 		}
@@ -317,7 +319,7 @@ namespace UnityEngine
 		{
 			foreach (var mb in behaviours_.ToArray())
 			{
-				if (mb.destroyed_ || !mb.game_object_.activeInHierarchy) continue;
+				if (mb.destroyed_ || !mb.awoken_ || !mb.game_object_.activeInHierarchy) continue;
 				var m = FindMethod(mb.GetType(), name, value);
 				if (m != null) Call(mb, m, value);
 			}

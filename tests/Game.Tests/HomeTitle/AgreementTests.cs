@@ -17,10 +17,10 @@ namespace Game.Tests.HomeTitle
 				title.StopAllCoroutines();
 
 				title.SetState<TitleStateCtrl.TitlePreCreateUserState>();
-				Assert.True(EngineLoop.RunUntil(() => title.title_main.title_scene_ctrl.agreement_popup.is_open, 60));
+				Assert.True(RunUntil(() => title.title_main.title_scene_ctrl.agreement_popup.is_open));
 				Press("disagree_button");
 				PressPopupOk();
-				Assert.True(EngineLoop.RunUntil(() => title.currentState_.EndsWith("TitlePlayState"), 300));
+				Assert.True(RunUntil(() => title.currentState_.EndsWith("TitlePlayState")));
 				// the terms are asked again at the next tap
 				Assert.True(user.is_last_policy);
 				Assert.False(title.title_main.title_scene_ctrl.name_popup.is_open);

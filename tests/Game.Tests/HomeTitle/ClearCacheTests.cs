@@ -37,7 +37,7 @@ namespace Game.Tests.HomeTitle
 				EngineLoop.RunFrame();
 				UICamera.Click(button.gameObject);
 				PressPopupOk();
-				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Opening", 600));
+				Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Opening"));
 
 				Assert.False(File.Exists(data));
 				Assert.False(File.Exists(bundle));

@@ -43,11 +43,11 @@ namespace Game.Tests.HomeTitle
 				lua.quest_event_lua.lua_script.Init();
 				Field<HomeEventLuaLoadCtrl>(events, "event_lua_load_ctrl_").CreateLuaText(new AssetsDataLoad.AssetsData { text = kEvent });
 				events.make();
-				Assert.True(EngineLoop.RunUntil(() => events.is_make, 300));
+				Assert.True(RunUntil(() => events.is_make));
 				events.download();
-				Assert.True(EngineLoop.RunUntil(() => events.is_download, 300));
+				Assert.True(RunUntil(() => events.is_download));
 				events.play(1);
-				Assert.True(EngineLoop.RunUntil(() => events.is_play, 300));
+				Assert.True(RunUntil(() => events.is_play));
 
 				Assert.Equal(new Color(0.25f, 0.5f, 0.75f, 1f), Field<UISprite>(Fade.instance, "sprite_").color);
 			}

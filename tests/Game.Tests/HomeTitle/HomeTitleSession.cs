@@ -30,12 +30,26 @@ namespace Game.Tests.HomeTitle
 		public static GameSystem game { get { return GameSystem.instance; } }
 		public static UserParam user { get { return game.data_system.user_param; } }
 
+		/// Runs frames until done() holds, as EngineLoop.RunUntil does; the game's file thread and the server work in real
+		/// time beside the frames (which don't sleep), so every hundred frames they are given a millisecond, 10 s in all.
+		public static bool RunUntil(Func<bool> done)
+		{
+			var watch = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 1; !done(); ++i)
+			{
+				if (watch.Elapsed.TotalSeconds > 10) return false;
+				EngineLoop.RunFrame();
+				if (i % 100 == 0) Thread.Sleep(1);
+			}
+			return true;
+		}
+
 		/// A new player under that name, signed in through the game's own create-user and login calls.
 		public static void SignIn(string name)
 		{
 			var create = new createUserAPI { uuid = Guid.NewGuid().ToString() };
 			create.Request(name);
-			Assert.True(EngineLoop.RunUntil(() => create.is_end, 300));
+			Assert.True(RunUntil(() => create.is_end));
 			LogIn();
 		}
 
@@ -43,7 +57,7 @@ namespace Game.Tests.HomeTitle
 		{
 			var login = new loginAPI { auth_id = user.auth_id };
 			login.Request();
-			Assert.True(EngineLoop.RunUntil(() => login.is_end, 300));
+			Assert.True(RunUntil(() => login.is_end));
 			Assert.False(login.is_error);
 		}
 
@@ -55,7 +69,7 @@ namespace Game.Tests.HomeTitle
 		/// Waits for the popup system's popup and presses its OK button, as a touch on it would.
 		public static void PressPopupOk()
 		{
-			Assert.True(EngineLoop.RunUntil(() => open_popup != null, 600));
+			Assert.True(RunUntil(() => open_popup != null));
 			open_popup.PushOkButton();
 		}
 

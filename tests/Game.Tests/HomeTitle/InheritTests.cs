@@ -24,14 +24,14 @@ namespace Game.Tests.HomeTitle
 				EngineLoop.RunFrame();
 				game.web_view_system.web_view_call(kSignedIn);
 				PressPopupOk();
-				Assert.True(EngineLoop.RunUntil(() => inherit.is_end, 300));
+				Assert.True(RunUntil(() => inherit.is_end));
 
 				// another device signs in to the same account: the saved data is cleared and the account comes back
 				inherit.inherit();
 				EngineLoop.RunFrame();
 				game.web_view_system.web_view_call(kSignedIn);
 				PressPopupOk();
-				Assert.True(EngineLoop.RunUntil(() => inherit.is_end, 300));
+				Assert.True(RunUntil(() => inherit.is_end));
 
 				Assert.True(inherit.is_inherit);
 				Assert.Equal(auth_id, user.auth_id);

@@ -23,7 +23,7 @@ namespace Game.Tests.HomeTitle
 				var main = new GameObject("LoginBonus").AddComponent<LoginBonusMain>();
 				SetField(main.state_ctrk_, "main_", main);
 				using (AnswerNext(kSecondDay))
-					Assert.True(EngineLoop.RunUntil(() => main.login_bonus_day != 0, 300));
+					Assert.True(RunUntil(() => main.login_bonus_day != 0));
 
 				Assert.Equal(1001, main.login_bonus_id);
 				Assert.Equal(2, main.GetTodayLoginBounsItem().day);
@@ -50,7 +50,7 @@ namespace Game.Tests.HomeTitle
 					Assert.Equal(bonus_id, state.GetCurrentStateLoginId());
 					// the bonus has been shown: the scene ends
 					state.SetState<LoginBonusStateCtrl.LoginBonusEndState>();
-					Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == next_scene, 300));
+					Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == next_scene));
 				}
 			}
 		}

@@ -21,7 +21,7 @@ namespace Game.Tests.HomeTitle
 					var opening = new GameObject("Opening").AddComponent<OpeningStateCtrl>();
 					MovieCtrl movie = opening.opening_main.opening_scene_ctrl.movie_ctrl;
 					int before = titles;
-					Assert.True(EngineLoop.RunUntil(() => titles > before, 600));
+					Assert.True(RunUntil(() => titles > before));
 					Assert.Equal(first, movie.is_end);
 					Assert.True(user.first_move);
 				}

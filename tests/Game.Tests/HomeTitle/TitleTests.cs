@@ -13,26 +13,26 @@ namespace Game.Tests.HomeTitle
 			{
 				var title = new GameObject("Title").AddComponent<TitleStateCtrl>();
 				TitleScene(title);
-				Assert.True(EngineLoop.RunUntil(() => title.currentState_.EndsWith("TitlePlayState"), 900));
+				Assert.True(RunUntil(() => title.currentState_.EndsWith("TitlePlayState")));
 
 				// the press lines of a run: the title, a new play (not a transfer), the terms, the name
 				Press("start_button_");
 				PressPopupOk();
-				Assert.True(EngineLoop.RunUntil(() => title.title_main.title_scene_ctrl.agreement_popup.is_open, 300));
+				Assert.True(RunUntil(() => title.title_main.title_scene_ctrl.agreement_popup.is_open));
 				Press("agree_button_");
 				TitleNamePopup name_popup = title.title_main.title_scene_ctrl.name_popup;
-				Assert.True(EngineLoop.RunUntil(() => name_popup.is_open, 300));
+				Assert.True(RunUntil(() => name_popup.is_open));
 				Field<UILabel>(name_popup, "input_label_").text = "Aoba";
 				EngineLoop.RunFrame();
 				Press("decide_button_");
-				Assert.True(EngineLoop.RunUntil(() => game.has_session, 600));
+				Assert.True(RunUntil(() => game.has_session));
 
 				Assert.False(user.is_last_policy);
 				Assert.NotEqual(string.Empty, user.auth_id);
 				Assert.Equal(GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_START, game.tutorial_system.newbie_tutorial_flag);
 				var user_data = new getUserDataAPI();
 				user_data.Request();
-				Assert.True(EngineLoop.RunUntil(() => user_data.is_end, 300));
+				Assert.True(RunUntil(() => user_data.is_end));
 				Assert.Equal("Aoba", user.user_name);
 			}
 		}

@@ -15,7 +15,7 @@ namespace Game.Tests.HomeTitle
 				SignIn("Aoba");
 				// the title's end asks for Home; the tutorial decides where a new player goes instead
 				game.tutorial_system.scene_ctrl.setScene("Home");
-				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Quest", 900));
+				Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Quest"));
 
 				Assert.Equal(GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_ADV_01, game.tutorial_system.newbie_tutorial_flag);
 				Assert.Equal(131000101, game.data_system.quest_data_system.mission_id);

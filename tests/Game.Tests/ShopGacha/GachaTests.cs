@@ -20,10 +20,10 @@ namespace Game.Tests.ShopGacha
 			return gacha_system.ConvGachaLotteryData(res);
 		}
 
-		static void MasterCostume(ShopGachaScene scene, int costume_id)
+		static void MasterCostume(ShopGachaScene scene, int costume_id, int rarity = 0)
 		{
 			var master = new AllDictionary();
-			master.costume.Add(new DicCostume { costume_id = costume_id, character_id = 1000001 });
+			master.costume.Add(new DicCostume { costume_id = costume_id, character_id = 1000001, rarity = rarity });
 			scene.game_system_.data_system.dictionary_data_system.SetDictionary(new WebClient.API.master.getDictionaryResponse { dictionary = master });
 		}
 		static MenuGachaData GemGacha(int lottery_id, int cost)
@@ -148,6 +148,27 @@ namespace Game.Tests.ShopGacha
 				Assert.False(ok_button.activeSelf);
 				ShopGachaScene.Wait(() => ok_button.activeSelf);
 				Assert.Equal(2, result.GetComponentsInChildren<MenuGachaCapsule>().Length);
+			}
+		}
+
+		[Fact]
+		public void LineupAnswerFillsOnlyTheSelectedGachaWithEachMemoriasKindAndRarity()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				MasterCostume(scene, 20000101, 4);
+				GachaSystem gacha_system = scene.game_system_.data_system.gacha_system;
+				MenuGachaData selected = GemGacha(1001, 300), other = GemGacha(1002, 300);
+				other.lineup_.Add(new MenuGachaLineupData { id_ = 20000101 });
+				gacha_system.gacha_data_list = new List<MenuGachaData> { other, selected };
+				gacha_system.select_lineup_id = 1001;
+
+				// the answer to gatsha/get_line_up, as gatshaGetLineupAPI hands it on
+				Assert.True(gacha_system.ConvGachaLineupData(new WebClient.API.gatsha.getLineUpResponse { lineup = new List<int> { 20000101, 30000101 } }));
+				Assert.Empty(other.lineup_);
+				Assert.Equal(new[] { 2, 3 }, selected.lineup_.ConvertAll(memoria => memoria.type_));
+				// a memoria that the master data lacks counts as rarity 1
+				Assert.Equal(new[] { 4, 1 }, selected.lineup_.ConvertAll(memoria => memoria.rare_));
 			}
 		}
 	}

@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Game.Tests.ShopGacha
 {
-	// The present box (Menu_Mailbox): the list asked of the server (MailListRequestor into MailListHolder) and
-	// what of it the open-all button may take.
+	// The present box (Menu_Mailbox): the list asked of the server (MailListRequestor into MailListHolder), what
+	// of it the open-all button may take, and the deletion of the read ones (DeleteLumpRequestor).
 	public class MailTests
 	{
 		static MailboxMain OpenMailbox(ShopGachaScene scene)
@@ -59,6 +59,24 @@ namespace Game.Tests.ShopGacha
 
 				holder.SetMailListSource(new List<GiftData> { ticket, Gift(3, kStrengthenStone, 3) });
 				Assert.True(holder.any_items_in_lump);
+			}
+		}
+
+		[Fact]
+		public void DeletingTheReadMailHoldsTheBackKeyUntilTheServerHasAnswered()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				OpenMailbox(scene);
+				AndroidBackKey back_key = scene.game_system_.button_system.back_key;
+				var delete = new GameObject("DeleteLumpRequestor").AddComponent<DeleteLumpRequestor>();
+				var states = ShopGachaScene.States(delete);
+
+				delete.SendMessage("OnSpawned");
+				Assert.False(back_key.enabled);
+				ShopGachaScene.Wait(() => states.Count > 0);
+				Assert.Equal(new[] { "DeleteLumpRequestor" }, states);
+				Assert.True(back_key.enabled);
 			}
 		}
 	}

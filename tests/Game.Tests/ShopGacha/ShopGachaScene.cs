@@ -104,6 +104,15 @@ namespace Game.Tests.ShopGacha
 			return type.GetField(name, kFields);
 		}
 
+		/// A window's open and close animation (WindowLikeUIBase._animation) as its prefab holds it: a short curve that
+		/// stops at its end.
+		public static void Animated(Component window)
+		{
+			object animation = Field(window, "_animation");
+			SetField(animation, "animation_", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.2f, 1f)));
+			SetField(animation, "auto_stop_", true);
+		}
+
 		/// The master data of items, as the game's dictionary holds it.
 		public void MasterItems(params int[] ids)
 		{

@@ -8,7 +8,8 @@ namespace Game.Tests.ShopGacha
 {
 	// Buying in a shop list (ShopSaleList over ShopStateCtrl): a tapped item opens its confirmation, whose OK
 	// starts the buy (BuyConnect). Goods paid with gems are bought on the server (recover_item) and end in the
-	// "bought" window; gems paid with money go through the payment log on the server and the store
+	// "bought" window; goods paid with an item that the player lacks end in the window of its shortage; gems paid
+	// with money go through the payment log on the server and the store
 	// (PurchaseSystem over the billing stand-in).
 	public class ShopTests
 	{
@@ -59,6 +60,35 @@ namespace Game.Tests.ShopGacha
 
 				ShopGachaScene.Wait(() => list.GetComponentInChildren<ShopEndWindow>() != null);
 				Assert.Equal("buy_end", list.GetComponentInChildren<ShopEndWindow>().transform.Find("localize_").GetComponent<LocalizeUILabel>().Key);
+			}
+		}
+
+		[Fact]
+		public void GoodsPaidWithMedalsAreRefusedForWantOfMedals()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				const int kStrengthenStone = 70200001;
+				scene.Hold(500, (kMedal, 99));
+				scene.MasterItems(kStrengthenStone);
+				scene.Texts("shop", "check_normal_buy", "arena_shortage", "arena_shortage_text", "gem_shortage", "gem_shortage_text");
+				var list = OpenShopList(scene);
+				SetField(list, "shop_failure_window_", Prefab<ShopNotEnoughPopUp>("ShopNotEnoughPopUp", popup =>
+				{
+					Animated(popup);
+					SetField(popup, "button_list_", new List<GameObject> { new GameObject("ToGemShop"), new GameObject("ToSpeedrunShop") });
+				}));
+
+				var goods = new ShopItemData { sale_item_id = 12, manage_shop_id = ManageShopIDs.Arena.Value, pay_item_id = kMedal, pay_count = 100 };
+				goods.item_id.Add(kStrengthenStone);
+				goods.count.Add(1);
+				list.BuyItem(goods);
+				list.BuyConnect(goods);
+
+				Wait(() => list.GetComponentInChildren<ShopNotEnoughPopUp>() != null);
+				Assert.Equal("arena_shortage", ((UILabel)Field(list.GetComponentInChildren<ShopNotEnoughPopUp>(), "heading_text_")).text);
+				Assert.Equal(99, scene.user_param.get_item_count(kMedal));
+				Assert.Null(list.GetComponentInChildren<ShopEndWindow>());
 			}
 		}
 

@@ -181,12 +181,13 @@ namespace Game.Tests.WebClientCalls
 
 		/// <summary>
 		/// A session that the server does not know (as after the server restarted) is answered under the key of no
-		/// session with the restart command, which the client reads and shows.
+		/// session with the restart command, which the client reads: a screen's call offers the way back to the title.
 		/// </summary>
 		[Fact]
 		public void UnknownSessionGetsTheRestartPopup()
 		{
-			new WebClient.API.user.getUserDataAPI().Request("unknown");
+			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Title", 100));
+			new getUserDataAPI().Request();
 			PopupSystem popup = GameSystem.instance.popup_system;
 			Assert.True(EngineLoop.RunUntil(() => popup.is_popup_open, 100));
 
