@@ -12,6 +12,20 @@ namespace Game.Tests.ArenaSpeedrun
 	{
 		static SpeedrunSystem speedrun { get { return GameSystem.instance.data_system.speedrun_system; } }
 
+		// The tower's top window in the speedrun top scene, its buttons on as its fade-in leaves them.
+		static SpeedrunTopWindow OpenTop()
+		{
+			var main = new GameObject("SpeedrunMain").AddComponent<SpeedrunMain>();
+			var window = new GameObject("SpeedrunTopWindow");
+			window.SetActive(false);
+			var top = window.AddComponent<SpeedrunTopWindow>();
+			ArenaSpeedrunSession.SetField(top, "system_", GameSystem.instance);
+			ArenaSpeedrunSession.SetField(top, "main_", main);
+			EngineLoop.RunFrame();
+			GameSystem.instance.button_system.state = ButtonState.All;
+			return top;
+		}
+
 		[Fact]
 		public void ChosenDifficultyStartsTheDungeonOfItsFirstFloor()
 		{
@@ -29,14 +43,7 @@ namespace Game.Tests.ArenaSpeedrun
 				dungeon.floor_list.Add(new FloorInfo { mission_id = 160100101 });
 				speedrun.area_data_list.Insert(1, dungeon);
 
-				var main = new GameObject("SpeedrunMain").AddComponent<SpeedrunMain>();
-				var window = new GameObject("SpeedrunTopWindow");
-				window.SetActive(false);
-				var top = window.AddComponent<SpeedrunTopWindow>();
-				ArenaSpeedrunSession.SetField(top, "system_", GameSystem.instance);
-				ArenaSpeedrunSession.SetField(top, "main_", main);
-				EngineLoop.RunFrame();
-				GameSystem.instance.button_system.state = ButtonState.All;
+				SpeedrunTopWindow top = OpenTop();
 
 				top.GoParty(1);
 				Assert.Equal(BattleDataSystem.BATTLE_TYPE.SPEED_RUN, GameSystem.instance.data_system.battle_data_system.battle_type);
@@ -50,6 +57,43 @@ namespace Game.Tests.ArenaSpeedrun
 				Assert.False(start.is_error);
 				Assert.Equal(160100101, GameSystem.instance.data_system.user_param.last_dungeon_id);
 				Assert.Equal(BACKUP_SCENE.STRATEGY, GameSystem.instance.backup_system.battle_backup_system_.backup_battle_param.backup_scene_);
+			}
+		}
+
+		[Fact]
+		public void DifficultyNotYetOpenIsRefusedWithAPopup()
+		{
+			using (new ArenaSpeedrunSession())
+			{
+				SpeedrunTopWindow top = OpenTop();
+
+				top.GoParty(-1);
+
+				Assert.Equal(BattleDataSystem.BATTLE_TYPE.NORMAL, GameSystem.instance.data_system.battle_data_system.battle_type);
+				Assert.Equal(0, GameSystem.instance.data_system.quest_data_system.mission_id);
+				Assert.Equal("not_open_dungeon", GameSystem.instance.popup_system.param_.popup_text_key_);
+			}
+		}
+
+		[Fact]
+		public void EpisodeOfTheTowerIsOpenedFromTheTopAndLeadsBackToIt()
+		{
+			using (new ArenaSpeedrunSession())
+			{
+				SpeedrunTopWindow top = OpenTop();
+				// the loading screen of the game-system prefab (a tips card), and the tip that it shows on leaving the top
+				GameSystem game_system = GameSystem.instance;
+				game_system.tips_data.param_list.Add(new TipsData.Param { category = 201, weight = 100 });
+				var tips = new GameObject("LoadingTips");
+				tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
+				ArenaSpeedrunSession.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
+				ArenaSpeedrunSession.Animated(game_system);
+
+				top.GoEpisode();
+				ArenaSpeedrunSession.Wait(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu_Episode");
+
+				Assert.Equal("Menu_Speedrun_Top", GameSystem.instance.data_system.menu_system.EpisodeBackSceneName);
+				Assert.Equal(10001004, GameSystem.instance.data_system.menu_system.SelectedMemberData.master_id);
 			}
 		}
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Common.UI;
 using UnityEngine;
 using WebClient.Struct;
 using Xunit;
@@ -97,6 +98,56 @@ namespace Game.Tests.ArenaSpeedrun
 				Assert.Equal(new[] { false, true, true }, data.speedrun_system.is_dead_party_);
 				Assert.Equal(4, main.shop_data_.Count);
 				Assert.All(main.shop_data_, shop => Assert.Equal(0, shop.shop_data.buy_num));
+			}
+		}
+
+		// The strategy menu's floor (MenuStrategy over StrategyMain): the sortie of the chosen team is sent to the server,
+		// then the floor's event drops join the run's and the floor's battle is set up for that team.
+		[Fact]
+		public void SortieOfTheChosenTeamSetsUpTheFloorsBattle()
+		{
+			using (new ArenaSpeedrunSession())
+			{
+				DataSystem data = GameSystem.instance.data_system;
+				SpeedrunSystem speedrun = data.speedrun_system;
+				// the chosen area and its floors, and the floor that the dungeon's start gave
+				var area = new DungeonData { name = "area" };
+				area.floor_list.Add(new FloorInfo { mission_id = 160100101 });
+				area.floor_list.Add(new FloorInfo { mission_id = 160100102, mission_type = 1 });
+				speedrun.area_data_list = new List<DungeonData> { new DungeonData { status = -1 }, area };
+				speedrun.select_area_data = 1;
+				speedrun.is_first_floor = true;
+				var drops = new DropEventData();
+				drops.drop_item_list.Add(new GetItemData { drop_id = 70200001, drop_cnt = 2 });
+				speedrun.floor_data = new FloorData { info_id = 160100101 };
+				speedrun.floor_data.event_item_list.Add(drops);
+				speedrun.result_type_ = SpeedrunResultType.Retire;
+				data.quest_data_system.mission_id = 160100101;
+				ArenaSpeedrunSession.Texts("menu_speedrun", "stage", "strategy_return_button", "strategy_retire_button");
+
+				var main = new GameObject("StrategyMain").AddComponent<StrategyMain>();
+				var anchors = new Transform[9];
+				for (int i = 0; i < anchors.Length; ++i) anchors[i] = new GameObject(((Anchor)i).ToString()).transform;
+				ArenaSpeedrunSession.SetField(main.prefab_manager_, "anchors_", anchors);
+				for (int i = 0; i < 3; ++i) main.party_data_.Add(new StrategyPartyData { number = i });
+				data.user_param.select_party_id = 1;
+				var menu_object = new GameObject("MenuStrategy");
+				menu_object.SetActive(false);
+				var menu = menu_object.AddComponent<MenuStrategy>();
+				ArenaSpeedrunSession.SetField(ArenaSpeedrunSession.Field<MenuStrategyTeamManager>(menu, "team_manager_"), "window_prefab_", ArenaSpeedrunSession.Prefab<MenuStrategyTeamWindow>("TeamWindow"));
+				ArenaSpeedrunSession.SetField(menu, "area_button_trans_", ArenaSpeedrunSession.Prefab<MenuStrategyAreaButton>("AreaButton"));
+				menu_object.SetActive(true);
+				EngineLoop.RunFrame();
+				Assert.Equal("area", ArenaSpeedrunSession.Field<UILabel>(menu, "floor_text_").text);
+				GameSystem.instance.button_system.state = ButtonState.All;
+
+				menu.PushSortieButton();
+				ArenaSpeedrunSession.Wait(() => !speedrun.is_first_floor);
+
+				Assert.Equal(SpeedrunResultType.None, speedrun.result_type_);
+				Assert.Equal(1, data.user_param.select_party_id);
+				Assert.Equal(160100101, speedrun.floor_id);
+				Assert.Equal(2, Assert.Single(speedrun.get_item_data).drop_cnt);
 			}
 		}
 	}

@@ -21,8 +21,10 @@ namespace Game.Tests.PartyMemoria
 			server = Server.Program.Start();
 			WebConfig.SERVER_PATH = server.base_url;
 			Player.Boot.Start();
-			// the game waits on its title screen; a screen made before that would go with the title's scene load
+			// the game waits on its title screen for a touch; a screen made before that would go with the title's scene
+			// load, or have its buttons' state changed by the title's start
 			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Title", 600));
+			Assert.True(EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<TitleStateCtrl>()?.Machine?.CurrentState is TitleStateCtrl.TitlePlayState, 900));
 			// the menus' pool, which the game-system prefab's pool system holds
 			GameSystem.instance.pool_system.CreateTag("Menu");
 

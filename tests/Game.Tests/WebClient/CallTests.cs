@@ -104,26 +104,32 @@ namespace Game.Tests.WebClientCalls
 		[Fact]
 		public void EveryApiCallComesBackToItsSuccessHandler()
 		{
-			var own = new Dictionary<string, object> { ["auth_id"] = CreateUserAndLogin("dave").auth_id, ["session_id"] = user.session_id };
+			string auth_id = CreateUserAndLogin("dave").auth_id;
+			var own = new Dictionary<string, object> { ["auth_id"] = auth_id, ["session_id"] = user.session_id };
 			var refused = new[] { "user/inherit", "follow/find_user", "follow/add_user", "follow/release_user" };
-			Func<Type, bool> apart = t => t.Namespace == "WebClient.API.debug" && t.Name.StartsWith("cause") || t.Namespace == "WebClient.API.user" && t.Name.StartsWith("login");
+			Func<Type, bool> apart = t => t.Namespace == "WebClient.API.debug" && t.Name.StartsWith("cause")
+				|| t.Namespace == "WebClient.API.user" && t.Name.StartsWith("login");
 			Type[] types = typeof(ApiRequestBase).Assembly.GetTypes();
 			var sent = new List<ApiRequestBase>();
 			var wrong = new List<string>();
-			foreach (Type type in types.Where(t => t.BaseType is { IsGenericType: true } && t.BaseType.GetGenericTypeDefinition() == typeof(AppAPIRequest<>) && !apart(t)))
+			MethodInfo send = typeof(CallTests).GetMethod(nameof(Send), BindingFlags.NonPublic | BindingFlags.Static);
+			foreach (Type type in types.Where(t => t.BaseType is { IsGenericType: true } && t.BaseType.GetGenericTypeDefinition() == typeof(AppAPIRequest<>)
+				&& !apart(t)))
 				foreach (MethodInfo request in type.GetMethods().Where(m => m.Name == "Request" && m.DeclaringType == type))
 				{
-					var outcome = (string)typeof(CallTests).GetMethod(nameof(Send), BindingFlags.NonPublic | BindingFlags.Static)
-						.MakeGenericMethod(type.BaseType.GetGenericArguments()[0]).Invoke(null, new[] { Activator.CreateInstance(type), request, own, sent });
+					var outcome = (string)send.MakeGenericMethod(type.BaseType.GetGenericArguments()[0])
+						.Invoke(null, new[] { Activator.CreateInstance(type), request, own, sent });
 					if (outcome != null && !refused.Contains(sent[^1].Path)) wrong.Add(sent[^1].Path + ": " + outcome);
 				}
 
 			Assert.Empty(wrong);
-			Assert.Equal(types.Where(t => t.IsSubclassOf(typeof(ApiRequestBase)) && !apart(t)).OrderBy(t => t.FullName), sent.Select(a => a.GetType()).OrderBy(t => t.FullName));
+			Assert.Equal(types.Where(t => t.IsSubclassOf(typeof(ApiRequestBase)) && !apart(t)).OrderBy(t => t.FullName),
+				sent.Select(a => a.GetType()).OrderBy(t => t.FullName));
 		}
 
 		// sends one call; null when its answer reached the success handler, else what did
-		static string Send<RES>(AppAPIRequest<RES> api, MethodInfo request, Dictionary<string, object> own, List<ApiRequestBase> sent) where RES : ApiStructBase
+		static string Send<RES>(AppAPIRequest<RES> api, MethodInfo request, Dictionary<string, object> own, List<ApiRequestBase> sent)
+			where RES : ApiStructBase
 		{
 			RES answer = null;
 			ErrorClass error = null;
@@ -131,7 +137,8 @@ namespace Game.Tests.WebClientCalls
 			api.failure_handler = e => error = e;
 			request.Invoke(api, request.GetParameters().Select(p => own.GetValueOrDefault(p.Name)
 				?? (p.ParameterType == typeof(string) ? string.Empty : Activator.CreateInstance(p.ParameterType))).ToArray());
-			sent.Add((ApiRequestBase)typeof(APIRequest<RES>).GetField("api_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(api));
+			FieldInfo api_ = typeof(APIRequest<RES>).GetField("api_", BindingFlags.NonPublic | BindingFlags.Instance);
+			sent.Add((ApiRequestBase)api_.GetValue(api));
 			EngineLoop.RunUntil(() => answer != null || error != null, 100);
 			return answer != null ? null : error != null ? error.message : "no answer";
 		}
