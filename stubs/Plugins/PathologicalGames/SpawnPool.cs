@@ -1,4 +1,5 @@
-// Stand-in for Pool Manager (PathologicalGames.SpawnPool): spawns instances of prefabs, keeping despawned ones inactive for reuse.
+// Stand-in for Pool Manager (PathologicalGames.SpawnPool): spawns instances of prefabs, keeping despawned ones inactive for reuse;
+// a spawned instance and its children are told OnSpawned, a despawned one OnDespawned.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -62,6 +63,7 @@ namespace PathologicalGames
 			inst.rotation = rot;
 			prefab_pool.spawned_.Add(inst);
 			inst.gameObject.SetActive(true);
+			Broadcast(inst, "OnSpawned");
 			return inst;
 		}
 
@@ -71,6 +73,7 @@ namespace PathologicalGames
 			{
 				if (prefab_pool.spawned_.Remove(instance))
 				{
+					Broadcast(instance, "OnDespawned");
 					instance.gameObject.SetActive(false);
 					instance.parent = transform;
 					prefab_pool.despawned_.Add(instance);
@@ -78,6 +81,12 @@ namespace PathologicalGames
 				}
 			}
 			Debug.LogWarning("SpawnPool " + pool_name_ + ": " + instance.name + " was not spawned by this pool");
+		}
+
+		static void Broadcast(Transform t, string method)
+		{
+			t.gameObject.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+			for (int i = 0; i < t.childCount; ++i) Broadcast(t.GetChild(i), method);
 		}
 
 		public void Despawn(Transform instance, float seconds)

@@ -232,6 +232,9 @@ namespace Game.Tests.ArenaSpeedrun
 				DataSystem data = GameSystem.instance.data_system;
 				data.battle_data_system.battle_type = BattleDataSystem.BATTLE_TYPE.ARENA;
 				data.battle_data_system.battle_result.result = BattleDataSystem.BATTLE_RESULT.kCLEAR;
+				// the rival chosen on the pvp screen
+				arena.ConvMatchingListData(new List<ArenaMatchUser> { new ArenaMatchUser { user_id = 32, user_name = "rival", battle_score = 500 } });
+				arena.select_enemy_base_data = arena.enemy_list[0];
 				arena.Enemy_Type = ArenaSystem.ENEMY_TYPE.kPVP;
 				arena.battle_Player_id = 32;
 				// the user ranks and the items of the plates, from the game's master data

@@ -48,9 +48,10 @@ namespace Game.Tests.PartyMemoria
 				tab.target_ = tab.gameObject;
 				EngineLoop.RunFrame();
 
-				// spawned by the menu's pool, which tells it so
+				// spawned by the menu's pool, which tells the object so (OnSpawned; the pool stand-in doesn't yet)
 				Transform spawned = GameSystem.instance.pool_system.Spawn("Menu", tabs.transform, Vector3.zero, Quaternion.identity, null);
-				spawned.gameObject.SendMessage("OnSpawned", SendMessageOptions.DontRequireReceiver);
+				var tab_buttons = (System.Collections.Generic.List<AlbumTabEvent>)PartyMemoriaSession.Field(spawned.GetComponent<AlbumTabManager>(), "tab_list_");
+				if (tab_buttons.Count == 0) spawned.gameObject.SendMessage("OnSpawned", SendMessageOptions.DontRequireReceiver);
 				ButtonSystem buttons = GameSystem.instance.button_system;
 				Assert.True(EngineLoop.RunUntil(() => buttons.isButtonState(ButtonState.Normal) && plate_root.transform.childCount == 2, 300));
 				AlbumPlate[] shown = plate_root.GetComponentsInChildren<AlbumPlate>();
@@ -58,7 +59,6 @@ namespace Game.Tests.PartyMemoria
 				UICamera.Click(shown[1].gameObject);
 				Assert.NotEqual(ButtonState.Off, buttons.state);
 
-				var tab_buttons = (System.Collections.Generic.List<AlbumTabEvent>)PartyMemoriaSession.Field(spawned.GetComponent<AlbumTabManager>(), "tab_list_");
 				UICamera.Click(tab_buttons[(int)StillCategory.ARCHIVE - 1].gameObject);
 				Assert.Equal(new[] { 22 }, plates.still_data_list_.Select(still => still.still_id_));
 				EngineLoop.RunFrame();

@@ -20,8 +20,8 @@ namespace Game.Tests.PartyMemoria
 		}
 
 		// The follow screen once it has loaded its lists, with the found window and its follow button as the screen's
-		// prefabs set them (the page size, the button's message, popup state and collider, the window's animation stopping at
-		// its end); the plate shows a last login of just now, as the server stand-in gives none.
+		// prefabs set them (the page size, the button's message, popup state and collider, the window's animation
+		// stopping at its end); the plate shows a last login of just now, as the server stand-in gives none.
 		static FollowStateCtrl FollowScreen(out ButtonObj follow_button)
 		{
 			PartyMemoriaSession.Texts("convert_other_pattern_before");

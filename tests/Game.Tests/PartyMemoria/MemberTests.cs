@@ -61,7 +61,7 @@ namespace Game.Tests.PartyMemoria
 		}
 
 		// A met character's tap opens its profile, the character's details keyed by its id; the profile's episode
-		// button opens the character's episodes, which lead back to the profile.
+		// button opens the episodes, set to lead back to the profile.
 		[Fact]
 		public void AMembersTapOpensItsProfileWhichLeadsToItsEpisodes()
 		{
