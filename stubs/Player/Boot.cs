@@ -53,7 +53,7 @@ namespace Player
 			{ "Menu_Piece",				"PieceMain" },
 			{ "Menu_Present",			"PresentMain" },
 			{ "Menu_Profile",			"ProfileMain" },
-			{ "Menu_Raid",				"RaidMain" },
+			{ "Menu_Raid",				"RaidStateCtrl" },
 			{ "Menu_Shop",				"ShopMain" },
 			{ "Menu_Speedrun_Strategy",	"StrategyMain" },
 			{ "Menu_Speedrun_Top",		"SpeedrunMain" },
