@@ -38,26 +38,26 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void TopInfoOfAnUnrankedPlayerShowsNoRankAndStartsTheRankingSearchAtTheTop()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				// the arena ranks of the game's master bundle, highest score first
 				var ranks = GameSystem.instance.data_system.dictionary_data_system.arena_rank.param.list_;
 				ranks.Add(new DictionaryArenaRank { score = 1000, medal = 20, rank = 2 });
 				ranks.Add(new DictionaryArenaRank { score = 0, medal = 10, rank = 1 });
-				ArenaSpeedrunSession.Texts("arena", "arena_rank", "arena_ranking_self");
+				Session.Texts("arena", "arena_rank", "arena_ranking_self");
 				OpenArena();
 
 				var connect = Connect<ArenaGetTopInfoConnect>();
-				var api = ArenaSpeedrunSession.Field<arenaGetTopInfoAPI>(connect, "listAPI_");
-				ArenaSpeedrunSession.Wait(() => api.is_end);
+				var api = Session.Field<arenaGetTopInfoAPI>(connect, "listAPI_");
+				Session.Wait(() => api.is_end);
 				Assert.False(api.is_error);
 				var top = new GameObject("ArenaTop").AddComponent<ArenaTop>();
 				EngineLoop.RunFrame();
 
 				Assert.Equal(10, arena.self_data.reward_medal);
 				Assert.Equal(1, arena.self_data.title_type);
-				Assert.Equal("-", ArenaSpeedrunSession.Field<UILabel>(top, "ranking_text_").text);
-				Assert.False(ArenaSpeedrunSession.Field<GameObject>(top, "boss_badge_").activeSelf);
+				Assert.Equal("-", Session.Field<UILabel>(top, "ranking_text_").text);
+				Assert.False(Session.Field<GameObject>(top, "boss_badge_").activeSelf);
 				Assert.Equal(1, arena.select_search_rank);
 				Assert.Equal("arena_rank", arena.select_search_rank_button);
 			}
@@ -66,12 +66,12 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void ChosenRivalOfTheMatchingListStartsAPvpBattleForABattlePoint()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				OpenArena();
 				var connect = Connect<ArenaGetMatchingListConnect>();
-				var api = ArenaSpeedrunSession.Field<arenaGetMatchingListAPI>(connect, "listAPI_");
-				ArenaSpeedrunSession.Wait(() => api.is_end);
+				var api = Session.Field<arenaGetMatchingListAPI>(connect, "listAPI_");
+				Session.Wait(() => api.is_end);
 				Assert.False(api.is_error);
 				Assert.Empty(arena.enemy_list);
 				// the rivals of a score band, as the matching list's answer holds them
@@ -96,7 +96,7 @@ namespace Game.Tests.ArenaSpeedrun
 				var start = new startArenaAPI();
 				start.Init();
 				start.Request(arena.battle_Player_id);
-				ArenaSpeedrunSession.Wait(() => start.is_end);
+				Session.Wait(() => start.is_end);
 				Assert.False(start.is_error);
 				Assert.Equal(2, GameSystem.instance.data_system.menu_system.arena_point);
 				Assert.Equal(100, GameSystem.instance.data_system.data_param.battle_limited_turn);
@@ -106,7 +106,7 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void RivalOrBossChosenWithoutBattlePointsStartsNoBattle()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				OpenArena();
 				Enemies(42000001);
@@ -129,12 +129,12 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void ChosenBossOfTheBossListStartsABossBattle()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				OpenArena();
 				Enemies(42000001, 42000002);
 				var connect = Connect<ArenaGetBossListConnect>();
-				ArenaSpeedrunSession.Wait(() => ArenaSpeedrunSession.Field<arenaGetBossListAPI>(connect, "listAPI_").is_end);
+				Session.Wait(() => Session.Field<arenaGetBossListAPI>(connect, "listAPI_").is_end);
 				Assert.Empty(arena.boss_list);
 				// the bosses as the boss list's answer holds them: one defeated and waiting, one locked
 				arena.ConvGetBossListData(new WebClient.API.arena.getBossListResponse { boss_battle_list = new List<ArenaBossBattle>
@@ -159,7 +159,7 @@ namespace Game.Tests.ArenaSpeedrun
 				// the party screen's start of a boss battle
 				var start = new startBossBattleAPI();
 				start.Request(arena.boss_battle_id);
-				ArenaSpeedrunSession.Wait(() => start.is_end);
+				Session.Wait(() => start.is_end);
 				Assert.False(start.is_error);
 			}
 		}
@@ -167,7 +167,7 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void RankingRecordsAndRewardsOfASeasonWithoutEntriesAreEmpty()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				OpenArena();
 				arena.select_search_rank = 1;
@@ -175,10 +175,10 @@ namespace Game.Tests.ArenaSpeedrun
 				var record = Connect<ArenaGetRankingRecordConnect>();
 				var defense = Connect<ArenaGetDefenseRecordListConnect>();
 				var reward = Connect<ArenaGetRewardInfoConnect>();
-				ArenaSpeedrunSession.Wait(() => ArenaSpeedrunSession.Field<arenaGetRankingListAPI>(ranking, "listAPI_").is_end
-					&& ArenaSpeedrunSession.Field<arenaGetRankingRecordAPI>(record, "listAPI_").is_end
-					&& ArenaSpeedrunSession.Field<arenaGetDefenseRecordListAPI>(defense, "listAPI_").is_end
-					&& ArenaSpeedrunSession.Field<arenaGetRewardInfoAPI>(reward, "listAPI_").is_end);
+				Session.Wait(() => Session.Field<arenaGetRankingListAPI>(ranking, "listAPI_").is_end
+					&& Session.Field<arenaGetRankingRecordAPI>(record, "listAPI_").is_end
+					&& Session.Field<arenaGetDefenseRecordListAPI>(defense, "listAPI_").is_end
+					&& Session.Field<arenaGetRewardInfoAPI>(reward, "listAPI_").is_end);
 
 				Assert.Empty(arena.ranking_list);
 				Assert.Equal(0, arena.result_data.current_record_.score_);
@@ -190,7 +190,7 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void DefencePartyIsSavedOnTheServer()
 		{
-			using (var session = new ArenaSpeedrunSession())
+			using (var session = new Session())
 			{
 				var main = OpenArena();
 				var top = new GameObject("ArenaTop").AddComponent<ArenaTop>();
@@ -207,8 +207,8 @@ namespace Game.Tests.ArenaSpeedrun
 				var party = new PartyMemoriaIdList();
 				for (int i = 0; i < 4; ++i) party.memoria_id_list_.Add(new PartyMemoriaId { costume_ = 11 + i, weapon_ = 21 + i });
 				party_main.party_data_list_.Add(party);
-				ArenaSpeedrunSession.SetField(window, "main_", party_main);
-				ArenaSpeedrunSession.SetField(window, "party_data_list_", party_main.party_data_list_);
+				Session.SetField(window, "main_", party_main);
+				Session.SetField(window, "party_data_list_", party_main.party_data_list_);
 				scene.SetActive(true);
 				EngineLoop.RunFrame();
 
@@ -227,7 +227,7 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void WonPvpBattleIsReportedAndTheResultLeadsBackToTheArena()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				DataSystem data = GameSystem.instance.data_system;
 				data.battle_data_system.battle_type = BattleDataSystem.BATTLE_TYPE.ARENA;
@@ -249,17 +249,17 @@ namespace Game.Tests.ArenaSpeedrun
 					var result = Object.FindObjectOfType<ArenaResultStateCtrl>();
 					if (result == null) return;
 					ArenaReslutMain main = result.arena_result_main;
-					ArenaSpeedrunSession.SetField(main.prefab_exp_info_plate.GetComponent<ExpResultCtrl>(), "rank_up_effect_prefab_", ArenaSpeedrunSession.Prefab<ParticleCtrl>("RankUp").gameObject);
-					ArenaSpeedrunSession.SetField(main.prefab_point_info_plate.GetComponent<PointResultCtrl>(), "point_prefab_", ArenaSpeedrunSession.Prefab<ResultPointItemPlate>("Point"));
+					Session.SetField(main.prefab_exp_info_plate.GetComponent<ExpResultCtrl>(), "rank_up_effect_prefab_", Session.Prefab<ParticleCtrl>("RankUp").gameObject);
+					Session.SetField(main.prefab_point_info_plate.GetComponent<PointResultCtrl>(), "point_prefab_", Session.Prefab<ResultPointItemPlate>("Point"));
 					main.prefab_pvp_info_plate.gameObject.AddComponent<ArenaResultPvpInfoCtrl>();
-					ArenaSpeedrunSession.Animated(result);
+					Session.Animated(result);
 				};
 				SceneManager.sceneLoaded += prefabs;
 				try
 				{
 					GameSystem.instance.scene_ctrl.setScene("ArenaResult", false);
 					// taps on the result until it leaves
-					ArenaSpeedrunSession.Wait(() =>
+					Session.Wait(() =>
 					{
 						var result = Object.FindObjectOfType<ArenaResultStateCtrl>();
 						if (result != null) result.arena_result_main.arena_result_ctrl.push();

@@ -10,15 +10,15 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void RaidTopComesAfterItsDataAndTheBossListTurnsTheButtonsOn()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				var raid = new GameObject("Menu_Raid").AddComponent<RaidStateCtrl>();
 				EngineLoop.RunFrame();
 				Assert.True(raid.StateIs<RaidStateCtrl.RaidInitState>());
 				Assert.Equal(ButtonState.Off, GameSystem.instance.button_system.state);
 
-				ArenaSpeedrunSession.Wait(() => raid.StateIs<RaidStateCtrl.RaidTopState>());
-				ArenaSpeedrunSession.Wait(() => GameSystem.instance.button_system.state == ButtonState.All);
+				Session.Wait(() => raid.StateIs<RaidStateCtrl.RaidTopState>());
+				Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.All);
 				Assert.True(GameSystem.instance.button_system.back_key.enabled);
 			}
 		}

@@ -19,8 +19,8 @@ namespace Game.Tests.ArenaSpeedrun
 			var window = new GameObject("SpeedrunTopWindow");
 			window.SetActive(false);
 			var top = window.AddComponent<SpeedrunTopWindow>();
-			ArenaSpeedrunSession.SetField(top, "system_", GameSystem.instance);
-			ArenaSpeedrunSession.SetField(top, "main_", main);
+			Session.SetField(top, "system_", GameSystem.instance);
+			Session.SetField(top, "main_", main);
 			EngineLoop.RunFrame();
 			GameSystem.instance.button_system.state = ButtonState.All;
 			return top;
@@ -29,11 +29,11 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void ChosenDifficultyStartsTheDungeonOfItsFirstFloor()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				var area = new getAreaAPI();
 				area.Request();
-				ArenaSpeedrunSession.Wait(() => area.is_end);
+				Session.Wait(() => area.is_end);
 				Assert.False(area.is_error);
 				// the areas of the answer lie between two empty ends
 				Assert.Equal(2, speedrun.area_data_list.Count);
@@ -53,7 +53,7 @@ namespace Game.Tests.ArenaSpeedrun
 				// the party screen's start of the chosen dungeon
 				var start = new startDungeonAPI();
 				start.Request(GameSystem.instance.data_system.quest_data_system.mission_id);
-				ArenaSpeedrunSession.Wait(() => start.is_end);
+				Session.Wait(() => start.is_end);
 				Assert.False(start.is_error);
 				Assert.Equal(160100101, GameSystem.instance.data_system.user_param.last_dungeon_id);
 				Assert.Equal(BACKUP_SCENE.STRATEGY, GameSystem.instance.backup_system.battle_backup_system_.backup_battle_param.backup_scene_);
@@ -63,7 +63,7 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void DifficultyNotYetOpenIsRefusedWithAPopup()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				SpeedrunTopWindow top = OpenTop();
 
@@ -78,7 +78,7 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void EpisodeOfTheTowerIsOpenedFromTheTopAndLeadsBackToIt()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				SpeedrunTopWindow top = OpenTop();
 				// the loading screen of the game-system prefab (a tips card), and the tip that it shows on leaving the top
@@ -86,11 +86,11 @@ namespace Game.Tests.ArenaSpeedrun
 				game_system.tips_data.param_list.Add(new TipsData.Param { category = 201, weight = 100 });
 				var tips = new GameObject("LoadingTips");
 				tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
-				ArenaSpeedrunSession.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
-				ArenaSpeedrunSession.Animated(game_system);
+				Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
+				Session.Animated(game_system);
 
 				top.GoEpisode();
-				ArenaSpeedrunSession.Wait(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu_Episode");
+				Session.Wait(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu_Episode");
 
 				Assert.Equal("Menu_Speedrun_Top", GameSystem.instance.data_system.menu_system.EpisodeBackSceneName);
 				Assert.Equal(10001004, GameSystem.instance.data_system.menu_system.SelectedMemberData.master_id);
@@ -102,7 +102,7 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void WipedPartyRetiresAndLosesTheGatheredDrops()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				BattleDataSystem battle = GameSystem.instance.data_system.battle_data_system;
 				battle.battle_type = BattleDataSystem.BATTLE_TYPE.SPEED_RUN;
@@ -111,11 +111,11 @@ namespace Game.Tests.ArenaSpeedrun
 				speedrun.party_number = 2;
 				GameSystem.instance.backup_system.battle_backup_system_.SetIsSpeedrunRevenge(true);
 				var retire = new GameObject("MenuStrategyRetireWindow").AddComponent<MenuStrategyRetireWindow>();
-				ArenaSpeedrunSession.Animated(retire);
+				Session.Animated(retire);
 				EngineLoop.RunFrames(5);
 
 				retire.PushRetireButton();
-				ArenaSpeedrunSession.Wait(() => speedrun.result_type_ != SpeedrunResultType.None);
+				Session.Wait(() => speedrun.result_type_ != SpeedrunResultType.None);
 				Assert.Equal(SpeedrunResultType.Retire, speedrun.result_type_);
 				Assert.Empty(speedrun.get_item_data);
 				Assert.Equal(0, speedrun.party_number);
@@ -123,8 +123,8 @@ namespace Game.Tests.ArenaSpeedrun
 				// the "Retire" state of the strategy menu
 				var api = new GameObject("MenuSpeedrunRetireAPI").AddComponent<MenuSpeedrunRetireAPI>();
 				EngineLoop.RunFrame();
-				var call = ArenaSpeedrunSession.Field<dungeonRetireAPI>(api, "api_");
-				ArenaSpeedrunSession.Wait(() => call.is_end);
+				var call = Session.Field<dungeonRetireAPI>(api, "api_");
+				Session.Wait(() => call.is_end);
 				Assert.False(call.is_error);
 				Assert.False(GameSystem.instance.backup_system.battle_backup_system_.is_speedrun_revenge);
 			}
@@ -135,31 +135,31 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void ClearedFloorComesBackWithEverythingGathered()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				BattleDataSystem battle = GameSystem.instance.data_system.battle_data_system;
 				battle.battle_type = BattleDataSystem.BATTLE_TYPE.SPEED_RUN;
 				battle.battle_result.result = BattleDataSystem.BATTLE_RESULT.kCLEAR;
 				speedrun.result_data.get_all_item_data.Add(new GetItemData { drop_id = 70200001, drop_cnt = 3 });
 				GameSystem.instance.data_system.user_param.last_dungeon_id = 160100101;
-				ArenaSpeedrunSession.Texts("menu_speedrun", "return_window", "confirm_reward");
+				Session.Texts("menu_speedrun", "return_window", "confirm_reward");
 				GameSystem.instance.data_system.dictionary_data_system.item.param.list_.Add(new DicItem { id = 70200001, item_id = 70200001, icon_id = 1 });
 				var window = new GameObject("MenuStrategyRetireWindow");
 				window.SetActive(false);
 				var retire = window.AddComponent<MenuStrategyRetireWindow>();
-				ArenaSpeedrunSession.Animated(retire);
+				Session.Animated(retire);
 				// the return window that the retire window's prefab holds, with its item icons
-				Transform icon = ArenaSpeedrunSession.Prefab<StrategyItemIcon>("Icon", i =>
-					ArenaSpeedrunSession.SetField(i, "common_icon_", ArenaSpeedrunSession.Prefab<MenuCommonIcon>("CommonIcon")));
-				ArenaSpeedrunSession.SetField(retire, "return_window_trans_", ArenaSpeedrunSession.Prefab<MenuStrategyReturnWindow>("ReturnWindow", w =>
+				Transform icon = Session.Prefab<StrategyItemIcon>("Icon", i =>
+					Session.SetField(i, "common_icon_", Session.Prefab<MenuCommonIcon>("CommonIcon")));
+				Session.SetField(retire, "return_window_trans_", Session.Prefab<MenuStrategyReturnWindow>("ReturnWindow", w =>
 				{
-					ArenaSpeedrunSession.Animated(w);
-					ArenaSpeedrunSession.SetField(w, "icon_", icon);
-					ArenaSpeedrunSession.SetField(w, "window_", ArenaSpeedrunSession.Prefab<MenuWindowBase>("Window"));
+					Session.Animated(w);
+					Session.SetField(w, "icon_", icon);
+					Session.SetField(w, "window_", Session.Prefab<MenuWindowBase>("Window"));
 					var scroll = new GameObject("Scroll");
 					scroll.transform.parent = w.transform;
 					scroll.AddComponent<UIPanel>();
-					ArenaSpeedrunSession.SetField(w, "scroll_", scroll.AddComponent<UIScrollView>());
+					Session.SetField(w, "scroll_", scroll.AddComponent<UIScrollView>());
 				}));
 				window.SetActive(true);
 				EngineLoop.RunFrames(5);
@@ -167,15 +167,15 @@ namespace Game.Tests.ArenaSpeedrun
 				// the return window's yes
 				var yes = retire.GetComponentInChildren<MenuStrategyReturnWindow>();
 				yes.ok_call_back_();
-				ArenaSpeedrunSession.Wait(() => speedrun.result_type_ != SpeedrunResultType.None);
+				Session.Wait(() => speedrun.result_type_ != SpeedrunResultType.None);
 				Assert.Equal(SpeedrunResultType.Return, speedrun.result_type_);
 				Assert.Equal(3, Assert.Single(speedrun.get_item_data).drop_cnt);
 
 				// the "Return" state of the strategy menu
 				var api = new GameObject("MenuQuestSpeedrunComeBackAPI").AddComponent<MenuQuestSpeedrunComeBackAPI>();
 				EngineLoop.RunFrame();
-				var call = ArenaSpeedrunSession.Field<dungeonComeBackAPI>(api, "dungeonComeBackAPI_");
-				ArenaSpeedrunSession.Wait(() => call.is_end);
+				var call = Session.Field<dungeonComeBackAPI>(api, "dungeonComeBackAPI_");
+				Session.Wait(() => call.is_end);
 				Assert.False(call.is_error);
 				// no next floor was opened: the last dungeon stays
 				Assert.Equal(160100101, GameSystem.instance.data_system.user_param.last_dungeon_id);
@@ -188,7 +188,7 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void FloorResultRecordsTheDropsOfAWinOnlyAndEndsTheRunWithoutANextFloor()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				GameSystem.instance.data_system.quest_data_system.mission_id = 160100101;
 				var floor = new FloorData { point = 30 };
@@ -201,7 +201,7 @@ namespace Game.Tests.ArenaSpeedrun
 					speedrun.result_type_ = result;
 					var api = new dungeonResultAPI();
 					api.Request(GameSystem.instance.data_system.user_param.session_id, "{}", (int)GameDefine.MISSION_RESULT_TYPE.RESULT_CLEAR);
-					ArenaSpeedrunSession.Wait(() => speedrun.is_success);
+					Session.Wait(() => speedrun.is_success);
 					Assert.Equal(result == SpeedrunResultType.Retire ? 1 : 0, speedrun.get_item_data.Count);
 				}
 				Assert.Equal(0, GameSystem.instance.data_system.quest_data_system.mission_id);

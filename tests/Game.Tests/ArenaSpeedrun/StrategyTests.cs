@@ -15,7 +15,7 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void ShopItemIsBoughtWithRunPointsAndRefusedWhenTheyFallShort()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				SpeedrunSystem speedrun = GameSystem.instance.data_system.speedrun_system;
 				DictionaryDataSystem master = GameSystem.instance.data_system.dictionary_data_system;
@@ -24,10 +24,10 @@ namespace Game.Tests.ArenaSpeedrun
 					master.strategy_shop.param.list_.Add(new DictionaryStrategyShop { id = i, item_id = i, num = 1 });
 					master.item.param.list_.Add(new DicItem { id = kPotion + i - 1, item_id = kPotion + i - 1, icon_id = 1 });
 				}
-				ArenaSpeedrunSession.Texts("menu_speedrun", "Item_" + kPotion, "Item_" + (kPotion + 1), "Item_" + (kPotion + 2));
+				Session.Texts("menu_speedrun", "Item_" + kPotion, "Item_" + (kPotion + 1), "Item_" + (kPotion + 2));
 				var main = new GameObject("StrategyMain").AddComponent<StrategyMain>();
 				var products = new GameObject("MenuGetProductListAPI").AddComponent<MenuGetProductListAPI>();
-				ArenaSpeedrunSession.Wait(() => speedrun.menuGetProductListAPI != null);
+				Session.Wait(() => speedrun.menuGetProductListAPI != null);
 				// the goods of the strategy shop, as the product list's answer holds them
 				for (int i = 0; i < 3; ++i)
 				{
@@ -39,7 +39,7 @@ namespace Game.Tests.ArenaSpeedrun
 				var shop_object = new GameObject("MenuStrategyShop");
 				shop_object.SetActive(false);
 				var shop = shop_object.AddComponent<MenuStrategyShop>();
-				shop.prefab_ = ArenaSpeedrunSession.Prefab<MenuStrategyShopPlate>("Plate");
+				shop.prefab_ = Session.Prefab<MenuStrategyShopPlate>("Plate");
 				shop_object.SetActive(true);
 				EngineLoop.RunFrame();
 				Assert.Equal(3, main.shop_plate_list.Count);
@@ -68,7 +68,7 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void TeamsAreMadeFromThePartiesAsTheBattlesLeftThem()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				DataSystem data = GameSystem.instance.data_system;
 				for (int i = 1; i <= 4; ++i) data.dictionary_data_system.strategy_shop.param.list_.Add(new DictionaryStrategyShop { id = i, item_id = i, buy_num = 2 });
@@ -106,7 +106,7 @@ namespace Game.Tests.ArenaSpeedrun
 		[Fact]
 		public void SortieOfTheChosenTeamSetsUpTheFloorsBattle()
 		{
-			using (new ArenaSpeedrunSession())
+			using (new Session())
 			{
 				DataSystem data = GameSystem.instance.data_system;
 				SpeedrunSystem speedrun = data.speedrun_system;
@@ -123,26 +123,26 @@ namespace Game.Tests.ArenaSpeedrun
 				speedrun.floor_data.event_item_list.Add(drops);
 				speedrun.result_type_ = SpeedrunResultType.Retire;
 				data.quest_data_system.mission_id = 160100101;
-				ArenaSpeedrunSession.Texts("menu_speedrun", "stage", "strategy_return_button", "strategy_retire_button");
+				Session.Texts("menu_speedrun", "stage", "strategy_return_button", "strategy_retire_button");
 
 				var main = new GameObject("StrategyMain").AddComponent<StrategyMain>();
 				var anchors = new Transform[9];
 				for (int i = 0; i < anchors.Length; ++i) anchors[i] = new GameObject(((Anchor)i).ToString()).transform;
-				ArenaSpeedrunSession.SetField(main.prefab_manager_, "anchors_", anchors);
+				Session.SetField(main.prefab_manager_, "anchors_", anchors);
 				for (int i = 0; i < 3; ++i) main.party_data_.Add(new StrategyPartyData { number = i });
 				data.user_param.select_party_id = 1;
 				var menu_object = new GameObject("MenuStrategy");
 				menu_object.SetActive(false);
 				var menu = menu_object.AddComponent<MenuStrategy>();
-				ArenaSpeedrunSession.SetField(ArenaSpeedrunSession.Field<MenuStrategyTeamManager>(menu, "team_manager_"), "window_prefab_", ArenaSpeedrunSession.Prefab<MenuStrategyTeamWindow>("TeamWindow"));
-				ArenaSpeedrunSession.SetField(menu, "area_button_trans_", ArenaSpeedrunSession.Prefab<MenuStrategyAreaButton>("AreaButton"));
+				Session.SetField(Session.Field<MenuStrategyTeamManager>(menu, "team_manager_"), "window_prefab_", Session.Prefab<MenuStrategyTeamWindow>("TeamWindow"));
+				Session.SetField(menu, "area_button_trans_", Session.Prefab<MenuStrategyAreaButton>("AreaButton"));
 				menu_object.SetActive(true);
 				EngineLoop.RunFrame();
-				Assert.Equal("area", ArenaSpeedrunSession.Field<UILabel>(menu, "floor_text_").text);
+				Assert.Equal("area", Session.Field<UILabel>(menu, "floor_text_").text);
 				GameSystem.instance.button_system.state = ButtonState.All;
 
 				menu.PushSortieButton();
-				ArenaSpeedrunSession.Wait(() => !speedrun.is_first_floor);
+				Session.Wait(() => !speedrun.is_first_floor);
 
 				Assert.Equal(SpeedrunResultType.None, speedrun.result_type_);
 				Assert.Equal(1, data.user_param.select_party_id);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using BattleParam;
 using UnityEngine;
 
@@ -26,12 +25,12 @@ namespace Game.Tests.Battle
 			state = main.battle_state;
 			system = main.battle_system_control;
 			// A scene links a child's field of its root's type to the root itself.
-			Link(state, "battle_main_", main);
-			Link(system.condition_manager_, "battle_main_", main);
-			Link(system.damage_controller_, "battle_main_", main);
+			Session.SetField(state, "battle_main_", main);
+			Session.SetField(system.condition_manager_, "battle_main_", main);
+			Session.SetField(system.damage_controller_, "battle_main_", main);
 			system.Init(state);
 			// The background control, as the battle's loading hands it to the state manager.
-			Link(state, "back_ground_ctrl", data.back_ground_ctrl);
+			Session.SetField(state, "back_ground_ctrl", data.back_ground_ctrl);
 
 			// The battle's objects start (and its UI and effect tables are set up) before any
 			// character acts; the UI's overlays are then as BattleUIControl hands them out once
@@ -44,7 +43,7 @@ namespace Game.Tests.Battle
 			// The win and lose animations' prefabs carry their animator.
 			BattleAnimeControl anime = Overlay<BattleAnimeControl>("anime_control");
 			foreach (string prefab in new[] { "battle_result_win_prefab_", "battle_result_lose_prefab_" })
-				((GameObject)anime.GetType().GetField(prefab, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(anime)).AddComponent<Animator>();
+				Session.Field<GameObject>(anime, prefab).AddComponent<Animator>();
 		}
 
 		T Overlay<T>(string property) where T : BattleUIBase
@@ -53,11 +52,6 @@ namespace Game.Tests.Battle
 			overlay.ui_control = main.ui_control;
 			typeof(BattleUIControl).GetProperty(property).SetValue(main.ui_control, overlay);
 			return overlay;
-		}
-
-		static void Link(object target, string field, object value)
-		{
-			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 		}
 
 		/// A condition's entry in the condition table (ConditionParamObj).
@@ -98,8 +92,8 @@ namespace Game.Tests.Battle
 			// The HP gauge as its Init leaves it (Init itself needs the gauge prefab's labels).
 			chara.HPGauge = new GameObject("HP - " + name).AddComponent<HPGaugeControl>();
 			chara.HPGauge.ui_control = main.ui_control;
-			Link(chara.HPGauge, "character_control", chara);
-			Link(chara.HPGauge, "character_param", param);
+			Session.SetField(chara.HPGauge, "character_control", chara);
+			Session.SetField(chara.HPGauge, "character_param", param);
 			chara.player_number = side.Count;
 			side.Add(chara);
 			data.GetBattleParameter(param).attack_param = Skill(SkillKind.Normal, MotionTarget.Target, 100);

@@ -25,14 +25,14 @@ namespace Game.Tests.HomeTitle
 			{
 				// the home's adventure part, its event prefab carrying the event's Lua and scene controls
 				var adventure = new GameObject("adventure_main").AddComponent<HomeAdvMain>();
-				HomeEventCtrl prefab = Field<HomeEventCtrl>(adventure, "home_event_ctrl_prefab");
+				HomeEventCtrl prefab = Session.Field<HomeEventCtrl>(adventure, "home_event_ctrl_prefab");
 				var lua = prefab.gameObject.AddComponent<HomeEventLuaControl>();
 				prefab.gameObject.AddComponent<HomeSceneCtrl>();
 				var loader = prefab.gameObject.AddComponent<HomeEventLuaLoadCtrl>();
-				SetField(prefab, "event_lua_", lua);
-				SetField(prefab, "event_lua_ctrl_", lua);
-				SetField(prefab, "event_lua_load_ctrl_", loader);
-				SetField(loader, "event_lua_", lua);
+				Session.SetField(prefab, "event_lua_", lua);
+				Session.SetField(prefab, "event_lua_ctrl_", lua);
+				Session.SetField(prefab, "event_lua_load_ctrl_", loader);
+				Session.SetField(loader, "event_lua_", lua);
 				EngineLoop.RunFrame();
 				HomeEventCtrl events = adventure.home_event_ctrl;
 				lua = events.event_lua_ctrl;
@@ -41,7 +41,7 @@ namespace Game.Tests.HomeTitle
 				// holds no scripts)
 				lua.quest_event_lua.lua_script = new LuaScript();
 				lua.quest_event_lua.lua_script.Init();
-				Field<HomeEventLuaLoadCtrl>(events, "event_lua_load_ctrl_").CreateLuaText(new AssetsDataLoad.AssetsData { text = kEvent });
+				Session.Field<HomeEventLuaLoadCtrl>(events, "event_lua_load_ctrl_").CreateLuaText(new AssetsDataLoad.AssetsData { text = kEvent });
 				events.make();
 				Assert.True(RunUntil(() => events.is_make));
 				events.download();
@@ -49,7 +49,7 @@ namespace Game.Tests.HomeTitle
 				events.play(1);
 				Assert.True(RunUntil(() => events.is_play));
 
-				Assert.Equal(new Color(0.25f, 0.5f, 0.75f, 1f), Field<UISprite>(Fade.instance, "sprite_").color);
+				Assert.Equal(new Color(0.25f, 0.5f, 0.75f, 1f), Session.Field<UISprite>(Fade.instance, "sprite_").color);
 			}
 		}
 	}

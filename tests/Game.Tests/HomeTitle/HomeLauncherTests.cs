@@ -12,8 +12,8 @@ namespace Game.Tests.HomeTitle
 		static HomeUIButton Launcher()
 		{
 			var button = new GameObject("launcher").AddComponent<HomeUIButton>();
-			SetField(button, "icon_path_", new string[9]);
-			SetField(button, "label_key_", new string[9]);
+			Session.SetField(button, "icon_path_", new string[9]);
+			Session.SetField(button, "label_key_", new string[9]);
 			return button;
 		}
 
@@ -23,8 +23,8 @@ namespace Game.Tests.HomeTitle
 			using (new HomeTitleSession())
 			{
 				HomeUIButton button = Launcher();
-				UISprite badge = Field<UISprite>(button, "batch_sprite_");
-				UILabel count = Field<UILabel>(button, "batch_label_");
+				UISprite badge = Session.Field<UISprite>(button, "batch_sprite_");
+				UILabel count = Session.Field<UILabel>(button, "batch_label_");
 				foreach (var (code, text, width) in new[] { (7, "7", 42), (150, "99+", 66), (-1, "！", 42), (-2, "New", 66) })
 				{
 					button.SetLauncherData(new LauncherInfo { new_badge = code }, (int)LauncherButtonType.Gift, null);
@@ -47,8 +47,8 @@ namespace Game.Tests.HomeTitle
 				HomeUIButton button = Launcher();
 				user.content_open_status = new List<int> { 0 };
 				button.SetLauncherData(new LauncherInfo { new_badge = 3 }, (int)LauncherButtonType.Arena, (type, open) => pressed.Add(type));
-				Assert.False(Field<BoxCollider>(button, "collider_").enabled);
-				Assert.False(Field<UISprite>(button, "batch_sprite_").enabled);
+				Assert.False(Session.Field<BoxCollider>(button, "collider_").enabled);
+				Assert.False(Session.Field<UISprite>(button, "batch_sprite_").enabled);
 				button.PushButton();
 				// the arena's opening condition, in place of the arena
 				Assert.Empty(pressed);
@@ -56,7 +56,7 @@ namespace Game.Tests.HomeTitle
 
 				user.content_open_status = new List<int> { 1 };
 				button.SetLauncherData(new LauncherInfo { new_badge = 3 }, (int)LauncherButtonType.Arena, (type, open) => pressed.Add(type));
-				Assert.True(Field<BoxCollider>(button, "collider_").enabled);
+				Assert.True(Session.Field<BoxCollider>(button, "collider_").enabled);
 				button.PushButton();
 				Assert.Equal(new[] { (int)LauncherButtonType.Arena }, pressed);
 			}

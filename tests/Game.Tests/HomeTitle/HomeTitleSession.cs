@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -83,13 +82,13 @@ namespace Game.Tests.HomeTitle
 				button.functionName = "push";
 			foreach (BaseAnimation animation in title.GetComponentsInChildren<BaseAnimation>(true))
 			{
-				SetField(animation, "animation_", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
-				SetField(animation, "auto_stop_", true);
+				Session.SetField(animation, "animation_", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
+				Session.SetField(animation, "auto_stop_", true);
 			}
-			GameObject decide = Field<GameObject>(scene.name_popup, "decide_button_");
+			GameObject decide = Session.Field<GameObject>(scene.name_popup, "decide_button_");
 			decide.AddComponent<BoxCollider>();
 			Message(decide, scene.name_popup, "PushDecide");
-			Message(Field<GameObject>(scene.agreement_popup, "agree_button_"), scene.agreement_popup, "OnAgreed");
+			Message(Session.Field<GameObject>(scene.agreement_popup, "agree_button_"), scene.agreement_popup, "OnAgreed");
 			var disagree = new GameObject("disagree_button");
 			disagree.transform.SetParent(scene.agreement_popup.transform, false);
 			Message(disagree, scene.agreement_popup, "OnDisagreed");
@@ -138,28 +137,6 @@ namespace Game.Tests.HomeTitle
 			readonly Action restore_;
 			public Restore(Action restore) { restore_ = restore; }
 			public void Dispose() { restore_(); }
-		}
-
-		/// A serialized field as the scene or prefab sets it.
-		public static T Field<T>(object owner, string name)
-		{
-			for (Type t = owner.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null) return (T)f.GetValue(owner);
-			}
-			throw new MissingFieldException(owner.GetType().Name, name);
-		}
-
-		/// A scene's reference that the engine stand-in leaves empty (one to an object above it).
-		public static void SetField(object owner, string name, object value)
-		{
-			for (Type t = owner.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(owner, value); return; }
-			}
-			throw new MissingFieldException(owner.GetType().Name, name);
 		}
 
 		public void Dispose()

@@ -21,7 +21,7 @@ namespace Game.Tests.HomeTitle
 				SignIn("Aoba");
 				game.data_system.menu_system.login_bonus_id_ = 1001;
 				var main = new GameObject("LoginBonus").AddComponent<LoginBonusMain>();
-				SetField(main.state_ctrk_, "main_", main);
+				Session.SetField(main.state_ctrk_, "main_", main);
 				using (AnswerNext(kSecondDay))
 					Assert.True(RunUntil(() => main.login_bonus_day != 0));
 

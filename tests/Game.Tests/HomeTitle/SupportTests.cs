@@ -15,7 +15,7 @@ namespace Game.Tests.HomeTitle
 				game.data_system.info_url = "http://127.0.0.1:9/info/";
 				var button = new GameObject("support_button_").AddComponent<Title.SupportButton>();
 				button.functionName = "push";
-				SupportPopup popup = Field<SupportPopup>(button, "popup_");
+				SupportPopup popup = Session.Field<SupportPopup>(button, "popup_");
 				// the popup's help button as the scene sets it
 				var help = new GameObject("help_button");
 				help.transform.SetParent(popup.transform, false);
@@ -28,10 +28,10 @@ namespace Game.Tests.HomeTitle
 				Assert.True(popup.is_open);
 				UICamera.Click(help);
 
-				WebViewObject page = Field<WebViewObject>(game.web_view_system, "web_view_obj_");
-				string url = Field<string>(page, "url_");
+				WebViewObject page = Session.Field<WebViewObject>(game.web_view_system, "web_view_obj_");
+				string url = Session.Field<string>(page, "url_");
 				Assert.StartsWith("http://127.0.0.1:9/info/webview/ja/help/list/?", url);
-				Assert.True(Field<bool>(page, "visible_"));
+				Assert.True(Session.Field<bool>(page, "visible_"));
 			}
 		}
 	}

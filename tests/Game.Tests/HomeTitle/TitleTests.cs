@@ -22,7 +22,7 @@ namespace Game.Tests.HomeTitle
 				Press("agree_button_");
 				TitleNamePopup name_popup = title.title_main.title_scene_ctrl.name_popup;
 				Assert.True(RunUntil(() => name_popup.is_open));
-				Field<UILabel>(name_popup, "input_label_").text = "Aoba";
+				Session.Field<UILabel>(name_popup, "input_label_").text = "Aoba";
 				EngineLoop.RunFrame();
 				Press("decide_button_");
 				Assert.True(RunUntil(() => game.has_session));
@@ -47,7 +47,7 @@ namespace Game.Tests.HomeTitle
 				EngineLoop.RunFrame();
 				title.StopAllCoroutines();
 				TitleNamePopup name_popup = title.title_main.title_scene_ctrl.name_popup;
-				UILabel input = Field<UILabel>(name_popup, "input_label_");
+				UILabel input = Session.Field<UILabel>(name_popup, "input_label_");
 				string offered = name_popup.entered_name;
 
 				input.text = "   ";

@@ -9,7 +9,7 @@ namespace Game.Tests.PartyMemoria
 	{
 		static string Title(AlbumPlate plate)
 		{
-			return ((LocalizeUILabel)PartyMemoriaSession.Field(plate, "title_localize_label")).Key;
+			return Session.Field<LocalizeUILabel>(plate, "title_localize_label").Key;
 		}
 
 		// The album: the story tab lists every still, a locked one untitled and untouchable; another tab lists only the
@@ -17,9 +17,9 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void TheAlbumListsStillsByTabAndPicksAFoundOneForReplay()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
-				PartyMemoriaSession.Texts("album_sheet", "album_open", "story");
+				Session.Texts("party_memoria", "album_sheet", "album_open", "story");
 				var main = new GameObject("AlbumMain").AddComponent<AlbumMain>();
 				// the stills as the album's list call takes them from the server: a found one names its picture
 				main.still_data_.Add(new StillData { still_id_ = 11, still_type_ = (int)StillCategory.NORMAL, still_fig_ = "3", select_id_ = 0 });
@@ -29,20 +29,20 @@ namespace Game.Tests.PartyMemoria
 				// the album's prefabs as the menu makes them: plates that take taps on their own collider, in a scrolled
 				// list; tabs that are buttons on their own collider
 				var plates = new GameObject("AlbumManager").AddComponent<AlbumPlateManager>();
-				var plate = ((Transform)PartyMemoriaSession.Field(plates, "spawn_obj_")).gameObject.AddComponent<AlbumPlate>();
-				PartyMemoriaSession.SetField(plate, "collider_", plate.gameObject.AddComponent<BoxCollider>());
+				var plate = Session.Field<Transform>(plates, "spawn_obj_").gameObject.AddComponent<AlbumPlate>();
+				Session.SetField(plate, "collider_", plate.gameObject.AddComponent<BoxCollider>());
 				plate.gameObject.AddComponent<UIButtonMessage>().functionName = "PushThumbnail";
 				var view = new GameObject("ScrollView");
 				view.AddComponent<UIPanel>();
 				view.AddComponent<UIScrollView>();
 				var plate_root = new GameObject("PlateRoot");
 				plate_root.transform.SetParent(view.transform, false);
-				PartyMemoriaSession.SetField(plates, "plate_root_", plate_root.AddComponent<EndlessScroll>());
+				Session.SetField(plates, "plate_root_", plate_root.AddComponent<EndlessScroll>());
 				var tabs = new GameObject("AlbumTabManager");
 				tabs.SetActive(false);
 				var tab_manager = tabs.AddComponent<AlbumTabManager>();
-				PartyMemoriaSession.SetField(tab_manager, "plate_manager_", plates);
-				var tab = ((Transform)PartyMemoriaSession.Field(tab_manager, "spawn_prefab_")).gameObject.AddComponent<AlbumTabEvent>();
+				Session.SetField(tab_manager, "plate_manager_", plates);
+				var tab = Session.Field<Transform>(tab_manager, "spawn_prefab_").gameObject.AddComponent<AlbumTabEvent>();
 				tab.box_collider_ = tab.gameObject.AddComponent<BoxCollider>();
 				tab.functionName_ = "PushTabButton";
 				tab.target_ = tab.gameObject;
@@ -50,7 +50,7 @@ namespace Game.Tests.PartyMemoria
 
 				// spawned by the menu's pool, which tells the object so (OnSpawned; the pool stand-in doesn't yet)
 				Transform spawned = GameSystem.instance.pool_system.Spawn("Menu", tabs.transform, Vector3.zero, Quaternion.identity, null);
-				var tab_buttons = (System.Collections.Generic.List<AlbumTabEvent>)PartyMemoriaSession.Field(spawned.GetComponent<AlbumTabManager>(), "tab_list_");
+				var tab_buttons = Session.Field<System.Collections.Generic.List<AlbumTabEvent>>(spawned.GetComponent<AlbumTabManager>(), "tab_list_");
 				if (tab_buttons.Count == 0) spawned.gameObject.SendMessage("OnSpawned", SendMessageOptions.DontRequireReceiver);
 				ButtonSystem buttons = GameSystem.instance.button_system;
 				Assert.True(EngineLoop.RunUntil(() => buttons.isButtonState(ButtonState.Normal) && plate_root.transform.childCount == 2, 300));

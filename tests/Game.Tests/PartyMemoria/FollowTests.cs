@@ -24,18 +24,18 @@ namespace Game.Tests.PartyMemoria
 		// stopping at its end); the plate shows a last login of just now, as the server stand-in gives none.
 		static FollowStateCtrl FollowScreen(out ButtonObj follow_button)
 		{
-			PartyMemoriaSession.Texts("convert_other_pattern_before");
+			Session.Texts("party_memoria", "convert_other_pattern_before");
 			var ctrl = new GameObject("FollowStateCtrl").AddComponent<FollowStateCtrl>();
 			FollowMain main = ctrl.follow_main;
-			((FollowSettings)PartyMemoriaSession.Field(main, "follow_settings_prefab_")).api_settings.following_list_unit_ = 10;
-			var found = (FoundWindow)PartyMemoriaSession.Field(main, "found_window_prefab_");
+			Session.Field<FollowSettings>(main, "follow_settings_prefab_").api_settings.following_list_unit_ = 10;
+			var found = Session.Field<FoundWindow>(main, "found_window_prefab_");
 			typeof(FollowMain).GetProperty("found_window_instance").SetValue(main, found);
-			PartyMemoriaSession.SetField(PartyMemoriaSession.Field(found, "_animation"), "auto_stop_", true);
-			follow_button = (ButtonObj)PartyMemoriaSession.Field(found, "button_follow_");
+			Session.SetField(Session.Field<object>(found, "_animation"), "auto_stop_", true);
+			follow_button = Session.Field<ButtonObj>(found, "button_follow_");
 			follow_button.functionName_ = "TapNext";
 			follow_button.target_ = found.gameObject;
 			follow_button.state = ButtonState.Popup;
-			PartyMemoriaSession.SetField(found, "button_follow_collider_", follow_button.gameObject.AddComponent<BoxCollider>());
+			Session.SetField(found, "button_follow_collider_", follow_button.gameObject.AddComponent<BoxCollider>());
 			Assert.True(EngineLoop.RunUntil(() => !ctrl.StateIs<FollowInitializeState>(), 300));
 			return ctrl;
 		}
@@ -57,7 +57,7 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void APlayerFoundByCodeAndFollowedIsListedAsFollowed()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				string code = OtherPlayer("friend");
 				FollowStateCtrl ctrl = FollowScreen(out ButtonObj follow_button);
@@ -79,7 +79,7 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void AFollowedPlayerFoundAgainIsUnfollowedOnlyOnceAgreed()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				string code = OtherPlayer("friend");
 				FollowStateCtrl ctrl = FollowScreen(out ButtonObj follow_button);
@@ -108,13 +108,13 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void ThePlayersOwnCodeCannotBeFollowed()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				var user_data = new getUserDataAPI();
 				user_data.Request();
 				Assert.True(EngineLoop.RunUntil(() => user_data.is_end, 300));
 				FollowStateCtrl ctrl = FollowScreen(out ButtonObj follow_button);
-				new FollowFindingState(PartyMemoriaSession.user.friend_id) { owner = ctrl }.OnEnter(ctrl);
+				new FollowFindingState(Session.user.friend_id) { owner = ctrl }.OnEnter(ctrl);
 				Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.button_system.state == ButtonState.Popup, 300));
 
 				UICamera.Click(follow_button.gameObject);

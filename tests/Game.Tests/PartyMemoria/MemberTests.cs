@@ -16,27 +16,27 @@ namespace Game.Tests.PartyMemoria
 		{
 			var master = new AllDictionary();
 			for (int i = 1; i <= characters; ++i) master.character.Add(new DicCharacter { character_id = 10000000 + i });
-			PartyMemoriaSession.Master(master);
+			Session.Master(master);
 
 			var scene = new GameObject("Menu_Member");
 			scene.SetActive(false);
 			MemberMain main = scene.AddComponent<MemberMain>();
 			main.MemberAtlas = new GameObject("MemberAtlas").AddComponent<UIAtlas>();
 			MemberListManager list = main.memberListManager;
-			((GameObject)PartyMemoriaSession.Field(list, "PrefMemberGroup")).AddComponent<UIGrid>();
-			var member = ((GameObject)PartyMemoriaSession.Field(list, "PrefMemberObj")).AddComponent<MemberController>();
+			Session.Field<GameObject>(list, "PrefMemberGroup").AddComponent<UIGrid>();
+			var member = Session.Field<GameObject>(list, "PrefMemberObj").AddComponent<MemberController>();
 			member.memberCollider = member.gameObject.AddComponent<BoxCollider>();
 			member.gameObject.AddComponent<UIButtonMessage>().functionName = "OnPush";
-			((Transform)PartyMemoriaSession.Field(list, "scroll_pin_prefab_")).gameObject.AddComponent<ScrollPin>();
+			Session.Field<Transform>(list, "scroll_pin_prefab_").gameObject.AddComponent<ScrollPin>();
 			var view = new GameObject("ScrollView");
 			view.AddComponent<UIPanel>();
 			view.AddComponent<UIScrollView>();
 			view.transform.SetParent(scene.transform, false);
 			var grid = new GameObject("Grid");
 			grid.transform.SetParent(view.transform, false);
-			PartyMemoriaSession.SetField(list, "MemberRoot", grid.transform);
-			PartyMemoriaSession.SetField(list, "uiGrid", grid.AddComponent<UIGrid>());
-			PartyMemoriaSession.SetField(list, "centerChild", grid.AddComponent<UICenterOnChild>());
+			Session.SetField(list, "MemberRoot", grid.transform);
+			Session.SetField(list, "uiGrid", grid.AddComponent<UIGrid>());
+			Session.SetField(list, "centerChild", grid.AddComponent<UICenterOnChild>());
 			scene.SetActive(true);
 			Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.button_system.state == ButtonState.Normal, 300));
 			return grid.GetComponentsInChildren<MemberController>();
@@ -47,7 +47,7 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void TheMemberListShowsUnmetCharactersLocked()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				MemberController[] members = MemberScreen(7);
 
@@ -65,14 +65,14 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void AMembersTapOpensItsProfileWhichLeadsToItsEpisodes()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				// the game-system prefab's loading screen: a tips card, and the tip that it shows between the menus
 				GameSystem game_system = GameSystem.instance;
 				game_system.tips_data.param_list.Add(new TipsData.Param { category = 201, weight = 100 });
 				var tips = new GameObject("LoadingTips");
 				tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
-				((List<LoadingTips>)PartyMemoriaSession.Field(game_system.loading_tips_ctrl, "tips_list_")).Add(tips.AddComponent<LoadingTips>());
+				Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
 				MemberController member = MemberScreen(3)[2];
 				// as the list sets up a character that the server lists as met
 				member.SetCharacterData(new CharacterListData { master_id = 10000003, status = 1 }, false);

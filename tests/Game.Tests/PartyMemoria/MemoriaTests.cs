@@ -15,19 +15,19 @@ namespace Game.Tests.PartyMemoria
 		{
 			var master = new AllDictionary();
 			for (int i = 0; i < 3; ++i) master.rarity.Add(new DicRarity { max_level = new List<int> { 10, 20, 30 } });
-			PartyMemoriaSession.Master(master);
+			Session.Master(master);
 		}
 
 		static void HoldStones(int count)
 		{
-			PartyMemoriaSession.user.item_list.Add(new UserItemParam { id = (int)CommonCostUI.CostKind.StrengthenStone, item_count = count });
+			Session.user.item_list.Add(new UserItemParam { id = (int)CommonCostUI.CostKind.StrengthenStone, item_count = count });
 		}
 
 		// The cost button as its prefab joins it: its button sends OnPush to it.
 		static ButtonObj CostButtonFor(System.Action<bool> on_push, int cost)
 		{
 			var cost_button = new GameObject("CostButton").AddComponent<CostButton>();
-			var button = (ButtonObj)PartyMemoriaSession.Field(cost_button, "button_");
+			var button = Session.Field<ButtonObj>(cost_button, "button_");
 			button.functionName_ = "OnPush";
 			button.target_ = cost_button.gameObject;
 			cost_button.Initialize(on_push, CommonCostUI.CostKind.StrengthenStone, cost);
@@ -48,14 +48,14 @@ namespace Game.Tests.PartyMemoria
 		static UserEquipParam HeldWeapon(long instance_id)
 		{
 			var weapon = new UserEquipParam { id = 30100001, instance_id = instance_id, level = 10 };
-			PartyMemoriaSession.user.weapon_list.Add(weapon);
+			Session.user.weapon_list.Add(weapon);
 			return weapon;
 		}
 
 		[Fact]
 		public void PowerupAsksTheServerThenPlaysTheTrainingEffect()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				UserEquipParam weapon = HeldWeapon(5);
 				MemoriaStateCtrl ctrl = MemoriaScreen();
@@ -69,7 +69,7 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void EvolutionAsksTheServerThenPlaysTheEvolutionEffect()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				UserEquipParam weapon = HeldWeapon(5);
 				MemoriaStateCtrl ctrl = MemoriaScreen();
@@ -85,7 +85,7 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void LimitBreakConsumesTheMaterialThenPlaysItsEffect()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				UserEquipParam weapon = HeldWeapon(5);
 				UserEquipParam material = HeldWeapon(6);
@@ -94,9 +94,9 @@ namespace Game.Tests.PartyMemoria
 				new MemoriaArosalConnectState(weapon, new List<UserEquipParam> { material }) { owner = ctrl }.OnEnter(ctrl);
 
 				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<MemoriaArosalEffectState>(), 300));
-				Assert.DoesNotContain(material, PartyMemoriaSession.user.weapon_list);
-				Assert.DoesNotContain(weapon, PartyMemoriaSession.user.weapon_list);
-				Assert.Single(PartyMemoriaSession.user.weapon_list);
+				Assert.DoesNotContain(material, Session.user.weapon_list);
+				Assert.DoesNotContain(weapon, Session.user.weapon_list);
+				Assert.Single(Session.user.weapon_list);
 			}
 		}
 
@@ -105,7 +105,7 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void DismantleRemovesTheSoldMemoriaOnly()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				UserEquipParam sold = HeldWeapon(5);
 				HeldWeapon(6);
@@ -117,7 +117,7 @@ namespace Game.Tests.PartyMemoria
 				new MemoriaDismantleConnectState(new List<UserEquipParam> { sold }) { owner = ctrl }.OnEnter(ctrl);
 
 				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<SelectSellEquipState>(), 300));
-				Assert.Equal(new long[] { 6 }, PartyMemoriaSession.user.weapon_list.Select(eq => eq.instance_id));
+				Assert.Equal(new long[] { 6 }, Session.user.weapon_list.Select(eq => eq.instance_id));
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void EmblemPowerupTakesItsCostThenPlaysItsEffect()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				UserEquipParam weapon = HeldWeapon(5);
 				weapon.symbol.Add(new SymbolParam { instance_id = 9, master_id = 50100001, level = 1 });
@@ -136,7 +136,7 @@ namespace Game.Tests.PartyMemoria
 				new MemoriaEmblemConnectState(weapon, cost) { owner = ctrl }.OnEnter(ctrl);
 
 				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<MemoriaEmblemEffectState>(), 300));
-				Assert.Equal(7, PartyMemoriaSession.user.item_list.Single().item_count);
+				Assert.Equal(7, Session.user.item_list.Single().item_count);
 			}
 		}
 
@@ -145,12 +145,12 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void TheDetailWindowsLockButtonLocksTheMemoria()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				UserEquipParam weapon = HeldWeapon(5);
 				var window = new GameObject("EquipDetailWindow").AddComponent<EquipDetailWindow>();
 				// the lock button as the window's prefab joins it
-				var lock_sprite = (UISprite)PartyMemoriaSession.Field(window, "favorite_button_");
+				var lock_sprite = Session.Field<UISprite>(window, "favorite_button_");
 				var button = lock_sprite.gameObject.AddComponent<ButtonObj>();
 				button.functionName_ = "PushFavorite";
 				button.target_ = window.gameObject;
@@ -173,7 +173,7 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void PowerupIsRefusedWhenFewerStonesAreHeldThanItCosts()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				MasterRarities();
 				HoldStones(4);
@@ -215,12 +215,12 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void TheElementFilterKeepsThePushedElementsWeapons()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				var master = new AllDictionary();
 				master.weapon.Add(new DicWeapon { weapon_id = 30100001, element = (int)GameDefine.MASTER_ELEMENT.ELEMENT_FIRE });
 				master.weapon.Add(new DicWeapon { weapon_id = 30100002, element = (int)GameDefine.MASTER_ELEMENT.ELEMENT_WATER });
-				PartyMemoriaSession.Master(master);
+				Session.Master(master);
 				var weapons = new List<UserEquipParam>
 				{
 					new UserEquipParam { id = 30100002, instance_id = 1 },

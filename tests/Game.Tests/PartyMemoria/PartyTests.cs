@@ -11,15 +11,15 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void SavingThePartySendsTheEditedPresetsMembers()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
 				var costume = new UserEquipParam { id = 20100001, instance_id = 11 };
 				var weapon = new UserEquipParam { id = 30100001, instance_id = 12 };
 				var master = new WebClient.Struct.AllDictionary();
 				master.costume.Add(new WebClient.Struct.DicCostume { costume_id = 20100001, character_id = 1000001 });
-				PartyMemoriaSession.Master(master);
-				PartyMemoriaSession.user.costume_list.Add(costume);
-				PartyMemoriaSession.user.weapon_list.Add(weapon);
+				Session.Master(master);
+				Session.user.costume_list.Add(costume);
+				Session.user.weapon_list.Add(weapon);
 				GameSystem.instance.data_system.menu_system.set_preset_ = true;
 
 				var scene = new GameObject("Menu_Party");
@@ -29,9 +29,9 @@ namespace Game.Tests.PartyMemoria
 				main.base_preset_data_.Add(new MenuPartyPresetData());
 				main.party_data_list_.Add(new PartyMemoriaIdList());
 				PartyWindowManager window = scene.AddComponent<PartyWindowManager>();
-				PartyMemoriaSession.SetField(window, "main_", main);
-				PartyMemoriaSession.SetField(window, "party_data_list_", main.party_data_list_);
-				var slots = (List<PartyMemoriaData>)PartyMemoriaSession.Field(window, "party_memoria_data_");
+				Session.SetField(window, "main_", main);
+				Session.SetField(window, "party_data_list_", main.party_data_list_);
+				var slots = Session.Field<List<PartyMemoriaData>>(window, "party_memoria_data_");
 				for (int i = 0; i < 4; ++i) slots.Add(new PartyMemoriaData());
 				slots[0].costume_ = costume;
 				slots[0].weapon_ = weapon;

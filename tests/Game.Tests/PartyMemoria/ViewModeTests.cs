@@ -11,9 +11,9 @@ namespace Game.Tests.PartyMemoria
 		[Fact]
 		public void LeavingTheDressUpSavesTheDressedOutfit()
 		{
-			using (var session = new PartyMemoriaSession())
+			using (var session = new Session())
 			{
-				UserParam user = PartyMemoriaSession.user;
+				UserParam user = Session.user;
 				user.avatar_data_list.Add(new AvatarParam(3));
 				var main = new GameObject("CharacterViewMain").AddComponent<CharacterViewMain>();
 				EngineLoop.RunFrame();

@@ -67,7 +67,7 @@ namespace Game.Tests.QuestAdventure
 		// What a prefab holds beyond the engine's blank placeholder: the component of its field.
 		static T Prefab<T>(Component owner, string field) where T : Component
 		{
-			GameObject prefab = Stage.Field<GameObject>(owner, field);
+			GameObject prefab = Session.Field<GameObject>(owner, field);
 			prefab.name = typeof(T).Name;
 			return prefab.AddComponent<T>();
 		}
@@ -77,8 +77,8 @@ namespace Game.Tests.QuestAdventure
 		{
 			foreach (BaseAnimation animation in root.GetComponentsInChildren<BaseAnimation>(true))
 			{
-				Stage.SetField(animation, "animation_", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
-				Stage.SetField(animation, "auto_stop_", true);
+				Session.SetField(animation, "animation_", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
+				Session.SetField(animation, "auto_stop_", true);
 			}
 		}
 
@@ -107,16 +107,16 @@ namespace Game.Tests.QuestAdventure
 			GameObject prefab = Resources.Load<GameObject>("Test/AdventureMain");
 			AdventureMain main = prefab.AddComponent<AdventureMain>();
 			AdventureStateCtrl state = prefab.AddComponent<AdventureStateCtrl>();
-			Object.DestroyImmediate(Stage.Field<AdventureMain>(state, "adventure_main_").gameObject);
-			Stage.SetField(state, "adventure_main_", main);
+			Object.DestroyImmediate(Session.Field<AdventureMain>(state, "adventure_main_").gameObject);
+			Session.SetField(state, "adventure_main_", main);
 
-			MessageCtrl message = Stage.Field<MessageCtrl>(main, "prefab_message_ctrl_");
+			MessageCtrl message = Session.Field<MessageCtrl>(main, "prefab_message_ctrl_");
 			GameObject scene_message = new GameObject("MessageData");
 			scene_message.transform.SetParent(message.transform, false);
-			Stage.Field<List<MessageData>>(message, "message_data_").Add(scene_message.AddComponent<MessageData>());
+			Session.Field<List<MessageData>>(message, "message_data_").Add(scene_message.AddComponent<MessageData>());
 			MessageSelect select = Prefab<MessageSelect>(message, "prefab_select_");
 			Prefab<MessageSelectItem>(select, "prefab_item_");
-			UIButtonMessage item_button = Stage.Field<GameObject>(select, "prefab_item_").AddComponent<UIButtonMessage>();
+			UIButtonMessage item_button = Session.Field<GameObject>(select, "prefab_item_").AddComponent<UIButtonMessage>();
 			item_button.target = item_button.gameObject;
 			item_button.functionName = "push";
 			Prefab<QuestMenu>(message, "prefab_menu_button_");
@@ -128,13 +128,13 @@ namespace Game.Tests.QuestAdventure
 			Prefab<MessageLogItem>(Prefab<MessageLog>(message, "prefab_message_log_"), "prefab_item_");
 			Prefab<BalloonObj>(message, "prefab_balloon_l_");
 			Prefab<BalloonObj>(message, "prefab_balloon_s_");
-			FigureModel figure = Prefab<FigureModel>(Stage.Field<FigureCtrl>(main, "prefab_figure_ctrl_"), "prefab_figure_model_");
+			FigureModel figure = Prefab<FigureModel>(Session.Field<FigureCtrl>(main, "prefab_figure_ctrl_"), "prefab_figure_model_");
 			foreach (string parts in new[] { "sprite_face_list_", "sprite_parts_list_" })
 				for (int i = 0; i < 5; ++i)
 				{
 					GameObject part = new GameObject(parts + i);
 					part.transform.SetParent(figure.transform, false);
-					Stage.Field<List<UISprite>>(figure, parts).Add(part.AddComponent<UISprite>());
+					Session.Field<List<UISprite>>(figure, parts).Add(part.AddComponent<UISprite>());
 				}
 			Animations(prefab);
 			return prefab;
@@ -142,7 +142,7 @@ namespace Game.Tests.QuestAdventure
 
 		static UILabel Label(Component owner, string field)
 		{
-			return Stage.Field<UILabel>(owner, field);
+			return Session.Field<UILabel>(owner, field);
 		}
 
 		[Fact]
@@ -174,7 +174,7 @@ namespace Game.Tests.QuestAdventure
 			game_system.tips_data.param_list.Add(new TipsData.Param { category = 10000, weight = 100 });
 			GameObject tips = new GameObject("LoadingTips");
 			tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
-			Stage.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
+			Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
 
 			// the Adventure scene: its SceneState makes the screen's prefab, the next part of the scene list
 			GameObject prefab = AdventurePrefab();
@@ -183,7 +183,7 @@ namespace Game.Tests.QuestAdventure
 			SceneManager.sceneRoots["Adventure"] = typeof(SceneState);
 			System.Action<Scene, LoadSceneMode> made = (scene, mode) =>
 			{
-				if (scene.name == "Adventure") Stage.SetField(Object.FindObjectOfType<SceneState>(), "prefab_adventure_main_", prefab);
+				if (scene.name == "Adventure") Session.SetField(Object.FindObjectOfType<SceneState>(), "prefab_adventure_main_", prefab);
 			};
 			SceneManager.sceneLoaded += made;
 			try
@@ -213,7 +213,7 @@ namespace Game.Tests.QuestAdventure
 				Assert.Equal(new Vector3(120f, -40f, 0f), lua_ctrl.figure_ctrl.figure_model_list[0].transform.localPosition);
 
 				Press("MessageObj(Clone)/button_obj_");
-				List<MessageSelectItem> items = Stage.Field<List<MessageSelectItem>>(Stage.Field<MessageSelect>(lua_ctrl.message_ctrl, "message_select_"), "item_list_");
+				List<MessageSelectItem> items = Session.Field<List<MessageSelectItem>>(Session.Field<MessageSelect>(lua_ctrl.message_ctrl, "message_select_"), "item_list_");
 				Assert.True(EngineLoop.RunUntil(() => items.Count == 2 && items.TrueForAll(item => item.gameObject.activeInHierarchy), 300));
 				Assert.Equal(new[] { "Left", "Right" }, items.ConvertAll(item => Label(item, "label_select_").text));
 				// the first choice that is shown is the one of that name that a press finds

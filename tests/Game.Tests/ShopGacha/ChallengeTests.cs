@@ -19,7 +19,7 @@ namespace Game.Tests.ShopGacha
 		static ChallengeManager OpenChallenges(ShopGachaScene scene, params ChallengeDisplayData[] challenges)
 		{
 			scene.MasterItems(kFriendPoint);
-			scene.Texts("challenge", "daily", "event", "main", "challenge_progress", "challenge_receipt");
+			Session.Texts("challenge", "daily", "event", "main", "challenge_progress", "challenge_receipt");
 			var main = new GameObject("MenuChallengeMain").AddComponent<ChallengeMain>();
 			EngineLoop.RunFrame();
 			main.display_data_.AddRange(challenges);
@@ -27,20 +27,20 @@ namespace Game.Tests.ShopGacha
 			var manager_object = new GameObject("ChallengeManager");
 			manager_object.SetActive(false);
 			var manager = manager_object.AddComponent<ChallengeManager>();
-			var tabs = (ChallengeTabManager)Field(manager, "tab_manager_");
-			var plates = (ChallengePlateManager)Field(manager, "plate_manager_");
-			SetField(tabs, "spawn_prefab_", Prefab<ChallengeTabEvent>("Tab", tab =>
+			var tabs = Session.Field<ChallengeTabManager>(manager, "tab_manager_");
+			var plates = Session.Field<ChallengePlateManager>(manager, "plate_manager_");
+			Session.SetField(tabs, "spawn_prefab_", Session.Prefab<ChallengeTabEvent>("Tab", tab =>
 			{
-				SetField(tab, "on_text_color_", ScriptableObject.CreateInstance<UIParameter.LabelParamObj_Color>());
-				SetField(tab, "off_text_color_", ScriptableObject.CreateInstance<UIParameter.LabelParamObj_Color>());
-				((ExternalizedUILabel)Field(tab, "top_text_")).param_objects_.Add(ScriptableObject.CreateInstance<UIParameter.LabelParamObj_Color>());
+				Session.SetField(tab, "on_text_color_", ScriptableObject.CreateInstance<UIParameter.LabelParamObj_Color>());
+				Session.SetField(tab, "off_text_color_", ScriptableObject.CreateInstance<UIParameter.LabelParamObj_Color>());
+				Session.Field<ExternalizedUILabel>(tab, "top_text_").param_objects_.Add(ScriptableObject.CreateInstance<UIParameter.LabelParamObj_Color>());
 			}));
-			SetField(plates, "tab_manager_", tabs);
-			SetField(plates, "spawn_prefab_", Prefab<ChallengePlate>("Plate", plate =>
+			Session.SetField(plates, "tab_manager_", tabs);
+			Session.SetField(plates, "spawn_prefab_", Session.Prefab<ChallengePlate>("Plate", plate =>
 			{
 				plate.gameObject.AddComponent<UISprite>();
 				plate.spawn_ = null;	// the icon that the plate spawns; the prefab holds none
-				SetField(plate, "spawn_common_icon_", Prefab<MenuCommonIcon>("Icon"));
+				Session.SetField(plate, "spawn_common_icon_", Session.Prefab<MenuCommonIcon>("Icon"));
 			}));
 			// the scroll view that the plates' endless scroll sits in
 			plates.gameObject.AddComponent<UIPanel>();
@@ -62,7 +62,7 @@ namespace Game.Tests.ShopGacha
 				// the daily tab's two challenges, of which the cleared one offers its reward
 				var plates = manager.GetComponentsInChildren<ChallengePlate>();
 				Assert.Equal(2, plates.Length);
-				ChallengePlate cleared = System.Array.Find(plates, plate => ((GameObject)Field(plate, "take_item_button_")).activeSelf);
+				ChallengePlate cleared = System.Array.Find(plates, plate => Session.Field<GameObject>(plate, "take_item_button_").activeSelf);
 
 				cleared.SendMessage("PushGetItem");
 				Assert.Equal(new[] { "GetItemButton" }, manager_states);
@@ -71,7 +71,7 @@ namespace Game.Tests.ShopGacha
 				var states = States(claim);
 				claim.SendMessage("OnSpawned");
 
-				Wait(() => states.Count > 0);
+				Session.Wait(() => states.Count > 0);
 				Assert.Equal(new[] { "Success" }, states);
 			}
 		}
@@ -80,12 +80,12 @@ namespace Game.Tests.ShopGacha
 		static List<string> PressTab(ChallengeManager manager, int category)
 		{
 			var manager_states = States(manager);
-			System.Array.Find(manager.GetComponentsInChildren<ChallengeTabEvent>(), tab => (int)Field(tab, "category_type_") == category).PushTabButton();
+			System.Array.Find(manager.GetComponentsInChildren<ChallengeTabEvent>(), tab => Session.Field<int>(tab, "category_type_") == category).PushTabButton();
 			Assert.Equal(new[] { "PushTabButton" }, manager_states);
 			var reset = new GameObject("ChallengeResetFlagAPI").AddComponent<ChallengeResetFlagAPI>();
 			var states = States(reset);
 			reset.SendMessage("OnSpawned");
-			Wait(() => states.Count > 0);
+			Session.Wait(() => states.Count > 0);
 			return states;
 		}
 

@@ -24,7 +24,7 @@ namespace Game.Tests.ShopGacha
 		{
 			var master = new AllDictionary();
 			master.costume.Add(new DicCostume { costume_id = costume_id, character_id = 1000001, rarity = rarity });
-			scene.game_system_.data_system.dictionary_data_system.SetDictionary(new WebClient.API.master.getDictionaryResponse { dictionary = master });
+			Session.Master(master);
 		}
 		static MenuGachaData GemGacha(int lottery_id, int cost)
 		{
@@ -94,7 +94,7 @@ namespace Game.Tests.ShopGacha
 				Assert.Equal(MenuGachaMain.IsPlayGachaResult.Ok_, main.IsPlayGacha());
 
 				new GameObject("LotteryConnect").AddComponent<MenuGachaLotteryConnect>().Init();
-				ShopGachaScene.Wait(() => scene.user_param.get_item_count(ShopGachaScene.kGem) != 600);
+				Session.Wait(() => scene.user_param.get_item_count(ShopGachaScene.kGem) != 600);
 
 				Assert.False(scene.game_system_.data_system.gacha_system.lottery_fail);
 				Assert.Equal(0, scene.user_param.pay_gem);
@@ -134,19 +134,19 @@ namespace Game.Tests.ShopGacha
 				var result_object = new GameObject("MenuGachaResult");
 				result_object.SetActive(false);
 				var result = result_object.AddComponent<MenuGachaResult>();
-				SetField(result, "capsule_prefab_", Prefab<MenuGachaCapsule>("Capsule", capsule =>
+				Session.SetField(result, "capsule_prefab_", Session.Prefab<MenuGachaCapsule>("Capsule", capsule =>
 				{
 					capsule.gameObject.AddComponent<Common.UI.MenuGachaCapsuleButton>();
-					SetField(capsule, "prefab_list_", new List<Transform> { Prefab<MenuEquipIcon>("WeaponIcon"), Prefab<MenuEquipIcon>("CostumeIcon") });
+					Session.SetField(capsule, "prefab_list_", new List<Transform> { Session.Prefab<MenuEquipIcon>("WeaponIcon"), Session.Prefab<MenuEquipIcon>("CostumeIcon") });
 				}));
 				result_object.SetActive(true);
 				// the panel that NGUI's scroll view requires beside it
-				((UIScrollView)Field(Field(result, "scroll_list_"), "scroll_view_")).gameObject.AddComponent<UIPanel>();
+				Session.Field<UIScrollView>(Session.Field<object>(result, "scroll_list_"), "scroll_view_").gameObject.AddComponent<UIPanel>();
 
 				result.Init();
-				var ok_button = (GameObject)Field(result, "ok_button_");
+				var ok_button = Session.Field<GameObject>(result, "ok_button_");
 				Assert.False(ok_button.activeSelf);
-				ShopGachaScene.Wait(() => ok_button.activeSelf);
+				Session.Wait(() => ok_button.activeSelf);
 				Assert.Equal(2, result.GetComponentsInChildren<MenuGachaCapsule>().Length);
 			}
 		}

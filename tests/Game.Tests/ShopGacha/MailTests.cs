@@ -36,7 +36,7 @@ namespace Game.Tests.ShopGacha
 				requestor.SetActive(true);
 				requestor.SendMessage("OnSpawned");
 
-				ShopGachaScene.Wait(() => main.mail_list_holder.list_data_version > 0);
+				Session.Wait(() => main.mail_list_holder.list_data_version > 0);
 				Assert.Empty(main.mail_list_holder.SortedMailList);
 				Assert.False(main.mail_list_holder.any_items_in_lump);
 			}
@@ -74,7 +74,7 @@ namespace Game.Tests.ShopGacha
 
 				delete.SendMessage("OnSpawned");
 				Assert.False(back_key.enabled);
-				ShopGachaScene.Wait(() => states.Count > 0);
+				Session.Wait(() => states.Count > 0);
 				Assert.Equal(new[] { "DeleteLumpRequestor" }, states);
 				Assert.True(back_key.enabled);
 			}

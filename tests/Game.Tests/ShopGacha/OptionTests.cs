@@ -40,7 +40,7 @@ namespace Game.Tests.ShopGacha
 				var main = new GameObject("OptionMain").AddComponent<OptionMain>();
 				var cut_in = new GameObject("CutBattleProduction").AddComponent<OptionCutBattleProductionButton>();
 				// the toggle as the prefab joins it: it sends Toggled to the option's object
-				var toggle = (Common.UI.ToggleButtonMessaege)Field(cut_in, "toggle_button_");
+				var toggle = Session.Field<Common.UI.ToggleButtonMessaege>(cut_in, "toggle_button_");
 				toggle.target_ = cut_in.gameObject;
 				toggle.functionName_ = "Toggled";
 				EngineLoop.RunFrames(2);
@@ -61,18 +61,18 @@ namespace Game.Tests.ShopGacha
 		{
 			using (var scene = new ShopGachaScene())
 			{
-				scene.Texts("option", "clear_cache", "clear_cache_progress");
+				Session.Texts("option", "clear_cache", "clear_cache_progress");
 				string cached = UtilityIO.getLocalPath() + UtilityIO.getLocalPlatform() + "/AssetBundle/icon";
 				Directory.CreateDirectory(Path.GetDirectoryName(cached));
 				File.WriteAllText(cached, "bundle");
 				var clearer_object = new GameObject("OptionCacheClearer");
 				clearer_object.SetActive(false);
 				var clearer = clearer_object.AddComponent<OptionCacheClearer>();
-				SetField(clearer, "clear_progress_popup", Prefab<MenuCommonPopup>("ClearProgressPopup", Animated).gameObject);
+				Session.SetField(clearer, "clear_progress_popup", Session.Prefab<MenuCommonPopup>("ClearProgressPopup", Session.Animated).gameObject);
 				var states = States(clearer);
 				clearer_object.SetActive(true);
 
-				Wait(() => states.Count > 0);
+				Session.Wait(() => states.Count > 0);
 				Assert.Equal(new[] { "OptionCacheClearer" }, states);
 				Assert.False(File.Exists(cached));
 			}

@@ -15,7 +15,7 @@ namespace Game.Tests.ShopGacha
 		static PieceElementEvent Element(PieceElementManager elements, PieceRecipeData recipe)
 		{
 			var element = new GameObject("Element").AddComponent<PieceElementEvent>();
-			SetField(element, "spawn_common_icon_", Prefab<MenuCommonIcon>("Icon", icon => icon.gameObject.AddComponent<BoxCollider>()));
+			Session.SetField(element, "spawn_common_icon_", Session.Prefab<MenuCommonIcon>("Icon", icon => icon.gameObject.AddComponent<BoxCollider>()));
 			element.SetData(recipe, elements.PushElement);
 			return element;
 		}
@@ -25,8 +25,8 @@ namespace Game.Tests.ShopGacha
 			var window_object = new GameObject("PieceConfirmationWindow");
 			window_object.SetActive(false);
 			var window = window_object.AddComponent<PieceConfirmationWindow>();
-			SetField(window, "spawn_prefab_", Prefab<MenuCommonIcon>("Icon"));
-			Animated(window);
+			Session.SetField(window, "spawn_prefab_", Session.Prefab<MenuCommonIcon>("Icon"));
+			Session.Animated(window);
 			window_object.SetActive(true);
 			window_object.SendMessage("OnSpawned");
 			EngineLoop.RunFrames(10);
@@ -40,30 +40,30 @@ namespace Game.Tests.ShopGacha
 			{
 				var master = new AllDictionary();
 				master.costume.Add(new DicCostume { costume_id = kCostume, character_id = 1000001 });
-				scene.game_system_.data_system.dictionary_data_system.SetDictionary(new WebClient.API.master.getDictionaryResponse { dictionary = master });
+				Session.Master(master);
 				scene.MasterItems(kPiece);
-				scene.Texts("piece", "character_cos_name_" + kCostume, "piece_have", "piece_not_have");
+				Session.Texts("piece", "character_cos_name_" + kCostume, "piece_have", "piece_not_have");
 				scene.Hold(0, (kPiece, 20));
 				var main = new GameObject("PieceMain").AddComponent<PieceMain>();
 				var elements = new GameObject("PieceElementManager").AddComponent<PieceElementManager>();
 				elements.gameObject.AddComponent<UIPanel>();
 				elements.gameObject.AddComponent<UIScrollView>();
 				EngineLoop.RunFrame();
-				var element_states = States((MenuPrefabBase)Field(elements, "menu_prefab_base_"));
+				var element_states = States(Session.Field<MenuPrefabBase>(elements, "menu_prefab_base_"));
 
 				var element = Element(elements, new PieceRecipeData { recipe_id_ = 9, piece_id_ = kPiece, need_count = 8, exchange_item_id_ = kCostume });
 				element.SendMessage("TapElement");
 				Assert.Equal(new[] { "ButtonNormalTap" }, element_states);
 				Assert.Same(element, main.target_);
 				var window = OpenConfirmation();
-				var states = States((MenuPrefabBase)Field(window, "meun_base_"));
-				Assert.True(((BoxCollider)Field(window, "button_collider_")).enabled);
+				var states = States(Session.Field<MenuPrefabBase>(window, "meun_base_"));
+				Assert.True(Session.Field<BoxCollider>(window, "button_collider_").enabled);
 				window.PushYesButton();
 
-				Wait(() => states.Count > 0);
+				Session.Wait(() => states.Count > 0);
 				Assert.Equal(new[] { "ConnectionSuccess" }, states);
 				Assert.Equal(12, scene.user_param.get_item_count(kPiece));
-				Assert.Equal("12/8", ((UILabel)Field(element, "item_count_label_")).text);
+				Assert.Equal("12/8", Session.Field<UILabel>(element, "item_count_label_").text);
 			}
 		}
 	}

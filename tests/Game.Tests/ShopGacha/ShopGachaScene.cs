@@ -26,7 +26,7 @@ namespace Game.Tests.ShopGacha
 			// the game's start stops there and the test's own screen stays.
 			Player.Boot.Start();
 			UnityEngine.SceneManagement.SceneManager.sceneRoots.Remove("Init");
-			Wait(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Init" && GameSystem.instance.scene_ctrl.isScene());
+			Session.Wait(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Init" && GameSystem.instance.scene_ctrl.isScene());
 			game_system_ = GameSystem.instance;
 			// the pool of menu objects, which the game-system prefab holds
 			game_system_.pool_system.CreateTag("Menu");
@@ -36,15 +36,15 @@ namespace Game.Tests.ShopGacha
 			// the version check of the Init scene, which gives the game and resource URLs
 			var version = new getGameVersionAPI();
 			version.Request();
-			Wait(() => version.is_end);
+			Session.Wait(() => version.is_end);
 			var create = new createUserAPI();
 			create.uuid = Guid.NewGuid().ToString();
 			create.Request("player");
-			Wait(() => create.is_end);
+			Session.Wait(() => create.is_end);
 			var login = new loginAPI();
 			login.auth_id = user_param.auth_id;
 			login.Request();
-			Wait(() => login.is_end);
+			Session.Wait(() => login.is_end);
 			// a player who has played the newbie tutorial through
 			game_system_.tutorial_system.newbie_tutorial_flag = GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_END;
 		}
@@ -75,59 +75,10 @@ namespace Game.Tests.ShopGacha
 			item.item_count = count;
 		}
 
-		/// A prefab that a screen spawns (inactive, as prefabs are), with its component set up as the prefab holds it.
-		public static Transform Prefab<T>(string name, Action<T> setup = null) where T : Component
-		{
-			var prefab = new GameObject(name);
-			prefab.SetActive(false);
-			T component = prefab.AddComponent<T>();
-			if (setup != null) setup(component);
-			return prefab.transform;
-		}
-
-		/// A serialized field (of the component's class or a base class) as the scene or prefab sets it.
-		public static object Field(object target, string name)
-		{
-			return FieldInfo(target, name).GetValue(target);
-		}
-
-		public static void SetField(object target, string name, object value)
-		{
-			FieldInfo(target, name).SetValue(target, value);
-		}
-
-		static System.Reflection.FieldInfo FieldInfo(object target, string name)
-		{
-			const System.Reflection.BindingFlags kFields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-			Type type = target.GetType();
-			while (type.GetField(name, kFields) == null) type = type.BaseType;
-			return type.GetField(name, kFields);
-		}
-
-		/// A window's open and close animation (WindowLikeUIBase._animation) as its prefab holds it: a short curve that
-		/// stops at its end.
-		public static void Animated(Component window)
-		{
-			object animation = Field(window, "_animation");
-			SetField(animation, "animation_", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.2f, 1f)));
-			SetField(animation, "auto_stop_", true);
-		}
-
 		/// The master data of items, as the game's dictionary holds it.
 		public void MasterItems(params int[] ids)
 		{
 			foreach (int id in ids) game_system_.data_system.dictionary_data_system.item.param.list_.Add(new DicItem { item_id = id, id = id, icon_id = 1 });
-		}
-
-		/// Texts of the given keys (each its own key as text), as the game's text bundle of that name holds them.
-		public void Texts(string bundle_name, params string[] keys)
-		{
-			var texts = ScriptableObject.CreateInstance<TextManager.TextDataObj>();
-			texts.name = bundle_name;
-			foreach (string key in keys) texts.list_.Add(new TextManager.TextData { key = key, text = key });
-			var bundle = new AssetsDataLoad.AssetsData();
-			bundle.assets_list.Add(texts);
-			game_system_.text_manager.SetTextData(bundle, new[] { bundle_name });
 		}
 
 		/// The menu's Lua state machine over the prefab: each state name that the prefab hands on (NextState) is
@@ -146,11 +97,6 @@ namespace Game.Tests.ShopGacha
 			machine.SetLuaController(lua);
 			prefab.SetStateController(machine);
 			return states;
-		}
-
-		public static void Wait(Func<bool> done, int max_frames = 600)
-		{
-			if (!EngineLoop.RunUntil(done, max_frames)) throw new TimeoutException("still waiting after " + max_frames + " frames");
 		}
 
 		public void Dispose()

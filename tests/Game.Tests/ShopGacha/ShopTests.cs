@@ -21,14 +21,14 @@ namespace Game.Tests.ShopGacha
 			var list_object = new GameObject("ShopSaleList");
 			list_object.SetActive(false);
 			var list = list_object.AddComponent<ShopSaleList>();
-			SetField(list, "shop_fade_", Prefab<UIPanel>("ShopFade"));
-			SetField(list, "shop_failed_popup_", Prefab<PayCancelWindow>("PayCancelWindow"));
-			SetField(list, "shop_end_window_", Prefab<ShopEndWindow>("ShopEndWindow"));
-			SetField(list, "shop_check_window_", Prefab<ShopCheckWindow>("ShopCheckWindow", check =>
+			Session.SetField(list, "shop_fade_", Session.Prefab<UIPanel>("ShopFade"));
+			Session.SetField(list, "shop_failed_popup_", Session.Prefab<PayCancelWindow>("PayCancelWindow"));
+			Session.SetField(list, "shop_end_window_", Session.Prefab<ShopEndWindow>("ShopEndWindow"));
+			Session.SetField(list, "shop_check_window_", Session.Prefab<ShopCheckWindow>("ShopCheckWindow", check =>
 			{
-				SetField(check, "menu_window_base_prefab_", Prefab<MenuWindowBase>("MenuWindowBase"));
-				SetField(check, "icon_prefab_", Prefab<MenuCommonIcon>("Icon"));
-				SetField(check, "ver_prefab_list_", new List<GameObject> { new GameObject("Ver") });
+				Session.SetField(check, "menu_window_base_prefab_", Session.Prefab<MenuWindowBase>("MenuWindowBase"));
+				Session.SetField(check, "icon_prefab_", Session.Prefab<MenuCommonIcon>("Icon"));
+				Session.SetField(check, "ver_prefab_list_", new List<GameObject> { new GameObject("Ver") });
 			}));
 			list_object.SetActive(true);
 			EngineLoop.RunFrame();
@@ -58,7 +58,7 @@ namespace Game.Tests.ShopGacha
 				list.BuyItem(goods);
 				list.BuyConnect(goods);
 
-				ShopGachaScene.Wait(() => list.GetComponentInChildren<ShopEndWindow>() != null);
+				Session.Wait(() => list.GetComponentInChildren<ShopEndWindow>() != null);
 				Assert.Equal("buy_end", list.GetComponentInChildren<ShopEndWindow>().transform.Find("localize_").GetComponent<LocalizeUILabel>().Key);
 			}
 		}
@@ -71,12 +71,12 @@ namespace Game.Tests.ShopGacha
 				const int kStrengthenStone = 70200001;
 				scene.Hold(500, (kMedal, 99));
 				scene.MasterItems(kStrengthenStone);
-				scene.Texts("shop", "check_normal_buy", "arena_shortage", "arena_shortage_text", "gem_shortage", "gem_shortage_text");
+				Session.Texts("shop", "check_normal_buy", "arena_shortage", "arena_shortage_text", "gem_shortage", "gem_shortage_text");
 				var list = OpenShopList(scene);
-				SetField(list, "shop_failure_window_", Prefab<ShopNotEnoughPopUp>("ShopNotEnoughPopUp", popup =>
+				Session.SetField(list, "shop_failure_window_", Session.Prefab<ShopNotEnoughPopUp>("ShopNotEnoughPopUp", popup =>
 				{
-					Animated(popup);
-					SetField(popup, "button_list_", new List<GameObject> { new GameObject("ToGemShop"), new GameObject("ToSpeedrunShop") });
+					Session.Animated(popup);
+					Session.SetField(popup, "button_list_", new List<GameObject> { new GameObject("ToGemShop"), new GameObject("ToSpeedrunShop") });
 				}));
 
 				var goods = new ShopItemData { sale_item_id = 12, manage_shop_id = ManageShopIDs.Arena.Value, pay_item_id = kMedal, pay_count = 100 };
@@ -85,8 +85,8 @@ namespace Game.Tests.ShopGacha
 				list.BuyItem(goods);
 				list.BuyConnect(goods);
 
-				Wait(() => list.GetComponentInChildren<ShopNotEnoughPopUp>() != null);
-				Assert.Equal("arena_shortage", ((UILabel)Field(list.GetComponentInChildren<ShopNotEnoughPopUp>(), "heading_text_")).text);
+				Session.Wait(() => list.GetComponentInChildren<ShopNotEnoughPopUp>() != null);
+				Assert.Equal("arena_shortage", Session.Field<UILabel>(list.GetComponentInChildren<ShopNotEnoughPopUp>(), "heading_text_").text);
 				Assert.Equal(99, scene.user_param.get_item_count(kMedal));
 				Assert.Null(list.GetComponentInChildren<ShopEndWindow>());
 			}
@@ -107,7 +107,7 @@ namespace Game.Tests.ShopGacha
 				gems.count.Add(120);
 				list.BuyConnect(gems);
 
-				ShopGachaScene.Wait(() => list.GetComponentInChildren<PayCancelWindow>() != null);
+				Session.Wait(() => list.GetComponentInChildren<PayCancelWindow>() != null);
 				Assert.True(purchase.is_failed);
 				Assert.False(purchase.is_purchase);
 				Assert.Equal(0, scene.user_param.get_item_count(ShopGachaScene.kGem));

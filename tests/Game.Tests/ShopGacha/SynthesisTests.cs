@@ -20,9 +20,9 @@ namespace Game.Tests.ShopGacha
 				var master = new AllDictionary();
 				master.exchange.Add(new DicExchangeRecipe { recipe_id = 1, material_id = kStone, material_num = 5, result_id = kBigStone, result_num = 1 });
 				master.exchange.Add(new DicExchangeRecipe { recipe_id = 2, material_id = kKey, material_num = 3, result_id = kBigStone, result_num = 1 });
-				scene.game_system_.data_system.dictionary_data_system.SetDictionary(new WebClient.API.master.getDictionaryResponse { dictionary = master });
+				Session.Master(master);
 				scene.MasterItems(kStone, kBigStone, kKey);
-				scene.Texts("item", "item_name_" + kStone, "item_name_" + kBigStone, "item_name_" + kKey);
+				Session.Texts("item", "item_name_" + kStone, "item_name_" + kBigStone, "item_name_" + kKey);
 				scene.Hold(0, (kStone, 12), (kBigStone, 0), (kKey, 2));
 
 				var main = new GameObject("SynthesisMain").AddComponent<SynthesisMain>();
@@ -36,10 +36,10 @@ namespace Game.Tests.ShopGacha
 				var manager_object = new GameObject("SynthesisManager");
 				manager_object.SetActive(false);
 				var manager = manager_object.AddComponent<SynthesisManager>();
-				SetField(manager, "spawn_prefab_", Prefab<SynthesisPlate>("Plate", plate => SetField(plate, "spawn_common_icon_", Prefab<MenuCommonIcon>("Icon"))));
-				var effects = (SynthesisEffectManager)Field(manager, "effect_manager_");
-				SetField(effects, "manager_", manager);
-				SetField(effects, "spawn_effect", Prefab<SynthesisStartEffect>("Effect"));
+				Session.SetField(manager, "spawn_prefab_", Session.Prefab<SynthesisPlate>("Plate", plate => Session.SetField(plate, "spawn_common_icon_", Session.Prefab<MenuCommonIcon>("Icon"))));
+				var effects = Session.Field<SynthesisEffectManager>(manager, "effect_manager_");
+				Session.SetField(effects, "manager_", manager);
+				Session.SetField(effects, "spawn_effect", Session.Prefab<SynthesisStartEffect>("Effect"));
 				manager_object.AddComponent<UIPanel>();
 				manager_object.AddComponent<UIScrollView>();
 				var states = States(manager);
@@ -49,19 +49,19 @@ namespace Game.Tests.ShopGacha
 				// the recipe whose materials are short can't be run
 				var plates = manager.GetComponentsInChildren<SynthesisPlate>();
 				Assert.Equal(2, plates.Length);
-				SynthesisPlate stones = System.Array.Find(plates, plate => ((BoxCollider)Field(plate, "button_collider_")).enabled);
-				Assert.Single(plates, plate => !((BoxCollider)Field(plate, "button_collider_")).enabled);
+				SynthesisPlate stones = System.Array.Find(plates, plate => Session.Field<BoxCollider>(plate, "button_collider_").enabled);
+				Assert.Single(plates, plate => !Session.Field<BoxCollider>(plate, "button_collider_").enabled);
 				stones.PushButton();
 				Assert.Equal(7, scene.user_param.get_item_count(kStone));
 				Assert.Equal(1, scene.user_param.get_item_count(kBigStone));
-				Wait(() => states.Count == 2);
+				Session.Wait(() => states.Count == 2);
 				Assert.Equal(new[] { "PushButton", "PushScreen" }, states);
-				Assert.Equal("7", ((UILabel)Field(stones, "material_item_count_")).text);
+				Assert.Equal("7", Session.Field<UILabel>(stones, "material_item_count_").text);
 
 				// the scene's end, as the state machine runs it before the next scene
 				bool ended = false;
 				scene.game_system_.coroutine_manager.Run(main.state_manager_.main_state_controller.end_scene_coroutine_(), () => ended = true, null);
-				Wait(() => ended);
+				Session.Wait(() => ended);
 				Assert.False(main.error_end_);
 			}
 		}
