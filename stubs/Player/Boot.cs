@@ -12,7 +12,7 @@ namespace Player
 	/// Unity starts the game by loading the Boot scene: this makes its objects, as the scene and the game-system
 	/// prefab (not written here) would, and fills the engine's scene table with each scene's root component.
 	/// </summary>
-	public static class Boot
+	public static partial class Boot
 	{
 		/// <summary>
 		/// Scene name -> the class of its root component. Where a scene's root only holds references and a state
