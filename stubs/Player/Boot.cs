@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -263,17 +264,15 @@ namespace Player
 
 			Type popup_type = GameType("MenuCommonPopup");
 			Type mode_type = GameType("PopupMode");
+			var popup_prefabs = new List<Transform>();
 			object popup_system = system.GetType().GetProperty("popup_system").GetValue(system);
 			if (popup_type != null && mode_type != null && popup_system != null)
 			{
-				var prefabs = (List<Transform>)popup_system.GetType().GetField("prefab_list_", fields).GetValue(popup_system);
-				var prefab_root = new GameObject("PopupPrefabs");
-				prefab_root.SetActive(false);
-				prefab_root.transform.SetParent(system.transform, false);
+				popup_prefabs = (List<Transform>)popup_system.GetType().GetField("prefab_list_", fields).GetValue(popup_system);
 				foreach (object mode in Enum.GetValues(mode_type))
 				{
-					var prefab = new GameObject("Popup_" + mode);
-					prefab.transform.SetParent(prefab_root.transform, false);
+					// a prefab asset outside the scene, as the engine hands one back
+					var prefab = Resources.Load<GameObject>("Prefabs/Popup_" + mode);
 					prefab.AddComponent(popup_type);
 					foreach (var (button_name, message) in new[] { ("OkButton", "PushOkButton"), ("BackButton", "PushBackButton"), ("CloseButton", "PushCloseButton") })
 					{
@@ -283,7 +282,7 @@ namespace Player
 						sender.target = prefab;
 						sender.functionName = message;
 					}
-					prefabs.Add(prefab.transform);
+					popup_prefabs.Add(prefab.transform);
 				}
 			}
 
@@ -305,7 +304,7 @@ namespace Player
 
 			Type animation_type = GameType("BaseAnimation");
 			if (animation_type != null)
-				foreach (MonoBehaviour animation in system.GetComponentsInChildren<MonoBehaviour>(true))
+				foreach (MonoBehaviour animation in system.GetComponentsInChildren<MonoBehaviour>(true).Concat(popup_prefabs.SelectMany(p => p.GetComponentsInChildren<MonoBehaviour>(true))))
 				{
 					if (!animation_type.IsInstanceOfType(animation)) continue;
 					animation_type.GetField("auto_play_", fields).SetValue(animation, false);

@@ -92,6 +92,7 @@ namespace UnityEngine
 		internal static void AddRoot(GameObject go) { roots_.Add(go.transform); }
 		internal static void RemoveRoot(GameObject go) { roots_.Remove(go.transform); }
 		internal static List<Transform> Roots() { return roots_; }
+		internal static List<MonoBehaviour> Behaviours() { return behaviours_; }
 
 		/// Every live GameObject, parents before children.
 		internal static IEnumerable<GameObject> AllObjects()

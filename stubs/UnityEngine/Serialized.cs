@@ -172,17 +172,31 @@ namespace UnityEngine
 
 		/// Sets what a scene would have set in c's empty serialized fields (FillValues); a Component or GameObject field
 		/// gets a new child object named after the field, carrying that component, filled the same way (a type already
-		/// on the chain above is left empty). The new children are handed back inactive, so that they wake after c.
+		/// on the chain above is left empty). A field of exactly a game class of which the scene already holds one object
+		/// gets that object, as the scene points it there; a class with several fields of that type, and a prefab
+		/// outside the scene, hold objects of their own. The new children are handed back inactive, so that they wake
+		/// after c.
 		internal static List<GameObject> Fill(Component c, List<Type> chain)
 		{
 			var made = new List<GameObject>();
 			chain.Add(c.GetType());
-			foreach (var f in SceneFields(c.GetType()))
+			var fields = SceneFields(c.GetType());
+			bool in_scene = !Root(c.transform).game_object_.is_asset_;
+			foreach (var f in fields)
 			{
 				var ft = f.FieldType;
 				if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
 				{
 					if (f.GetValue(c) is Object o && !o.destroyed_) continue;
+					if (in_scene && IsGame(ft) && fields.FindAll(g => g.FieldType == ft).Count == 1)
+					{
+						var one = OnlyInScene(ft, c);
+						if (one != null)
+						{
+							f.SetValue(c, one);
+							continue;
+						}
+					}
 					if (ft.IsAbstract || chain.Contains(ft)) continue;
 					var child = new GameObject(f.Name);
 					child.active_self_ = false;
@@ -196,6 +210,28 @@ namespace UnityEngine
 			FillValues(c);
 			chain.RemoveAt(chain.Count - 1);
 			return made;
+		}
+
+		static Transform Root(Transform t)
+		{
+			while (t.parent_ != null) t = t.parent_;
+			return t;
+		}
+
+		/// The one object of exactly type t in the scene being made (not kept from an earlier scene), other than c; null
+		/// when it holds none or several.
+		static Component OnlyInScene(Type t, Component c)
+		{
+			Component one = null;
+			foreach (var mb in EngineLoop.Behaviours())
+			{
+				if (mb.GetType() != t || mb == c || mb.destroyed_) continue;
+				var root = Root(mb.transform).game_object_;
+				if (root.keep_on_load_ || root.is_asset_) continue;
+				if (one != null) return null;
+				one = mb;
+			}
+			return one;
 		}
 
 		/// A list or array of an empty serialized field is made empty, a string blank, a serializable class made.
