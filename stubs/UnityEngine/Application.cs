@@ -27,8 +27,12 @@ namespace UnityEngine
 			return path;
 		}
 
-		public static string persistentDataPath { get { return Dir(Path.Combine(Root, "persistent")); } }
-		public static string temporaryCachePath { get { return Dir(Path.Combine(Root, "cache")); } }
+		/// The app's own folder, as a device has it on its storage (Android/data/ and the app's name): its files and cache
+		/// folders lie there, and the game keeps its auth file in the storage's Android/data/ folder above it.
+		static string AppDir { get { return Path.Combine(Root, "Android", "data", "app"); } }
+
+		public static string persistentDataPath { get { return Dir(Path.Combine(AppDir, "files")); } }
+		public static string temporaryCachePath { get { return Dir(Path.Combine(AppDir, "cache")); } }
 		public static string dataPath { get { return Dir(Path.Combine(Root, "data")); } }
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
