@@ -23,6 +23,8 @@ namespace Game.Tests.Core
 		public void TheStartGoesThroughInitToTheTitleWhichTakesATouch()
 		{
 			EngineLoop.Reset();
+			// a new player's device: no auth id kept by the tests before
+			foreach (string file in System.IO.Directory.GetFiles(Seven.GetAuthIdFilePath(), "*.auth")) System.IO.File.Delete(file);
 			using (Server.GameServer server = Server.Program.Start())
 			{
 				WebClient.WebConfig.SERVER_PATH = server.base_url;

@@ -11,6 +11,8 @@ namespace Game.Tests.HomeTitle
 		{
 			using (new HomeTitleSession())
 			{
+				// a new player's device: no auth id kept by the tests before
+				foreach (string file in System.IO.Directory.GetFiles(Seven.GetAuthIdFilePath(), "*.auth")) System.IO.File.Delete(file);
 				var title = new GameObject("Title").AddComponent<TitleStateCtrl>();
 				TitleScene(title);
 				Assert.True(RunUntil(() => title.currentState_.EndsWith("TitlePlayState")));
