@@ -11,7 +11,7 @@ using System.Collections.Generic;
 public class LoadingMemberCtrl : MonoBehaviour
 {
     /// <summary>
-    /// One character record, filled from 17 consecutive comma-separated fields of the loading data
+    /// One character record, filled from 18 consecutive comma-separated fields of the loading data
     /// text.
     /// </summary>
     [System.Serializable]
@@ -126,7 +126,7 @@ public class LoadingMemberCtrl : MonoBehaviour
     //	データ取得
     private void SetData( string in_text )
     {
-        // Records are read as fixed 17-field groups, so the text is a flat list with no line
+        // Records are read as fixed 18-field groups, so the text is a flat list with no line
         // structure. The loop stops at Length-1, so one trailing comma or empty field after the
         // last record is tolerated; any other short or extra field count throws IndexOutOfRange
         // partway through.

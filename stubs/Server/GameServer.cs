@@ -1,5 +1,6 @@
 // Stand-in for the game's server (not rebuilt): takes every path the client posts to, in the client's wire format, and keeps
-// users, sessions and what each user set in memory. It holds no game data: other calls answer a success (result 1) alone.
+// users, sessions and what each user set in memory; other calls answer a success (result 1) alone. It is the resource server
+// too: a GET answers the file of that path in the repository's resources folder, any other path an empty file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +17,8 @@ namespace Server
 	/// A request is POST base_url + path with one form field, seven_request_parameter: the text "k1=v1&amp;k2=v2&amp;" in
 	/// Base64, that Base64 text AES-CBC encrypted (iv DUMMY_MODE) and in Base64 again. The answer is the JSON
 	/// {"response": {...}, "error": null | {code, message, command}} AES-CBC encrypted and in Base64. Keys: see FixedKey;
-	/// every other call is answered under the key that the user's session got at user/login.
+	/// every other call is answered under the key that the user's session got at user/login. A GET is a resource: see
+	/// Resource.
 	/// </summary>
 	public sealed class GameServer : IDisposable
 	{
@@ -24,6 +26,8 @@ namespace Server
 		const string DUMMY_MODE = "dummy_mode_iv_16";						//!< the iv of everything
 		const string GAME_VERSION_KEY = "game_version_key_for_check_32byt";	//!< key of system/get_game_version
 		const string FIELD = "seven_request_parameter";					//!< the request's one form field
+		const string MASTER_PATH = "data/master/";						//!< the master dictionary files, served in their file format
+		const string MASTER_HEAD = "master:";							//!< the seven characters that the client skips in such a file
 		const string KEY_CHARS = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
 		const int COMMAND_OTHER = 0;		//!< the caller's failure handler shows the message
 		const int COMMAND_RESTART = 1;		//!< the client goes back to the title
@@ -45,6 +49,7 @@ namespace Server
 		readonly HttpListener listener_ = new HttpListener();
 		readonly List<User> users_ = new List<User>();
 		readonly Dictionary<string, string> session_keys_ = new Dictionary<string, string>();	//!< every session given out, with its key
+		readonly string resources_ = Path.Combine(AppContext.BaseDirectory, "resources");		//!< the resources folder, copied beside the server by its project
 
 		public string base_url { get; }
 
@@ -78,6 +83,11 @@ namespace Server
 				string path = ctx.Request.Url.AbsolutePath.TrimStart('/');
 				try
 				{
+					if (ctx.Request.HttpMethod == "GET")
+					{
+						Resource(ctx, path);
+						continue;
+					}
 					string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
 					Answer(ctx, path, Pairs(body, true).GetValueOrDefault(FIELD, string.Empty));
 				}
@@ -155,6 +165,21 @@ namespace Server
 		}
 
 		/// <summary>
+		/// The resource server's answer: the file of that path in the resources folder, a master dictionary file (its plain
+		/// JSON in the folder) in the format that the client reads (MASTER_HEAD, then the JSON encrypted under DUMMY_TYPE, in
+		/// hex), and for any other path an empty file (blank art and sound).
+		/// </summary>
+		void Resource(HttpListenerContext ctx, string path)
+		{
+			string file = Path.Combine(resources_, path);
+			byte[] data = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
+			if (data.Length > 0 && path.StartsWith(MASTER_PATH))
+				data = Encoding.UTF8.GetBytes(MASTER_HEAD + Convert.ToHexString(Convert.FromBase64String(Crypt(DUMMY_TYPE, data, true))));
+			Console.WriteLine(path + (File.Exists(file) ? string.Empty : " -> empty"));
+			ctx.Response.Close(data, false);
+		}
+
+		/// <summary>
 		/// The call itself: users and sessions, then the plain rule that a set_X/update_X call stores its fields as the
 		/// user's X and a get_X call answers the user's X.
 		/// </summary>
@@ -165,7 +190,7 @@ namespace Server
 			{
 			case "system/get_game_version":
 				response["game_url"] = base_url;
-				response["resource_url"] = base_url;	// it hosts the resources too: each one is absent
+				response["resource_url"] = base_url;	// it hosts the resources too
 				break;
 			case "user/create_user":
 				user = new User { auth_id = Guid.NewGuid().ToString("N"), uuid = fields.GetValueOrDefault("uuid"), name = fields.GetValueOrDefault("name"), friend_id = (users_.Count + 1).ToString("D8") };

@@ -38,7 +38,7 @@ namespace Game.Tests.MasterData
 		}
 
 		[Fact]
-		public void TheTextLoadEndsWhenTheLanguageBundleHoldsNoTexts()
+		public void TheTextLoadTakesTheTextsOfTheServedLanguageBundle()
 		{
 			using (var server = Server.Program.Start())
 			{
@@ -48,7 +48,7 @@ namespace Game.Tests.MasterData
 
 				game_system.text_manager.load();
 				Assert.True(EngineLoop.RunUntil(() => game_system.text_manager.is_load, 600));
-				Assert.Null(game_system.text_manager.GetTextData("stage"));
+				Assert.Equal("stage", game_system.text_manager.GetTextData("common", "stage").text);
 			}
 		}
 
