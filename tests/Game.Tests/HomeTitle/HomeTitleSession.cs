@@ -22,7 +22,7 @@ namespace Game.Tests.HomeTitle
 			WebConfig.SERVER_PATH = server.base_url;
 			Player.Boot.MakeGameSystem();
 			EngineLoop.RunFrame();
-			// as the game version's answer gives it: the server stand-in hosts the (empty) resources too
+			// as the game version's answer gives it: the server stand-in hosts the resources too
 			game.data_system.resource_url = server.base_url;
 		}
 
