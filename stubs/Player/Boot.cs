@@ -125,6 +125,7 @@ namespace Player
 			Component system = prefab.AddComponent(game_system);
 			ShareSystems(system);
 			SetPrefabContents(system);
+			SetLuaFiles(system);
 			JoinUpwardReferences(prefab);
 			prefab.SetActive(true);
 			return system;
