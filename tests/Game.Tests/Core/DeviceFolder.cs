@@ -21,5 +21,11 @@ namespace Game.Tests.Core
 				catch (IOException) { }
 			};
 		}
+
+		/// A new player's device: no auth id kept by the tests before.
+		internal static void ForgetAuthId()
+		{
+			foreach (string file in Directory.GetFiles(Seven.GetAuthIdFilePath(), "*.auth")) File.Delete(file);
+		}
 	}
 }

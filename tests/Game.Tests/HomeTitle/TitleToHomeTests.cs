@@ -13,6 +13,7 @@ namespace Game.Tests.HomeTitle
 		public void AfterTheLoginTheTitleLoadsTheResourcesBehindTheLoadingScreenAndLoadsTheHome()
 		{
 			EngineLoop.Reset();
+			Core.DeviceFolder.ForgetAuthId();
 			using (Server.GameServer server = Server.Program.Start())
 			{
 				WebClient.WebConfig.SERVER_PATH = server.base_url;
