@@ -16,50 +16,93 @@ namespace Player
 	public static partial class Boot
 	{
 		/// <summary>
-		/// Scene name -> the class of its root component. Where a scene's root only holds references and a state
-		/// controller drives the scene, the controller is the root (the scene's other objects hang under it).
+		/// Scene name -> the class of its root component, and the root object's name where the code finds it by another
+		/// name than the class's. Where a scene's root only holds references and a state controller drives the scene,
+		/// the controller is the root (the scene's other objects hang under it); a further row of the same scene is
+		/// a further root object of it, one that the first doesn't refer to. Quest, Battle and Adventure are each a
+		/// SceneState, which makes the part that the quest's scene list names from its prefabs (prefab_table_).
 		/// </summary>
 		static readonly string[,] scene_table_ =
 		{
-			{ "Boot",					"BootMain" },
-			{ "Init",					"Boot.BootStateCtrl" },
-			{ "Title",					"TitleStateCtrl" },
-			{ "Opening",				"OpeningStateCtrl" },
-			{ "Loading",				"LoadingStateCtrl" },
-			{ "ClearCache",				"ClearCacheStateCtrl" },
-			{ "Home",					"HomeMain" },
-			{ "LoginBonus",				"LoginBonusMain" },
-			{ "Quest",					"QuestStateCtrl" },
-			{ "Battle",					"BattleMain" },
-			{ "Adventure",				"AdventureMain" },
-			{ "QuestResult",			"QuestResultStateCtrl" },
-			{ "SpeedrunResult",			"SpeedrunResultStateCtrl" },
-			{ "ArenaResult",			"ArenaResultStateCtrl" },
-			{ "BossArenaResult",		"BossArenaResultStateCtrl" },
-			{ "ArenaLoad",				"ArenaLoadStateCtrl" },
-			{ "Empty",					"UnityEngine.Transform, UnityEngine" },
-			{ "Menu_Album",				"AlbumMain" },
-			{ "Menu_Arena",				"ArenaMain" },
-			{ "Menu_Challenge",			"ChallengeMain" },
-			{ "Menu_Episode",			"EpisodeMain" },
-			{ "Menu_Follow",			"Follow.FollowMain" },
-			{ "Menu_Gacha",				"MenuGachaMain" },
-			{ "Menu_Lose",				"LoseMain" },
-			{ "Menu_Mailbox",			"MailboxMain" },
-			{ "Menu_Member",			"MemberMain" },
-			{ "Menu_Memoria",			"MenuMemoria.MemoriaMain" },
-			{ "Menu_Mission",			"MissionMain" },
-			{ "Menu_Option",			"OptionMain" },
-			{ "Menu_Party",				"PartyMain" },
-			{ "Menu_Piece",				"PieceMain" },
-			{ "Menu_Present",			"PresentMain" },
-			{ "Menu_Profile",			"ProfileMain" },
-			{ "Menu_Raid",				"RaidStateCtrl" },
-			{ "Menu_Shop",				"ShopMain" },
-			{ "Menu_Speedrun_Strategy",	"StrategyMain" },
-			{ "Menu_Speedrun_Top",		"SpeedrunMain" },
-			{ "Menu_Synthesis",			"SynthesisMain" },
-			{ "Menu_ViewCharacter",		"CharacterViewMain" },
+			{ "Boot",					"BootMain",								"" },
+			{ "Init",					"Boot.BootStateCtrl",					"" },
+			{ "Title",					"TitleStateCtrl",						"" },
+			{ "Opening",				"OpeningStateCtrl",						"" },
+			{ "Loading",				"LoadingStateCtrl",						"" },
+			{ "ClearCache",				"ClearCacheStateCtrl",					"" },
+			{ "Home",					"HomeMain",								"" },
+			{ "LoginBonus",				"LoginBonusMain",						"" },
+			{ "Quest",					"SceneState",							"" },
+			{ "Battle",					"SceneState",							"" },
+			{ "Adventure",				"SceneState",							"" },
+			{ "QuestResult",			"QuestResultStateCtrl",					"" },
+			{ "SpeedrunResult",			"SpeedrunResultStateCtrl",				"" },
+			{ "ArenaResult",			"ArenaResultStateCtrl",					"" },
+			{ "BossArenaResult",		"BossArenaResultStateCtrl",				"" },
+			{ "ArenaLoad",				"ArenaLoadStateCtrl",					"" },
+			{ "Empty",					"UnityEngine.Transform, UnityEngine",	"Empty" },
+			{ "Menu_Album",				"AlbumMain",							"" },
+			{ "Menu_Arena",				"ArenaMain",							"" },
+			{ "Menu_Challenge",			"ChallengeMain",						"MenuChallengeMain" },
+			{ "Menu_Episode",			"EpisodeMain",							"" },
+			{ "Menu_Follow",			"Follow.FollowMain",					"" },
+			{ "Menu_Follow",			"Follow.FollowStateCtrl",				"" },
+			{ "Menu_Gacha",				"MenuGachaMain",						"" },
+			{ "Menu_Lose",				"LoseMain",								"" },
+			{ "Menu_Mailbox",			"MailboxMain",							"" },
+			{ "Menu_Member",			"MemberMain",							"" },
+			{ "Menu_Memoria",			"MenuMemoria.MemoriaMain",				"" },
+			{ "Menu_Mission",			"MissionMain",							"" },
+			{ "Menu_Option",			"OptionMain",							"" },
+			{ "Menu_Party",				"PartyMain",							"" },
+			{ "Menu_Piece",				"PieceMain",							"" },
+			{ "Menu_Present",			"PresentMain",							"" },
+			{ "Menu_Profile",			"ProfileMain",							"" },
+			{ "Menu_Raid",				"RaidStateCtrl",						"" },
+			{ "Menu_Shop",				"ShopMain",								"" },
+			{ "Menu_Speedrun_Strategy",	"StrategyMain",							"" },
+			{ "Menu_Speedrun_Top",		"SpeedrunMain",							"" },
+			{ "Menu_Speedrun_Top",		"SpeedrunTopStateCtrl",					"" },
+			{ "Menu_Synthesis",			"SynthesisMain",						"" },
+			{ "Menu_ViewCharacter",		"CharacterViewMain",					"" },
+		};
+
+		/// <summary>
+		/// The prefabs that a scene's object holds in a field, where the screen's own start takes a component from the
+		/// prefab: the object's class, its field, and the classes of the components on the prefab's root object (one
+		/// of another assembly than the game's after a comma).
+		/// </summary>
+		static readonly string[,] prefab_table_ =
+		{
+			{ "SceneState",						"prefab_quest_main_",		"QuestMain QuestStateCtrl" },
+			{ "SceneState",						"prefab_battle_main_",		"BattleMain" },
+			{ "SceneState",						"prefab_adventure_main_",	"AdventureMain AdventureStateCtrl" },
+			{ "ShopInitializer",				"full_shop_window_",		"ShopWindowManager" },
+			{ "ShopInitializer",				"shop_window_",				"ShopSaleList" },
+			{ "ShopStateCtrl",					"shop_fade_",				"UIPanel,NGUI" },
+			{ "MenuMemoria.MemoriaMain",		"fade_prefab_",				"MenuFade" },
+			{ "MenuMemoria.MemoriaMain",		"menu_name_prefab_",		"MenuNameBoard" },
+			{ "MenuMemoria.MemoriaMain",		"menu_home_prefab_",		"MenuHomeButton" },
+			{ "MenuMemoria.MemoriaMain",		"figure_prefab_",			"FigureCtrl" },
+			{ "MenuMemoria.MemoriaMain",		"tab_prefab_",				"MenuMemoria.MemoriaTabManager" },
+			{ "MenuMemoria.MemoriaMain",		"check_popup_prefab_",		"MenuMemoria.MemoriaCheckWindow" },
+			{ "MenuMemoria.MemoriaMain",		"dismantle_popup_prefab_",	"MenuMemoria.MemoriaDismantleWindow" },
+			{ "Follow.FollowMain",				"follow_main_window_prefab_",	"Common.UI.TabManagerForSpawn FollowStatus" },
+			{ "Follow.FollowMain",				"follow_settings_prefab_",	"Follow.FollowSettings" },
+			{ "Follow.FollowMain",				"found_window_prefab_",		"FoundWindow" },
+			{ "Follow.FollowMain",				"detail_window_prefab_",	"PlayerDetailWindow" },
+			{ "SpeedrunTopStateCtrl",			"speedrun_top_window_",		"SpeedrunTopWindow" },
+			{ "SpeedrunTopWindow",				"help_button_refab_",		"GuidanceLauncher" },
+		};
+
+		/// <summary>
+		/// The prefabs under Resources that a screen's own start loads by path and takes a component from: the path,
+		/// and the classes of the components on the prefab's root object.
+		/// </summary>
+		static readonly string[,] resource_prefab_table_ =
+		{
+			{ "Prefabs/Menu/Common/API/MenuGetPartyAPI",	"MenuGetPartyAPI" },
+			{ "Prefabs/Menu/Party/MenuPartySelectWindow",	"MenuPartySelectWindowController" },
 		};
 
 		/// <summary>
@@ -75,6 +118,18 @@ namespace Player
 		/// </summary>
 		public static void Start()
 		{
+			SceneManager.sceneLoaded += MakeGameSystem;
+			MakeScenes();
+			SceneManager.LoadScene("Boot");
+			EngineLoop.RunFrame();
+		}
+
+		/// <summary>
+		/// Fills the engine's scene table, and joins each scene's objects as the scene does once it is loaded (for a
+		/// test that starts from the game system alone, too).
+		/// </summary>
+		public static void MakeScenes()
+		{
 			for (int i = 0; i < scene_table_.GetLength(0); ++i)
 			{
 				Type root = GameType(scene_table_[i, 1]);
@@ -83,21 +138,134 @@ namespace Player
 					Debug.LogWarning("[Player] scene " + scene_table_[i, 0] + ": root " + scene_table_[i, 1] + " is not in the game");
 					continue;
 				}
+				if (SceneManager.sceneRoots.ContainsKey(scene_table_[i, 0])) continue;
 				SceneManager.sceneRoots[scene_table_[i, 0]] = root;
+				SceneManager.sceneRootNames[scene_table_[i, 0]] = RootName(i);
 			}
 
-			SceneManager.sceneLoaded += MakeGameSystem;
-			SceneManager.sceneLoaded += (scene, mode) =>
+			SceneManager.sceneMade += (scene, root) =>
 			{
-				foreach (GameObject root in scene.GetRootGameObjects())
-				{
-					JoinUpwardReferences(root);
-					SetButtonMessages(root);
-					SetPopupContents(root);
-				}
+				List<GameObject> roots = MakeFurtherRoots(scene.name);
+				roots.Insert(0, root);
+				foreach (GameObject made in roots) Join(made);
+				foreach (GameObject made in roots) made.SetActive(true);
 			};
-			SceneManager.LoadScene("Boot");
-			EngineLoop.RunFrame();
+		}
+
+		static string RootName(int row)
+		{
+			return scene_table_[row, 2] != "" ? scene_table_[row, 2] : GameType(scene_table_[row, 1]).Name;
+		}
+
+		/// <summary>
+		/// The scene's root objects after the first (which the engine's load makes from the scene table), inactive.
+		/// </summary>
+		static List<GameObject> MakeFurtherRoots(string scene)
+		{
+			var roots = new List<GameObject>();
+			bool first = true;
+			for (int i = 0; i < scene_table_.GetLength(0); ++i)
+			{
+				Type root = GameType(scene_table_[i, 1]);
+				if (scene_table_[i, 0] != scene || root == null) continue;
+				if (!first)
+				{
+					var further = new GameObject(RootName(i));
+					further.SetActive(false);
+					further.AddComponent(root);
+					roots.Add(further);
+				}
+				first = false;
+			}
+			return roots;
+		}
+
+		/// <summary>
+		/// What a scene (or a prefab) joins beyond its objects' blank placeholders.
+		/// </summary>
+		static void Join(GameObject root)
+		{
+			SetPrefabFields(root);
+			SetAnchors(root);
+			SetScrollContents(root);
+			JoinUpwardReferences(root);
+			SetButtonMessages(root);
+			SetPopupContents(root);
+		}
+
+		/// <summary>
+		/// Points each field of prefab_table_ under root at its prefab: an object outside the scene carrying the
+		/// table's components, made once and joined as a scene is (in place of the field's blank placeholder).
+		/// </summary>
+		static void SetPrefabFields(GameObject root)
+		{
+			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+				for (int i = 0; i < prefab_table_.GetLength(0); ++i)
+				{
+					Type holder = GameType(prefab_table_[i, 0]);
+					if (behaviour == null || !holder.IsInstanceOfType(behaviour)) continue;
+					FieldInfo field = holder.GetField(prefab_table_[i, 1], fields);
+					GameObject prefab = Prefab("Prefabs/" + prefab_table_[i, 0] + "/" + field.Name, prefab_table_[i, 2]);
+					var placeholder = field.GetValue(behaviour) as UnityEngine.Object;
+					field.SetValue(behaviour, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
+					GameObject placeholder_object = placeholder is Component c ? c.gameObject : placeholder as GameObject;
+					if (placeholder_object != null && placeholder_object.name == field.Name) UnityEngine.Object.DestroyImmediate(placeholder_object);
+				}
+		}
+
+		/// <summary>
+		/// The prefab of that path carrying the components of those classes on its root object (made once, and joined
+		/// as a scene is): an object outside the scene, as the engine hands one back.
+		/// </summary>
+		static GameObject Prefab(string path, string classes)
+		{
+			var prefab = Resources.Load<GameObject>(path);
+			string[] names = classes.Split(' ');
+			if (prefab.GetComponent(GameType(names[0])) != null) return prefab;
+			foreach (string name in names) prefab.AddComponent(GameType(name));
+			Join(prefab);
+			return prefab;
+		}
+
+		/// <summary>
+		/// An anchor holder (a menu's prefab manager, the battle's UI) holds an object for each place of Anchor, in
+		/// its order, where the scene sets them.
+		/// </summary>
+		static void SetAnchors(GameObject root)
+		{
+			foreach (MonoBehaviour holder in root.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				FieldInfo field = holder is IAnchorHolder ? holder.GetType().GetField("anchors_", BindingFlags.Instance | BindingFlags.NonPublic) : null;
+				if (field == null || ((Transform[])field.GetValue(holder)).Length != 0) continue;
+				string[] places = Enum.GetNames(typeof(Anchor));
+				var anchors = new Transform[places.Length];
+				for (int i = 0; i < places.Length; ++i)
+				{
+					anchors[i] = new GameObject(places[i]).transform;
+					anchors[i].SetParent(holder.transform, false);
+				}
+				field.SetValue(holder, anchors);
+			}
+		}
+
+		/// <summary>
+		/// A scroll view's content sits under it, where its panel clips it: the lists (objects carrying a UIWrapContent)
+		/// that an object holds beside a scroll view are the scroll view's children.
+		/// </summary>
+		static void SetScrollContents(GameObject root)
+		{
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				var held = new List<object>();
+				for (Type t = behaviour.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						held.Add(field.GetValue(behaviour));
+				var view = held.Find(value => value is UIScrollView) as UIScrollView;
+				if (view == null) continue;
+				foreach (Component list in held.OfType<Component>())
+					if (list.GetComponent<UIWrapContent>() != null && list.transform.parent == behaviour.transform) list.transform.SetParent(view.transform, false);
+			}
 		}
 
 		static void MakeGameSystem(Scene scene, LoadSceneMode mode)
@@ -125,18 +293,19 @@ namespace Player
 			Component system = prefab.AddComponent(game_system);
 			ShareSystems(system);
 			SetPrefabContents(system);
-			JoinUpwardReferences(prefab);
+			Join(prefab);
 			prefab.SetActive(true);
 			return system;
 		}
 
 		/// <summary>
-		/// The prefabs under Resources whose parts the game's code takes, beyond a blank placeholder: the fade that a
-		/// popup puts behind itself (WindowLikeUIBase) holds its panel, the collider that takes the touches behind the
-		/// popup, and its dark sprite.
+		/// The prefabs under Resources whose parts the game's code takes, beyond a blank placeholder: those of
+		/// resource_prefab_table_, and the fade that a popup puts behind itself (WindowLikeUIBase), which holds its
+		/// panel, the collider that takes the touches behind the popup, and its dark sprite.
 		/// </summary>
 		static void MakeResourcePrefabs()
 		{
+			for (int i = 0; i < resource_prefab_table_.GetLength(0); ++i) Prefab(resource_prefab_table_[i, 0], resource_prefab_table_[i, 1]);
 			var popup_fade = Resources.Load<GameObject>("Prefabs/PopupFade");
 			if (popup_fade.GetComponent<UIPanel>() != null) return;
 			popup_fade.AddComponent<UIPanel>();
@@ -253,14 +422,18 @@ namespace Player
 		}
 
 		/// <summary>
-		/// What the game-system prefab holds beyond its blank placeholders: a popup prefab for each popup mode (in
-		/// the order of PopupMode, as PopupSystem picks them) with its OK, back and close buttons, the sound control's
-		/// audio sources (one for music, a few for sounds and voices), its transition animations (fades and the like)
-		/// set to wait until played and to stop at their end, and the back-key handler on the button manager.
+		/// What the game-system prefab holds beyond its blank placeholders: the menus' pool (which no menu makes), a
+		/// popup prefab for each popup mode (in the order of PopupMode, as PopupSystem picks them) with its OK, back and
+		/// close buttons, the sound control's audio sources (one for music, a few for sounds and voices), its
+		/// transition animations (fades and the like) set to wait until played and to stop at their end, and the
+		/// back-key handler on the button manager.
 		/// </summary>
 		static void SetPrefabContents(Component system)
 		{
 			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+			object pool_system = system.GetType().GetProperty("pool_system").GetValue(system);
+			pool_system.GetType().GetMethod("CreateTag").Invoke(pool_system, new object[] { "Menu" });
 
 			Type popup_type = GameType("MenuCommonPopup");
 			Type mode_type = GameType("PopupMode");

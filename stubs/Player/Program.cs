@@ -9,6 +9,7 @@ namespace Player
 	/// Starts the game (Boot) and reads the player's input a line at a time:
 	///   press NAME   a touch on the active object of that name (as the engine hands a touch to NGUI)
 	///   frames N     runs N frames
+	///   scene NAME   loads that scene through the game's own scene control, as a move from the Home does
 	///   quit         ends
 	/// At the end of the input the game quits. The log goes to the console, with each scene load.
 	/// </summary>
@@ -46,11 +47,20 @@ namespace Player
 					UICamera.Click(target);
 					EngineLoop.RunFrame();
 					break;
+				case "scene":
+					if (words.Length < 2)
+					{
+						Console.WriteLine("[Player] scene takes a name: scene NAME");
+						break;
+					}
+					Console.WriteLine("[Player] scene " + words[1]);
+					GameSystem.instance.scene_ctrl.setScene(words[1]);
+					break;
 				case "quit":
 					Application.Quit();
 					break;
 				default:
-					Console.WriteLine("[Player] unknown input: " + line.Trim() + " (press NAME, frames N, quit)");
+					Console.WriteLine("[Player] unknown input: " + line.Trim() + " (press NAME, frames N, scene NAME, quit)");
 					break;
 				}
 			}

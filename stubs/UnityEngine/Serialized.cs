@@ -172,23 +172,22 @@ namespace UnityEngine
 
 		/// Sets what a scene would have set in c's empty serialized fields (FillValues); a Component or GameObject field
 		/// gets a new child object named after the field, carrying that component, filled the same way (a type already
-		/// on the chain above is left empty). A field of exactly a game class of which the scene already holds one object
-		/// gets that object, as the scene points it there; a class with several fields of that type, and a prefab
-		/// outside the scene, hold objects of their own. The new children are handed back inactive, so that they wake
-		/// after c.
+		/// on the chain above is left empty). A field of exactly a game class of which the scene (for a prefab outside
+		/// the scene: the prefab) already holds one object gets that object, as the scene points it there; a class with
+		/// several fields of that type holds objects of its own. The new children are handed back inactive, so that
+		/// they wake after c.
 		internal static List<GameObject> Fill(Component c, List<Type> chain)
 		{
 			var made = new List<GameObject>();
 			chain.Add(c.GetType());
 			var fields = SceneFields(c.GetType());
-			bool in_scene = !Root(c.transform).game_object_.is_asset_;
 			foreach (var f in fields)
 			{
 				var ft = f.FieldType;
 				if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
 				{
 					if (f.GetValue(c) is Object o && !o.destroyed_) continue;
-					if (in_scene && IsGame(ft) && fields.FindAll(g => g.FieldType == ft).Count == 1)
+					if (IsGame(ft) && fields.FindAll(g => g.FieldType == ft).Count == 1)
 					{
 						var one = OnlyInScene(ft, c);
 						if (one != null)
@@ -218,16 +217,17 @@ namespace UnityEngine
 			return t;
 		}
 
-		/// The one object of exactly type t in the scene being made (not kept from an earlier scene), other than c; null
-		/// when it holds none or several.
+		/// The one object of exactly type t, other than c, in the scene being made (not kept from an earlier scene, not
+		/// in a prefab) or, when c is in a prefab outside the scene, in that prefab; null when it holds none or several.
 		static Component OnlyInScene(Type t, Component c)
 		{
 			Component one = null;
+			var own = Root(c.transform).game_object_;
 			foreach (var mb in EngineLoop.Behaviours())
 			{
 				if (mb.GetType() != t || mb == c || mb.destroyed_) continue;
 				var root = Root(mb.transform).game_object_;
-				if (root.keep_on_load_ || root.is_asset_) continue;
+				if (own.is_asset_ ? root != own : root.keep_on_load_ || root.is_asset_) continue;
 				if (one != null) return null;
 				one = mb;
 			}

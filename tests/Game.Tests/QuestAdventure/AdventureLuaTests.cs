@@ -101,15 +101,11 @@ namespace Game.Tests.QuestAdventure
 			EngineLoop.RunFrame();
 		}
 
-		// The Adventure screen's prefab: AdventureMain driven by AdventureStateCtrl, with the message window's parts.
-		static GameObject AdventurePrefab()
+		// The Adventure screen's prefab (AdventureMain driven by AdventureStateCtrl) as the Adventure scene's SceneState
+		// holds it, with the message window's parts.
+		static void AdventurePrefab(GameObject prefab)
 		{
-			GameObject prefab = Resources.Load<GameObject>("Test/AdventureMain");
-			AdventureMain main = prefab.AddComponent<AdventureMain>();
-			AdventureStateCtrl state = prefab.AddComponent<AdventureStateCtrl>();
-			Object.DestroyImmediate(Session.Field<AdventureMain>(state, "adventure_main_").gameObject);
-			Session.SetField(state, "adventure_main_", main);
-
+			AdventureMain main = prefab.GetComponent<AdventureMain>();
 			MessageCtrl message = Session.Field<MessageCtrl>(main, "prefab_message_ctrl_");
 			GameObject scene_message = new GameObject("MessageData");
 			scene_message.transform.SetParent(message.transform, false);
@@ -137,7 +133,6 @@ namespace Game.Tests.QuestAdventure
 					Session.Field<List<UISprite>>(figure, parts).Add(part.AddComponent<UISprite>());
 				}
 			Animations(prefab);
-			return prefab;
 		}
 
 		static UILabel Label(Component owner, string field)
@@ -177,60 +172,47 @@ namespace Game.Tests.QuestAdventure
 			Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
 
 			// the Adventure scene: its SceneState makes the screen's prefab, the next part of the scene list
-			GameObject prefab = AdventurePrefab();
-			System.Type scene_root;
-			bool had_root = SceneManager.sceneRoots.TryGetValue("Adventure", out scene_root);
-			SceneManager.sceneRoots["Adventure"] = typeof(SceneState);
-			System.Action<Scene, LoadSceneMode> made = (scene, mode) =>
+			SceneManager.sceneLoaded += (scene, mode) =>
 			{
-				if (scene.name == "Adventure") Session.SetField(Object.FindObjectOfType<SceneState>(), "prefab_adventure_main_", prefab);
+				if (scene.name == "Adventure") AdventurePrefab(Session.Field<GameObject>(Object.FindObjectOfType<SceneState>(), "prefab_adventure_main_"));
 			};
-			SceneManager.sceneLoaded += made;
-			try
+
+			// as a story of the home, an episode or a quest's floor starts it: the story, then the scene after it
+			AdventureDataSystem adventure = game_system.data_system.adventure_data_system;
+			adventure.adventure_path = "data/story/";
+			adventure.adventure_file = "story_test.event";
+			QuestDataSystem quest = game_system.data_system.quest_data_system;
+			quest.scene_count = 0;
+			quest.scene_list.Clear();
+			quest.scene_list.Add("Adventure");
+			quest.scene_list.Add("Home");
+			game_system.scene_ctrl.setScene("Adventure", false);
+
+			AdventureLuaCtrl lua_ctrl = null;
+			Assert.True(EngineLoop.RunUntil(() =>
 			{
-				// as a story of the home, an episode or a quest's floor starts it: the story, then the scene after it
-				AdventureDataSystem adventure = game_system.data_system.adventure_data_system;
-				adventure.adventure_path = "data/story/";
-				adventure.adventure_file = "story_test.event";
-				QuestDataSystem quest = game_system.data_system.quest_data_system;
-				quest.scene_count = 0;
-				quest.scene_list.Clear();
-				quest.scene_list.Add("Adventure");
-				quest.scene_list.Add("Home");
-				game_system.scene_ctrl.setScene("Adventure", false);
+				AdventureMain main = Object.FindObjectOfType<AdventureMain>();
+				lua_ctrl = main != null ? main.adventure_lua_ctrl : null;
+				return lua_ctrl != null && lua_ctrl.is_load && !lua_ctrl.is_end;
+			}, 900));
 
-				AdventureLuaCtrl lua_ctrl = null;
-				Assert.True(EngineLoop.RunUntil(() =>
-				{
-					AdventureMain main = Object.FindObjectOfType<AdventureMain>();
-					lua_ctrl = main != null ? main.adventure_lua_ctrl : null;
-					return lua_ctrl != null && lua_ctrl.is_load && !lua_ctrl.is_end;
-				}, 900));
+			MessageObj window = lua_ctrl.message_ctrl.message_obj;
+			Assert.True(EngineLoop.RunUntil(() => window.is_message_end, 300));
+			Assert.Equal("Good morning.", Label(window, "label_message_").text);
+			Assert.Equal(new Vector3(120f, -40f, 0f), lua_ctrl.figure_ctrl.figure_model_list[0].transform.localPosition);
 
-				MessageObj window = lua_ctrl.message_ctrl.message_obj;
-				Assert.True(EngineLoop.RunUntil(() => window.is_message_end, 300));
-				Assert.Equal("Good morning.", Label(window, "label_message_").text);
-				Assert.Equal(new Vector3(120f, -40f, 0f), lua_ctrl.figure_ctrl.figure_model_list[0].transform.localPosition);
+			Press("MessageObj(Clone)/button_obj_");
+			List<MessageSelectItem> items = Session.Field<List<MessageSelectItem>>(Session.Field<MessageSelect>(lua_ctrl.message_ctrl, "message_select_"), "item_list_");
+			Assert.True(EngineLoop.RunUntil(() => items.Count == 2 && items.TrueForAll(item => item.gameObject.activeInHierarchy), 300));
+			Assert.Equal(new[] { "Left", "Right" }, items.ConvertAll(item => Label(item, "label_select_").text));
+			// the first choice that is shown is the one of that name that a press finds
+			Press("MessageSelectItem(Clone)");
 
-				Press("MessageObj(Clone)/button_obj_");
-				List<MessageSelectItem> items = Session.Field<List<MessageSelectItem>>(Session.Field<MessageSelect>(lua_ctrl.message_ctrl, "message_select_"), "item_list_");
-				Assert.True(EngineLoop.RunUntil(() => items.Count == 2 && items.TrueForAll(item => item.gameObject.activeInHierarchy), 300));
-				Assert.Equal(new[] { "Left", "Right" }, items.ConvertAll(item => Label(item, "label_select_").text));
-				// the first choice that is shown is the one of that name that a press finds
-				Press("MessageSelectItem(Clone)");
+			Assert.True(EngineLoop.RunUntil(() => window.is_message_end && Label(window, "label_message_").text != "Good morning.", 300));
+			Assert.Equal("You went left.", Label(window, "label_message_").text);
 
-				Assert.True(EngineLoop.RunUntil(() => window.is_message_end && Label(window, "label_message_").text != "Good morning.", 300));
-				Assert.Equal("You went left.", Label(window, "label_message_").text);
-
-				Press("MessageObj(Clone)/button_obj_");
-				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home", 900));
-			}
-			finally
-			{
-				SceneManager.sceneLoaded -= made;
-				if (had_root) SceneManager.sceneRoots["Adventure"] = scene_root;
-				else SceneManager.sceneRoots.Remove("Adventure");
-			}
+			Press("MessageObj(Clone)/button_obj_");
+			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home", 900));
 		}
 	}
 }

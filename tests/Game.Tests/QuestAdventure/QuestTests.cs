@@ -89,7 +89,6 @@ namespace Game.Tests.QuestAdventure
 				Login(server);
 				game_system.data_system.quest_data_system.is_result = false;
 				game_system.data_system.battle_data_system.battle_result.result = BattleDataSystem.BATTLE_RESULT.kCLEAR;
-				SceneManager.sceneRoots["QuestResult"] = typeof(QuestResultStateCtrl);
 				game_system.scene_ctrl.setScene("QuestResult", false);
 
 				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Menu_Mission", 1200));
