@@ -70,7 +70,7 @@ namespace Player
 		/// <summary>
 		/// The prefabs that a scene's object holds in a field, where the screen's own start takes a component from the
 		/// prefab: the object's class, its field, and the classes of the components on the prefab's root object (one
-		/// of another assembly than the game's after a comma).
+		/// of another assembly than the game's after a comma), or the class of the asset (a text).
 		/// </summary>
 		static readonly string[,] prefab_table_ =
 		{
@@ -93,6 +93,28 @@ namespace Player
 			{ "Follow.FollowMain",				"detail_window_prefab_",	"PlayerDetailWindow" },
 			{ "SpeedrunTopStateCtrl",			"speedrun_top_window_",		"SpeedrunTopWindow" },
 			{ "SpeedrunTopWindow",				"help_button_refab_",		"GuidanceLauncher" },
+			{ "SpeedrunTopWindow",				"drop_item_detail_window_prefab_",	"MissionDropWindow" },
+			{ "SpeedrunMain",					"csv_file_",				"UnityEngine.TextAsset,UnityEngine" },
+			{ "SpeedrunMain",					"menu_back_ground_",		"MenuBackGround" },
+			{ "MissionDropWindow",				"window_base_",				"MenuWindowBase" },
+		};
+
+		/// <summary>
+		/// The plain values that a scene sets in a field, where a screen's start needs one other than the type's
+		/// default: the object's class, its field, and the value.
+		/// </summary>
+		static readonly string[,] value_table_ =
+		{
+			{ "SpeedrunMain",	"back_ground_count_",	"1" },	// the tower's background pictures
+		};
+
+		/// <summary>
+		/// The tabs of a tab manager (TabManagerForSpawn) on a prefab of prefab_table_, where the screen's start shows
+		/// their pages: the prefab's holder class and field, and the component classes of each tab's page, in order.
+		/// </summary>
+		static readonly string[,] tab_table_ =
+		{
+			{ "Follow.FollowMain",	"follow_main_window_prefab_",	"FollowListControll FollowListControll FindFriendWindow" },
 		};
 
 		/// <summary>
@@ -195,23 +217,42 @@ namespace Player
 
 		/// <summary>
 		/// Points each field of prefab_table_ under root at its prefab: an object outside the scene carrying the
-		/// table's components, made once and joined as a scene is (in place of the field's blank placeholder).
+		/// table's components, made once and joined as a scene is (in place of the field's blank placeholder); and sets
+		/// the values of value_table_.
 		/// </summary>
 		static void SetPrefabFields(GameObject root)
 		{
 			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				for (int i = 0; i < value_table_.GetLength(0); ++i)
+				{
+					Type holder = GameType(value_table_[i, 0]);
+					if (behaviour == null || !holder.IsInstanceOfType(behaviour)) continue;
+					FieldInfo field = holder.GetField(value_table_[i, 1], fields);
+					field.SetValue(behaviour, Convert.ChangeType(value_table_[i, 2], field.FieldType));
+				}
 				for (int i = 0; i < prefab_table_.GetLength(0); ++i)
 				{
 					Type holder = GameType(prefab_table_[i, 0]);
 					if (behaviour == null || !holder.IsInstanceOfType(behaviour)) continue;
 					FieldInfo field = holder.GetField(prefab_table_[i, 1], fields);
-					GameObject prefab = Prefab("Prefabs/" + prefab_table_[i, 0] + "/" + field.Name, prefab_table_[i, 2]);
+					string path = "Prefabs/" + prefab_table_[i, 0] + "/" + field.Name;
 					var placeholder = field.GetValue(behaviour) as UnityEngine.Object;
+					if (GameType(prefab_table_[i, 2]) == typeof(TextAsset))
+					{
+						// a text that the scene holds: blank, as missing art is
+						field.SetValue(behaviour, Resources.Load<TextAsset>(path));
+						continue;
+					}
+					GameObject prefab = Prefab(path, prefab_table_[i, 2]);
+					for (int tab = 0; tab < tab_table_.GetLength(0); ++tab)
+						if (tab_table_[tab, 0] == prefab_table_[i, 0] && tab_table_[tab, 1] == field.Name) SetTabs(prefab, path, tab_table_[tab, 2]);
 					field.SetValue(behaviour, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
 					GameObject placeholder_object = placeholder is Component c ? c.gameObject : placeholder as GameObject;
 					if (placeholder_object != null && placeholder_object.name == field.Name) UnityEngine.Object.DestroyImmediate(placeholder_object);
 				}
+			}
 		}
 
 		/// <summary>
@@ -226,6 +267,31 @@ namespace Player
 			foreach (string name in names) prefab.AddComponent(GameType(name));
 			Join(prefab);
 			return prefab;
+		}
+
+		/// <summary>
+		/// The tab manager of a prefab holds a tab for each page class (made once): its button and its page, each a
+		/// prefab, both placed under the manager; its pages are all spawned at its start and shown by activating them
+		/// (a screen of tab_table_ takes each page as it is spawned).
+		/// </summary>
+		static void SetTabs(GameObject prefab, string path, string pages)
+		{
+			const BindingFlags fields = BindingFlags.Instance | BindingFlags.NonPublic;
+			Type tab_type = typeof(Common.UI.TabManagerForSpawn.TabElement);
+			var manager = prefab.GetComponent<Common.UI.TabManagerForSpawn>();
+			var tabs = (List<Common.UI.TabManagerForSpawn.TabElement>)typeof(Common.UI.TabManagerForSpawn).GetField("tab_elements_", fields).GetValue(manager);
+			if (tabs.Count != 0) return;
+			typeof(Common.UI.TabManagerForSpawn).GetField("switch_option_", fields).SetValue(manager, Common.UI.TabManagerForSpawn.SwitchPageOption.byActive);
+			string[] classes = pages.Split(' ');
+			for (int i = 0; i < classes.Length; ++i)
+			{
+				var tab = new Common.UI.TabManagerForSpawn.TabElement();
+				tab_type.GetField("tab_button_prefab_", fields).SetValue(tab, Prefab(path + "/tab", "Common.UI.TabButtonObj").GetComponent<Common.UI.TabButtonObj>());
+				tab_type.GetField("original_page_prefab_", fields).SetValue(tab, Prefab(path + "/page" + i, classes[i]));
+				tab_type.GetField("tab_parent_", fields).SetValue(tab, manager.transform);
+				tab_type.GetField("page_parent_", fields).SetValue(tab, manager.transform);
+				tabs.Add(tab);
+			}
 		}
 
 		/// <summary>

@@ -4,7 +4,8 @@ using Xunit;
 
 namespace Game.Tests.ArenaSpeedrun
 {
-	// The raid scene's state controller (Menu_Raid) through the game's own API wrappers against the server stand-in.
+	// The raid scene (Menu_Raid, driven by its state controller) through the game's own API wrappers against the
+	// server stand-in.
 	public class RaidTests
 	{
 		[Fact]
@@ -12,7 +13,8 @@ namespace Game.Tests.ArenaSpeedrun
 		{
 			using (new Session())
 			{
-				var raid = new GameObject("Menu_Raid").AddComponent<RaidStateCtrl>();
+				Scenes.MenuData("speedrun_top");
+				var raid = Scenes.Load<RaidStateCtrl>("Menu_Raid");
 				EngineLoop.RunFrame();
 				Assert.True(raid.StateIs<RaidStateCtrl.RaidInitState>());
 				Assert.Equal(ButtonState.Off, GameSystem.instance.button_system.state);

@@ -12,18 +12,24 @@ namespace Game.Tests.ArenaSpeedrun
 	{
 		static SpeedrunSystem speedrun { get { return GameSystem.instance.data_system.speedrun_system; } }
 
-		// The tower's top window in the speedrun top scene, its buttons on as its fade-in leaves them.
+		// The speedrun top scene (Menu_Speedrun_Top) of a player past the tower's first stories, once its tower window
+		// has the areas that the server answers (an open area, 1001002001, whose first floor is mission 160100101), its
+		// buttons on as its fade-in leaves them.
 		static SpeedrunTopWindow OpenTop()
 		{
-			var main = new GameObject("SpeedrunMain").AddComponent<SpeedrunMain>();
-			var window = new GameObject("SpeedrunTopWindow");
-			window.SetActive(false);
-			var top = window.AddComponent<SpeedrunTopWindow>();
-			Session.SetField(top, "system_", GameSystem.instance);
-			Session.SetField(top, "main_", main);
+			Scenes.MenuData("speedrun_top");
+			Session.Texts("speedrun", "top_still_floor", "top_still_remaining");
+			Session.user.content_open_status.AddRange(new[] { 2, 2 });
+			Session.user.new_dungeon_adv_flg = 1;
+			const string kAreas = "{\"result\":1,\"area_list\":[{\"area_id\":1001002001,\"status\":1,\"floor_list\":[{\"mission_id\":160100101}]}]}";
+			using (HomeTitle.HomeTitleSession.AnswerNext(kAreas))
+			{
+				Scenes.Load<SpeedrunMain>("Menu_Speedrun_Top");
+				Session.Wait(() => speedrun.area_data_list.Count == 3);
+			}
 			EngineLoop.RunFrame();
 			GameSystem.instance.button_system.state = ButtonState.All;
-			return top;
+			return Object.FindObjectOfType<SpeedrunTopWindow>();
 		}
 
 		[Fact]
@@ -31,19 +37,9 @@ namespace Game.Tests.ArenaSpeedrun
 		{
 			using (new Session())
 			{
-				var area = new getAreaAPI();
-				area.Request();
-				Session.Wait(() => area.is_end);
-				Assert.False(area.is_error);
-				// the areas of the answer lie between two empty ends
-				Assert.Equal(2, speedrun.area_data_list.Count);
-				Assert.Equal(-1, speedrun.area_data_list[0].status);
-				// an open area, as the area list's answer holds it
-				var dungeon = new DungeonData { area_id = 1001002001, status = 1 };
-				dungeon.floor_list.Add(new FloorInfo { mission_id = 160100101 });
-				speedrun.area_data_list.Insert(1, dungeon);
-
 				SpeedrunTopWindow top = OpenTop();
+				// the areas of the answer lie between two empty ends
+				Assert.Equal(new[] { -1, 1, -1 }, speedrun.area_data_list.ConvertAll(area => area.status));
 
 				top.GoParty(1);
 				Assert.Equal(BattleDataSystem.BATTLE_TYPE.SPEED_RUN, GameSystem.instance.data_system.battle_data_system.battle_type);

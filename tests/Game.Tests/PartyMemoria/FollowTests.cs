@@ -19,24 +19,25 @@ namespace Game.Tests.PartyMemoria
 			return created.user_data.user_info.friend_id;
 		}
 
-		// The follow screen once it has loaded its lists, with the found window and its follow button as the screen's
-		// prefabs set them (the page size, the button's message, popup state and collider, the window's animation
-		// stopping at its end); the plate shows a last login of just now, as the server stand-in gives none.
+		// The follow screen (Menu_Follow) once it has loaded its lists, with the found window and its follow button as
+		// the screen's prefabs set them (the page size, the button's message, popup state and collider, the window's
+		// animation stopping at its end); the plate shows a last login of just now, as the server stand-in gives none.
 		static FollowStateCtrl FollowScreen(out ButtonObj follow_button)
 		{
 			Session.Texts("party_memoria", "convert_other_pattern_before");
-			var ctrl = new GameObject("FollowStateCtrl").AddComponent<FollowStateCtrl>();
-			FollowMain main = ctrl.follow_main;
+			Scenes.MenuData();
+			FollowMain main = Scenes.Load<FollowMain>("Menu_Follow");
 			Session.Field<FollowSettings>(main, "follow_settings_prefab_").api_settings.following_list_unit_ = 10;
 			var found = Session.Field<FoundWindow>(main, "found_window_prefab_");
-			typeof(FollowMain).GetProperty("found_window_instance").SetValue(main, found);
 			Session.SetField(Session.Field<object>(found, "_animation"), "auto_stop_", true);
-			follow_button = Session.Field<ButtonObj>(found, "button_follow_");
-			follow_button.functionName_ = "TapNext";
-			follow_button.target_ = found.gameObject;
-			follow_button.state = ButtonState.Popup;
-			Session.SetField(found, "button_follow_collider_", follow_button.gameObject.AddComponent<BoxCollider>());
+			var button = Session.Field<ButtonObj>(found, "button_follow_");
+			button.functionName_ = "TapNext";
+			button.target_ = found.gameObject;
+			Session.SetField(found, "button_follow_collider_", button.gameObject.AddComponent<BoxCollider>());
+			var ctrl = Object.FindObjectOfType<FollowStateCtrl>();
 			Assert.True(EngineLoop.RunUntil(() => !ctrl.StateIs<FollowInitializeState>(), 300));
+			follow_button = Session.Field<ButtonObj>(main.found_window_instance, "button_follow_");
+			follow_button.state = ButtonState.Popup;
 			return ctrl;
 		}
 

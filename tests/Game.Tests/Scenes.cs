@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Game.Tests
+{
+	// A screen's scene as the game loads it (its scene control's setScene; the Player's scene table makes it), and what
+	// the menus' common parts read at their start: the status bars' items and rank, the name board's texts.
+	static class Scenes
+	{
+		/// Loads the scene; its objects are made and joined, not yet started. The scene's one T is handed back.
+		public static T Load<T>(string scene) where T : Object
+		{
+			GameSystem.instance.scene_ctrl.setScene(scene);
+			Session.Wait(() => SceneManager.GetActiveScene().name == scene);
+			return Object.FindObjectOfType<T>();
+		}
+
+		/// The player's gems, friend points and medals (none of each) and rank 1 of the rank table, as the server's
+		/// user data and the master data hold them; the texts of the name board's keys.
+		public static void MenuData(params string[] name_board_keys)
+		{
+			foreach (int item in new[] { 70100001, 70100002, 70600001, 70800001 })
+				Session.user.item_list.Add(new UserItemParam { id = item });
+			Session.user.level = 1;
+			var master = new WebClient.Struct.AllDictionary();
+			master.user_rank.Add(new WebClient.Struct.DicUserRank { user_rank = 1, friend = 10 });
+			Session.Master(master);
+			Session.Texts("menu", name_board_keys);
+		}
+	}
+}
