@@ -97,6 +97,21 @@ namespace Player
 			{ "SpeedrunMain",					"csv_file_",				"UnityEngine.TextAsset,UnityEngine" },
 			{ "SpeedrunMain",					"menu_back_ground_",		"MenuBackGround" },
 			{ "MissionDropWindow",				"window_base_",				"MenuWindowBase" },
+			{ "LoginBonusStateCtrl",			"main_window_prefab_",		"MenuLoginBounsWindow" },
+			{ "LoginBonusStateCtrl",			"item_popup_prefab_",		"MenuLoginBonusItemPopUp" },
+			{ "PartyWindowManager",				"character_window_prefab_",	"MenuPartyCharacterWindow" },
+			{ "MemberListManager",				"PrefMemberGroup",			"UIGrid,NGUI" },
+			{ "MemberListManager",				"PrefMemberObj",			"MemberController" },
+			{ "MemberListManager",				"scroll_pin_prefab_",		"ScrollPin" },
+		};
+
+		/// <summary>
+		/// The fields of a scene object that hold one object, the first field's: a list's root with its grid and the
+		/// centring of its pages.
+		/// </summary>
+		static readonly string[,] one_object_table_ =
+		{
+			{ "MemberListManager",	"MemberRoot uiGrid centerChild" },
 		};
 
 		/// <summary>
@@ -106,6 +121,7 @@ namespace Player
 		static readonly string[,] value_table_ =
 		{
 			{ "SpeedrunMain",	"back_ground_count_",	"1" },	// the tower's background pictures
+			{ "MenuBackGround",	"asset_data_path_",		"AssetBundle/BackGround/Menu/" },	// where a menu's background is, as the speedrun top sets it
 		};
 
 		/// <summary>
@@ -124,7 +140,7 @@ namespace Player
 		static readonly string[,] resource_prefab_table_ =
 		{
 			{ "Prefabs/Menu/Common/API/MenuGetPartyAPI",	"MenuGetPartyAPI" },
-			{ "Prefabs/Menu/Party/MenuPartySelectWindow",	"MenuPartySelectWindowController" },
+			{ "Prefabs/Menu/Party/MenuPartySelectWindow",	"PartyWindowManager" },
 		};
 
 		/// <summary>
@@ -209,6 +225,7 @@ namespace Player
 		{
 			SetPrefabFields(root);
 			SetAnchors(root);
+			SetOneObjects(root);
 			SetScrollContents(root);
 			JoinUpwardReferences(root);
 			SetButtonMessages(root);
@@ -295,24 +312,57 @@ namespace Player
 		}
 
 		/// <summary>
-		/// An anchor holder (a menu's prefab manager, the battle's UI) holds an object for each place of Anchor, in
-		/// its order, where the scene sets them.
+		/// A scene object's anchors (a Transform array or list named for them: a menu's prefab manager's, the battle
+		/// UI's, the login bonus's) hold an object for each place of Anchor, in its order, where the scene sets them.
 		/// </summary>
 		static void SetAnchors(GameObject root)
 		{
+			string[] places = Enum.GetNames(typeof(Anchor));
 			foreach (MonoBehaviour holder in root.GetComponentsInChildren<MonoBehaviour>(true))
-			{
-				FieldInfo field = holder is IAnchorHolder ? holder.GetType().GetField("anchors_", BindingFlags.Instance | BindingFlags.NonPublic) : null;
-				if (field == null || ((Transform[])field.GetValue(holder)).Length != 0) continue;
-				string[] places = Enum.GetNames(typeof(Anchor));
-				var anchors = new Transform[places.Length];
-				for (int i = 0; i < places.Length; ++i)
+				for (Type t = holder.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (!field.Name.EndsWith("anchors_") && !field.Name.EndsWith("anchor_list_")) continue;
+						var anchors = field.GetValue(holder) as IList;
+						if (anchors == null || anchors.Count != 0 || !(anchors is Transform[] || anchors is List<Transform>)) continue;
+						var made = new Transform[places.Length];
+						for (int i = 0; i < places.Length; ++i)
+						{
+							made[i] = new GameObject(places[i]).transform;
+							made[i].SetParent(holder.transform, false);
+						}
+						field.SetValue(holder, anchors is Transform[] ? (object)made : made.ToList());
+					}
+		}
+
+		/// <summary>
+		/// Makes the fields of one_object_table_ one object (the first field's carries the others' components, their
+		/// placeholders dropped); a list that centres its children (UICenterOnChild) sits in a scroll view, which
+		/// clips and moves it.
+		/// </summary>
+		static void SetOneObjects(GameObject root)
+		{
+			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+				for (int i = 0; i < one_object_table_.GetLength(0); ++i)
 				{
-					anchors[i] = new GameObject(places[i]).transform;
-					anchors[i].SetParent(holder.transform, false);
+					Type holder = GameType(one_object_table_[i, 0]);
+					if (behaviour == null || !holder.IsInstanceOfType(behaviour)) continue;
+					string[] names = one_object_table_[i, 1].Split(' ');
+					GameObject one = ((Component)holder.GetField(names[0], fields).GetValue(behaviour)).gameObject;
+					foreach (string name in names.Skip(1))
+					{
+						FieldInfo field = holder.GetField(name, fields);
+						var placeholder = (Component)field.GetValue(behaviour);
+						if (placeholder != null && placeholder.gameObject != one) UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
+						field.SetValue(behaviour, one.GetComponent(field.FieldType) ?? one.AddComponent(field.FieldType));
+					}
+					if (one.GetComponent<UICenterOnChild>() == null || NGUITools.FindInParents<UIScrollView>(one) != null) continue;
+					var view = new GameObject("ScrollView");
+					view.transform.SetParent(one.transform.parent, false);
+					view.AddComponent<UIScrollView>();
+					one.transform.SetParent(view.transform, false);
 				}
-				field.SetValue(holder, anchors);
-			}
 		}
 
 		/// <summary>

@@ -18,12 +18,15 @@ namespace Game.Tests.HomeTitle
 		{
 			using (new HomeTitleSession())
 			{
+				Player.Boot.MakeScenes();
 				SignIn("Aoba");
 				game.data_system.menu_system.login_bonus_id_ = 1001;
-				var main = new GameObject("LoginBonus").AddComponent<LoginBonusMain>();
-				Session.SetField(main.state_ctrk_, "main_", main);
+				LoginBonusMain main;
 				using (AnswerNext(kSecondDay))
+				{
+					main = Scenes.Load<LoginBonusMain>("LoginBonus");
 					Assert.True(RunUntil(() => main.login_bonus_day != 0));
+				}
 
 				Assert.Equal(1001, main.login_bonus_id);
 				Assert.Equal(2, main.GetTodayLoginBounsItem().day);
@@ -38,19 +41,21 @@ namespace Game.Tests.HomeTitle
 		{
 			using (new HomeTitleSession())
 			{
+				Player.Boot.MakeScenes();
 				SignIn("Aoba");
 				game.tutorial_system.newbie_tutorial_flag = GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_END;
 				game.data_system.menu_system.login_bonus_id_ = 1001;
 				game.data_system.menu_system.comeback_login_bonus_id_ = 2001;
 
+				var state = Scenes.Load<LoginBonusMain>("LoginBonus").state_ctrk_;
 				foreach (var (bonus_id, next_scene) in new[] { (2001, "LoginBonus"), (1001, "Home") })
 				{
-					var state = new GameObject("LoginBonus").AddComponent<LoginBonusMain>().state_ctrk_;
 					EngineLoop.RunFrame();
 					Assert.Equal(bonus_id, state.GetCurrentStateLoginId());
-					// the bonus has been shown: the scene ends
+					// the bonus has been shown: the scene ends, and the next one is loaded anew
 					state.SetState<LoginBonusStateCtrl.LoginBonusEndState>();
-					Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == next_scene));
+					var shown = state;
+					Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == next_scene && !ReferenceEquals(state = Object.FindObjectOfType<LoginBonusMain>()?.state_ctrk_, shown)));
 				}
 			}
 		}

@@ -10,36 +10,21 @@ namespace Game.Tests.PartyMemoria
 {
 	public class MemberTests
 	{
-		// The member screen with the given number of characters in the master data, its list's prefabs and scroll view
-		// as the scene sets them (a member takes taps on its own collider and hands them to OnPush); loaded.
+		// The member screen (Menu_Member) with the given number of characters in the master data, loaded; a member
+		// takes taps on its own collider and hands them to OnPush, as its prefab sets them.
 		static MemberController[] MemberScreen(int characters)
 		{
 			var master = new AllDictionary();
 			for (int i = 1; i <= characters; ++i) master.character.Add(new DicCharacter { character_id = 10000000 + i });
 			Session.Master(master);
 
-			var scene = new GameObject("Menu_Member");
-			scene.SetActive(false);
-			MemberMain main = scene.AddComponent<MemberMain>();
-			main.MemberAtlas = new GameObject("MemberAtlas").AddComponent<UIAtlas>();
-			MemberListManager list = main.memberListManager;
-			Session.Field<GameObject>(list, "PrefMemberGroup").AddComponent<UIGrid>();
-			var member = Session.Field<GameObject>(list, "PrefMemberObj").AddComponent<MemberController>();
+			MemberListManager list = Scenes.Load<MemberMain>("Menu_Member").memberListManager;
+			var member = Session.Field<GameObject>(list, "PrefMemberObj").GetComponent<MemberController>();
+			Object.DestroyImmediate(member.memberCollider.gameObject);
 			member.memberCollider = member.gameObject.AddComponent<BoxCollider>();
 			member.gameObject.AddComponent<UIButtonMessage>().functionName = "OnPush";
-			Session.Field<Transform>(list, "scroll_pin_prefab_").gameObject.AddComponent<ScrollPin>();
-			var view = new GameObject("ScrollView");
-			view.AddComponent<UIPanel>();
-			view.AddComponent<UIScrollView>();
-			view.transform.SetParent(scene.transform, false);
-			var grid = new GameObject("Grid");
-			grid.transform.SetParent(view.transform, false);
-			Session.SetField(list, "MemberRoot", grid.transform);
-			Session.SetField(list, "uiGrid", grid.AddComponent<UIGrid>());
-			Session.SetField(list, "centerChild", grid.AddComponent<UICenterOnChild>());
-			scene.SetActive(true);
 			Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.button_system.state == ButtonState.Normal, 300));
-			return grid.GetComponentsInChildren<MemberController>();
+			return Session.Field<Transform>(list, "MemberRoot").GetComponentsInChildren<MemberController>();
 		}
 
 		// The member list holds every character of the master data, five to a page; those the server doesn't list as
