@@ -416,12 +416,22 @@ namespace Player
 
 		/// <summary>
 		/// The prefabs under Resources whose parts the game's code takes, beyond a blank placeholder: those of
-		/// resource_prefab_table_, and the fade that a popup puts behind itself (WindowLikeUIBase), which holds its
-		/// panel, the collider that takes the touches behind the popup, and its dark sprite.
+		/// resource_prefab_table_; the battle's UI, joined as a scene is, with no battle main of its own (the battle
+		/// hands it its main at run time, BattleUIControl.Initialize); and the fade that a popup puts behind itself
+		/// (WindowLikeUIBase), which holds its panel, the collider that takes the touches behind the popup, and its
+		/// dark sprite.
 		/// </summary>
 		static void MakeResourcePrefabs()
 		{
 			for (int i = 0; i < resource_prefab_table_.GetLength(0); ++i) Prefab(resource_prefab_table_[i, 0], resource_prefab_table_[i, 1]);
+			var battle_ui = Resources.Load<BattleUIControl>("Prefabs/Battle/BattleUIControl");
+			FieldInfo battle_main = typeof(BattleUIControl).GetField("battle_main_", BindingFlags.Instance | BindingFlags.NonPublic);
+			if (battle_main.GetValue(battle_ui) is BattleMain held && held != null)
+			{
+				UnityEngine.Object.DestroyImmediate(held.gameObject);
+				battle_main.SetValue(battle_ui, null);
+				Join(battle_ui.gameObject);
+			}
 			var popup_fade = Resources.Load<GameObject>("Prefabs/PopupFade");
 			if (popup_fade.GetComponent<UIPanel>() != null) return;
 			popup_fade.AddComponent<UIPanel>();
