@@ -416,8 +416,8 @@ namespace Player
 
 		/// <summary>
 		/// The prefabs under Resources whose parts the game's code takes, beyond a blank placeholder: those of
-		/// resource_prefab_table_; the battle's UI, joined as a scene is, with no battle main of its own (the battle
-		/// hands it its main at run time, BattleUIControl.Initialize); and the fade that a popup puts behind itself
+		/// resource_prefab_table_; the battle's UI, with no battle main of its own (the battle hands it its main at run
+		/// time, BattleUIControl.Initialize); and the fade that a popup puts behind itself
 		/// (WindowLikeUIBase), which holds its panel, the collider that takes the touches behind the popup, and its
 		/// dark sprite.
 		/// </summary>
@@ -430,7 +430,6 @@ namespace Player
 			{
 				UnityEngine.Object.DestroyImmediate(held.gameObject);
 				battle_main.SetValue(battle_ui, null);
-				Join(battle_ui.gameObject);
 			}
 			var popup_fade = Resources.Load<GameObject>("Prefabs/PopupFade");
 			if (popup_fade.GetComponent<UIPanel>() != null) return;
