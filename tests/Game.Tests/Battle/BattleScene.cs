@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 using BattleParam;
 using UnityEngine;
+using Xunit;
 
 namespace Game.Tests.Battle
 {
-	// The objects of a battle as the Battle scene holds them (GameSystem as its prefab makes it,
-	// BattleMain and what their serialized fields carry), with characters put on each side as the
-	// battle's loader puts them.
+	// The objects of a battle as a quest's battle wave makes them (GameSystem as its prefab makes it;
+	// the Quest scene's SceneState, which makes BattleMain from its prefab), with characters put on
+	// each side as the battle's loader puts them.
 	class BattleScene
 	{
 		public readonly GameSystem game;
@@ -20,14 +21,16 @@ namespace Game.Tests.Battle
 			EngineLoop.Reset();
 			BattleRandom.SetSeed(1);
 			game = (GameSystem)global::Player.Boot.MakeGameSystem();
+			global::Player.Boot.MakeScenes();
 			data = game.data_system.battle_data_system;
-			main = new GameObject("Battle").AddComponent<BattleMain>();
+			game.data_system.quest_data_system.scene_list.Add("Battle");
+			game.scene_ctrl.setScene("Quest");
+			Session.Wait(() => Object.FindObjectOfType<BattleMain>() != null);
+			main = Object.FindObjectOfType<BattleMain>();
+			// one state manager, which every part of the battle shares
+			Assert.Single(Object.FindObjectsOfType<BattleStateManager>());
 			state = main.battle_state;
 			system = main.battle_system_control;
-			// A scene links a child's field of its root's type to the root itself.
-			Session.SetField(state, "battle_main_", main);
-			Session.SetField(system.condition_manager_, "battle_main_", main);
-			Session.SetField(system.damage_controller_, "battle_main_", main);
 			system.Init(state);
 			// The background control, as the battle's loading hands it to the state manager.
 			Session.SetField(state, "back_ground_ctrl", data.back_ground_ctrl);
