@@ -80,6 +80,7 @@ namespace Player
 			{ "ShopInitializer",				"full_shop_window_",		"ShopWindowManager" },
 			{ "ShopInitializer",				"shop_window_",				"ShopSaleList" },
 			{ "ShopStateCtrl",					"shop_fade_",				"UIPanel,NGUI" },
+			{ "ShopTabManager",					"tab_buton_obj_",			"ShopTabButton" },
 			{ "MenuMemoria.MemoriaMain",		"fade_prefab_",				"MenuFade" },
 			{ "MenuMemoria.MemoriaMain",		"menu_name_prefab_",		"MenuNameBoard" },
 			{ "MenuMemoria.MemoriaMain",		"menu_home_prefab_",		"MenuHomeButton" },

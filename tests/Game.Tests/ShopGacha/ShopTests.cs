@@ -13,15 +13,19 @@ namespace Game.Tests.ShopGacha
 	// (PurchaseSystem over the billing stand-in).
 	public class ShopTests
 	{
-		// The shop list as the shop's scene holds it, with the prefabs that it spawns.
+		// The shop screen (Menu_Shop) once its start has opened the gem shop that the server lists, with the menu's gem
+		// bar, and the shop's list with the windows that it spawns on a purchase as the list's prefab sets them.
 		static ShopSaleList OpenShopList(ShopGachaScene scene)
 		{
-			scene.game_system_.pool_system.CreateTag("Shop");
+			const string kShops = "{\"result\":1,\"shop_info\":[{\"manage_shop_id\":170100001}]}";
+			ShopSaleList list = null;
+			using (HomeTitle.HomeTitleSession.AnswerNext(kShops))
+			{
+				Scenes.Load<ShopMain>("Menu_Shop");
+				Session.Wait(() => (list = Object.FindObjectOfType<ShopWindowManager>()?.GetComponentInChildren<ShopSaleList>()) != null && list.gameObject.activeInHierarchy);
+			}
+			EngineLoop.RunFrame();
 			new GameObject("Jem").AddComponent<MenuStatusBar>();
-			var list_object = new GameObject("ShopSaleList");
-			list_object.SetActive(false);
-			var list = list_object.AddComponent<ShopSaleList>();
-			Session.SetField(list, "shop_fade_", Session.Prefab<UIPanel>("ShopFade"));
 			Session.SetField(list, "shop_failed_popup_", Session.Prefab<PayCancelWindow>("PayCancelWindow"));
 			Session.SetField(list, "shop_end_window_", Session.Prefab<ShopEndWindow>("ShopEndWindow"));
 			Session.SetField(list, "shop_check_window_", Session.Prefab<ShopCheckWindow>("ShopCheckWindow", check =>
@@ -30,8 +34,6 @@ namespace Game.Tests.ShopGacha
 				Session.SetField(check, "icon_prefab_", Session.Prefab<MenuCommonIcon>("Icon"));
 				Session.SetField(check, "ver_prefab_list_", new List<GameObject> { new GameObject("Ver") });
 			}));
-			list_object.SetActive(true);
-			EngineLoop.RunFrame();
 			return list;
 		}
 
