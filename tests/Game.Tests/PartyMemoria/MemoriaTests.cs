@@ -36,11 +36,10 @@ namespace Game.Tests.PartyMemoria
 			return button;
 		}
 
-		// The memoria screen with the fade that its main spawns.
+		// The memoria screen (Menu_Memoria) once it has started.
 		static MemoriaStateCtrl MemoriaScreen()
 		{
-			var ctrl = new GameObject("MemoriaStateCtrl").AddComponent<MemoriaStateCtrl>();
-			typeof(MemoriaMain).GetProperty("menu_fade").SetValue(ctrl.memoria_main, new GameObject("MenuFade").AddComponent<MenuFade>());
+			MemoriaStateCtrl ctrl = Scenes.Load<MemoriaMain>("Menu_Memoria").state_ctrl;
 			EngineLoop.RunFrame();
 			return ctrl;
 		}
