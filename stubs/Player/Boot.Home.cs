@@ -18,13 +18,38 @@ namespace Player
 		/// </summary>
 		static readonly (string scene, string scripts, string start_state)[] menu_lua_ =
 		{
-			("Home",	"home",		"home/top"),
+			("Home",					"home",					"home/top"),
+			("LoginBonus",				"loginbonus",			"loginbonus/top"),
+			("Menu_Arena",				"arena",				"arena/top"),
+			("Menu_Challenge",			"challenge",			"challenge/top"),
+			("Menu_Episode",			"episode",				"episode/top"),
+			("Menu_Follow",				"follow",				"follow/top"),
+			("Menu_Gacha",				"gacha",				"gacha/top"),
+			("Menu_Lose",				"lose",					"lose/top"),
+			("Menu_Mailbox",			"mailbox",				"mailbox/top"),
+			("Menu_Member",				"member",				"member/top"),
+			("Menu_Memoria",			"memoria",				"memoria/top"),
+			("Menu_Mission",			"mission",				"mission/top"),
+			("Menu_Option",				"option",				"option/top"),
+			("Menu_Party",				"party",				"party/top"),
+			("Menu_Piece",				"piece",				"piece/top"),
+			("Menu_Present",			"present",				"present/top"),
+			("Menu_Profile",			"profile",				"profile/top"),
+			("Menu_Raid",				"raid",					"raid/top"),
+			("Menu_Shop",				"shop",					"shop/top"),
+			("Menu_Speedrun_Strategy",	"speedrun_strategy",	"speedrun_strategy/top"),
+			("Menu_Speedrun_Top",		"speedrun_top",			"speedrun_top/top"),
+			("Menu_Synthesis",			"synthesis",			"synthesis/top"),
+			("Menu_ViewCharacter",		"viewcharacter",		"viewcharacter/top"),
+			("QuestResult",				"questresult",			"questresult/top"),
+			("ArenaResult",				"arenaresult",			"arenaresult/top"),
+			("BossArenaResult",			"bossarenaresult",		"bossarenaresult/top"),
 		};
 
 		/// <summary>
 		/// The game-system prefab's Lua files (LuaFileSystem.lua_data_list_): a group for each folder of lua/ (which
 		/// Player.csproj copies beside the program), holding its files as text assets named without their extension, as
-		/// the engine names them. Each menu scene loaded from then on is joined as the scene joins it.
+		/// the engine names them.
 		/// </summary>
 		static void SetLuaFiles(Component system)
 		{
@@ -39,7 +64,6 @@ namespace Player
 						data.lua_list.Add(new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) });
 					list.Add(data);
 				}
-			SceneManager.sceneLoaded += JoinMenuScene;
 		}
 
 		/// <summary>
@@ -47,40 +71,38 @@ namespace Player
 		/// home_state_ctrl_, which HomeNextState drives, and menu_state_controller_); a MenuUIManager beside the state
 		/// manager (the menus' prefab library); and the Lua settings of menu_lua_. A home event prefab (of a HomeAdvMain,
 		/// in the Home and the scenes that play its adventures) carries its Lua and scene controls beside its
-		/// HomeEventCtrl, as HomeAdvMain.Start takes them, and the event's fields point at them.
+		/// HomeEventCtrl, as HomeAdvMain.Start takes them, and the event's fields point at them. Made for each root object
+		/// of a scene with the scene's other joins (Boot.MakeScenes), before any of its objects wakes.
 		/// </summary>
-		static void JoinMenuScene(Scene scene, LoadSceneMode mode)
+		static void JoinMenuScene(Scene scene, GameObject root)
 		{
-			foreach (GameObject root in scene.GetRootGameObjects())
+			foreach (MenuMainBase main in root.GetComponentsInChildren<MenuMainBase>(true))
 			{
-				foreach (MenuMainBase main in root.GetComponentsInChildren<MenuMainBase>(true))
+				MenuStateCtrlManager manager = main.state_manager_;
+				var home = main as HomeMain;
+				if (home != null)
 				{
-					MenuStateCtrlManager manager = main.state_manager_;
-					var home = main as HomeMain;
-					if (home != null)
+					JoinField(manager, "main_state_controller_", home.home_state_ctrl_);
+					JoinField(home, "menu_state_controller_", home.home_state_ctrl_);
+				}
+				if (manager.GetComponent<MenuUIManager>() == null)
+					JoinField(manager.gameObject.AddComponent<MenuUIManager>(), "main_", main);
+				foreach (var (name, scripts, start_state) in menu_lua_)
+					if (name == scene.name)
 					{
-						JoinField(manager, "main_state_controller_", home.home_state_ctrl_);
-						JoinField(home, "menu_state_controller_", home.home_state_ctrl_);
+						FieldOf(main.lua_loader_, "asset_data_name_").SetValue(main.lua_loader_, scripts);
+						FieldOf(manager.main_state_controller, "start_state_").SetValue(manager.main_state_controller, start_state);
 					}
-					if (manager.GetComponent<MenuUIManager>() == null)
-						JoinField(manager.gameObject.AddComponent<MenuUIManager>(), "main_", main);
-					foreach (var (name, scripts, start_state) in menu_lua_)
-						if (name == scene.name)
-						{
-							FieldOf(main.lua_loader_, "asset_data_name_").SetValue(main.lua_loader_, scripts);
-							FieldOf(manager.main_state_controller, "start_state_").SetValue(manager.main_state_controller, start_state);
-						}
-				}
-				foreach (HomeAdvMain adventure in root.GetComponentsInChildren<HomeAdvMain>(true))
-				{
-					var events = (HomeEventCtrl)FieldOf(adventure, "home_event_ctrl_prefab").GetValue(adventure);
-					if (events == null || events.GetComponent<HomeEventLuaControl>() != null) continue;
-					var lua = events.gameObject.AddComponent<HomeEventLuaControl>();
-					events.gameObject.AddComponent<HomeSceneCtrl>();
-					JoinField(events, "event_lua_", lua);
-					JoinField(events, "event_lua_ctrl_", lua);
-					JoinField((Component)FieldOf(events, "event_lua_load_ctrl_").GetValue(events), "event_lua_", lua);
-				}
+			}
+			foreach (HomeAdvMain adventure in root.GetComponentsInChildren<HomeAdvMain>(true))
+			{
+				var events = (HomeEventCtrl)FieldOf(adventure, "home_event_ctrl_prefab").GetValue(adventure);
+				if (events == null || events.GetComponent<HomeEventLuaControl>() != null) continue;
+				var lua = events.gameObject.AddComponent<HomeEventLuaControl>();
+				events.gameObject.AddComponent<HomeSceneCtrl>();
+				JoinField(events, "event_lua_", lua);
+				JoinField(events, "event_lua_ctrl_", lua);
+				JoinField((Component)FieldOf(events, "event_lua_load_ctrl_").GetValue(events), "event_lua_", lua);
 			}
 		}
 

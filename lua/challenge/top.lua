@@ -1,0 +1,31 @@
+-- The state of the challenges at its start (Menu_Challenge's start_state_ "challenge/top"): the methods that
+-- MenuStateController stores and calls. The back key sends it "BackButton" (ChallengeMain.Start,
+-- MenuMainBase.InitializeBackKey), and the state leaves for the scene on the scene stack (the state library's
+-- BackScene).
+local state_machine = require("MenuStateMachine.cs")
+local state = {}
+
+function state.Init()
+	print("Challenge state: Init")
+end
+
+function state.OnEnter()
+	print("Challenge state: OnEnter")
+end
+
+function state.Wait()
+end
+
+function state.OnExit()
+end
+
+function state.NextCallback(argument)
+	if argument == "BackButton" then
+		state_machine.BackScene()
+	end
+end
+
+function state.CancelCallback(argument)
+end
+
+return state

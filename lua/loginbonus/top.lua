@@ -1,0 +1,31 @@
+-- The state of the login bonus at its start (LoginBonus's start_state_ "loginbonus/top"): the methods that
+-- MenuStateController stores and calls. The back key sends it "BackButton" (LoginBonusMain.Start,
+-- MenuMainBase.InitializeBackKey), and the state leaves for the scene on the scene stack (the state library's
+-- BackScene).
+local state_machine = require("MenuStateMachine.cs")
+local state = {}
+
+function state.Init()
+	print("Login bonus state: Init")
+end
+
+function state.OnEnter()
+	print("Login bonus state: OnEnter")
+end
+
+function state.Wait()
+end
+
+function state.OnExit()
+end
+
+function state.NextCallback(argument)
+	if argument == "BackButton" then
+		state_machine.BackScene()
+	end
+end
+
+function state.CancelCallback(argument)
+end
+
+return state

@@ -1,0 +1,30 @@
+-- The state of the mailbox at its start (Menu_Mailbox's start_state_ "mailbox/top"): the methods that
+-- MenuStateController stores and calls. The back key sends it "BackButton" (MailboxMain.InitializeBackKey), and
+-- the state leaves for the scene on the scene stack (the state library's BackScene).
+local state_machine = require("MenuStateMachine.cs")
+local state = {}
+
+function state.Init()
+	print("Mailbox state: Init")
+end
+
+function state.OnEnter()
+	print("Mailbox state: OnEnter")
+end
+
+function state.Wait()
+end
+
+function state.OnExit()
+end
+
+function state.NextCallback(argument)
+	if argument == "BackButton" then
+		state_machine.BackScene()
+	end
+end
+
+function state.CancelCallback(argument)
+end
+
+return state

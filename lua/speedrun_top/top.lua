@@ -1,0 +1,31 @@
+-- The state of the speedrun top at its start (Menu_Speedrun_Top's start_state_ "speedrun_top/top"): the methods
+-- that MenuStateController stores and calls. The back key sends it "BackButton" (SpeedrunMain.Start,
+-- MenuMainBase.InitializeBackKey), and the state leaves for the scene on the scene stack (the state library's
+-- BackScene).
+local state_machine = require("MenuStateMachine.cs")
+local state = {}
+
+function state.Init()
+	print("Speedrun top state: Init")
+end
+
+function state.OnEnter()
+	print("Speedrun top state: OnEnter")
+end
+
+function state.Wait()
+end
+
+function state.OnExit()
+end
+
+function state.NextCallback(argument)
+	if argument == "BackButton" then
+		state_machine.BackScene()
+	end
+end
+
+function state.CancelCallback(argument)
+end
+
+return state
