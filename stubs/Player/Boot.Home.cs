@@ -5,47 +5,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Player
 {
 	public static partial class Boot
 	{
-		/// <summary>
-		/// A menu scene's serialized settings for its Lua: the group of scripts that its loader reads beside "menubase"
-		/// (MenuLuaScriptLoader.asset_data_name_), and the script that its state controller starts from
-		/// (MenuStateController.start_state_, "group/name").
-		/// </summary>
-		static readonly (string scene, string scripts, string start_state)[] menu_lua_ =
-		{
-			("Home",					"home",					"home/top"),
-			("LoginBonus",				"loginbonus",			"loginbonus/top"),
-			("Menu_Arena",				"arena",				"arena/top"),
-			("Menu_Challenge",			"challenge",			"challenge/top"),
-			("Menu_Episode",			"episode",				"episode/top"),
-			("Menu_Follow",				"follow",				"follow/top"),
-			("Menu_Gacha",				"gacha",				"gacha/top"),
-			("Menu_Lose",				"lose",					"lose/top"),
-			("Menu_Mailbox",			"mailbox",				"mailbox/top"),
-			("Menu_Member",				"member",				"member/top"),
-			("Menu_Memoria",			"memoria",				"memoria/top"),
-			("Menu_Mission",			"mission",				"mission/top"),
-			("Menu_Option",				"option",				"option/top"),
-			("Menu_Party",				"party",				"party/top"),
-			("Menu_Piece",				"piece",				"piece/top"),
-			("Menu_Present",			"present",				"present/top"),
-			("Menu_Profile",			"profile",				"profile/top"),
-			("Menu_Raid",				"raid",					"raid/top"),
-			("Menu_Shop",				"shop",					"shop/top"),
-			("Menu_Speedrun_Strategy",	"speedrun_strategy",	"speedrun_strategy/top"),
-			("Menu_Speedrun_Top",		"speedrun_top",			"speedrun_top/top"),
-			("Menu_Synthesis",			"synthesis",			"synthesis/top"),
-			("Menu_ViewCharacter",		"viewcharacter",		"viewcharacter/top"),
-			("QuestResult",				"questresult",			"questresult/top"),
-			("ArenaResult",				"arenaresult",			"arenaresult/top"),
-			("BossArenaResult",			"bossarenaresult",		"bossarenaresult/top"),
-		};
-
 		/// <summary>
 		/// The game-system prefab's Lua files (LuaFileSystem.lua_data_list_): a group for each folder of lua/ (which
 		/// Player.csproj copies beside the program), holding its files as text assets named without their extension, as
@@ -69,12 +33,12 @@ namespace Player
 		/// <summary>
 		/// A menu scene's joins: the scene holds one state controller, on which its Lua runs (in the Home it is HomeMain's
 		/// home_state_ctrl_, which HomeNextState drives, and menu_state_controller_); a MenuUIManager beside the state
-		/// manager (the menus' prefab library); and the Lua settings of menu_lua_. A home event prefab (of a HomeAdvMain,
+		/// manager (the menus' prefab library); and its Lua settings: the Home's own state script, the menus' shared one. A home event prefab (of a HomeAdvMain,
 		/// in the Home and the scenes that play its adventures) carries its Lua and scene controls beside its
 		/// HomeEventCtrl, as HomeAdvMain.Start takes them, and the event's fields point at them. Made for each root object
 		/// of a scene with the scene's other joins (Boot.MakeScenes), before any of its objects wakes.
 		/// </summary>
-		static void JoinMenuScene(Scene scene, GameObject root)
+		static void JoinMenuScene(GameObject root)
 		{
 			foreach (MenuMainBase main in root.GetComponentsInChildren<MenuMainBase>(true))
 			{
@@ -87,12 +51,11 @@ namespace Player
 				}
 				if (manager.GetComponent<MenuUIManager>() == null)
 					JoinField(manager.gameObject.AddComponent<MenuUIManager>(), "main_", main);
-				foreach (var (name, scripts, start_state) in menu_lua_)
-					if (name == scene.name)
-					{
-						FieldOf(main.lua_loader_, "asset_data_name_").SetValue(main.lua_loader_, scripts);
-						FieldOf(manager.main_state_controller, "start_state_").SetValue(manager.main_state_controller, start_state);
-					}
+				// the scene's serialized settings for its Lua: the group of scripts that its loader reads beside "menubase"
+				// (asset_data_name_), and the script that its state controller starts from (start_state_, "group/name")
+				string scripts = home != null ? "home" : "menu";
+				FieldOf(main.lua_loader_, "asset_data_name_").SetValue(main.lua_loader_, scripts);
+				FieldOf(manager.main_state_controller, "start_state_").SetValue(manager.main_state_controller, scripts + "/top");
 			}
 			foreach (HomeAdvMain adventure in root.GetComponentsInChildren<HomeAdvMain>(true))
 			{

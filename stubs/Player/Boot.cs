@@ -187,7 +187,7 @@ namespace Player
 				List<GameObject> roots = MakeFurtherRoots(scene.name);
 				roots.Insert(0, root);
 				foreach (GameObject made in roots) Join(made);
-				foreach (GameObject made in roots) JoinMenuScene(scene, made);
+				foreach (GameObject made in roots) JoinMenuScene(made);
 				foreach (GameObject made in roots) made.SetActive(true);
 			};
 		}

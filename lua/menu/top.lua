@@ -1,0 +1,30 @@
+-- A menu's state at its start (every menu scene but the Home: start_state_ "menu/top"): the methods that
+-- MenuStateController stores and calls. Where a screen's back key sends it "BackButton" (MemberMain.OnBackKey and the
+-- like), the state leaves for the scene on the scene stack (the state library's BackScene).
+local state_machine = require("MenuStateMachine.cs")
+local state = {}
+
+function state.Init()
+	print("Menu state: Init")
+end
+
+function state.OnEnter()
+	print("Menu state: OnEnter")
+end
+
+function state.Wait()
+end
+
+function state.OnExit()
+end
+
+function state.NextCallback(argument)
+	if argument == "BackButton" then
+		state_machine.BackScene()
+	end
+end
+
+function state.CancelCallback(argument)
+end
+
+return state
