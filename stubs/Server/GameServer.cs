@@ -1,6 +1,7 @@
 // Stand-in for the game's server (not rebuilt): takes every path the client posts to, in the client's wire format, and keeps
-// users, sessions and what each user set in memory; other calls answer a success (result 1) alone. It is the resource server
-// too: a GET answers the file of that path in the repository's resources folder, any other path an empty file.
+// users, sessions and what each user set in memory; the shops and login bonuses that it offers are its data file,
+// game_data.json; other calls answer a success (result 1) alone. It is the resource server too: a GET answers the file of
+// that path in the repository's resources folder, any other path an empty file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +44,7 @@ namespace Server
 			public List<User> follows = new List<User>();
 			public string access_token;		//!< what user/register linked, for user/inherit
 			public string session_id;		//!< the last login's session; an older one is no longer valid
+			public HashSet<DateTime> login_days = new HashSet<DateTime>();	//!< the days (UTC) that the user logged in on
 			public Dictionary<string, Dictionary<string, string>> stored = new Dictionary<string, Dictionary<string, string>>();	//!< fields of set/update calls by what they set
 		}
 
@@ -50,6 +52,7 @@ namespace Server
 		readonly List<User> users_ = new List<User>();
 		readonly Dictionary<string, string> session_keys_ = new Dictionary<string, string>();	//!< every session given out, with its key
 		readonly string resources_ = Path.Combine(AppContext.BaseDirectory, "resources");		//!< the resources folder, copied beside the server by its project
+		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops and login bonuses, copied beside the server too
 
 		public string base_url { get; }
 
@@ -211,6 +214,7 @@ namespace Server
 				response["session_id"] = user.session_id;
 				response["encryption_key"] = session_keys_[user.session_id];
 				response["is_tutorial"] = int.Parse(user.stored.GetValueOrDefault("tutorial/flag")?.GetValueOrDefault("flag") ?? "0");
+				user.login_days.Add(DateTime.UtcNow.Date);
 				break;
 			case "user/inherit":
 				user = users_.Find(u => u.access_token != null && u.access_token == fields.GetValueOrDefault("access_token"));
@@ -232,6 +236,19 @@ namespace Server
 				break;
 			case "user/get_stamina":
 				response["stamina_list"] = Stamina();
+				break;
+			case "user/get_login_bonus":
+				LoginBonus(response, user, Int(fields, "login_bonus_id"));
+				break;
+			case "home/get_info":
+				// the contents that the client reads by index (open_list: the tutorial event, the speedrun, the free
+				// gacha), none open: their opening rests on quests' outcomes, which the stand-in doesn't decide
+				response["open_list"] = new JsonArray(0, 0, 0);
+				// the speedrun's first adventure seen: what the client's user/update_open_speed_run_flag stored after it
+				response["play_adv_flag"] = user.stored.ContainsKey("user/open_speed_run_flag") ? 1 : 0;
+				break;
+			case "shop/get_shop_list":
+				response["shop_info"] = data_["shops"].DeepClone();
 				break;
 			case "debug/cause_restart":
 			case "debug/cause_maintenance":
@@ -275,9 +292,30 @@ namespace Server
 			return response;
 		}
 
-		static JsonObject UserData(User user)
+		/// <summary>
+		/// The user at the first rank (the rank table runs from 1), and the login bonus that the user has: the first of
+		/// the data file's.
+		/// </summary>
+		JsonObject UserData(User user)
 		{
-			return new JsonObject { ["user_info"] = new JsonObject { ["name"] = user.name ?? string.Empty, ["friend_id"] = user.friend_id }, ["stamina_list"] = Stamina() };
+			return new JsonObject { ["user_info"] = new JsonObject { ["name"] = user.name ?? string.Empty, ["friend_id"] = user.friend_id, ["level"] = 1 },
+				["stamina_list"] = Stamina(), ["login_bonus_id"] = data_["login_bonuses"][0]["login_bonus_id"].DeepClone() };
+		}
+
+		/// <summary>
+		/// The login bonus of that id in the data file, at the user's day in it: the count of the user's login days, its
+		/// days taken over again from the first after the last; the next day's item, none (item_id 0) on the last day. An
+		/// id that the file lacks has the success alone.
+		/// </summary>
+		void LoginBonus(JsonObject response, User user, int login_bonus_id)
+		{
+			JsonNode bonus = data_["login_bonuses"].AsArray().FirstOrDefault(b => (int)b["login_bonus_id"] == login_bonus_id);
+			if (bonus == null) return;
+			JsonArray days = bonus["days"].AsArray();
+			int day = (user.login_days.Count - 1) % days.Count + 1;
+			response["login_bonus_info"] = new JsonObject { ["login_bonus_id"] = login_bonus_id, ["login_days"] = day, ["login_bonus_data"] = days.DeepClone() };
+			response["next_day_login_bonus_data"] = day < days.Count ? days[day].DeepClone() : new JsonObject();
+			foreach (string color in new[] { "title_color", "title_frame_color", "window_color" }) response[color] = bonus[color].DeepClone();
 		}
 
 		/// <summary>

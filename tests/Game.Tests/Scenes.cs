@@ -15,16 +15,19 @@ namespace Game.Tests
 			return Object.FindObjectOfType<T>();
 		}
 
-		/// The player's gems, friend points and medals (none of each) and rank 1 of the rank table, as the server's
-		/// user data and the master data hold them; the texts of the name board's keys.
+		/// The player's gems, friend points and medals (none of each: the master data lists them, the server's user data
+		/// holds none) and rank (the server's 1, of the master's rank table), as the game takes them with its user data
+		/// call; the texts of the name board's keys.
 		public static void MenuData(params string[] name_board_keys)
 		{
-			foreach (int item in new[] { 70100001, 70100002, 70600001, 70800001 })
-				Session.user.item_list.Add(new UserItemParam { id = item });
-			Session.user.level = 1;
 			var master = new WebClient.Struct.AllDictionary();
+			foreach (int item in new[] { 70100001, 70100002, 70600001, 70800001 })
+				master.item.Add(new WebClient.Struct.DicItem { item_id = item });
 			master.user_rank.Add(new WebClient.Struct.DicUserRank { user_rank = 1, friend = 10 });
 			Session.Master(master);
+			var user_data = new getUserDataAPI();
+			user_data.Request();
+			Session.Wait(() => user_data.is_end);
 			Session.Texts("menu", name_board_keys);
 		}
 	}

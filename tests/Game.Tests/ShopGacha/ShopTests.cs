@@ -17,13 +17,9 @@ namespace Game.Tests.ShopGacha
 		// bar, and the shop's list with the windows that it spawns on a purchase as the list's prefab sets them.
 		static ShopSaleList OpenShopList(ShopGachaScene scene)
 		{
-			const string kShops = "{\"result\":1,\"shop_info\":[{\"manage_shop_id\":170100001}]}";
 			ShopSaleList list = null;
-			using (HomeTitle.HomeTitleSession.AnswerNext(kShops))
-			{
-				Scenes.Load<ShopMain>("Menu_Shop");
-				Session.Wait(() => (list = Object.FindObjectOfType<ShopWindowManager>()?.GetComponentInChildren<ShopSaleList>()) != null && list.gameObject.activeInHierarchy);
-			}
+			Scenes.Load<ShopMain>("Menu_Shop");
+			Session.Wait(() => (list = Object.FindObjectOfType<ShopWindowManager>()?.GetComponentInChildren<ShopSaleList>()) != null && list.gameObject.activeInHierarchy);
 			EngineLoop.RunFrame();
 			new GameObject("Jem").AddComponent<MenuStatusBar>();
 			Session.SetField(list, "shop_failed_popup_", Session.Prefab<PayCancelWindow>("PayCancelWindow"));
@@ -44,7 +40,7 @@ namespace Game.Tests.ShopGacha
 			{
 				const int kStrengthenStone = 70200001;
 				scene.Hold(500);
-				// master data and texts that the confirmation shows (the server stand-in holds no game data)
+				// master data and texts that the confirmation shows (a test loads none from the resource server)
 				scene.MasterItems(kStrengthenStone);
 				var texts = ScriptableObject.CreateInstance<TextManager.TextDataObj>();
 				texts.name = "shop";
