@@ -241,8 +241,8 @@ namespace Server
 				LoginBonus(response, user, Int(fields, "login_bonus_id"));
 				break;
 			case "home/get_info":
-				// the contents that the client reads by index (open_list: the tutorial event, the speedrun, the free
-				// gacha), none open: their opening rests on quests' outcomes, which the stand-in doesn't decide
+				// the contents that the client reads by index (open_list, 0 to 2), none open: their opening rests on
+				// quests' outcomes, which the stand-in doesn't decide
 				response["open_list"] = new JsonArray(0, 0, 0);
 				// the speedrun's first adventure seen: what the client's user/update_open_speed_run_flag stored after it
 				response["play_adv_flag"] = user.stored.ContainsKey("user/open_speed_run_flag") ? 1 : 0;
