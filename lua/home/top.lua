@@ -1,5 +1,8 @@
 -- The Home's state at its start (the Home scene's start_state_ "home/top"): the methods that MenuStateController
--- stores and calls. The Home's prefabs that a state makes come from asset bundles (engine content, not written).
+-- stores and calls. On entering, it makes the prefab that fetches the player's data (MenuGetUserDataAPI, in the
+-- centre) on this state controller, which hands on its "Success" or "Failure" to NextCallback. The Home's other
+-- prefabs that a state makes come from asset bundles (engine content, not written).
+local ui = require("MenuPrefabManager.cs")
 local state = {}
 
 function state.Init()
@@ -8,6 +11,7 @@ end
 
 function state.OnEnter()
 	print("Home state: OnEnter")
+	ui.CreatePrefab("Prefabs/Menu/Common/API/MenuGetUserDataAPI", "MenuGetUserDataAPI", 4, "")
 end
 
 function state.Wait()
@@ -17,6 +21,7 @@ function state.OnExit()
 end
 
 function state.NextCallback(argument)
+	print("Home state: user data " .. argument)
 end
 
 function state.CancelCallback(argument)

@@ -141,6 +141,7 @@ namespace Player
 		static readonly string[,] resource_prefab_table_ =
 		{
 			{ "Prefabs/Menu/Common/API/MenuGetPartyAPI",	"MenuGetPartyAPI" },
+			{ "Prefabs/Menu/Common/API/MenuGetUserDataAPI",	"MenuGetUserDataAPI" },
 			{ "Prefabs/Menu/Party/MenuPartySelectWindow",	"PartyWindowManager" },
 		};
 

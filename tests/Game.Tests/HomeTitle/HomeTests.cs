@@ -16,7 +16,7 @@ namespace Game.Tests.HomeTitle
 		}
 
 		[Fact]
-		public void TheHomeStartsItsStateScriptOnTheStateControllerThatItsScriptsDrive()
+		public void TheHomeStartsItsStateScriptOnTheStateControllerThatItsScriptsDriveAndFetchesThePlayersData()
 		{
 			using (new Session())
 			{
@@ -42,6 +42,8 @@ namespace Game.Tests.HomeTitle
 				Assert.Same(home.home_state_ctrl_, home.state_manager_.main_state_controller);
 				Assert.Same(home.home_state_ctrl_, home.menu_state_controller);
 				Assert.NotNull(home.state_manager_.GetComponent<MenuUIManager>());
+				// the player's data, which the prefab that the state makes fetches: the user's rank from the server
+				Session.Wait(() => Session.user.level == 1);
 			}
 		}
 
