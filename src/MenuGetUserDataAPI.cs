@@ -7,6 +7,7 @@ public class MenuGetUserDataAPI : MenuPrefabBase
 	
 	//API
 	private getUserDataAPI getUserDataAPI_ = new getUserDataAPI();
+	private homeGetInfoAPI homeGetInfoAPI_ = new homeGetInfoAPI();
 	private getPackageListFromHomeAPI getPackageListFromHomeAPI_ = new getPackageListFromHomeAPI();
 	
 	//----------
@@ -14,7 +15,7 @@ public class MenuGetUserDataAPI : MenuPrefabBase
 	// Use this for initialization
 	void Start ()
 	{
-		// Fetches user data first, then the package list; either error leads to Failure.
+		// Fetches user data first, then the home's information, then the package list; any error leads to Failure.
 		StartCoroutine(GetAllInventoryCoroutine());
 	}
 
@@ -38,7 +39,13 @@ public class MenuGetUserDataAPI : MenuPrefabBase
 		//どーしても、APIもOK通信出来なかったので少し待って安全を確保しました。
 		yield return null;
 		
-		// Sent only after user data has finished, so the two requests never run together.
+		// Sent only after user data has finished, so the requests never run together.
+		homeGetInfoAPI_.Request();
+		while( !homeGetInfoAPI_.is_end )
+		{
+			yield return null;
+		}
+
 		getPackageListFromHomeAPI_.Request();
 		while( true )
 		{
@@ -48,7 +55,7 @@ public class MenuGetUserDataAPI : MenuPrefabBase
 			yield return null;
 		}		
 		
-		if( !getUserDataAPI_.is_error && !getPackageListFromHomeAPI_.is_error )
+		if( !getUserDataAPI_.is_error && !homeGetInfoAPI_.is_error && !getPackageListFromHomeAPI_.is_error )
 		{
 			NextState( "Success" );
 		}

@@ -246,6 +246,11 @@ namespace Server
 				response["open_list"] = new JsonArray(0, 0, 0);
 				// the speedrun's first adventure seen: what the client's user/update_open_speed_run_flag stored after it
 				response["play_adv_flag"] = user.stored.ContainsKey("user/open_speed_run_flag") ? 1 : 0;
+				response["banner_list"] = new JsonArray();
+				response["demo_list"] = new JsonArray();
+				break;
+			case "shop/get_package_list_from_home":
+				response["package_list"] = new JsonArray();
 				break;
 			case "shop/get_shop_list":
 				response["shop_info"] = data_["shops"].DeepClone();

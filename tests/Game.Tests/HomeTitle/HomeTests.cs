@@ -42,8 +42,10 @@ namespace Game.Tests.HomeTitle
 				Assert.Same(home.home_state_ctrl_, home.state_manager_.main_state_controller);
 				Assert.Same(home.home_state_ctrl_, home.menu_state_controller);
 				Assert.NotNull(home.state_manager_.GetComponent<MenuUIManager>());
-				// the player's data, which the prefab that the state makes fetches: the user's rank from the server
+				// the player's data, which the prefab that the state makes fetches: the user's rank from the server, then
+				// the home's information (the contents' open status, read by index)
 				Session.Wait(() => Session.user.level == 1);
+				Session.Wait(() => Session.user.content_open_status.Count == 3);
 			}
 		}
 
