@@ -55,6 +55,7 @@ namespace Player
 			{ "Menu_Mission",			"MissionMain",							"" },
 			{ "Menu_Option",			"OptionMain",							"" },
 			{ "Menu_Party",				"PartyMain",							"" },
+			{ "Menu_Party",				"UICamera,NGUI",						"UICamera" },
 			{ "Menu_Piece",				"PieceMain",							"" },
 			{ "Menu_Present",			"PresentMain",							"" },
 			{ "Menu_Profile",			"ProfileMain",							"" },
@@ -77,6 +78,12 @@ namespace Player
 			{ "SceneState",						"prefab_quest_main_",		"QuestMain QuestStateCtrl" },
 			{ "SceneState",						"prefab_battle_main_",		"BattleMain" },
 			{ "SceneState",						"prefab_adventure_main_",	"AdventureMain AdventureStateCtrl" },
+			{ "MenuMainBase",					"board_",					"CreateNameBoard" },
+			{ "CreateNameBoard",				"name_board_",				"MenuNameBoard" },
+			{ "CreateNameBoard",				"home_button_",				"MenuHomeButton" },
+			{ "CreateNameBoard",				"stamina_",					"MenuStatusBar" },
+			{ "CreateNameBoard",				"battle_point_",			"MenuStatusBar" },
+			{ "CreateNameBoard",				"jem_",						"MenuStatusBar" },
 			{ "ShopInitializer",				"full_shop_window_",		"ShopWindowManager" },
 			{ "ShopInitializer",				"shop_window_",				"ShopSaleList" },
 			{ "ShopStateCtrl",					"shop_fade_",				"UIPanel,NGUI" },
@@ -101,28 +108,48 @@ namespace Player
 			{ "LoginBonusStateCtrl",			"main_window_prefab_",		"MenuLoginBounsWindow" },
 			{ "LoginBonusStateCtrl",			"item_popup_prefab_",		"MenuLoginBonusItemPopUp" },
 			{ "PartyWindowManager",				"character_window_prefab_",	"MenuPartyCharacterWindow" },
+			{ "MenuPartyCharacterWindow",		"summon_prefab_",			"MenuSummonsIcon" },
+			{ "MenuPartyPresetPageList",		"page_prefab_",				"MenuGachaNewPagePlate" },
+			{ "MenuIconWindow",					"sort_popup_prefab_",		"MenuSortPopup" },
+			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit" },
+			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuIconBase" },
 			{ "MemberListManager",				"PrefMemberGroup",			"UIGrid,NGUI" },
 			{ "MemberListManager",				"PrefMemberObj",			"MemberController" },
 			{ "MemberListManager",				"scroll_pin_prefab_",		"ScrollPin" },
 		};
 
 		/// <summary>
-		/// The fields of a scene object that hold one object, the first field's: a list's root with its grid and the
-		/// centring of its pages.
+		/// The fields of a scene object that hold one object, the first field's (a list's root with its grid and the
+		/// centring of its pages; a scroll view with the list that it scrolls); where the fields are lists, which the scene
+		/// fills with that many objects of its own, the i-th of each list is one object.
 		/// </summary>
 		static readonly string[,] one_object_table_ =
 		{
-			{ "MemberListManager",	"MemberRoot uiGrid centerChild" },
+			{ "MemberListManager",		"MemberRoot uiGrid centerChild",	"" },
+			{ "MenuSummonIconWindow",	"scrolls_ items_root_",				"" },
+			{ "MenuIconWindow",			"scrolls_ items_root_",				"2" },	// the weapon and the costume list
+		};
+
+		/// <summary>
+		/// The components that a scene object's own object carries beside it, where the game's code takes them from
+		/// there: the object's class, and the classes of the components.
+		/// </summary>
+		static readonly string[,] beside_table_ =
+		{
+			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
 		};
 
 		/// <summary>
 		/// The plain values that a scene sets in a field, where a screen's start needs one other than the type's
-		/// default: the object's class, its field, and the value.
+		/// default: the object's class, its field (a.b: the field b of the object that its field a holds), and the value.
 		/// </summary>
 		static readonly string[,] value_table_ =
 		{
 			{ "SpeedrunMain",	"back_ground_count_",	"1" },	// the tower's background pictures
 			{ "MenuBackGround",	"asset_data_path_",		"AssetBundle/BackGround/Menu/" },	// where a menu's background is, as the speedrun top sets it
+			{ "PartyMain",		"menu_back_ground_.open_load_",	"False" },	// loaded by the party's start, once it has named it
+			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
+			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
 		};
 
 		/// <summary>
@@ -224,9 +251,10 @@ namespace Player
 		/// </summary>
 		static void Join(GameObject root)
 		{
+			SetOneObjects(root);
+			SetBesides(root);
 			SetPrefabFields(root);
 			SetAnchors(root);
-			SetOneObjects(root);
 			SetScrollContents(root);
 			JoinUpwardReferences(root);
 			SetButtonMessages(root);
@@ -247,8 +275,11 @@ namespace Player
 				{
 					Type holder = GameType(value_table_[i, 0]);
 					if (behaviour == null || !holder.IsInstanceOfType(behaviour)) continue;
-					FieldInfo field = holder.GetField(value_table_[i, 1], fields);
-					field.SetValue(behaviour, Convert.ChangeType(value_table_[i, 2], field.FieldType));
+					object owner = behaviour;
+					string[] path = value_table_[i, 1].Split('.');
+					foreach (string step in path.Take(path.Length - 1)) owner = FieldOf(owner, step).GetValue(owner);
+					FieldInfo field = FieldOf(owner, path[path.Length - 1]);
+					field.SetValue(owner, Convert.ChangeType(value_table_[i, 2], field.FieldType));
 				}
 				for (int i = 0; i < prefab_table_.GetLength(0); ++i)
 				{
@@ -263,7 +294,7 @@ namespace Player
 						field.SetValue(behaviour, Resources.Load<TextAsset>(path));
 						continue;
 					}
-					GameObject prefab = Prefab(path, prefab_table_[i, 2]);
+					GameObject prefab = Prefab(path, prefab_table_[i, 2], holder);
 					for (int tab = 0; tab < tab_table_.GetLength(0); ++tab)
 						if (tab_table_[tab, 0] == prefab_table_[i, 0] && tab_table_[tab, 1] == field.Name) SetTabs(prefab, path, tab_table_[tab, 2]);
 					field.SetValue(behaviour, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
@@ -275,14 +306,19 @@ namespace Player
 
 		/// <summary>
 		/// The prefab of that path carrying the components of those classes on its root object (made once, and joined
-		/// as a scene is): an object outside the scene, as the engine hands one back.
+		/// as a scene is): an object outside the scene, as the engine hands one back. A field of the prefab's that
+		/// refers to an object of its holder's class points outside the prefab, which the engine leaves empty (the
+		/// holder sets it when it spawns the prefab): its blank placeholder is dropped.
 		/// </summary>
-		static GameObject Prefab(string path, string classes)
+		static GameObject Prefab(string path, string classes, Type holder = null)
 		{
 			var prefab = Resources.Load<GameObject>(path);
 			string[] names = classes.Split(' ');
 			if (prefab.GetComponent(GameType(names[0])) != null) return prefab;
 			foreach (string name in names) prefab.AddComponent(GameType(name));
+			if (holder != null)
+				foreach (Component held in prefab.GetComponentsInChildren<Component>(true))
+					if (held != null && holder.IsInstanceOfType(held) && held.gameObject != prefab) UnityEngine.Object.DestroyImmediate(held.gameObject);
 			Join(prefab);
 			return prefab;
 		}
@@ -338,31 +374,66 @@ namespace Player
 
 		/// <summary>
 		/// Makes the fields of one_object_table_ one object (the first field's carries the others' components, their
-		/// placeholders dropped); a list that centres its children (UICenterOnChild) sits in a scroll view, which
-		/// clips and moves it.
+		/// placeholders dropped), or fills their lists with such objects, each a new child of the holder filled as a
+		/// blank placeholder is; a list that centres its children (UICenterOnChild) sits in a scroll view, which clips
+		/// and moves it.
 		/// </summary>
 		static void SetOneObjects(GameObject root)
 		{
-			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
 				for (int i = 0; i < one_object_table_.GetLength(0); ++i)
 				{
-					Type holder = GameType(one_object_table_[i, 0]);
-					if (behaviour == null || !holder.IsInstanceOfType(behaviour)) continue;
+					if (behaviour == null || !GameType(one_object_table_[i, 0]).IsInstanceOfType(behaviour)) continue;
 					string[] names = one_object_table_[i, 1].Split(' ');
-					GameObject one = ((Component)holder.GetField(names[0], fields).GetValue(behaviour)).gameObject;
-					foreach (string name in names.Skip(1))
+					FieldInfo[] fields = names.Select(name => FieldOf(behaviour, name)).ToArray();
+					if (one_object_table_[i, 2] == "")
 					{
-						FieldInfo field = holder.GetField(name, fields);
-						var placeholder = (Component)field.GetValue(behaviour);
-						if (placeholder != null && placeholder.gameObject != one) UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
-						field.SetValue(behaviour, one.GetComponent(field.FieldType) ?? one.AddComponent(field.FieldType));
+						JoinOne(behaviour, fields, ((Component)fields[0].GetValue(behaviour)).gameObject);
+						continue;
 					}
-					if (one.GetComponent<UICenterOnChild>() == null || NGUITools.FindInParents<UIScrollView>(one) != null) continue;
-					var view = new GameObject("ScrollView");
-					view.transform.SetParent(one.transform.parent, false);
-					view.AddComponent<UIScrollView>();
-					one.transform.SetParent(view.transform, false);
+					if (((IList)fields[0].GetValue(behaviour)).Count != 0) continue;
+					for (int place = 0; place < int.Parse(one_object_table_[i, 2]); ++place)
+					{
+						var one = new GameObject(names[0] + place);
+						one.transform.SetParent(behaviour.transform, false);
+						foreach (FieldInfo field in fields)
+						{
+							Type element = field.FieldType.GetGenericArguments()[0];
+							((IList)field.GetValue(behaviour)).Add(one.GetComponent(element) ?? one.AddComponent(element));
+						}
+					}
+				}
+		}
+
+		/// <summary>
+		/// Points the fields after the first at components of the one object (the first field's).
+		/// </summary>
+		static void JoinOne(MonoBehaviour behaviour, FieldInfo[] fields, GameObject one)
+		{
+			foreach (FieldInfo field in fields.Skip(1))
+			{
+				var placeholder = (Component)field.GetValue(behaviour);
+				if (placeholder != null && placeholder.gameObject != one) UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
+				field.SetValue(behaviour, one.GetComponent(field.FieldType) ?? one.AddComponent(field.FieldType));
+			}
+			if (one.GetComponent<UICenterOnChild>() == null || NGUITools.FindInParents<UIScrollView>(one) != null) return;
+			var view = new GameObject("ScrollView");
+			view.transform.SetParent(one.transform.parent, false);
+			view.AddComponent<UIScrollView>();
+			one.transform.SetParent(view.transform, false);
+		}
+
+		/// <summary>
+		/// Adds the components of beside_table_ beside the objects of its classes.
+		/// </summary>
+		static void SetBesides(GameObject root)
+		{
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+				for (int i = 0; i < beside_table_.GetLength(0); ++i)
+				{
+					if (behaviour == null || !GameType(beside_table_[i, 0]).IsInstanceOfType(behaviour)) continue;
+					foreach (string name in beside_table_[i, 1].Split(' '))
+						if (behaviour.GetComponent(GameType(name)) == null) behaviour.gameObject.AddComponent(GameType(name));
 				}
 		}
 

@@ -300,9 +300,11 @@ namespace UnityEngine
 			return none;
 		}
 
-		/// SendMessage to one object: calls the method on each of its scripts; tells whether any had it.
+		/// SendMessage to one object: calls the method on each of its scripts; tells whether any had it. As the engine's,
+		/// a message reaches no inactive object.
 		internal static bool Deliver(GameObject go, string method, object value)
 		{
+			if (!go.activeInHierarchy) return false;
 			bool got = false;
 			foreach (var c in go.components_.ToArray())
 			{

@@ -6,8 +6,12 @@ namespace Game.Tests.PartyMemoria
 {
 	public class PartyTests
 	{
-		// The party screen: a costume and weapon set in the leader's slot are saved into the preset being edited, and
-		// saving sends that preset's members to the server.
+		// The server's answer to quest/get_party: one empty preset, the last one used.
+		const string kOnePreset = "{\"result\":1,\"last_preset_num\":1,\"party_preset_data\":[{\"party_preset_num\":1,\"party_data\":[]}]}";
+
+		// The party screen (Menu_Party) once its start has got the party from the server and made its select window:
+		// a costume and weapon set in the leader's slot are saved into the preset being edited, and saving sends that
+		// preset's members to the server.
 		[Fact]
 		public void SavingThePartySendsTheEditedPresetsMembers()
 		{
@@ -15,6 +19,7 @@ namespace Game.Tests.PartyMemoria
 			{
 				var costume = new UserEquipParam { id = 20100001, instance_id = 11 };
 				var weapon = new UserEquipParam { id = 30100001, instance_id = 12 };
+				Scenes.MenuData();
 				var master = new WebClient.Struct.AllDictionary();
 				master.costume.Add(new WebClient.Struct.DicCostume { costume_id = 20100001, character_id = 1000001 });
 				Session.Master(master);
@@ -22,17 +27,16 @@ namespace Game.Tests.PartyMemoria
 				Session.user.weapon_list.Add(weapon);
 				GameSystem.instance.data_system.menu_system.set_preset_ = true;
 
-				var scene = new GameObject("Menu_Party");
-				scene.SetActive(false);
-				PartyMain main = scene.AddComponent<PartyMain>();
-				main.preset_data_.Add(new MenuPartyPresetData());
-				main.base_preset_data_.Add(new MenuPartyPresetData());
-				main.party_data_list_.Add(new PartyMemoriaIdList());
-				PartyWindowManager window = scene.AddComponent<PartyWindowManager>();
-				Session.SetField(window, "main_", main);
-				Session.SetField(window, "party_data_list_", main.party_data_list_);
-				var slots = Session.Field<List<PartyMemoriaData>>(window, "party_memoria_data_");
-				for (int i = 0; i < 4; ++i) slots.Add(new PartyMemoriaData());
+				PartyMain main;
+				PartyWindowManager window = null;
+				List<PartyMemoriaData> slots = null;
+				using (HomeTitle.HomeTitleSession.AnswerNext(kOnePreset))
+				{
+					main = Scenes.Load<PartyMain>("Menu_Party");
+					Session.Wait(() => (window = Object.FindObjectOfType<PartyWindowManager>()) != null
+						&& (slots = Session.Field<List<PartyMemoriaData>>(window, "party_memoria_data_")).Count == 4);
+				}
+				// as the select window sets the leader's slot when a costume and a weapon are picked
 				slots[0].costume_ = costume;
 				slots[0].weapon_ = weapon;
 
