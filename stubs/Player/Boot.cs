@@ -411,6 +411,7 @@ namespace Player
 			ShareSystems(system);
 			SetPrefabContents(system);
 			SetLuaFiles(system);
+			SetBattlePrefabs(system);
 			Join(prefab);
 			prefab.SetActive(true);
 			return system;

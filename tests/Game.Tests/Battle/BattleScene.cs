@@ -1,15 +1,21 @@
 using System.Collections.Generic;
+using System.IO;
 using BattleParam;
 using UnityEngine;
+using WebClient.Struct;
 using Xunit;
 
 namespace Game.Tests.Battle
 {
-	// The objects of a battle as a quest's battle wave makes them (GameSystem as its prefab makes it;
-	// the Quest scene's SceneState, which makes BattleMain from its prefab), with characters put on
-	// each side as the battle's loader puts them.
+	// The objects of a battle as a quest's battle wave makes them (GameSystem as its prefab makes it, with the
+	// resource server's data that the title loads; the wave as the quest's start answers it; the Quest scene's
+	// SceneState, which makes BattleMain from its prefab, whose state manager then loads the battle's resources), with
+	// characters put on each side as the battle's loader puts them. The wave holds no enemy of its own: the battle's
+	// loading, with no character to load, stays in its resource loading, and the tests' characters are all there is.
 	class BattleScene
 	{
+		static readonly Server.GameServer server_ = Server.Program.Start();	//!< the resource server, for every battle
+
 		public readonly GameSystem game;
 		public readonly BattleMain main;
 		public readonly BattleStateManager state;
@@ -19,11 +25,23 @@ namespace Game.Tests.Battle
 		public BattleScene()
 		{
 			EngineLoop.Reset();
-			BattleRandom.SetSeed(1);
 			game = (GameSystem)global::Player.Boot.MakeGameSystem();
 			global::Player.Boot.MakeScenes();
+			EngineLoop.RunFrame();
+			game.data_system.resource_url = server_.base_url;
+			foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "resources", "data", "master")))
+				game.data_system.dictionary_data_system.SetDictionaryType(File.ReadAllText(file));
+			game.data_system.resources_data_system.load();
+			Session.Wait(() => game.data_system.resources_data_system.is_load);
 			data = game.data_system.battle_data_system;
-			game.data_system.quest_data_system.scene_list.Add("Battle");
+
+			var floor = new FloorData { bg_id = 1 };
+			floor.wavedata_list.Add(new WaveData { event_type = (int)SMType.Event.Wave });
+			floor.enemy_list.Add(new EnemySetListData());
+			game.data_system.quest_data_system.quest_data.SetWaveData(floor);
+			BattleRandom.SetSeed(1);
+			// the quest's map, at its battle wave
+			game.data_system.quest_data_system.scene_count = game.data_system.quest_data_system.scene_list.IndexOf("Battle");
 			game.scene_ctrl.setScene("Quest");
 			Session.Wait(() => Object.FindObjectOfType<BattleMain>() != null);
 			main = Object.FindObjectOfType<BattleMain>();
@@ -31,30 +49,11 @@ namespace Game.Tests.Battle
 			Assert.Single(Object.FindObjectsOfType<BattleStateManager>());
 			state = main.battle_state;
 			system = main.battle_system_control;
-			system.Init(state);
-			// The background control, as the battle's loading hands it to the state manager.
-			Session.SetField(state, "back_ground_ctrl", data.back_ground_ctrl);
 
-			// The battle's objects start (and its UI and effect tables are set up) before any
-			// character acts; the UI's overlays are then as BattleUIControl hands them out once
-			// loaded.
+			// The battle's objects start, its UI loads its overlays, and the resource loading sets the battle up (its
+			// system, its background) before any character acts.
+			Session.Wait(() => state.Machine?.CurrentState is BattleStateManager.BattleResourcesLoadState && main.ui_control.is_Start);
 			EngineLoop.RunFrame();
-			Overlay<KizunaGaugeController>("kizuna_gauge_controller");
-			Overlay<BattlUIHitCountManager>("hit_count_manager");
-			Overlay<BattleChainBonusController>("chain_bonus_controller");
-			Overlay<BattleSpeedControl>("battle_speed_control");
-			// The win and lose animations' prefabs carry their animator.
-			BattleAnimeControl anime = Overlay<BattleAnimeControl>("anime_control");
-			foreach (string prefab in new[] { "battle_result_win_prefab_", "battle_result_lose_prefab_" })
-				Session.Field<GameObject>(anime, prefab).AddComponent<Animator>();
-		}
-
-		T Overlay<T>(string property) where T : BattleUIBase
-		{
-			T overlay = new GameObject(typeof(T).Name).AddComponent<T>();
-			overlay.ui_control = main.ui_control;
-			typeof(BattleUIControl).GetProperty(property).SetValue(main.ui_control, overlay);
-			return overlay;
 		}
 
 		/// A condition's entry in the condition table (ConditionParamObj).

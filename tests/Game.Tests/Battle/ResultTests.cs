@@ -33,10 +33,8 @@ namespace Game.Tests.Battle
 		public void NextWaveLoadsTheNextEnemyParty()
 		{
 			var scene = new BattleScene();
-			var dictionary = scene.game.data_system.dictionary_data_system.enemy_param.param.list_;
-			dictionary.Add(new CharacterParam { instance_id = 92000001, max_hp_ = 100 });
-			dictionary.Add(new CharacterParam { instance_id = 92000002, max_hp_ = 200 });
-			scene.data.enemy_param_org.Add(new EnemyParty { enemy_id_list = { 92000001 }, enemy_level_list = { 1 } });
+			// the quest's next wave, after the scene's
+			scene.game.data_system.dictionary_data_system.enemy_param.param.list_.Add(new CharacterParam { instance_id = 92000002, max_hp_ = 200 });
 			scene.data.enemy_param_org.Add(new EnemyParty { enemy_id_list = { 92000002 }, enemy_level_list = { 1 } });
 
 			scene.system.battle_result_controller.BattleEndResultSet(scene.state);
