@@ -104,6 +104,11 @@ public class BattleResourcesLoader : MonoBehaviour
         foreach (BattleParam.CharacterParam chara_param in data_system_.battle_player_party.param_list)
         {
             CharacterControl ctrl = InstanceCharacterControl(chara_param, count);
+            // The party's motions are made as an enemy's are, once: a later wave keeps them.
+            if (ctrl.AttackParam == null)
+            {
+                InstanceEnemySkillData(chara_param);
+            }
 
             BattleModelRoot root = state_manager_.battle_main.model_root;
             ctrl.ctrlTransform.parent = root.GetModelAnchors(false);

@@ -47,6 +47,10 @@ namespace Player
 			("BattleStateManager",		"PrefHPGaugeBoss",			"HPGaugeControl"),
 			("BattleSkillInformation",	"window_prefab_",			"SkillInformationWindow"),
 			("HPGaugeControl",			"CriticallabelPref",		"Battle.UI.BattlUIActionLabel"),
+			("Battle.UI.BattleOrderIconManager",	"icon_prefab",		"Battle.UI.BattleOrderIcon"),
+			("Common.UI.EndlessScrollElementController",	"object_to_spawn_",	"CommandBattleButtonControl"),	// the command menu's buttons
+			("DamageSpriteManager",		"damagePrefab_",			"Battle.UI.BattlUIDamageLabel"),
+			("DamageSpriteManager",		"missPrefab_",				"Battle.UI.BattlUIDamageLabel"),
 		};
 
 		/// <summary>
@@ -71,6 +75,14 @@ namespace Player
 		};
 
 		/// <summary>
+		/// The plain values that a battle prefab sets in a field: the object's class, its field, and the value.
+		/// </summary>
+		static readonly (string holder, string field, string value)[] battle_values_ =
+		{
+			("Common.UI.EndlessScrollElementController",	"num_spawn_max_",	"6"),	// the command menu's buttons: those of an attack and a skill, and more
+		};
+
+		/// <summary>
 		/// The components that a battle prefab's object holds on the object of one of its fields, beyond the field's own
 		/// type: the object's class, its field, and the component's class.
 		/// </summary>
@@ -91,6 +103,7 @@ namespace Player
 			("UnisonAttackStateManager",	"unison_motion_param_"),
 			("BattleDebugSystem",			"condition_param_"),
 			("BattleUIControl",				"color_pallet"),
+			("Battle.UI.BattlUIDamageLabel",	"color_pallet"),
 		};
 
 		/// <summary>
@@ -111,6 +124,10 @@ namespace Player
 				BattlePrefab(Resources.Load<Transform>(path).gameObject, overlay);
 			}
 			foreach (var (path, component) in battle_resource_prefabs_) BattlePrefab(Resources.Load<GameObject>(path), component);
+			SetCommandMenu(Resources.Load<Transform>("Prefabs/Battle/UI/CommandBattleMenuManager").GetComponent<CommandBattleMenuManager>());
+
+			SetEffects(Resources.Load<EffectsParam>("ScriptableObjects/Battle/Effect/EffectsParam"), "Prefabs/Battle/Effect/");
+			SetEffects(Resources.Load<AttributeAttackEffects>("ScriptableObjects/Battle/Effect/AttributeAttackEffects"), "Prefabs/Battle/Effect/");
 
 			GameObject battle = Prefab("Prefabs/SceneState/prefab_battle_main_", "BattleMain");
 			foreach (BattleModelRoot root in battle.GetComponentsInChildren<BattleModelRoot>(true)) SetModelRoot(root);
@@ -174,10 +191,65 @@ namespace Player
 					GameObject part = held is Component c ? c.gameObject : (GameObject)held;
 					if (part.GetComponent(GameType(component)) == null) part.AddComponent(GameType(component));
 				}
+				foreach (var (holder, field_name, value) in battle_values_)
+					if (GameType(holder).IsInstanceOfType(owner))
+						FieldOf(owner, field_name).SetValue(owner, Convert.ChangeType(value, FieldOf(owner, field_name).FieldType));
 				foreach (var (holder, field_name) in battle_assets_)
 					if (GameType(holder).IsInstanceOfType(owner) && FieldOf(owner, field_name).GetValue(owner) == null)
 						FieldOf(owner, field_name).SetValue(owner, ScriptableObject.CreateInstance(FieldOf(owner, field_name).FieldType));
 			}
+		}
+
+		/// <summary>
+		/// The effect prefabs of an effect table that the battle loads from Resources (BattleEffectControl), each blank,
+		/// carrying the component that the table holds it by; a group of them (AttributeEffect) likewise.
+		/// </summary>
+		static void SetEffects(object table, string path)
+		{
+			foreach (var field in table.GetType().GetFields())
+			{
+				Type type = field.FieldType;
+				if (field.GetValue(table) as UnityEngine.Object != null) continue;
+				if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+				{
+					GameObject prefab = Resources.Load<GameObject>(path + field.Name);
+					field.SetValue(table, type == typeof(GameObject) ? prefab : (object)(prefab.GetComponent(type) ?? prefab.AddComponent(type)));
+				}
+				else if (type == typeof(AttributeEffect))
+				{
+					var group = field.GetValue(table) ?? new AttributeEffect();
+					SetEffects(group, path + field.Name + "/");
+					field.SetValue(table, group);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The command menu's list of buttons: one object in its scroll view (its endless scroll, which the list's
+		/// controller fills, and its centring), which the menu's hover watch follows.
+		/// </summary>
+		static void SetCommandMenu(CommandBattleMenuManager menu)
+		{
+			var view = (EndlessScrollView)FieldOf(menu, "scrol_view_").GetValue(menu);
+			var list = (Common.UI.EndlessScrollElementController)FieldOf(menu, "scroll_element_ctrl_").GetValue(menu);
+			if (list.GetComponent<UICenterOnChild>() != null) return;
+			list.transform.SetParent(view.transform, false);
+			if (view.GetComponent<UIPanel>() == null) view.gameObject.AddComponent<UIPanel>();
+			var scroll = list.GetComponent<Common.UI.EndlessScroll>();
+			var centring = list.gameObject.AddComponent<UICenterOnChild>();
+			JoinField(menu, "endless_scroll_", scroll);
+			JoinField(menu, "centor_on_child_", centring);
+			JoinField(list, "target_scroll_", scroll);
+			var hover = (GetHoveredObject)FieldOf(menu, "hovered_obj_").GetValue(menu);
+			JoinField(hover, "scroll_view", view);
+			JoinField(hover, "centor_on_child_", centring);
+			// a button takes its touch on its own collider and sends it to its OnTap
+			GameObject button = list.object_to_spawn_;
+			var control = button.GetComponent<CommandBattleButtonControl>();
+			JoinField(control, "collider_", button.AddComponent<BoxCollider>());
+			var sender = button.AddComponent<UIButtonMessage>();
+			sender.target = button;
+			sender.functionName = "OnTap";
 		}
 
 		/// <summary>

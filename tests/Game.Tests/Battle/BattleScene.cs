@@ -12,6 +12,8 @@ namespace Game.Tests.Battle
 	// SceneState, which makes BattleMain from its prefab, whose state manager then loads the battle's resources), with
 	// characters put on each side as the battle's loader puts them. The wave holds no enemy of its own: the battle's
 	// loading, with no character to load, stays in its resource loading, and the tests' characters are all there is.
+	// A wave of the resource server's data instead pits its enemy against a party of the player's memoria (a costume
+	// and a weapon, as the user's data and party hold them), which the loading makes.
 	class BattleScene
 	{
 		static readonly Server.GameServer server_ = Server.Program.Start();	//!< the resource server, for every battle
@@ -22,7 +24,7 @@ namespace Game.Tests.Battle
 		public readonly BattleSystemManager system;
 		public readonly BattleDataSystem data;
 
-		public BattleScene()
+		public BattleScene(bool wave = false)
 		{
 			EngineLoop.Reset();
 			game = (GameSystem)global::Player.Boot.MakeGameSystem();
@@ -35,9 +37,16 @@ namespace Game.Tests.Battle
 			Session.Wait(() => game.data_system.resources_data_system.is_load);
 			data = game.data_system.battle_data_system;
 
-			var floor = new FloorData { bg_id = 1 };
+			var floor = new FloorData { bg_id = 1, limit_turn = 30 };
 			floor.wavedata_list.Add(new WaveData { event_type = (int)SMType.Event.Wave });
 			floor.enemy_list.Add(new EnemySetListData());
+			if (wave)
+			{
+				floor.enemy_list[0].set_list.Add(new EnemyIdData { enemy_id = 90000000 });
+				game.data_system.user_param.costume_list.Add(new UserEquipParam { id = 20000001, instance_id = 1 });
+				game.data_system.user_param.weapon_list.Add(new UserEquipParam { id = 30000011, instance_id = 2 });
+				data.party_data_list_.Add(new PartyMemoriaIdList { memoria_id_list_ = { new PartyMemoriaId { costume_ = 1, weapon_ = 2 } } });
+			}
 			game.data_system.quest_data_system.quest_data.SetWaveData(floor);
 			BattleRandom.SetSeed(1);
 			// the quest's map, at its battle wave
@@ -54,6 +63,10 @@ namespace Game.Tests.Battle
 			// system, its background) before any character acts.
 			Session.Wait(() => state.Machine?.CurrentState is BattleStateManager.BattleResourcesLoadState && main.ui_control.is_Start);
 			EngineLoop.RunFrame();
+			if (wave)
+			{
+				Session.Wait(() => !(state.Machine.CurrentState is BattleStateManager.BattleResourcesLoadState));
+			}
 		}
 
 		/// A condition's entry in the condition table (ConditionParamObj).

@@ -31,5 +31,23 @@ namespace Game.Tests.Battle
 			Assert.Same(slow, scene.state.action_chara_);
 			Assert.Equal(200, scene.system.battle_result_controller.total_wait_time);
 		}
+
+		// The wave of the resource server's data: the battle loads its enemy and the party, and goes into its turns,
+		// where the player's command (the attack, the command menu's centred button) hits the enemy and the enemy
+		// answers in its own turn.
+		[Fact(Skip = "needs the engine stand-in's models and inline assets in bundles, its coroutines resumed in the order they wait, and its animator states that end (reported for issue 20)")]
+		public void CommandedAttackHitsAndTheEnemyAnswersInItsTurn()
+		{
+			var scene = new BattleScene(true);
+			Session.Wait(() => scene.state.Machine.CurrentState is BattleStateManager.PlayerAttackCommandState);
+			CharacterControl player = Assert.Single(scene.state.player_list);
+			CharacterControl enemy = Assert.Single(scene.state.enemy_list);
+			EngineLoop.RunFrames(30);	// the menu opens
+
+			UICamera.Click(Session.Field<GetHoveredObject>(scene.main.ui_control.command_battle_menu_manager, "hovered_obj_").current_hovered_object_);
+
+			Session.Wait(() => enemy.CharaParam.hp_ < enemy.CharaParam.max_hp_);
+			Session.Wait(() => player.CharaParam.hp_ < player.CharaParam.max_hp_);
+		}
 	}
 }
