@@ -484,6 +484,7 @@ namespace Player
 			ShareSystems(system);
 			SetPrefabContents(system);
 			SetLuaFiles(system);
+			SetBattlePrefabs(system);
 			Join(prefab);
 			prefab.SetActive(true);
 			return system;

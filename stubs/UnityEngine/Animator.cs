@@ -60,8 +60,8 @@ namespace UnityEngine
 		internal AnimatorStateInfo(int short_name_hash, int full_path_hash) { short_name_hash_ = short_name_hash; full_path_hash_ = full_path_hash; }
 
 		public int shortNameHash { get { return short_name_hash_; } }
-		public float length { get { return 0f; } }
-		public float normalizedTime { get { return 1f; } }
+		public float length { get { return 1f / 30f; } }
+		public float normalizedTime { get { return 2f; } }
 		public bool IsName(string name) { int h = Animator.StringToHash(name); return h == short_name_hash_ || h == full_path_hash_; }
 	}
 

@@ -44,6 +44,7 @@ namespace UnityEngine
 					string class_name = asset.GetProperty("class").GetString();
 					Object obj;
 					if (class_name == "TextAsset") obj = new TextAsset(asset.GetProperty("text").GetString());
+					else if (class_name == "GameObject") obj = Model(GameObject.MakeAsset(asset.GetProperty("name").GetString()), asset);
 					else
 					{
 						obj = ScriptableObject.CreateInstance(class_name);
@@ -52,12 +53,60 @@ namespace UnityEngine
 							Debug.LogError("AssetBundle " + name + ": no ScriptableObject class " + class_name);
 							continue;
 						}
-						JsonUtility.FromJsonOverwrite(asset.GetRawText(), obj);
+						Read(asset, obj);
 					}
 					obj.name = asset.GetProperty("name").GetString();
 					assets_.Add(obj);
 				}
 			}
+		}
+
+		/// A model or prefab: a blank object with the components (class names) and the children ({"name", "components",
+		/// "children"}) that the asset names.
+		static GameObject Model(GameObject model, JsonElement part)
+		{
+			if (part.TryGetProperty("components", out JsonElement components))
+				foreach (JsonElement component in components.EnumerateArray())
+					model.AddComponent(ScriptableObject.FindType(component.GetString(), typeof(Component)));
+			if (part.TryGetProperty("children", out JsonElement children))
+				foreach (JsonElement child in children.EnumerateArray())
+				{
+					var made = new GameObject(child.GetProperty("name").GetString());
+					made.transform.SetParent(model.transform, false);
+					Model(made, child);
+				}
+			return model;
+		}
+
+		/// The asset's fields as JsonUtility reads them; a field holding another asset (a ScriptableObject, or a list of
+		/// them) that the bundle keeps inline is that asset, read the same way.
+		static void Read(JsonElement json, Object obj)
+		{
+			JsonUtility.FromJsonOverwrite(json.GetRawText(), obj);
+			for (System.Type t = obj.GetType(); t != null && t != typeof(ScriptableObject); t = t.BaseType)
+				foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+				{
+					if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || !json.TryGetProperty(f.Name, out JsonElement value)) continue;
+					System.Type ft = f.FieldType;
+					bool list = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
+					System.Type element = list ? ft.GetGenericArguments()[0] : ft;
+					if (!typeof(ScriptableObject).IsAssignableFrom(element)) continue;
+					if (!list)
+					{
+						var one = ScriptableObject.CreateInstance(element);
+						Read(value, one);
+						f.SetValue(obj, one);
+						continue;
+					}
+					var items = (System.Collections.IList)System.Activator.CreateInstance(ft);
+					foreach (JsonElement item in value.EnumerateArray())
+					{
+						var one = ScriptableObject.CreateInstance(element);
+						Read(item, one);
+						items.Add(one);
+					}
+					f.SetValue(obj, items);
+				}
 		}
 	}
 

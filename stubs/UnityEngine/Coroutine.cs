@@ -97,6 +97,9 @@ namespace UnityEngine
 				}
 				if (y is AsyncOperation a && a.isDone) continue;
 				if (y is WaitForSeconds w) wait_until_ = Time.time + w.seconds_;
+				// resumed after those that waited before it, as the engine queues its waits
+				EngineLoop.coroutines_.Remove(this);
+				EngineLoop.coroutines_.Add(this);
 				return;
 			}
 		}

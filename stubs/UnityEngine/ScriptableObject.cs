@@ -19,9 +19,16 @@ namespace UnityEngine
 		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 		public static ScriptableObject CreateInstance(string class_name)
 		{
+			var t = FindType(class_name, typeof(ScriptableObject));
+			return t == null ? null : CreateInstance(t);
+		}
+
+		/// The loaded class of that name (short or full) that derives from base_type, or null.
+		internal static Type FindType(string class_name, Type base_type)
+		{
 			foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
 				foreach (var t in asm.GetTypes())
-					if (t.Name == class_name && typeof(ScriptableObject).IsAssignableFrom(t)) return CreateInstance(t);
+					if ((t.Name == class_name || t.FullName == class_name) && base_type.IsAssignableFrom(t)) return t;
 			return null;
 		}
 	}
