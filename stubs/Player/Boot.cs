@@ -95,6 +95,8 @@ namespace Player
 			{ "MenuMemoria.MemoriaMain",		"tab_prefab_",				"MenuMemoria.MemoriaTabManager" },
 			{ "MenuMemoria.MemoriaMain",		"check_popup_prefab_",		"MenuMemoria.MemoriaCheckWindow" },
 			{ "MenuMemoria.MemoriaMain",		"dismantle_popup_prefab_",	"MenuMemoria.MemoriaDismantleWindow" },
+			{ "MenuMemoria.MemoriaTabManager",	"info_button_prefab_",		"MenuMemoria.MemoriaInfoButton" },
+			{ "FigureCtrl",						"prefab_figure_model_",		"FigureModel" },
 			{ "Follow.FollowMain",				"follow_main_window_prefab_",	"Common.UI.TabManagerForSpawn FollowStatus" },
 			{ "Follow.FollowMain",				"follow_settings_prefab_",	"Follow.FollowSettings" },
 			{ "Follow.FollowMain",				"found_window_prefab_",		"FoundWindow" },
@@ -107,15 +109,30 @@ namespace Player
 			{ "MissionDropWindow",				"window_base_",				"MenuWindowBase" },
 			{ "LoginBonusStateCtrl",			"main_window_prefab_",		"MenuLoginBounsWindow" },
 			{ "LoginBonusStateCtrl",			"item_popup_prefab_",		"MenuLoginBonusItemPopUp" },
+			{ "MenuLoginBounsWindow",			"icon_manager_prefab_",		"MenuLoginBonusIconManager" },
+			{ "MenuLoginBonusIconManager",		"icon_prefab_",				"MenuLoginBonusIcon" },
+			{ "MenuLoginBonusItemPopUp",		"icon_prefab_",				"MenuLoginBonusIcon" },
+			{ "MenuLoginBonusIcon",				"common_icon_prefab_",		"MenuCommonIcon" },
+			{ "HomeLoginBonusADVControl",		"model_collider_",			"HomeCharacterControl" },
 			{ "PartyWindowManager",				"character_window_prefab_",	"MenuPartyCharacterWindow" },
 			{ "MenuPartyCharacterWindow",		"summon_prefab_",			"MenuSummonsIcon" },
 			{ "MenuPartyPresetPageList",		"page_prefab_",				"MenuGachaNewPagePlate" },
 			{ "MenuIconWindow",					"sort_popup_prefab_",		"MenuSortPopup" },
 			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit" },
 			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuIconBase" },
+			{ "PresentMain",					"prefab_IntimacyRewardList",	"IntimacyRewardList" },
 			{ "MemberListManager",				"PrefMemberGroup",			"UIGrid,NGUI" },
 			{ "MemberListManager",				"PrefMemberObj",			"MemberController" },
 			{ "MemberListManager",				"scroll_pin_prefab_",		"ScrollPin" },
+		};
+
+		/// <summary>
+		/// The buttons of a prefab of prefab_table_ that no field holds, which send their click to the prefab's root object:
+		/// the class of a component on the root, the button's name, and its message.
+		/// </summary>
+		static readonly string[,] prefab_button_table_ =
+		{
+			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
 		};
 
 		/// <summary>
@@ -128,6 +145,9 @@ namespace Player
 			{ "MemberListManager",		"MemberRoot uiGrid centerChild",	"" },
 			{ "MenuSummonIconWindow",	"scrolls_ items_root_",				"" },
 			{ "MenuIconWindow",			"scrolls_ items_root_",				"2" },	// the weapon and the costume list
+			{ "MenuLoginBonusIconManager",	"parent_list_",				"7" },	// a place for each day of a page
+			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
+			{ "FigureModel",			"sprite_parts_list_",				"5" },
 		};
 
 		/// <summary>
@@ -141,7 +161,8 @@ namespace Player
 
 		/// <summary>
 		/// The plain values that a scene sets in a field, where a screen's start needs one other than the type's
-		/// default: the object's class, its field (a.b: the field b of the object that its field a holds), and the value.
+		/// default: the object's class, its field (a.b: the field b of the object that its field a holds), and the value (a
+		/// list's items, split by spaces).
 		/// </summary>
 		static readonly string[,] value_table_ =
 		{
@@ -150,6 +171,8 @@ namespace Player
 			{ "PartyMain",		"menu_back_ground_.open_load_",	"False" },	// loaded by the party's start, once it has named it
 			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
+			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
+			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
 		};
 
 		/// <summary>
@@ -281,7 +304,14 @@ namespace Player
 					string[] path = value_table_[i, 1].Split('.');
 					foreach (string step in path.Take(path.Length - 1)) owner = FieldOf(owner, step).GetValue(owner);
 					FieldInfo field = FieldOf(owner, path[path.Length - 1]);
-					field.SetValue(owner, Convert.ChangeType(value_table_[i, 2], field.FieldType));
+					if (!typeof(IList).IsAssignableFrom(field.FieldType))
+					{
+						field.SetValue(owner, Convert.ChangeType(value_table_[i, 2], field.FieldType));
+						continue;
+					}
+					var list = (IList)Activator.CreateInstance(field.FieldType);
+					foreach (string item in value_table_[i, 2].Split(' ')) list.Add(Convert.ChangeType(item, field.FieldType.GetGenericArguments()[0]));
+					field.SetValue(owner, list);
 				}
 				for (int i = 0; i < prefab_table_.GetLength(0); ++i)
 				{
@@ -310,7 +340,8 @@ namespace Player
 		/// The prefab of that path carrying the components of those classes on its root object (made once, and joined
 		/// as a scene is): an object outside the scene, as the engine hands one back. A field of the prefab's that
 		/// refers to an object of its holder's class points outside the prefab, which the engine leaves empty (the
-		/// holder sets it when it spawns the prefab): its blank placeholder is dropped.
+		/// holder sets it when it spawns the prefab): its blank placeholder is dropped. Its buttons of prefab_button_table_
+		/// are made with it.
 		/// </summary>
 		static GameObject Prefab(string path, string classes, Type holder = null)
 		{
@@ -318,6 +349,15 @@ namespace Player
 			string[] names = classes.Split(' ');
 			if (prefab.GetComponent(GameType(names[0])) != null) return prefab;
 			foreach (string name in names) prefab.AddComponent(GameType(name));
+			for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
+			{
+				if (!names.Contains(prefab_button_table_[i, 0])) continue;
+				var button = new GameObject(prefab_button_table_[i, 1]);
+				button.transform.SetParent(prefab.transform, false);
+				var sender = button.AddComponent<UIButtonMessage>();
+				sender.target = prefab;
+				sender.functionName = prefab_button_table_[i, 2];
+			}
 			if (holder != null)
 				foreach (Component held in prefab.GetComponentsInChildren<Component>(true))
 					if (held != null && holder.IsInstanceOfType(held) && held.gameObject != prefab) UnityEngine.Object.DestroyImmediate(held.gameObject);

@@ -249,6 +249,14 @@ namespace Server
 				response["banner_list"] = new JsonArray();
 				response["demo_list"] = new JsonArray();
 				break;
+			case "launcher/get_launcher":
+				// a record for each of the home's launcher buttons (LauncherButtonType, read by index), nothing new in any
+				response["launcher_list"] = new JsonArray(Enumerable.Range(0, 9).Select(i => (JsonNode)new JsonObject { ["new_badge"] = 0, ["pop_up_flag"] = 0 }).ToArray());
+				break;
+			case "character/get_intimacy_reward_info":
+				// a character's rewards by intimacy: the stand-in holds none
+				response["reward_info"] = new JsonArray();
+				break;
 			case "shop/get_package_list_from_home":
 				response["package_list"] = new JsonArray();
 				break;

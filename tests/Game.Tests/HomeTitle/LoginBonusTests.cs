@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -13,6 +14,14 @@ namespace Game.Tests.HomeTitle
 			+ "\"next_day_login_bonus_data\":{\"day\":3,\"item_id\":70100001,\"item_cnt\":150},"
 			+ "\"title_color\":\"255,255,255\",\"title_frame_color\":\"0,0,0\",\"window_color\":\"255,0,0,128\"}";
 
+		// The counts that the login bonus's icons show, active ones only.
+		static string[] Counts(Component under)
+		{
+			return under.GetComponentsInChildren<MenuLoginBonusIcon>().Select(icon => Session.Field<UILabel>(icon, "num_text_").text).ToArray();
+		}
+
+		// The window shows the bonus's days, the days before today stamped as received; its OK brings up today's item
+		// beside tomorrow's.
 		[Fact]
 		public void TheLoginBonusShowsTheDayThatTheServerAnswers()
 		{
@@ -20,6 +29,7 @@ namespace Game.Tests.HomeTitle
 			{
 				Player.Boot.MakeScenes();
 				SignIn("Aoba");
+				Scenes.MenuData("login_bonus_name_1001");
 				game.data_system.menu_system.login_bonus_id_ = 1001;
 				LoginBonusMain main;
 				using (AnswerNext(kSecondDay))
@@ -33,6 +43,14 @@ namespace Game.Tests.HomeTitle
 				Assert.Equal(100, main.GetTodayLoginBounsItem().item_cnt);
 				Assert.Equal(150, main.tomorrow_item_info_.item_cnt);
 				Assert.Equal(new Color(1, 0, 0, 128 / 255f), main.window_color_);
+
+				Assert.True(RunUntil(() => Object.FindObjectOfType<MenuLoginBonusIconManager>() != null));
+				var days = Object.FindObjectOfType<MenuLoginBonusIconManager>();
+				Assert.Equal(new[] { "50", "100" }, Counts(days));
+				Assert.Equal(new[] { true, false }, days.GetComponentsInChildren<MenuLoginBonusIcon>().Select(icon => Session.Field<GameObject>(icon, "clear_stamp_").activeSelf));
+				Press("OkButton");
+				Assert.True(RunUntil(() => Object.FindObjectOfType<MenuLoginBonusItemPopUp>()?.is_open == true));
+				Assert.Equal(new[] { "100", "150" }, Counts(Object.FindObjectOfType<MenuLoginBonusItemPopUp>()));
 			}
 		}
 

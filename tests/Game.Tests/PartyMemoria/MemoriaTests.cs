@@ -36,11 +36,16 @@ namespace Game.Tests.PartyMemoria
 			return button;
 		}
 
-		// The memoria screen (Menu_Memoria) once it has started.
+		// The memoria screen (Menu_Memoria) once it has started: with the launcher's badges that the Home fetched, it
+		// shows the figure of the resource server's sheet and comes to its top.
 		static MemoriaStateCtrl MemoriaScreen()
 		{
+			var launcher = new getLauncherAPI();
+			launcher.Request();
+			Session.Wait(() => launcher.is_end);
 			MemoriaStateCtrl ctrl = Scenes.Load<MemoriaMain>("Menu_Memoria").state_ctrl;
-			EngineLoop.RunFrame();
+			Session.Wait(() => ctrl.StateIs<MemoriaTopState>());
+			Assert.Single(ctrl.memoria_main.figure_ctrl.figure_model_list);
 			return ctrl;
 		}
 
