@@ -146,6 +146,8 @@ namespace Player
 			{ "MenuSummonIconWindow",	"scrolls_ items_root_",				"" },
 			{ "MenuIconWindow",			"scrolls_ items_root_",				"2" },	// the weapon and the costume list
 			{ "MenuLoginBonusIconManager",	"parent_list_",				"7" },	// a place for each day of a page
+			{ "LoadingTipsCtrl",		"tips_list_",						"1" },	// the game-system prefab's tip card, that the loading between menus shows
+			{ "MenuMemoria.MemoriaTabManager",	"tab_button_",			"8" },	// the memoria top's tabs, in TabType's order up to the party's
 			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
 		};
