@@ -485,6 +485,7 @@ namespace Player
 			SetPrefabContents(system);
 			SetLuaFiles(system);
 			SetBattlePrefabs(system);
+			SetAdventurePrefabs(system);
 			Join(prefab);
 			prefab.SetActive(true);
 			return system;

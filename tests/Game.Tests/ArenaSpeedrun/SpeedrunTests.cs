@@ -12,24 +12,28 @@ namespace Game.Tests.ArenaSpeedrun
 	{
 		static SpeedrunSystem speedrun { get { return GameSystem.instance.data_system.speedrun_system; } }
 
-		// The speedrun top scene (Menu_Speedrun_Top) of a player past the tower's first stories, once its tower window
-		// has the areas that the server answers (an open area, 1001002001, whose first floor is mission 160100101), its
-		// buttons on as its fade-in leaves them.
+		// The speedrun top scene (Menu_Speedrun_Top) of a new player, as the Home's information leaves it (nothing open, the
+		// speedrun's first adventure not yet seen): the top plays that adventure (the Quest scene's Adventure), comes back
+		// and takes the server's areas (one, 1000001, whose first floor is mission 100000101), its buttons on as its
+		// fade-in leaves them.
 		static SpeedrunTopWindow OpenTop()
 		{
 			Scenes.MenuData("speedrun_top");
 			Session.Texts("speedrun", "top_still_floor", "top_still_remaining");
-			Session.user.content_open_status.AddRange(new[] { 2, 2 });
-			Session.user.new_dungeon_adv_flg = 1;
-			const string kAreas = "{\"result\":1,\"area_list\":[{\"area_id\":1001002001,\"status\":1,\"floor_list\":[{\"mission_id\":160100101}]}]}";
-			using (HomeTitle.HomeTitleSession.AnswerNext(kAreas))
-			{
-				Scenes.Load<SpeedrunMain>("Menu_Speedrun_Top");
-				Session.Wait(() => speedrun.area_data_list.Count == 3);
-			}
+			HomeInfo();
+			Scenes.Load<SpeedrunMain>("Menu_Speedrun_Top");
+			Session.Wait(() => speedrun.area_data_list.Count == 3, 1500);
 			EngineLoop.RunFrame();
 			GameSystem.instance.button_system.state = ButtonState.All;
 			return Object.FindObjectOfType<SpeedrunTopWindow>();
+		}
+
+		// The Home's information call (the contents' open status, whether the speedrun's first adventure was seen).
+		static void HomeInfo()
+		{
+			var info = new homeGetInfoAPI();
+			info.Request();
+			Session.Wait(() => info.is_end);
 		}
 
 		[Fact]
@@ -39,11 +43,14 @@ namespace Game.Tests.ArenaSpeedrun
 			{
 				SpeedrunTopWindow top = OpenTop();
 				// the areas of the answer lie between two empty ends
-				Assert.Equal(new[] { -1, 1, -1 }, speedrun.area_data_list.ConvertAll(area => area.status));
+				Assert.Equal(new[] { -1, 0, -1 }, speedrun.area_data_list.ConvertAll(area => area.status));
+				// the first adventure, played on the way in, counts as seen: the Home's next information says so
+				HomeInfo();
+				Assert.Equal(1, Session.user.new_dungeon_adv_flg);
 
 				top.GoParty(1);
 				Assert.Equal(BattleDataSystem.BATTLE_TYPE.SPEED_RUN, GameSystem.instance.data_system.battle_data_system.battle_type);
-				Assert.Equal(160100101, GameSystem.instance.data_system.quest_data_system.mission_id);
+				Assert.Equal(100000101, GameSystem.instance.data_system.quest_data_system.mission_id);
 				Assert.Equal(1, speedrun.select_area_data);
 
 				// the party screen's start of the chosen dungeon
@@ -51,7 +58,7 @@ namespace Game.Tests.ArenaSpeedrun
 				start.Request(GameSystem.instance.data_system.quest_data_system.mission_id);
 				Session.Wait(() => start.is_end);
 				Assert.False(start.is_error);
-				Assert.Equal(160100101, GameSystem.instance.data_system.user_param.last_dungeon_id);
+				Assert.Equal(100000101, GameSystem.instance.data_system.user_param.last_dungeon_id);
 				Assert.Equal(BACKUP_SCENE.STRATEGY, GameSystem.instance.backup_system.battle_backup_system_.backup_battle_param.backup_scene_);
 			}
 		}
