@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Common.UI;
 using UnityEngine;
 using WebClient.Struct;
@@ -84,13 +83,8 @@ namespace Game.Tests.ArenaSpeedrun
 			using (new Session())
 			{
 				SpeedrunTopWindow top = OpenTop();
-				// the loading screen of the game-system prefab (a tips card), and the tip that it shows on leaving the top
-				GameSystem game_system = GameSystem.instance;
-				game_system.tips_data.param_list.Add(new TipsData.Param { category = 201, weight = 100 });
-				var tips = new GameObject("LoadingTips");
-				tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
-				Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
-				Session.Animated(game_system);
+				// the tip that the loading screen shows on leaving the top
+				GameSystem.instance.tips_data.param_list.Add(new TipsData.Param { category = 201, weight = 100 });
 
 				top.GoEpisode();
 				Session.Wait(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu_Episode");
