@@ -8,6 +8,7 @@ public class MenuGetUserDataAPI : MenuPrefabBase
 	//API
 	private getUserDataAPI getUserDataAPI_ = new getUserDataAPI();
 	private homeGetInfoAPI homeGetInfoAPI_ = new homeGetInfoAPI();
+	private getLauncherAPI getLauncherAPI_ = new getLauncherAPI();
 	private getPackageListFromHomeAPI getPackageListFromHomeAPI_ = new getPackageListFromHomeAPI();
 	
 	//----------
@@ -15,7 +16,7 @@ public class MenuGetUserDataAPI : MenuPrefabBase
 	// Use this for initialization
 	void Start ()
 	{
-		// Fetches user data first, then the home's information, then the package list; any error leads to Failure.
+		// Fetches user data first, then the home's information and the launcher list, then the package list; any error leads to Failure.
 		StartCoroutine(GetAllInventoryCoroutine());
 	}
 
@@ -46,6 +47,12 @@ public class MenuGetUserDataAPI : MenuPrefabBase
 			yield return null;
 		}
 
+		getLauncherAPI_.Request();
+		while( !getLauncherAPI_.is_end )
+		{
+			yield return null;
+		}
+
 		getPackageListFromHomeAPI_.Request();
 		while( true )
 		{
@@ -55,7 +62,7 @@ public class MenuGetUserDataAPI : MenuPrefabBase
 			yield return null;
 		}		
 		
-		if( !getUserDataAPI_.is_error && !homeGetInfoAPI_.is_error && !getPackageListFromHomeAPI_.is_error )
+		if( !getUserDataAPI_.is_error && !homeGetInfoAPI_.is_error && !getLauncherAPI_.is_error && !getPackageListFromHomeAPI_.is_error )
 		{
 			NextState( "Success" );
 		}

@@ -27,6 +27,8 @@ public abstract class MenuMainBase : MonoBehaviour
 	protected virtual void Awake()
 	{
 		current_scene_main_ = this;
+		// the menus' pool, which leaving a menu (DespawnAll) may have taken away, as BattleMain makes it again
+		GameSystem.instance.pool_system.CreateTag("Menu");
 	}
 
 	protected virtual void Start()
