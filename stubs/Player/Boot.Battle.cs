@@ -146,7 +146,7 @@ namespace Player
 		static GameObject BattlePrefab(GameObject prefab, string component)
 		{
 			if (prefab.GetComponent(GameType(component)) != null) return prefab;
-			prefab.AddComponent(GameType(component));
+			EngineLoop.MakeComponent(prefab, GameType(component));
 			foreach (MonoBehaviour held in prefab.GetComponentsInChildren<MonoBehaviour>(true))
 				if (held != null && (held is BattleMain || held is BattleStateManager || held is BattleUIControl))
 					UnityEngine.Object.DestroyImmediate(held.gameObject);
@@ -181,7 +181,7 @@ namespace Player
 					{
 						var made = new GameObject(field_name + i);
 						made.transform.SetParent(owner.transform, false);
-						list.Add(element == typeof(GameObject) ? (object)made : made.GetComponent(element) ?? made.AddComponent(element));
+						list.Add(element == typeof(GameObject) ? (object)made : made.GetComponent(element) ?? EngineLoop.MakeComponent(made, element));
 					}
 				}
 				foreach (var (holder, field_name, component) in battle_parts_)
@@ -189,7 +189,7 @@ namespace Player
 					if (!GameType(holder).IsInstanceOfType(owner)) continue;
 					object held = FieldOf(owner, field_name).GetValue(owner);
 					GameObject part = held is Component c ? c.gameObject : (GameObject)held;
-					if (part.GetComponent(GameType(component)) == null) part.AddComponent(GameType(component));
+					if (part.GetComponent(GameType(component)) == null) EngineLoop.MakeComponent(part, GameType(component));
 				}
 				foreach (var (holder, field_name, value) in battle_values_)
 					if (GameType(holder).IsInstanceOfType(owner))
@@ -213,7 +213,7 @@ namespace Player
 				if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 				{
 					GameObject prefab = Resources.Load<GameObject>(path + field.Name);
-					field.SetValue(table, type == typeof(GameObject) ? prefab : (object)(prefab.GetComponent(type) ?? prefab.AddComponent(type)));
+					field.SetValue(table, type == typeof(GameObject) ? prefab : (object)(prefab.GetComponent(type) ?? EngineLoop.MakeComponent(prefab, type)));
 				}
 				else if (type == typeof(AttributeEffect))
 				{
@@ -234,9 +234,9 @@ namespace Player
 			var list = (Common.UI.EndlessScrollElementController)FieldOf(menu, "scroll_element_ctrl_").GetValue(menu);
 			if (list.GetComponent<UICenterOnChild>() != null) return;
 			list.transform.SetParent(view.transform, false);
-			if (view.GetComponent<UIPanel>() == null) view.gameObject.AddComponent<UIPanel>();
+			if (view.GetComponent<UIPanel>() == null) EngineLoop.MakeComponent<UIPanel>(view.gameObject);
 			var scroll = list.GetComponent<Common.UI.EndlessScroll>();
-			var centring = list.gameObject.AddComponent<UICenterOnChild>();
+			var centring = EngineLoop.MakeComponent<UICenterOnChild>(list.gameObject);
 			JoinField(menu, "endless_scroll_", scroll);
 			JoinField(menu, "centor_on_child_", centring);
 			JoinField(list, "target_scroll_", scroll);
@@ -246,8 +246,8 @@ namespace Player
 			// a button takes its touch on its own collider and sends it to its OnTap
 			GameObject button = list.object_to_spawn_;
 			var control = button.GetComponent<CommandBattleButtonControl>();
-			JoinField(control, "collider_", button.AddComponent<BoxCollider>());
-			var sender = button.AddComponent<UIButtonMessage>();
+			JoinField(control, "collider_", EngineLoop.MakeComponent<BoxCollider>(button));
+			var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
 			sender.target = button;
 			sender.functionName = "OnTap";
 		}

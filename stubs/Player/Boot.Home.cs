@@ -50,7 +50,7 @@ namespace Player
 					JoinField(home, "menu_state_controller_", home.home_state_ctrl_);
 				}
 				if (manager.GetComponent<MenuUIManager>() == null)
-					JoinField(manager.gameObject.AddComponent<MenuUIManager>(), "main_", main);
+					JoinField(EngineLoop.MakeComponent<MenuUIManager>(manager.gameObject), "main_", main);
 				// the scene's serialized settings for its Lua: the group of scripts that its loader reads beside "menubase"
 				// (asset_data_name_), and the script that its state controller starts from (start_state_, "group/name")
 				string scripts = home != null ? "home" : "menu";
@@ -61,8 +61,8 @@ namespace Player
 			{
 				var events = (HomeEventCtrl)FieldOf(adventure, "home_event_ctrl_prefab").GetValue(adventure);
 				if (events == null || events.GetComponent<HomeEventLuaControl>() != null) continue;
-				var lua = events.gameObject.AddComponent<HomeEventLuaControl>();
-				events.gameObject.AddComponent<HomeSceneCtrl>();
+				var lua = EngineLoop.MakeComponent<HomeEventLuaControl>(events.gameObject);
+				EngineLoop.MakeComponent<HomeSceneCtrl>(events.gameObject);
 				JoinField(events, "event_lua_", lua);
 				JoinField(events, "event_lua_ctrl_", lua);
 				JoinField((Component)FieldOf(events, "event_lua_load_ctrl_").GetValue(events), "event_lua_", lua);

@@ -240,7 +240,7 @@ namespace Player
 				{
 					var further = new GameObject(RootName(i));
 					further.SetActive(false);
-					further.AddComponent(root);
+					EngineLoop.MakeComponent(further, root);
 					roots.Add(further);
 				}
 				first = false;
@@ -317,7 +317,7 @@ namespace Player
 			var prefab = Resources.Load<GameObject>(path);
 			string[] names = classes.Split(' ');
 			if (prefab.GetComponent(GameType(names[0])) != null) return prefab;
-			foreach (string name in names) prefab.AddComponent(GameType(name));
+			foreach (string name in names) EngineLoop.MakeComponent(prefab, GameType(name));
 			if (holder != null)
 				foreach (Component held in prefab.GetComponentsInChildren<Component>(true))
 					if (held != null && holder.IsInstanceOfType(held) && held.gameObject != prefab) UnityEngine.Object.DestroyImmediate(held.gameObject);
@@ -401,7 +401,7 @@ namespace Player
 						foreach (FieldInfo field in fields)
 						{
 							Type element = field.FieldType.GetGenericArguments()[0];
-							((IList)field.GetValue(behaviour)).Add(one.GetComponent(element) ?? one.AddComponent(element));
+							((IList)field.GetValue(behaviour)).Add(one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
 						}
 					}
 				}
@@ -416,12 +416,12 @@ namespace Player
 			{
 				var placeholder = (Component)field.GetValue(behaviour);
 				if (placeholder != null && placeholder.gameObject != one) UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
-				field.SetValue(behaviour, one.GetComponent(field.FieldType) ?? one.AddComponent(field.FieldType));
+				field.SetValue(behaviour, one.GetComponent(field.FieldType) ?? EngineLoop.MakeComponent(one, field.FieldType));
 			}
 			if (one.GetComponent<UICenterOnChild>() == null || NGUITools.FindInParents<UIScrollView>(one) != null) return;
 			var view = new GameObject("ScrollView");
 			view.transform.SetParent(one.transform.parent, false);
-			view.AddComponent<UIScrollView>();
+			EngineLoop.MakeComponent<UIScrollView>(view);
 			one.transform.SetParent(view.transform, false);
 		}
 
@@ -435,7 +435,7 @@ namespace Player
 				{
 					if (behaviour == null || !GameType(beside_table_[i, 0]).IsInstanceOfType(behaviour)) continue;
 					foreach (string name in beside_table_[i, 1].Split(' '))
-						if (behaviour.GetComponent(GameType(name)) == null) behaviour.gameObject.AddComponent(GameType(name));
+						if (behaviour.GetComponent(GameType(name)) == null) EngineLoop.MakeComponent(behaviour.gameObject, GameType(name));
 				}
 		}
 
@@ -480,7 +480,7 @@ namespace Player
 			// as when the engine makes a prefab's objects, every part is there and joined before any of them wakes
 			var prefab = new GameObject("GameSystem");
 			prefab.SetActive(false);
-			Component system = prefab.AddComponent(game_system);
+			Component system = EngineLoop.MakeComponent(prefab, game_system);
 			ShareSystems(system);
 			SetPrefabContents(system);
 			SetLuaFiles(system);
@@ -509,11 +509,11 @@ namespace Player
 			}
 			var popup_fade = Resources.Load<GameObject>("Prefabs/PopupFade");
 			if (popup_fade.GetComponent<UIPanel>() != null) return;
-			popup_fade.AddComponent<UIPanel>();
-			popup_fade.AddComponent<BoxCollider>();
+			EngineLoop.MakeComponent<UIPanel>(popup_fade);
+			EngineLoop.MakeComponent<BoxCollider>(popup_fade);
 			var sprite = new GameObject("Sprite");
 			sprite.transform.SetParent(popup_fade.transform, false);
-			sprite.AddComponent<UISprite>();
+			EngineLoop.MakeComponent<UISprite>(sprite);
 		}
 
 		/// <summary>
@@ -614,8 +614,8 @@ namespace Player
 					FieldInfo button_field = popup.GetType().Name == popup_name ? popup.GetType().GetField(field, fields) : null;
 					var button = button_field == null ? null : button_field.GetValue(popup) as GameObject;
 					if (button == null || button.GetComponent<UIButtonMessage>() != null) continue;
-					if (collider) button.AddComponent<BoxCollider>();
-					var sender = button.AddComponent<UIButtonMessage>();
+					if (collider) EngineLoop.MakeComponent<BoxCollider>(button);
+					var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
 					sender.target = popup.gameObject;
 					sender.functionName = message;
 				}
@@ -647,12 +647,12 @@ namespace Player
 				{
 					// a prefab asset outside the scene, as the engine hands one back
 					var prefab = Resources.Load<GameObject>("Prefabs/Popup_" + mode);
-					prefab.AddComponent(popup_type);
+					EngineLoop.MakeComponent(prefab, popup_type);
 					foreach (var (button_name, message) in new[] { ("OkButton", "PushOkButton"), ("BackButton", "PushBackButton"), ("CloseButton", "PushCloseButton") })
 					{
 						var button = new GameObject(button_name);
 						button.transform.SetParent(prefab.transform, false);
-						var sender = button.AddComponent<UIButtonMessage>();
+						var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
 						sender.target = prefab;
 						sender.functionName = message;
 					}
@@ -671,7 +671,7 @@ namespace Player
 						var source = new GameObject(list_name + i);
 						source.transform.SetParent(sound.transform, false);
 						object data = Activator.CreateInstance(audio_data_type);
-						audio_data_type.GetField("audio").SetValue(data, source.AddComponent<AudioSource>());
+						audio_data_type.GetField("audio").SetValue(data, EngineLoop.MakeComponent<AudioSource>(source));
 						list.Add(data);
 					}
 				}
@@ -688,7 +688,7 @@ namespace Player
 			Type back_key_type = GameType("AndroidBackKey");
 			var button_manager = (Component)system.GetType().GetProperty("button_manager").GetValue(system);
 			if (back_key_type != null && button_manager != null && button_manager.GetComponent(back_key_type) == null)
-				button_manager.gameObject.AddComponent(back_key_type);
+				EngineLoop.MakeComponent(button_manager.gameObject, back_key_type);
 		}
 	}
 }

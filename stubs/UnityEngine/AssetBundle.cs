@@ -67,7 +67,7 @@ namespace UnityEngine
 		{
 			if (part.TryGetProperty("components", out JsonElement components))
 				foreach (JsonElement component in components.EnumerateArray())
-					model.AddComponent(ScriptableObject.FindType(component.GetString(), typeof(Component)));
+					EngineLoop.MakeComponent(model, ScriptableObject.FindType(component.GetString(), typeof(Component)));
 			if (part.TryGetProperty("children", out JsonElement children))
 				foreach (JsonElement child in children.EnumerateArray())
 				{

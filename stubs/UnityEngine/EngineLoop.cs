@@ -114,8 +114,14 @@ namespace UnityEngine
 			return list;
 		}
 
-		/// Makes a component on go; chain (when not null) are the types whose placeholders are being made, and
-		/// copying means Instantiate makes it (fields come from the original).
+		/// Makes a component of a scene's or prefab's object as the engine does when it loads one (its own loads, stubs/Player
+		/// and tests): the serialized fields that the scene or prefab would set get blank placeholders (Serialized.Fill).
+		public static Component MakeComponent(GameObject go, Type type) { return AddComponent(go, type, new List<Type>(), false); }
+		public static T MakeComponent<T>(GameObject go) where T : Component { return (T)MakeComponent(go, typeof(T)); }
+
+		/// Makes a component on go; chain (null where the game adds it at run time or Instantiate copies it: nothing is
+		/// filled) are the types whose placeholders are being made, and copying means Instantiate makes it (fields come
+		/// from the original).
 		internal static Component AddComponent(GameObject go, Type type, List<Type> chain, bool copying)
 		{
 			if (go == null || go.destroyed_) return null;

@@ -54,9 +54,10 @@ namespace UnityEngine
 			if (was != activeInHierarchy) EngineLoop.OnActiveChanged(this, !was);
 		}
 
-		// ---- components
+		// ---- components: the game's own add at run time, whose fields no scene or prefab sets (EngineLoop.MakeComponent
+		// makes a scene's or prefab's)
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type type) { return EngineLoop.AddComponent(this, type, new List<Type>(), false); }
+		public Component AddComponent(Type type) { return EngineLoop.AddComponent(this, type, null, false); }
 
 		static bool Fits(Component c, Type type) { return !c.destroyed_ && type.IsInstanceOfType(c); }
 

@@ -43,7 +43,7 @@ namespace UnityEngine
 			{
 				var go = GameObject.MakeAsset(name);
 				if (type == typeof(GameObject) || type == typeof(Object)) return go;
-				return go.AddComponent(type);
+				return EngineLoop.MakeComponent(go, type);
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) return ScriptableObject.CreateInstance(type);
 			if (type.IsAbstract) return null;

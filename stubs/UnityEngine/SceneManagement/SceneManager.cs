@@ -58,7 +58,7 @@ namespace UnityEngine.SceneManagement
 				{
 					var go = new GameObject(sceneRootNames.TryGetValue(load.Key, out var name) ? name : load.Key);
 					go.SetActive(false);
-					go.AddComponent(root);
+					EngineLoop.MakeComponent(go, root);
 					sceneMade?.Invoke(new Scene { name_ = load.Key }, go);
 					go.SetActive(true);
 				}

@@ -15,7 +15,7 @@ namespace Game.Tests.ArenaSpeedrun
 		// The arena scene's root, which every tab finds by name.
 		static ArenaMain OpenArena()
 		{
-			var main = new GameObject("ArenaMain").AddComponent<ArenaMain>();
+			var main = Session.SceneObject<ArenaMain>("ArenaMain");
 			EngineLoop.RunFrame();
 			return main;
 		}
@@ -30,7 +30,7 @@ namespace Game.Tests.ArenaSpeedrun
 		// A connect state of the arena's menu, as its state machine spawns it and calls Init.
 		static T Connect<T>() where T : MenuPrefabBase
 		{
-			T connect = new GameObject(typeof(T).Name).AddComponent<T>();
+			T connect = Session.SceneObject<T>(typeof(T).Name);
 			connect.Init();
 			return connect;
 		}
@@ -51,7 +51,7 @@ namespace Game.Tests.ArenaSpeedrun
 				var api = Session.Field<arenaGetTopInfoAPI>(connect, "listAPI_");
 				Session.Wait(() => api.is_end);
 				Assert.False(api.is_error);
-				var top = new GameObject("ArenaTop").AddComponent<ArenaTop>();
+				var top = Session.SceneObject<ArenaTop>("ArenaTop");
 				EngineLoop.RunFrame();
 
 				Assert.Equal(10, arena.self_data.reward_medal);
@@ -81,7 +81,7 @@ namespace Game.Tests.ArenaSpeedrun
 					new ArenaMatchUser { user_id = 32, battle_score = 500, win_flag = 2 },
 				});
 				GameSystem.instance.data_system.menu_system.arena_point = 3;
-				var pvp = new GameObject("ArenaPvp").AddComponent<ArenaPvp>();
+				var pvp = Session.SceneObject<ArenaPvp>("ArenaPvp");
 				EngineLoop.RunFrame();
 
 				// the list is shown by score, lowest first
@@ -113,8 +113,8 @@ namespace Game.Tests.ArenaSpeedrun
 				arena.ConvMatchingListData(new List<ArenaMatchUser> { new ArenaMatchUser { user_id = 31, battle_score = 900 } });
 				arena.ConvGetBossListData(new WebClient.API.arena.getBossListResponse { boss_battle_list = new List<ArenaBossBattle> { new ArenaBossBattle { boss_mission_id = 510001, enemy_id = 42000001 } } });
 				GameSystem.instance.data_system.menu_system.arena_point = 0;
-				var pvp = new GameObject("ArenaPvp").AddComponent<ArenaPvp>();
-				var boss = new GameObject("ArenaBoss").AddComponent<ArenaBoss>();
+				var pvp = Session.SceneObject<ArenaPvp>("ArenaPvp");
+				var boss = Session.SceneObject<ArenaBoss>("ArenaBoss");
 				EngineLoop.RunFrame();
 
 				pvp.PushEnemy(0);
@@ -143,7 +143,7 @@ namespace Game.Tests.ArenaSpeedrun
 					new ArenaBossBattle { boss_mission_id = 510002, enemy_id = 42000002, refresh_time = 60, mask_flag = 0 },
 				} });
 				GameSystem.instance.data_system.menu_system.arena_point = 1;
-				var boss = new GameObject("ArenaBoss").AddComponent<ArenaBoss>();
+				var boss = Session.SceneObject<ArenaBoss>("ArenaBoss");
 				EngineLoop.RunFrame();
 
 				Assert.Equal(30, arena.boss_list[0].level_);
@@ -193,7 +193,7 @@ namespace Game.Tests.ArenaSpeedrun
 			using (var session = new Session())
 			{
 				var main = OpenArena();
-				var top = new GameObject("ArenaTop").AddComponent<ArenaTop>();
+				var top = Session.SceneObject<ArenaTop>("ArenaTop");
 				EngineLoop.RunFrame();
 				top.PushDefense();
 				Assert.True(arena.defense_team);
@@ -202,8 +202,8 @@ namespace Game.Tests.ArenaSpeedrun
 				// the party screen that the "Defense" state opens, the player's first party chosen
 				var scene = new GameObject("Menu_Party");
 				scene.SetActive(false);
-				PartyMain party_main = scene.AddComponent<PartyMain>();
-				PartyWindowManager window = scene.AddComponent<PartyWindowManager>();
+				PartyMain party_main = EngineLoop.MakeComponent<PartyMain>(scene);
+				PartyWindowManager window = EngineLoop.MakeComponent<PartyWindowManager>(scene);
 				var party = new PartyMemoriaIdList();
 				for (int i = 0; i < 4; ++i) party.memoria_id_list_.Add(new PartyMemoriaId { costume_ = 11 + i, weapon_ = 21 + i });
 				party_main.party_data_list_.Add(party);
@@ -251,7 +251,7 @@ namespace Game.Tests.ArenaSpeedrun
 					ArenaReslutMain main = result.arena_result_main;
 					Session.SetField(main.prefab_exp_info_plate.GetComponent<ExpResultCtrl>(), "rank_up_effect_prefab_", Session.Prefab<ParticleCtrl>("RankUp").gameObject);
 					Session.SetField(main.prefab_point_info_plate.GetComponent<PointResultCtrl>(), "point_prefab_", Session.Prefab<ResultPointItemPlate>("Point"));
-					main.prefab_pvp_info_plate.gameObject.AddComponent<ArenaResultPvpInfoCtrl>();
+					EngineLoop.MakeComponent<ArenaResultPvpInfoCtrl>(main.prefab_pvp_info_plate.gameObject);
 					Session.Animated(result);
 				};
 				SceneManager.sceneLoaded += prefabs;

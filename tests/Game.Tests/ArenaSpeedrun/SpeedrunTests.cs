@@ -82,7 +82,7 @@ namespace Game.Tests.ArenaSpeedrun
 				game_system.tips_data.param_list.Add(new TipsData.Param { category = 201, weight = 100 });
 				var tips = new GameObject("LoadingTips");
 				tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
-				Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
+				Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(EngineLoop.MakeComponent<LoadingTips>(tips));
 				Session.Animated(game_system);
 
 				top.GoEpisode();
@@ -106,7 +106,7 @@ namespace Game.Tests.ArenaSpeedrun
 				speedrun.get_item_data.Add(new GetItemData { drop_id = 70200001, drop_cnt = 3 });
 				speedrun.party_number = 2;
 				GameSystem.instance.backup_system.battle_backup_system_.SetIsSpeedrunRevenge(true);
-				var retire = new GameObject("MenuStrategyRetireWindow").AddComponent<MenuStrategyRetireWindow>();
+				var retire = Session.SceneObject<MenuStrategyRetireWindow>("MenuStrategyRetireWindow");
 				Session.Animated(retire);
 				EngineLoop.RunFrames(5);
 
@@ -117,7 +117,7 @@ namespace Game.Tests.ArenaSpeedrun
 				Assert.Equal(0, speedrun.party_number);
 
 				// the "Retire" state of the strategy menu
-				var api = new GameObject("MenuSpeedrunRetireAPI").AddComponent<MenuSpeedrunRetireAPI>();
+				var api = Session.SceneObject<MenuSpeedrunRetireAPI>("MenuSpeedrunRetireAPI");
 				EngineLoop.RunFrame();
 				var call = Session.Field<dungeonRetireAPI>(api, "api_");
 				Session.Wait(() => call.is_end);
@@ -142,7 +142,7 @@ namespace Game.Tests.ArenaSpeedrun
 				GameSystem.instance.data_system.dictionary_data_system.item.param.list_.Add(new DicItem { id = 70200001, item_id = 70200001, icon_id = 1 });
 				var window = new GameObject("MenuStrategyRetireWindow");
 				window.SetActive(false);
-				var retire = window.AddComponent<MenuStrategyRetireWindow>();
+				var retire = EngineLoop.MakeComponent<MenuStrategyRetireWindow>(window);
 				Session.Animated(retire);
 				// the return window that the retire window's prefab holds, with its item icons
 				Transform icon = Session.Prefab<StrategyItemIcon>("Icon", i =>
@@ -154,8 +154,8 @@ namespace Game.Tests.ArenaSpeedrun
 					Session.SetField(w, "window_", Session.Prefab<MenuWindowBase>("Window"));
 					var scroll = new GameObject("Scroll");
 					scroll.transform.parent = w.transform;
-					scroll.AddComponent<UIPanel>();
-					Session.SetField(w, "scroll_", scroll.AddComponent<UIScrollView>());
+					EngineLoop.MakeComponent<UIPanel>(scroll);
+					Session.SetField(w, "scroll_", EngineLoop.MakeComponent<UIScrollView>(scroll));
 				}));
 				window.SetActive(true);
 				EngineLoop.RunFrames(5);
@@ -168,7 +168,7 @@ namespace Game.Tests.ArenaSpeedrun
 				Assert.Equal(3, Assert.Single(speedrun.get_item_data).drop_cnt);
 
 				// the "Return" state of the strategy menu
-				var api = new GameObject("MenuQuestSpeedrunComeBackAPI").AddComponent<MenuQuestSpeedrunComeBackAPI>();
+				var api = Session.SceneObject<MenuQuestSpeedrunComeBackAPI>("MenuQuestSpeedrunComeBackAPI");
 				EngineLoop.RunFrame();
 				var call = Session.Field<dungeonComeBackAPI>(api, "dungeonComeBackAPI_");
 				Session.Wait(() => call.is_end);

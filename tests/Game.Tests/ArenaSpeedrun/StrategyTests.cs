@@ -25,8 +25,8 @@ namespace Game.Tests.ArenaSpeedrun
 					master.item.param.list_.Add(new DicItem { id = kPotion + i - 1, item_id = kPotion + i - 1, icon_id = 1 });
 				}
 				Session.Texts("menu_speedrun", "Item_" + kPotion, "Item_" + (kPotion + 1), "Item_" + (kPotion + 2));
-				var main = new GameObject("StrategyMain").AddComponent<StrategyMain>();
-				var products = new GameObject("MenuGetProductListAPI").AddComponent<MenuGetProductListAPI>();
+				var main = Session.SceneObject<StrategyMain>("StrategyMain");
+				var products = Session.SceneObject<MenuGetProductListAPI>("MenuGetProductListAPI");
 				Session.Wait(() => speedrun.menuGetProductListAPI != null);
 				// the goods of the strategy shop, as the product list's answer holds them
 				for (int i = 0; i < 3; ++i)
@@ -38,7 +38,7 @@ namespace Game.Tests.ArenaSpeedrun
 
 				var shop_object = new GameObject("MenuStrategyShop");
 				shop_object.SetActive(false);
-				var shop = shop_object.AddComponent<MenuStrategyShop>();
+				var shop = EngineLoop.MakeComponent<MenuStrategyShop>(shop_object);
 				shop.prefab_ = Session.Prefab<MenuStrategyShopPlate>("Plate");
 				shop_object.SetActive(true);
 				EngineLoop.RunFrame();
@@ -49,13 +49,13 @@ namespace Game.Tests.ArenaSpeedrun
 
 				// the "Buy" state: its check refuses a buy that the run points don't pay for
 				GameSystem.instance.data_system.user_param.run_point = 49;
-				new GameObject("MenuStrategyShopCheck").AddComponent<MenuStrategyShopCheck>();
+				Session.SceneObject<MenuStrategyShopCheck>("MenuStrategyShopCheck");
 				EngineLoop.RunFrames(2);
 				Assert.Equal(49, GameSystem.instance.data_system.user_param.run_point);
 				Assert.Equal(0, chosen.shop_data.buy_num);
 
 				GameSystem.instance.data_system.user_param.run_point = 120;
-				new GameObject("MenuStrategyShopCheck").AddComponent<MenuStrategyShopCheck>();
+				Session.SceneObject<MenuStrategyShopCheck>("MenuStrategyShopCheck");
 				EngineLoop.RunFrames(2);
 				Assert.Equal(70, GameSystem.instance.data_system.user_param.run_point);
 				Assert.Equal(1, chosen.shop_data.buy_num);
@@ -83,9 +83,9 @@ namespace Game.Tests.ArenaSpeedrun
 				}
 				data.quest_data_system.quest_floor = 2;
 				data.speedrun_system.is_first_floor = true;
-				var main = new GameObject("StrategyMain").AddComponent<StrategyMain>();
+				var main = Session.SceneObject<StrategyMain>("StrategyMain");
 
-				new GameObject("StrategyDataController").AddComponent<StrategyDataController>();
+				Session.SceneObject<StrategyDataController>("StrategyDataController");
 				EngineLoop.RunFrame();
 
 				Assert.Equal(2, main.floor_);
@@ -125,7 +125,7 @@ namespace Game.Tests.ArenaSpeedrun
 				data.quest_data_system.mission_id = 160100101;
 				Session.Texts("menu_speedrun", "stage", "strategy_return_button", "strategy_retire_button");
 
-				var main = new GameObject("StrategyMain").AddComponent<StrategyMain>();
+				var main = Session.SceneObject<StrategyMain>("StrategyMain");
 				var anchors = new Transform[9];
 				for (int i = 0; i < anchors.Length; ++i) anchors[i] = new GameObject(((Anchor)i).ToString()).transform;
 				Session.SetField(main.prefab_manager_, "anchors_", anchors);
@@ -133,7 +133,7 @@ namespace Game.Tests.ArenaSpeedrun
 				data.user_param.select_party_id = 1;
 				var menu_object = new GameObject("MenuStrategy");
 				menu_object.SetActive(false);
-				var menu = menu_object.AddComponent<MenuStrategy>();
+				var menu = EngineLoop.MakeComponent<MenuStrategy>(menu_object);
 				Session.SetField(Session.Field<MenuStrategyTeamManager>(menu, "team_manager_"), "window_prefab_", Session.Prefab<MenuStrategyTeamWindow>("TeamWindow"));
 				Session.SetField(menu, "area_button_trans_", Session.Prefab<MenuStrategyAreaButton>("AreaButton"));
 				menu_object.SetActive(true);

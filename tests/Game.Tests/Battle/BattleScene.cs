@@ -101,11 +101,11 @@ namespace Game.Tests.Battle
 			param.memoria_basic_param = new CharacterParameterBase(param);
 			param.ability_lvup_param_list.Add(new SkillLvupParameter());
 
-			var chara = new GameObject(name).AddComponent<CharacterControl>();
+			var chara = Session.SceneObject<CharacterControl>(name);
 			chara.CharaParam = param;
 			chara.Init(state);
 			// The HP gauge as its Init leaves it (Init itself needs the gauge prefab's labels).
-			chara.HPGauge = new GameObject("HP - " + name).AddComponent<HPGaugeControl>();
+			chara.HPGauge = Session.SceneObject<HPGaugeControl>("HP - " + name);
 			chara.HPGauge.ui_control = main.ui_control;
 			Session.SetField(chara.HPGauge, "character_control", chara);
 			Session.SetField(chara.HPGauge, "character_param", param);

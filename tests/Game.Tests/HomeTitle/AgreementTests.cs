@@ -11,7 +11,7 @@ namespace Game.Tests.HomeTitle
 		{
 			using (new HomeTitleSession())
 			{
-				var title = new GameObject("Title").AddComponent<TitleStateCtrl>();
+				var title = Session.SceneObject<TitleStateCtrl>("Title");
 				TitleScene(title);
 				EngineLoop.RunFrame();
 				title.StopAllCoroutines();

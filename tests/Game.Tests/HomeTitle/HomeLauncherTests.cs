@@ -11,7 +11,7 @@ namespace Game.Tests.HomeTitle
 		// A launcher button as its prefab makes it: an icon and a label key for each launcher type.
 		static HomeUIButton Launcher()
 		{
-			var button = new GameObject("launcher").AddComponent<HomeUIButton>();
+			var button = Session.SceneObject<HomeUIButton>("launcher");
 			Session.SetField(button, "icon_path_", new string[9]);
 			Session.SetField(button, "label_key_", new string[9]);
 			return button;

@@ -18,7 +18,7 @@ namespace Game.Tests.HomeTitle
 				SceneManager.sceneLoaded += loaded;
 				foreach (bool first in new[] { true, false })
 				{
-					var opening = new GameObject("Opening").AddComponent<OpeningStateCtrl>();
+					var opening = Session.SceneObject<OpeningStateCtrl>("Opening");
 					MovieCtrl movie = opening.opening_main.opening_scene_ctrl.movie_ctrl;
 					int before = titles;
 					Assert.True(RunUntil(() => titles > before));

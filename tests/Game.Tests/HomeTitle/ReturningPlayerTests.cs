@@ -20,7 +20,7 @@ namespace Game.Tests.HomeTitle
 				{
 					WebConfig.SERVER_PATH = first.server.base_url;
 					Assert.Equal(string.Empty, user.auth_id);
-					var title = new GameObject("Title").AddComponent<TitleStateCtrl>();
+					var title = Session.SceneObject<TitleStateCtrl>("Title");
 					TitleScene(title);
 					Assert.True(RunUntil(() => title.currentState_.EndsWith("TitlePlayState")));
 

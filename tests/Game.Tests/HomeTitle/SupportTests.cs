@@ -13,7 +13,7 @@ namespace Game.Tests.HomeTitle
 			{
 				// where the game version's answer puts the web pages
 				game.data_system.info_url = "http://127.0.0.1:9/info/";
-				var button = new GameObject("support_button_").AddComponent<Title.SupportButton>();
+				var button = Session.SceneObject<Title.SupportButton>("support_button_");
 				button.functionName = "push";
 				SupportPopup popup = Session.Field<SupportPopup>(button, "popup_");
 				// the popup's help button as the scene sets it

@@ -12,7 +12,7 @@ namespace Game.Tests.HomeTitle
 			using (new HomeTitleSession())
 			{
 				Core.DeviceFolder.ForgetAuthId();
-				var title = new GameObject("Title").AddComponent<TitleStateCtrl>();
+				var title = Session.SceneObject<TitleStateCtrl>("Title");
 				TitleScene(title);
 				Assert.True(RunUntil(() => title.currentState_.EndsWith("TitlePlayState")));
 
@@ -43,7 +43,7 @@ namespace Game.Tests.HomeTitle
 		{
 			using (new HomeTitleSession())
 			{
-				var title = new GameObject("Title").AddComponent<TitleStateCtrl>();
+				var title = Session.SceneObject<TitleStateCtrl>("Title");
 				TitleScene(title);
 				EngineLoop.RunFrame();
 				title.StopAllCoroutines();

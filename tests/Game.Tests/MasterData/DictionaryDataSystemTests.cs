@@ -22,7 +22,7 @@ namespace Game.Tests.MasterData
 		static DictionaryDataSystem NewSystem()
 		{
 			EngineLoop.Reset();
-			return new GameObject("DictionaryDataSystem").AddComponent<DictionaryDataSystem>();
+			return Session.SceneObject<DictionaryDataSystem>("DictionaryDataSystem");
 		}
 
 		[Fact]
@@ -60,7 +60,7 @@ namespace Game.Tests.MasterData
 			using (var server = Server.Program.Start())
 			{
 				EngineLoop.Reset();
-				GameSystem game_system = new GameObject("GameSystem").AddComponent<GameSystem>();
+				GameSystem game_system = Session.SceneObject<GameSystem>("GameSystem");
 				EngineLoop.RunFrame();
 
 				string server_path = WebConfig.SERVER_PATH;

@@ -20,7 +20,7 @@ namespace Game.Tests.MasterData
 		static GameSystem NewGameSystem()
 		{
 			EngineLoop.Reset();
-			return new GameObject("GameSystem").AddComponent<GameSystem>();
+			return Session.SceneObject<GameSystem>("GameSystem");
 		}
 
 		[Fact]
@@ -69,7 +69,7 @@ namespace Game.Tests.MasterData
 		{
 			GameSystem game_system = NewGameSystem();
 			game_system.text_manager.SetTextData(Bundle("common", "rack", "rack {0}/{1}"), new[] { "textdata_ja" });
-			var label = new GameObject("label").AddComponent<LocalizeUILabel>();
+			var label = Session.SceneObject<LocalizeUILabel>("label");
 
 			label.InsertText = new[] { "3", "10" };
 			label.Key = "rack";

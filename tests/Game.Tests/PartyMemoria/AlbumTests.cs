@@ -20,7 +20,7 @@ namespace Game.Tests.PartyMemoria
 			using (var session = new Session())
 			{
 				Session.Texts("party_memoria", "album_sheet", "album_open", "story");
-				var main = new GameObject("AlbumMain").AddComponent<AlbumMain>();
+				var main = Session.SceneObject<AlbumMain>("AlbumMain");
 				// the stills as the album's list call takes them from the server: a found one names its picture
 				main.still_data_.Add(new StillData { still_id_ = 11, still_type_ = (int)StillCategory.NORMAL, still_fig_ = "3", select_id_ = 0 });
 				main.still_data_.Add(new StillData { still_id_ = 12, still_type_ = (int)StillCategory.NORMAL, still_fig_ = "0", select_id_ = 1 });
@@ -28,21 +28,21 @@ namespace Game.Tests.PartyMemoria
 				main.still_data_.Add(new StillData { still_id_ = 22, still_type_ = (int)StillCategory.ARCHIVE, still_fig_ = "5", select_id_ = 3 });
 				// the album's prefabs as the menu makes them: plates that take taps on their own collider, in a scrolled
 				// list; tabs that are buttons on their own collider
-				var plates = new GameObject("AlbumManager").AddComponent<AlbumPlateManager>();
-				var plate = Session.Field<Transform>(plates, "spawn_obj_").gameObject.AddComponent<AlbumPlate>();
+				var plates = Session.SceneObject<AlbumPlateManager>("AlbumManager");
+				var plate = EngineLoop.MakeComponent<AlbumPlate>(Session.Field<Transform>(plates, "spawn_obj_").gameObject);
 				Session.SetField(plate, "collider_", plate.gameObject.AddComponent<BoxCollider>());
 				plate.gameObject.AddComponent<UIButtonMessage>().functionName = "PushThumbnail";
 				var view = new GameObject("ScrollView");
-				view.AddComponent<UIPanel>();
-				view.AddComponent<UIScrollView>();
+				EngineLoop.MakeComponent<UIPanel>(view);
+				EngineLoop.MakeComponent<UIScrollView>(view);
 				var plate_root = new GameObject("PlateRoot");
 				plate_root.transform.SetParent(view.transform, false);
-				Session.SetField(plates, "plate_root_", plate_root.AddComponent<EndlessScroll>());
+				Session.SetField(plates, "plate_root_", EngineLoop.MakeComponent<EndlessScroll>(plate_root));
 				var tabs = new GameObject("AlbumTabManager");
 				tabs.SetActive(false);
-				var tab_manager = tabs.AddComponent<AlbumTabManager>();
+				var tab_manager = EngineLoop.MakeComponent<AlbumTabManager>(tabs);
 				Session.SetField(tab_manager, "plate_manager_", plates);
-				var tab = Session.Field<Transform>(tab_manager, "spawn_prefab_").gameObject.AddComponent<AlbumTabEvent>();
+				var tab = EngineLoop.MakeComponent<AlbumTabEvent>(Session.Field<Transform>(tab_manager, "spawn_prefab_").gameObject);
 				tab.box_collider_ = tab.gameObject.AddComponent<BoxCollider>();
 				tab.functionName_ = "PushTabButton";
 				tab.target_ = tab.gameObject;

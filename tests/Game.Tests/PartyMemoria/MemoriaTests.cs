@@ -26,7 +26,7 @@ namespace Game.Tests.PartyMemoria
 		// The cost button as its prefab joins it: its button sends OnPush to it.
 		static ButtonObj CostButtonFor(System.Action<bool> on_push, int cost)
 		{
-			var cost_button = new GameObject("CostButton").AddComponent<CostButton>();
+			var cost_button = Session.SceneObject<CostButton>("CostButton");
 			var button = Session.Field<ButtonObj>(cost_button, "button_");
 			button.functionName_ = "OnPush";
 			button.target_ = cost_button.gameObject;
@@ -147,7 +147,7 @@ namespace Game.Tests.PartyMemoria
 			using (var session = new Session())
 			{
 				UserEquipParam weapon = HeldWeapon(5);
-				var window = new GameObject("EquipDetailWindow").AddComponent<EquipDetailWindow>();
+				var window = Session.SceneObject<EquipDetailWindow>("EquipDetailWindow");
 				// the lock button as the window's prefab joins it
 				var lock_sprite = Session.Field<UISprite>(window, "favorite_button_");
 				var button = lock_sprite.gameObject.AddComponent<ButtonObj>();
@@ -226,7 +226,7 @@ namespace Game.Tests.PartyMemoria
 					new UserEquipParam { id = 30100001, instance_id = 2 },
 					new UserEquipParam { id = 30100002, instance_id = 3 },
 				};
-				var filter = new GameObject("WeaponFilter").AddComponent<MenuWeaponFilterPopup>();
+				var filter = Session.SceneObject<MenuWeaponFilterPopup>("WeaponFilter");
 				List<long> shown = null;
 				filter.push_call_back_ = () => shown = filter.RunFilter(weapons).Select(eq => eq.instance_id).ToList();
 				filter.Init();

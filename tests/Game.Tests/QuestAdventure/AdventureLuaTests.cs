@@ -69,7 +69,7 @@ namespace Game.Tests.QuestAdventure
 		{
 			GameObject prefab = Session.Field<GameObject>(owner, field);
 			prefab.name = typeof(T).Name;
-			return prefab.AddComponent<T>();
+			return EngineLoop.MakeComponent<T>(prefab);
 		}
 
 		// The prefabs' animations: a curve that they play once, stopping at its end.
@@ -109,7 +109,7 @@ namespace Game.Tests.QuestAdventure
 			MessageCtrl message = Session.Field<MessageCtrl>(main, "prefab_message_ctrl_");
 			GameObject scene_message = new GameObject("MessageData");
 			scene_message.transform.SetParent(message.transform, false);
-			Session.Field<List<MessageData>>(message, "message_data_").Add(scene_message.AddComponent<MessageData>());
+			Session.Field<List<MessageData>>(message, "message_data_").Add(EngineLoop.MakeComponent<MessageData>(scene_message));
 			MessageSelect select = Prefab<MessageSelect>(message, "prefab_select_");
 			Prefab<MessageSelectItem>(select, "prefab_item_");
 			UIButtonMessage item_button = Session.Field<GameObject>(select, "prefab_item_").AddComponent<UIButtonMessage>();
@@ -130,7 +130,7 @@ namespace Game.Tests.QuestAdventure
 				{
 					GameObject part = new GameObject(parts + i);
 					part.transform.SetParent(figure.transform, false);
-					Session.Field<List<UISprite>>(figure, parts).Add(part.AddComponent<UISprite>());
+					Session.Field<List<UISprite>>(figure, parts).Add(EngineLoop.MakeComponent<UISprite>(part));
 				}
 			Animations(prefab);
 		}
@@ -169,7 +169,7 @@ namespace Game.Tests.QuestAdventure
 			game_system.tips_data.param_list.Add(new TipsData.Param { category = 10000, weight = 100 });
 			GameObject tips = new GameObject("LoadingTips");
 			tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
-			Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
+			Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(EngineLoop.MakeComponent<LoadingTips>(tips));
 
 			// the Adventure scene: its SceneState makes the screen's prefab, the next part of the scene list
 			SceneManager.sceneLoaded += (scene, mode) =>

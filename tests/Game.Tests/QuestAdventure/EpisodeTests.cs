@@ -13,7 +13,7 @@ namespace Game.Tests.QuestAdventure
 		public void TappedEventEpisodePlaysItsStoryWithTheEpisodesNext()
 		{
 			GameSystem game_system = Stage.Start();
-			EpisodeMain main = new GameObject("EpisodeMain").AddComponent<EpisodeMain>();
+			EpisodeMain main = Session.SceneObject<EpisodeMain>("EpisodeMain");
 			EngineLoop.RunFrame();
 
 			main.episodeManager.InstantiateEventEpisodes(new List<EventEpisodeData>

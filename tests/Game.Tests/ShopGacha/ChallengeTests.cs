@@ -20,13 +20,13 @@ namespace Game.Tests.ShopGacha
 		{
 			scene.MasterItems(kFriendPoint);
 			Session.Texts("challenge", "daily", "event", "main", "challenge_progress", "challenge_receipt");
-			var main = new GameObject("MenuChallengeMain").AddComponent<ChallengeMain>();
+			var main = Session.SceneObject<ChallengeMain>("MenuChallengeMain");
 			EngineLoop.RunFrame();
 			main.display_data_.AddRange(challenges);
 
 			var manager_object = new GameObject("ChallengeManager");
 			manager_object.SetActive(false);
-			var manager = manager_object.AddComponent<ChallengeManager>();
+			var manager = EngineLoop.MakeComponent<ChallengeManager>(manager_object);
 			var tabs = Session.Field<ChallengeTabManager>(manager, "tab_manager_");
 			var plates = Session.Field<ChallengePlateManager>(manager, "plate_manager_");
 			Session.SetField(tabs, "spawn_prefab_", Session.Prefab<ChallengeTabEvent>("Tab", tab =>
@@ -38,13 +38,13 @@ namespace Game.Tests.ShopGacha
 			Session.SetField(plates, "tab_manager_", tabs);
 			Session.SetField(plates, "spawn_prefab_", Session.Prefab<ChallengePlate>("Plate", plate =>
 			{
-				plate.gameObject.AddComponent<UISprite>();
+				EngineLoop.MakeComponent<UISprite>(plate.gameObject);
 				plate.spawn_ = null;	// the icon that the plate spawns; the prefab holds none
 				Session.SetField(plate, "spawn_common_icon_", Session.Prefab<MenuCommonIcon>("Icon"));
 			}));
 			// the scroll view that the plates' endless scroll sits in
-			plates.gameObject.AddComponent<UIPanel>();
-			plates.gameObject.AddComponent<UIScrollView>();
+			EngineLoop.MakeComponent<UIPanel>(plates.gameObject);
+			EngineLoop.MakeComponent<UIScrollView>(plates.gameObject);
 			manager_object.SetActive(true);
 			manager_object.SendMessage("OnSpawned");
 			EngineLoop.RunFrames(3);
@@ -67,7 +67,7 @@ namespace Game.Tests.ShopGacha
 				cleared.SendMessage("PushGetItem");
 				Assert.Equal(new[] { "GetItemButton" }, manager_states);
 				Assert.Equal(502, main.achievement_id_);
-				var claim = new GameObject("ChallengeGetRewardAPI").AddComponent<ChallengeGetRewardAPI>();
+				var claim = Session.SceneObject<ChallengeGetRewardAPI>("ChallengeGetRewardAPI");
 				var states = States(claim);
 				claim.SendMessage("OnSpawned");
 
@@ -82,7 +82,7 @@ namespace Game.Tests.ShopGacha
 			var manager_states = States(manager);
 			System.Array.Find(manager.GetComponentsInChildren<ChallengeTabEvent>(), tab => Session.Field<int>(tab, "category_type_") == category).PushTabButton();
 			Assert.Equal(new[] { "PushTabButton" }, manager_states);
-			var reset = new GameObject("ChallengeResetFlagAPI").AddComponent<ChallengeResetFlagAPI>();
+			var reset = Session.SceneObject<ChallengeResetFlagAPI>("ChallengeResetFlagAPI");
 			var states = States(reset);
 			reset.SendMessage("OnSpawned");
 			Session.Wait(() => states.Count > 0);

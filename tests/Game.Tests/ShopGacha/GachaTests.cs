@@ -37,7 +37,7 @@ namespace Game.Tests.ShopGacha
 
 		static MenuGachaMain OpenGachaScreen(ShopGachaScene scene, MenuGachaData gacha)
 		{
-			var main = new GameObject("MenuGachaMain").AddComponent<MenuGachaMain>();
+			var main = Session.SceneObject<MenuGachaMain>("MenuGachaMain");
 			EngineLoop.RunFrame();
 			GachaSystem gacha_system = scene.game_system_.data_system.gacha_system;
 			gacha_system.select_data = gacha;
@@ -55,7 +55,7 @@ namespace Game.Tests.ShopGacha
 				MenuSystem menu_system = scene.game_system_.data_system.menu_system;
 				menu_system.select_shop_manage_id_ = ManageShopIDs.GemToItem;
 
-				new GameObject("LotteryCheck").AddComponent<MenuGachaLotteryCheck>().Init();
+				Session.SceneObject<MenuGachaLotteryCheck>("LotteryCheck").Init();
 				EngineLoop.RunFrames(3);
 
 				Assert.Same(ManageShopIDs.Payment_Gem, menu_system.select_shop_manage_id_);
@@ -93,7 +93,7 @@ namespace Game.Tests.ShopGacha
 				var main = OpenGachaScreen(scene, GemGacha(1001, 300));
 				Assert.Equal(MenuGachaMain.IsPlayGachaResult.Ok_, main.IsPlayGacha());
 
-				new GameObject("LotteryConnect").AddComponent<MenuGachaLotteryConnect>().Init();
+				Session.SceneObject<MenuGachaLotteryConnect>("LotteryConnect").Init();
 				Session.Wait(() => scene.user_param.get_item_count(ShopGachaScene.kGem) != 600);
 
 				Assert.False(scene.game_system_.data_system.gacha_system.lottery_fail);
@@ -133,15 +133,15 @@ namespace Game.Tests.ShopGacha
 				// the result prefab as the scene holds it, with the capsule that it spawns
 				var result_object = new GameObject("MenuGachaResult");
 				result_object.SetActive(false);
-				var result = result_object.AddComponent<MenuGachaResult>();
+				var result = EngineLoop.MakeComponent<MenuGachaResult>(result_object);
 				Session.SetField(result, "capsule_prefab_", Session.Prefab<MenuGachaCapsule>("Capsule", capsule =>
 				{
-					capsule.gameObject.AddComponent<Common.UI.MenuGachaCapsuleButton>();
+					EngineLoop.MakeComponent<Common.UI.MenuGachaCapsuleButton>(capsule.gameObject);
 					Session.SetField(capsule, "prefab_list_", new List<Transform> { Session.Prefab<MenuEquipIcon>("WeaponIcon"), Session.Prefab<MenuEquipIcon>("CostumeIcon") });
 				}));
 				result_object.SetActive(true);
 				// the panel that NGUI's scroll view requires beside it
-				Session.Field<UIScrollView>(Session.Field<object>(result, "scroll_list_"), "scroll_view_").gameObject.AddComponent<UIPanel>();
+				EngineLoop.MakeComponent<UIPanel>(Session.Field<UIScrollView>(Session.Field<object>(result, "scroll_list_"), "scroll_view_").gameObject);
 
 				result.Init();
 				var ok_button = Session.Field<GameObject>(result, "ok_button_");

@@ -11,7 +11,7 @@ namespace Game.Tests.ShopGacha
 	{
 		static MailboxMain OpenMailbox(ShopGachaScene scene)
 		{
-			var main = new GameObject("MenuMailboxMain").AddComponent<MailboxMain>();
+			var main = Session.SceneObject<MailboxMain>("MenuMailboxMain");
 			EngineLoop.RunFrame();
 			return main;
 		}
@@ -69,7 +69,7 @@ namespace Game.Tests.ShopGacha
 			{
 				OpenMailbox(scene);
 				AndroidBackKey back_key = scene.game_system_.button_system.back_key;
-				var delete = new GameObject("DeleteLumpRequestor").AddComponent<DeleteLumpRequestor>();
+				var delete = Session.SceneObject<DeleteLumpRequestor>("DeleteLumpRequestor");
 				var states = ShopGachaScene.States(delete);
 
 				delete.SendMessage("OnSpawned");

@@ -16,8 +16,8 @@ namespace Game.Tests.ShopGacha
 			using (var scene = new ShopGachaScene())
 			{
 				DataSystem data_system = scene.game_system_.data_system;
-				var main = new GameObject("OptionMain").AddComponent<OptionMain>();
-				var bar = new GameObject("SEBar").AddComponent<OptionVolume>();
+				var main = Session.SceneObject<OptionMain>("OptionMain");
+				var bar = Session.SceneObject<OptionVolume>("SEBar");
 				EngineLoop.RunFrame();
 
 				bar.OnRecieveLuaMessage("SE");
@@ -37,8 +37,8 @@ namespace Game.Tests.ShopGacha
 			{
 				DataSystem data_system = scene.game_system_.data_system;
 				data_system.user_param.skip_battle_motion = false;
-				var main = new GameObject("OptionMain").AddComponent<OptionMain>();
-				var cut_in = new GameObject("CutBattleProduction").AddComponent<OptionCutBattleProductionButton>();
+				var main = Session.SceneObject<OptionMain>("OptionMain");
+				var cut_in = Session.SceneObject<OptionCutBattleProductionButton>("CutBattleProduction");
 				// the toggle as the prefab joins it: it sends Toggled to the option's object
 				var toggle = Session.Field<Common.UI.ToggleButtonMessaege>(cut_in, "toggle_button_");
 				toggle.target_ = cut_in.gameObject;

@@ -14,7 +14,7 @@ namespace Game.Tests.ShopGacha
 
 		static PieceElementEvent Element(PieceElementManager elements, PieceRecipeData recipe)
 		{
-			var element = new GameObject("Element").AddComponent<PieceElementEvent>();
+			var element = Session.SceneObject<PieceElementEvent>("Element");
 			Session.SetField(element, "spawn_common_icon_", Session.Prefab<MenuCommonIcon>("Icon", icon => icon.gameObject.AddComponent<BoxCollider>()));
 			element.SetData(recipe, elements.PushElement);
 			return element;
@@ -24,7 +24,7 @@ namespace Game.Tests.ShopGacha
 		{
 			var window_object = new GameObject("PieceConfirmationWindow");
 			window_object.SetActive(false);
-			var window = window_object.AddComponent<PieceConfirmationWindow>();
+			var window = EngineLoop.MakeComponent<PieceConfirmationWindow>(window_object);
 			Session.SetField(window, "spawn_prefab_", Session.Prefab<MenuCommonIcon>("Icon"));
 			Session.Animated(window);
 			window_object.SetActive(true);
@@ -44,10 +44,10 @@ namespace Game.Tests.ShopGacha
 				scene.MasterItems(kPiece);
 				Session.Texts("piece", "character_cos_name_" + kCostume, "piece_have", "piece_not_have");
 				scene.Hold(0, (kPiece, 20));
-				var main = new GameObject("PieceMain").AddComponent<PieceMain>();
-				var elements = new GameObject("PieceElementManager").AddComponent<PieceElementManager>();
-				elements.gameObject.AddComponent<UIPanel>();
-				elements.gameObject.AddComponent<UIScrollView>();
+				var main = Session.SceneObject<PieceMain>("PieceMain");
+				var elements = Session.SceneObject<PieceElementManager>("PieceElementManager");
+				EngineLoop.MakeComponent<UIPanel>(elements.gameObject);
+				EngineLoop.MakeComponent<UIScrollView>(elements.gameObject);
 				EngineLoop.RunFrame();
 				var element_states = States(Session.Field<MenuPrefabBase>(elements, "menu_prefab_base_"));
 

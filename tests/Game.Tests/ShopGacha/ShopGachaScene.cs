@@ -87,13 +87,13 @@ namespace Game.Tests.ShopGacha
 		{
 			var states = new List<string>();
 			var machine_object = new GameObject("StateMachine");
-			var lua = machine_object.AddComponent<LuaCallScriptController>();
-			lua.loader_ = machine_object.AddComponent<MenuLuaScriptLoader>();
+			var lua = EngineLoop.MakeComponent<LuaCallScriptController>(machine_object);
+			lua.loader_ = EngineLoop.MakeComponent<MenuLuaScriptLoader>(machine_object);
 			lua.loader_.lua_list_.Add(new MenuLuaData { name = "state", text = "local note = require 'note' return { NextCallback = function(name) note(name) end }" });
 			lua.AddLib("note", l => { l.PushCSharpFunction(call => { states.Add(call.ToString(1)); return 0; }); return 1; });
 			lua.AddMethod("NextCallback");
 			lua.LoadScript("state");
-			var machine = machine_object.AddComponent<MenuStateController>();
+			var machine = EngineLoop.MakeComponent<MenuStateController>(machine_object);
 			machine.SetLuaController(lua);
 			prefab.SetStateController(machine);
 			return states;

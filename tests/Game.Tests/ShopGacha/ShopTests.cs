@@ -21,7 +21,7 @@ namespace Game.Tests.ShopGacha
 			Scenes.Load<ShopMain>("Menu_Shop");
 			Session.Wait(() => (list = Object.FindObjectOfType<ShopWindowManager>()?.GetComponentInChildren<ShopSaleList>()) != null && list.gameObject.activeInHierarchy);
 			EngineLoop.RunFrame();
-			new GameObject("Jem").AddComponent<MenuStatusBar>();
+			Session.SceneObject<MenuStatusBar>("Jem");
 			Session.SetField(list, "shop_failed_popup_", Session.Prefab<PayCancelWindow>("PayCancelWindow"));
 			Session.SetField(list, "shop_end_window_", Session.Prefab<ShopEndWindow>("ShopEndWindow"));
 			Session.SetField(list, "shop_check_window_", Session.Prefab<ShopCheckWindow>("ShopCheckWindow", check =>

@@ -25,9 +25,9 @@ namespace Game.Tests.ShopGacha
 				Session.Texts("item", "item_name_" + kStone, "item_name_" + kBigStone, "item_name_" + kKey);
 				scene.Hold(0, (kStone, 12), (kBigStone, 0), (kKey, 2));
 
-				var main = new GameObject("SynthesisMain").AddComponent<SynthesisMain>();
+				var main = Session.SceneObject<SynthesisMain>("SynthesisMain");
 				EngineLoop.RunFrame();
-				var recipes = new GameObject("SynthesisGetRecipeData").AddComponent<SynthesisGetRecipeData>();
+				var recipes = Session.SceneObject<SynthesisGetRecipeData>("SynthesisGetRecipeData");
 				var recipe_states = States(recipes);
 				EngineLoop.RunFrame();
 				Assert.Equal(new[] { "End" }, recipe_states);
@@ -35,13 +35,13 @@ namespace Game.Tests.ShopGacha
 				// the plate list prefab with its plate, the effect and the scroll view
 				var manager_object = new GameObject("SynthesisManager");
 				manager_object.SetActive(false);
-				var manager = manager_object.AddComponent<SynthesisManager>();
+				var manager = EngineLoop.MakeComponent<SynthesisManager>(manager_object);
 				Session.SetField(manager, "spawn_prefab_", Session.Prefab<SynthesisPlate>("Plate", plate => Session.SetField(plate, "spawn_common_icon_", Session.Prefab<MenuCommonIcon>("Icon"))));
 				var effects = Session.Field<SynthesisEffectManager>(manager, "effect_manager_");
 				Session.SetField(effects, "manager_", manager);
 				Session.SetField(effects, "spawn_effect", Session.Prefab<SynthesisStartEffect>("Effect"));
-				manager_object.AddComponent<UIPanel>();
-				manager_object.AddComponent<UIScrollView>();
+				EngineLoop.MakeComponent<UIPanel>(manager_object);
+				EngineLoop.MakeComponent<UIScrollView>(manager_object);
 				var states = States(manager);
 				manager_object.SetActive(true);
 				EngineLoop.RunFrames(3);
