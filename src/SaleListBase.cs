@@ -62,7 +62,11 @@ public class SaleListBase : ShopStateCtrl
 	{
 		shop_kind_ = shop;
 		manage_shop_id_ = manage_shop_id;
-		SetState<ShopStartState>();
+		// A list just spawned has no machine until its Start, which enters ShopStartState itself.
+		if (Machine != null)
+		{
+			SetState<ShopStartState>();
+		}
 	}
 
 	public virtual void SetSaleData()

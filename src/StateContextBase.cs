@@ -15,8 +15,8 @@ public class StateContextBase<ContextType, StartupType>
 
     protected virtual void Start()
     {
-        // The machine exists only from Start onward, so SetState, Machine and the listener helpers
-        // must not be used on this object before its first Start.
+        // The machine exists only from Start onward: before the first Start, Machine is null and
+        // SetState and the listener helpers must not be used on this object.
         m_StateMachine = new StateMachine<ContextType>();
         Type stateType = typeof(StartupType);
         SetState(stateType);

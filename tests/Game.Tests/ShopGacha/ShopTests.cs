@@ -13,14 +13,26 @@ namespace Game.Tests.ShopGacha
 	// (PurchaseSystem over the billing stand-in).
 	public class ShopTests
 	{
-		// The shop screen (Menu_Shop) once its start has opened the gem shop that the server lists, with the menu's gem
-		// bar, and the shop's list with the windows that it spawns on a purchase as the list's prefab sets them.
+		// The shop screen (Menu_Shop) once its start has opened the gem shop that the server lists: its window spawns the
+		// shop's list, which gets the shop's product list from the server, and scales in. With the menu's gem bar, and
+		// the window's scale-in, the list's label of an empty list and the windows that the list spawns on a purchase as
+		// their prefabs set them.
 		static ShopSaleList OpenShopList(ShopGachaScene scene)
 		{
 			ShopSaleList list = null;
 			Scenes.Load<ShopMain>("Menu_Shop");
-			Session.Wait(() => (list = Object.FindObjectOfType<ShopWindowManager>()?.GetComponentInChildren<ShopSaleList>()) != null && list.gameObject.activeInHierarchy);
-			EngineLoop.RunFrame();
+			var initializer = Object.FindObjectOfType<ShopInitializer>();
+			var window_prefab = Session.Field<Transform>(initializer, "full_shop_window_").GetComponent<ShopWindowManager>();
+			var scale_in = EngineLoop.MakeComponent<ScaleAnimation>(window_prefab.gameObject);
+			Session.SetField(scale_in, "auto_play_", false);
+			Session.SetField(scale_in, "param_start_", 0f);
+			Session.SetField(window_prefab, "scale_animation_", scale_in);
+			Session.Animated(window_prefab);
+			var list_prefab = Session.Field<Transform>(initializer, "shop_window_").GetComponent<ShopSaleList>();
+			EngineLoop.MakeComponent<LocalizeUILabel>(Session.Field<GameObject>(list_prefab, "no_buy_label_object_"));
+			Session.Wait(() => (list = Object.FindObjectOfType<ShopWindowManager>()?.GetComponentInChildren<ShopSaleList>()) != null && list.end_get_data);
+			Assert.Equal("no_sale_" + ManageShopIDs.GemToItem.Value, Session.Field<GameObject>(list, "no_buy_label_object_").GetComponent<LocalizeUILabel>().Key);
+			Session.Wait(() => list.GetComponentInParent<ShopWindowManager>().transform.localScale.y == 1f);
 			Session.SceneObject<MenuStatusBar>("Jem");
 			Session.SetField(list, "shop_failed_popup_", Session.Prefab<PayCancelWindow>("PayCancelWindow"));
 			Session.SetField(list, "shop_end_window_", Session.Prefab<ShopEndWindow>("ShopEndWindow"));
