@@ -78,7 +78,7 @@ namespace Game.Tests.Engine
 		public void ANewSlideStopsTheOneUnderWay()
 		{
 			EngineLoop.Reset();
-			var icon = new GameObject("icon").AddComponent<BattleOrderIconBase>();
+			var icon = Session.SceneObject<BattleOrderIconBase>("icon");
 			icon.MoveToIndexPosition(3, false);
 			EngineLoop.RunFrames(2);
 			Assert.True(icon.is_move);

@@ -32,7 +32,7 @@ namespace Game.Tests.HomeTitle
 				SceneManager.sceneRoots["ClearCache"] = typeof(ClearCacheStateCtrl);
 
 				// the title's clear cache button, its click sent to its push as the scene sets it
-				var button = new GameObject("clear_cache_button_").AddComponent<Title.ClearCacheButton>();
+				var button = Session.SceneObject<Title.ClearCacheButton>("clear_cache_button_");
 				button.functionName = "push";
 				EngineLoop.RunFrame();
 				UICamera.Click(button.gameObject);

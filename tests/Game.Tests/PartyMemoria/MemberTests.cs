@@ -57,7 +57,7 @@ namespace Game.Tests.PartyMemoria
 				game_system.tips_data.param_list.Add(new TipsData.Param { category = 201, weight = 100 });
 				var tips = new GameObject("LoadingTips");
 				tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
-				Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(tips.AddComponent<LoadingTips>());
+				Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(EngineLoop.MakeComponent<LoadingTips>(tips));
 				MemberController member = MemberScreen(3)[2];
 				// as the list sets up a character that the server lists as met
 				member.SetCharacterData(new CharacterListData { master_id = 10000003, status = 1 }, false);
@@ -73,7 +73,7 @@ namespace Game.Tests.PartyMemoria
 				Assert.Equal("character_full_name_03", profile.Name_L.Key);
 				Assert.Equal("birthday_10000003", profile.BirthDay_L.Key);
 
-				var episode_button = new GameObject("EpisodeButton").AddComponent<ProfileButton>();
+				var episode_button = Session.SceneObject<ProfileButton>("EpisodeButton");
 				episode_button.OnPushButton();
 				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Menu_Episode", 600));
 				Assert.Equal("Menu_Profile", menu.EpisodeBackSceneName);

@@ -15,7 +15,7 @@ namespace Game.Tests.PartyMemoria
 			{
 				UserParam user = Session.user;
 				user.avatar_data_list.Add(new AvatarParam(3));
-				var main = new GameObject("CharacterViewMain").AddComponent<CharacterViewMain>();
+				var main = Session.SceneObject<CharacterViewMain>("CharacterViewMain");
 				EngineLoop.RunFrame();
 
 				MenuSystem menu = GameSystem.instance.data_system.menu_system;

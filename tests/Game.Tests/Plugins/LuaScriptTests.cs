@@ -53,7 +53,7 @@ namespace Game.Tests.Plugins
 		{
 			EngineLoop.Reset();
 			var play = new PlayCommand();
-			play.ctrl_ = new GameObject("lua").AddComponent<LuaScriptCtrl>();
+			play.ctrl_ = Session.SceneObject<LuaScriptCtrl>("lua");
 			var script = new LuaScript();
 			script.Init();
 			script.LoadLua(

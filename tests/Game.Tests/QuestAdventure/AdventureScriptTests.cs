@@ -28,7 +28,7 @@ namespace Game.Tests.QuestAdventure
 		public void TextScriptCommandsCarryTheArgumentsTheirStepsRead()
 		{
 			EngineLoop.Reset();
-			AdventureData data = new GameObject("AdventureData").AddComponent<AdventureData>();
+			AdventureData data = Session.SceneObject<AdventureData>("AdventureData");
 
 			data.loadText(new AssetsDataLoad.AssetsData { text = "message_load,data/story/,story_01,show_message,3,0,set_bg,adventure/bg/,room,wait,0.5," });
 

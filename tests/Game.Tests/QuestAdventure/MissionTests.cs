@@ -18,7 +18,7 @@ namespace Game.Tests.QuestAdventure
 			game_system.data_system.mission_system.event_chapter_data.Add(chapter);
 			game_system.data_system.quest_data_system.mission_id = 132050302;
 
-			MissionMain main = new GameObject("MissionMain").AddComponent<MissionMain>();
+			MissionMain main = Session.SceneObject<MissionMain>("MissionMain");
 
 			Assert.Equal(2, main.select_mission_kind);
 			Assert.Equal(7, main.select_story_id);

@@ -32,7 +32,7 @@ namespace Game.Tests.ShopGacha
 				var requestor = new GameObject("MailListRequestor");
 				requestor.transform.SetParent(main.mail_list_holder.transform, false);
 				requestor.SetActive(false);
-				requestor.AddComponent<MailListRequestor>();
+				EngineLoop.MakeComponent<MailListRequestor>(requestor);
 				requestor.SetActive(true);
 				requestor.SendMessage("OnSpawned");
 

@@ -67,7 +67,7 @@ namespace Game.Tests.ShopGacha
 				File.WriteAllText(cached, "bundle");
 				var clearer_object = new GameObject("OptionCacheClearer");
 				clearer_object.SetActive(false);
-				var clearer = clearer_object.AddComponent<OptionCacheClearer>();
+				var clearer = EngineLoop.MakeComponent<OptionCacheClearer>(clearer_object);
 				Session.SetField(clearer, "clear_progress_popup", Session.Prefab<MenuCommonPopup>("ClearProgressPopup", Session.Animated).gameObject);
 				var states = States(clearer);
 				clearer_object.SetActive(true);
