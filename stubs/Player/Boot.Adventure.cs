@@ -1,5 +1,4 @@
 // The engine's part in making the adventure: what the adventure's prefabs hold beyond their blank placeholders.
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -22,8 +21,7 @@ namespace Player
 		/// The adventure prefab that the SceneState makes (AdventureMain driven by AdventureStateCtrl), its message
 		/// control holding the prefabs of message_prefabs_ (each an object outside the scene, in place of the field's
 		/// blank placeholder); the menu's prefab holds its body's sprite, which the menu greys while the newbie tutorial
-		/// runs (QuestMenu.DisableMenuButton). And the game-system prefab's loading screen holds its tips card (the
-		/// first of LoadingTipsCtrl.tips_list_), which the adventure shows while it loads and ends.
+		/// runs (QuestMenu.DisableMenuButton).
 		/// </summary>
 		static void SetAdventurePrefabs(Component system)
 		{
@@ -43,11 +41,6 @@ namespace Player
 				body.transform.SetParent(menu, false);
 				new GameObject("sprite").transform.SetParent(body.transform, false);
 			}
-
-			LoadingTipsCtrl loading = ((GameSystem)system).loading_tips_ctrl;
-			var card = new GameObject("LoadingTips");
-			card.transform.SetParent(loading.transform, false);
-			((List<LoadingTips>)FieldOf(loading, "tips_list_").GetValue(loading)).Add(card.AddComponent<LoadingTips>());
 		}
 	}
 }

@@ -154,11 +154,12 @@ namespace Player
 
 		/// <summary>
 		/// The components that a scene object's own object carries beside it, where the game's code takes them from
-		/// there: the object's class, and the classes of the components.
+		/// there: the object's class (Class.field: the object that its field holds), and the classes of the components.
 		/// </summary>
 		static readonly string[,] beside_table_ =
 		{
 			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
+			{ "ShopSaleList.no_buy_label_object_",	"LocalizeUILabel" },	// the label that tells of a shop with nothing for sale
 		};
 
 		/// <summary>
@@ -175,6 +176,15 @@ namespace Player
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
+		};
+
+		/// <summary>
+		/// The object fields that a scene leaves empty, where the game's own code makes the object when the field is
+		/// empty: the object's class, and its field.
+		/// </summary>
+		static readonly string[,] empty_table_ =
+		{
+			{ "CharacterResourcesManager",	"shadow_contorol" },	// made by its initialize (SetShadow)
 		};
 
 		/// <summary>
@@ -265,7 +275,7 @@ namespace Player
 				{
 					var further = new GameObject(RootName(i));
 					further.SetActive(false);
-					further.AddComponent(root);
+					EngineLoop.MakeComponent(further, root);
 					roots.Add(further);
 				}
 				first = false;
@@ -279,6 +289,7 @@ namespace Player
 		static void Join(GameObject root)
 		{
 			SetOneObjects(root);
+			SetEmptyFields(root);
 			SetBesides(root);
 			SetPrefabFields(root);
 			SetAnchors(root);
@@ -350,13 +361,13 @@ namespace Player
 			var prefab = Resources.Load<GameObject>(path);
 			string[] names = classes.Split(' ');
 			if (prefab.GetComponent(GameType(names[0])) != null) return prefab;
-			foreach (string name in names) prefab.AddComponent(GameType(name));
+			foreach (string name in names) EngineLoop.MakeComponent(prefab, GameType(name));
 			for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
 			{
 				if (!names.Contains(prefab_button_table_[i, 0])) continue;
 				var button = new GameObject(prefab_button_table_[i, 1]);
 				button.transform.SetParent(prefab.transform, false);
-				var sender = button.AddComponent<UIButtonMessage>();
+				var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
 				sender.target = prefab;
 				sender.functionName = prefab_button_table_[i, 2];
 			}
@@ -443,7 +454,7 @@ namespace Player
 						foreach (FieldInfo field in fields)
 						{
 							Type element = field.FieldType.GetGenericArguments()[0];
-							((IList)field.GetValue(behaviour)).Add(one.GetComponent(element) ?? one.AddComponent(element));
+							((IList)field.GetValue(behaviour)).Add(one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
 						}
 					}
 				}
@@ -458,13 +469,23 @@ namespace Player
 			{
 				var placeholder = (Component)field.GetValue(behaviour);
 				if (placeholder != null && placeholder.gameObject != one) UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
-				field.SetValue(behaviour, one.GetComponent(field.FieldType) ?? one.AddComponent(field.FieldType));
+				field.SetValue(behaviour, one.GetComponent(field.FieldType) ?? EngineLoop.MakeComponent(one, field.FieldType));
 			}
 			if (one.GetComponent<UICenterOnChild>() == null || NGUITools.FindInParents<UIScrollView>(one) != null) return;
 			var view = new GameObject("ScrollView");
 			view.transform.SetParent(one.transform.parent, false);
-			view.AddComponent<UIScrollView>();
+			EngineLoop.MakeComponent<UIScrollView>(view);
 			one.transform.SetParent(view.transform, false);
+		}
+
+		/// <summary>
+		/// Empties the fields of empty_table_ (dropping the engine's blank placeholders).
+		/// </summary>
+		static void SetEmptyFields(GameObject root)
+		{
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+				for (int i = 0; i < empty_table_.GetLength(0); ++i)
+					if (behaviour != null && GameType(empty_table_[i, 0]).IsInstanceOfType(behaviour)) JoinField(behaviour, empty_table_[i, 1], null);
 		}
 
 		/// <summary>
@@ -475,9 +496,13 @@ namespace Player
 			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
 				for (int i = 0; i < beside_table_.GetLength(0); ++i)
 				{
-					if (behaviour == null || !GameType(beside_table_[i, 0]).IsInstanceOfType(behaviour)) continue;
+					string[] path = beside_table_[i, 0].Split('.');
+					if (behaviour == null || !GameType(path[0]).IsInstanceOfType(behaviour)) continue;
+					object held = path.Length == 1 ? behaviour : FieldOf(behaviour, path[1]).GetValue(behaviour);
+					GameObject go = held as GameObject ?? (held as Component)?.gameObject;
+					if (go == null) continue;
 					foreach (string name in beside_table_[i, 1].Split(' '))
-						if (behaviour.GetComponent(GameType(name)) == null) behaviour.gameObject.AddComponent(GameType(name));
+						if (go.GetComponent(GameType(name)) == null) EngineLoop.MakeComponent(go, GameType(name));
 				}
 		}
 
@@ -522,7 +547,7 @@ namespace Player
 			// as when the engine makes a prefab's objects, every part is there and joined before any of them wakes
 			var prefab = new GameObject("GameSystem");
 			prefab.SetActive(false);
-			Component system = prefab.AddComponent(game_system);
+			Component system = EngineLoop.MakeComponent(prefab, game_system);
 			ShareSystems(system);
 			SetPrefabContents(system);
 			SetLuaFiles(system);
@@ -552,11 +577,11 @@ namespace Player
 			}
 			var popup_fade = Resources.Load<GameObject>("Prefabs/PopupFade");
 			if (popup_fade.GetComponent<UIPanel>() != null) return;
-			popup_fade.AddComponent<UIPanel>();
-			popup_fade.AddComponent<BoxCollider>();
+			EngineLoop.MakeComponent<UIPanel>(popup_fade);
+			EngineLoop.MakeComponent<BoxCollider>(popup_fade);
 			var sprite = new GameObject("Sprite");
 			sprite.transform.SetParent(popup_fade.transform, false);
-			sprite.AddComponent<UISprite>();
+			EngineLoop.MakeComponent<UISprite>(sprite);
 		}
 
 		/// <summary>
@@ -657,8 +682,8 @@ namespace Player
 					FieldInfo button_field = popup.GetType().Name == popup_name ? popup.GetType().GetField(field, fields) : null;
 					var button = button_field == null ? null : button_field.GetValue(popup) as GameObject;
 					if (button == null || button.GetComponent<UIButtonMessage>() != null) continue;
-					if (collider) button.AddComponent<BoxCollider>();
-					var sender = button.AddComponent<UIButtonMessage>();
+					if (collider) EngineLoop.MakeComponent<BoxCollider>(button);
+					var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
 					sender.target = popup.gameObject;
 					sender.functionName = message;
 				}
@@ -690,12 +715,12 @@ namespace Player
 				{
 					// a prefab asset outside the scene, as the engine hands one back
 					var prefab = Resources.Load<GameObject>("Prefabs/Popup_" + mode);
-					prefab.AddComponent(popup_type);
+					EngineLoop.MakeComponent(prefab, popup_type);
 					foreach (var (button_name, message) in new[] { ("OkButton", "PushOkButton"), ("BackButton", "PushBackButton"), ("CloseButton", "PushCloseButton") })
 					{
 						var button = new GameObject(button_name);
 						button.transform.SetParent(prefab.transform, false);
-						var sender = button.AddComponent<UIButtonMessage>();
+						var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
 						sender.target = prefab;
 						sender.functionName = message;
 					}
@@ -714,7 +739,7 @@ namespace Player
 						var source = new GameObject(list_name + i);
 						source.transform.SetParent(sound.transform, false);
 						object data = Activator.CreateInstance(audio_data_type);
-						audio_data_type.GetField("audio").SetValue(data, source.AddComponent<AudioSource>());
+						audio_data_type.GetField("audio").SetValue(data, EngineLoop.MakeComponent<AudioSource>(source));
 						list.Add(data);
 					}
 				}
@@ -731,7 +756,7 @@ namespace Player
 			Type back_key_type = GameType("AndroidBackKey");
 			var button_manager = (Component)system.GetType().GetProperty("button_manager").GetValue(system);
 			if (back_key_type != null && button_manager != null && button_manager.GetComponent(back_key_type) == null)
-				button_manager.gameObject.AddComponent(back_key_type);
+				EngineLoop.MakeComponent(button_manager.gameObject, back_key_type);
 		}
 	}
 }

@@ -107,7 +107,7 @@ namespace Game.Tests.ArenaSpeedrun
 				speedrun.get_item_data.Add(new GetItemData { drop_id = 70200001, drop_cnt = 3 });
 				speedrun.party_number = 2;
 				GameSystem.instance.backup_system.battle_backup_system_.SetIsSpeedrunRevenge(true);
-				var retire = new GameObject("MenuStrategyRetireWindow").AddComponent<MenuStrategyRetireWindow>();
+				var retire = Session.SceneObject<MenuStrategyRetireWindow>("MenuStrategyRetireWindow");
 				Session.Animated(retire);
 				EngineLoop.RunFrames(5);
 
@@ -118,7 +118,7 @@ namespace Game.Tests.ArenaSpeedrun
 				Assert.Equal(0, speedrun.party_number);
 
 				// the "Retire" state of the strategy menu
-				var api = new GameObject("MenuSpeedrunRetireAPI").AddComponent<MenuSpeedrunRetireAPI>();
+				var api = Session.SceneObject<MenuSpeedrunRetireAPI>("MenuSpeedrunRetireAPI");
 				EngineLoop.RunFrame();
 				var call = Session.Field<dungeonRetireAPI>(api, "api_");
 				Session.Wait(() => call.is_end);
@@ -143,7 +143,7 @@ namespace Game.Tests.ArenaSpeedrun
 				GameSystem.instance.data_system.dictionary_data_system.item.param.list_.Add(new DicItem { id = 70200001, item_id = 70200001, icon_id = 1 });
 				var window = new GameObject("MenuStrategyRetireWindow");
 				window.SetActive(false);
-				var retire = window.AddComponent<MenuStrategyRetireWindow>();
+				var retire = EngineLoop.MakeComponent<MenuStrategyRetireWindow>(window);
 				Session.Animated(retire);
 				// the return window that the retire window's prefab holds, with its item icons
 				Transform icon = Session.Prefab<StrategyItemIcon>("Icon", i =>
@@ -155,8 +155,8 @@ namespace Game.Tests.ArenaSpeedrun
 					Session.SetField(w, "window_", Session.Prefab<MenuWindowBase>("Window"));
 					var scroll = new GameObject("Scroll");
 					scroll.transform.parent = w.transform;
-					scroll.AddComponent<UIPanel>();
-					Session.SetField(w, "scroll_", scroll.AddComponent<UIScrollView>());
+					EngineLoop.MakeComponent<UIPanel>(scroll);
+					Session.SetField(w, "scroll_", EngineLoop.MakeComponent<UIScrollView>(scroll));
 				}));
 				window.SetActive(true);
 				EngineLoop.RunFrames(5);
@@ -169,7 +169,7 @@ namespace Game.Tests.ArenaSpeedrun
 				Assert.Equal(3, Assert.Single(speedrun.get_item_data).drop_cnt);
 
 				// the "Return" state of the strategy menu
-				var api = new GameObject("MenuQuestSpeedrunComeBackAPI").AddComponent<MenuQuestSpeedrunComeBackAPI>();
+				var api = Session.SceneObject<MenuQuestSpeedrunComeBackAPI>("MenuQuestSpeedrunComeBackAPI");
 				EngineLoop.RunFrame();
 				var call = Session.Field<dungeonComeBackAPI>(api, "dungeonComeBackAPI_");
 				Session.Wait(() => call.is_end);
