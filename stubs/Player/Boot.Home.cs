@@ -78,7 +78,7 @@ namespace Player
 			FieldInfo field = FieldOf(owner, field_name);
 			var held = field.GetValue(owner) as Component;
 			field.SetValue(owner, value);
-			if (held != null && held != value && held.gameObject.name == field_name) UnityEngine.Object.Destroy(held.gameObject);
+			if (held != null && held != value && held.gameObject.name == field_name) UnityEngine.Object.DestroyImmediate(held.gameObject);
 		}
 
 		/// <summary>
