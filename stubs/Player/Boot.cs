@@ -548,7 +548,6 @@ namespace Player
 			var prefab = new GameObject("GameSystem");
 			prefab.SetActive(false);
 			Component system = EngineLoop.MakeComponent(prefab, game_system);
-			ShareSystems(system);
 			SetPrefabContents(system);
 			SetLuaFiles(system);
 			SetBattlePrefabs(system);
@@ -582,32 +581,6 @@ namespace Player
 			var sprite = new GameObject("Sprite");
 			sprite.transform.SetParent(popup_fade.transform, false);
 			EngineLoop.MakeComponent<UISprite>(sprite);
-		}
-
-		/// <summary>
-		/// In the game-system prefab every part refers to the one system of each kind that the game system holds
-		/// (a popup system, a thread file control, ...): the engine's blank placeholders made a separate one for each
-		/// such field, so those fields are pointed at the game system's own and the extra placeholders dropped.
-		/// </summary>
-		static void ShareSystems(Component system)
-		{
-			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-			var shared = new Dictionary<Type, Component>();
-			foreach (FieldInfo field in system.GetType().GetFields(fields))
-				if (field.GetValue(system) is Component held && held != null) shared[held.GetType()] = held;
-			foreach (MonoBehaviour behaviour in system.GetComponentsInChildren<MonoBehaviour>(true))
-			{
-				if (behaviour == system || behaviour == null) continue;
-				for (Type t = behaviour.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-					foreach (FieldInfo field in t.GetFields(fields))
-					{
-						var value = field.GetValue(behaviour) as Component;
-						Component own;
-						if (value == null || !shared.TryGetValue(value.GetType(), out own) || own == value) continue;
-						field.SetValue(behaviour, own);
-						if (value.gameObject.name == field.Name) UnityEngine.Object.DestroyImmediate(value.gameObject);
-					}
-			}
 		}
 
 		/// <summary>
