@@ -96,6 +96,9 @@ namespace Player
 			{ "MenuMemoria.MemoriaMain",		"check_popup_prefab_",		"MenuMemoria.MemoriaCheckWindow" },
 			{ "MenuMemoria.MemoriaMain",		"dismantle_popup_prefab_",	"MenuMemoria.MemoriaDismantleWindow" },
 			{ "MenuMemoria.MemoriaTabManager",	"info_button_prefab_",		"MenuMemoria.MemoriaInfoButton" },
+			{ "MenuMemoria.MemoriaMain",		"info_button_prefab_",		"OpenInfoButton" },
+			{ "OpenInfoButton",					"detail_window_prefab_",	"WeaponWindowManager" },
+			{ "WeaponWindowManager",			"window_prefab_",			"EquipDetailWindow" },
 			{ "FigureCtrl",						"prefab_figure_model_",		"FigureModel" },
 			{ "Follow.FollowMain",				"follow_main_window_prefab_",	"Common.UI.TabManagerForSpawn FollowStatus" },
 			{ "Follow.FollowMain",				"follow_settings_prefab_",	"Follow.FollowSettings" },
@@ -119,7 +122,7 @@ namespace Player
 			{ "MenuPartyPresetPageList",		"page_prefab_",				"MenuGachaNewPagePlate" },
 			{ "MenuIconWindow",					"sort_popup_prefab_",		"MenuSortPopup" },
 			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit" },
-			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuIconBase" },
+			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuCharacterIcon" },
 			{ "PresentMain",					"prefab_IntimacyRewardList",	"IntimacyRewardList" },
 			{ "MemberListManager",				"PrefMemberGroup",			"UIGrid,NGUI" },
 			{ "MemberListManager",				"PrefMemberObj",			"MemberController" },
@@ -133,6 +136,7 @@ namespace Player
 		static readonly string[,] prefab_button_table_ =
 		{
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
+			{ "OpenInfoButton",				"InfoButton",	"Push" },			// a memoria's button that opens its detail window
 		};
 
 		/// <summary>
@@ -150,6 +154,7 @@ namespace Player
 			{ "MenuMemoria.MemoriaTabManager",	"tab_button_",			"8" },	// the memoria top's tabs, in TabType's order up to the party's
 			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
+			{ "MenuMemoria.MemoriaPowerupPage",	"button_parents_",		"2" },	// the places of its cost buttons (one level, up to ten)
 		};
 
 		/// <summary>
@@ -174,6 +179,7 @@ namespace Player
 			{ "PartyMain",		"menu_back_ground_.open_load_",	"False" },	// loaded by the party's start, once it has named it
 			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
+			{ "Common.UI.EndlessScrollElementController",	"num_spawn_max_",	"4" },	// the rows that an endless list makes at most, which it moves as it scrolls
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
 		};
@@ -185,6 +191,7 @@ namespace Player
 		static readonly string[,] empty_table_ =
 		{
 			{ "CharacterResourcesManager",	"shadow_contorol" },	// made by its initialize (SetShadow)
+			{ "WeaponWindowManager",		"window_" },			// made by its start
 		};
 
 		/// <summary>
@@ -194,6 +201,7 @@ namespace Player
 		static readonly string[,] tab_table_ =
 		{
 			{ "Follow.FollowMain",	"follow_main_window_prefab_",	"FollowListControll FollowListControll FindFriendWindow" },
+			{ "MenuMemoria.MemoriaMain",	"PowerupTab",	"MenuMemoria.MemoriaPowerupPage MenuMemoria.MemoriaEvolutionPage MenuMemoria.MemoriaSymbolPage" },	// a kind of its prefab_list_
 		};
 
 		/// <summary>
@@ -289,10 +297,14 @@ namespace Player
 		static void Join(GameObject root)
 		{
 			SetOneObjects(root);
+			SetIconLists(root);
+			SetIcons(root);
+			SetFieldButtons(root);
 			SetEmptyFields(root);
 			SetBesides(root);
 			SetPrefabFields(root);
 			SetAnchors(root);
+			SetMemoriaPrefabs(root);
 			SetScrollContents(root);
 			JoinUpwardReferences(root);
 			SetButtonMessages(root);

@@ -55,7 +55,7 @@ namespace UnityEngine
 			foreach (var part in path.Split('/'))
 			{
 				if (part.Length == 0) continue;
-				t = t.children_.Find(c => c.game_object_.name == part);
+				t = part == ".." ? t.parent_ : t.children_.Find(c => c.game_object_.name == part);
 				if (t == null) return null;
 			}
 			return t;
