@@ -127,12 +127,14 @@ namespace Player
 		};
 
 		/// <summary>
-		/// The buttons of a prefab of prefab_table_ that no field holds, which send their click to the prefab's root object:
-		/// the class of a component on the root, the button's name, and its message.
+		/// The buttons of a prefab of prefab_table_ that no field holds (or the object of the root's field of that name: its
+		/// collider), which send their click to the prefab's root object: the class of a component on the root, the button's
+		/// name, and its message.
 		/// </summary>
 		static readonly string[,] prefab_button_table_ =
 		{
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
+			{ "MemberController",			"memberCollider",	"OnPush" },		// a member's tap
 		};
 
 		/// <summary>
@@ -205,6 +207,8 @@ namespace Player
 			{ "Prefabs/Menu/Common/API/MenuGetPartyAPI",	"MenuGetPartyAPI" },
 			{ "Prefabs/Menu/Common/API/MenuGetUserDataAPI",	"MenuGetUserDataAPI" },
 			{ "Prefabs/Menu/Party/MenuPartySelectWindow",	"PartyWindowManager" },
+			{ "Prefabs/Menu/Common/MenuNameBoard",			"MenuNameBoard" },	// the menus' name board and status bar, that their state script makes
+			{ "Prefabs/Menu/Common/MenuStatusBar",			"MenuStatusBar" },
 		};
 
 		/// <summary>
@@ -297,6 +301,7 @@ namespace Player
 			JoinUpwardReferences(root);
 			SetButtonMessages(root);
 			SetPopupContents(root);
+			SetSceneButtons(root);
 		}
 
 		/// <summary>
@@ -365,7 +370,7 @@ namespace Player
 			for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
 			{
 				if (!names.Contains(prefab_button_table_[i, 0])) continue;
-				var button = new GameObject(prefab_button_table_[i, 1]);
+				GameObject button = prefab.transform.Find(prefab_button_table_[i, 1])?.gameObject ?? new GameObject(prefab_button_table_[i, 1]);
 				button.transform.SetParent(prefab.transform, false);
 				var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
 				sender.target = prefab;

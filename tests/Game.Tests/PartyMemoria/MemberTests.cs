@@ -10,8 +10,7 @@ namespace Game.Tests.PartyMemoria
 {
 	public class MemberTests
 	{
-		// The member screen (Menu_Member) with the given number of characters in the master data, loaded; a member
-		// takes taps on its own collider and hands them to OnPush, as its prefab sets them.
+		// The member screen (Menu_Member) with the given number of characters in the master data, loaded.
 		static MemberController[] MemberScreen(int characters)
 		{
 			var master = new AllDictionary();
@@ -19,10 +18,6 @@ namespace Game.Tests.PartyMemoria
 			Session.Master(master);
 
 			MemberListManager list = Scenes.Load<MemberMain>("Menu_Member").memberListManager;
-			var member = Session.Field<GameObject>(list, "PrefMemberObj").GetComponent<MemberController>();
-			Object.DestroyImmediate(member.memberCollider.gameObject);
-			member.memberCollider = member.gameObject.AddComponent<BoxCollider>();
-			member.gameObject.AddComponent<UIButtonMessage>().functionName = "OnPush";
 			Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.button_system.state == ButtonState.Normal, 300));
 			return Session.Field<Transform>(list, "MemberRoot").GetComponentsInChildren<MemberController>();
 		}
@@ -39,7 +34,7 @@ namespace Game.Tests.PartyMemoria
 				Assert.Equal(7, members.Length);
 				Assert.Equal(new[] { 5, 2 }, members.GroupBy(m => m.transform.parent).Select(page => page.Count()));
 				Assert.All(members, m => Assert.Equal("???", m.memberNameLabel.text));
-				UICamera.Click(members[2].gameObject);
+				UICamera.Click(members[2].memberCollider.gameObject);
 				Assert.NotEqual(ButtonState.Off, GameSystem.instance.button_system.state);
 				Assert.False(MemberBase<MemberMain>.Instance.is_runnning_api_);
 			}
@@ -52,18 +47,12 @@ namespace Game.Tests.PartyMemoria
 		{
 			using (var session = new Session())
 			{
-				// the game-system prefab's loading screen: a tips card, and the tip that it shows between the menus
-				GameSystem game_system = GameSystem.instance;
-				game_system.tips_data.param_list.Add(new TipsData.Param { category = 201, weight = 100 });
-				var tips = new GameObject("LoadingTips");
-				tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
-				Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(EngineLoop.MakeComponent<LoadingTips>(tips));
 				MemberController member = MemberScreen(3)[2];
 				// as the list sets up a character that the server lists as met
 				member.SetCharacterData(new CharacterListData { master_id = 10000003, status = 1 }, false);
 				member.memberCollider.enabled = true;
 
-				UICamera.Click(member.gameObject);
+				UICamera.Click(member.memberCollider.gameObject);
 				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Menu_Profile", 600));
 
 				MenuSystem menu = GameSystem.instance.data_system.menu_system;
@@ -73,8 +62,7 @@ namespace Game.Tests.PartyMemoria
 				Assert.Equal("character_full_name_03", profile.Name_L.Key);
 				Assert.Equal("birthday_10000003", profile.BirthDay_L.Key);
 
-				var episode_button = Session.SceneObject<ProfileButton>("EpisodeButton");
-				episode_button.OnPushButton();
+				UICamera.Click(GameObject.Find("EpisodeButton"));
 				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Menu_Episode", 600));
 				Assert.Equal("Menu_Profile", menu.EpisodeBackSceneName);
 			}
