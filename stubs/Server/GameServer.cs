@@ -1,7 +1,8 @@
 // Stand-in for the game's server (not rebuilt): takes every path the client posts to, in the client's wire format, and keeps
-// users, sessions and what each user set in memory; the shops, login bonuses and speedrun areas that it offers are its
-// data file, game_data.json; other calls answer a success (result 1) alone. It is the resource server too: a GET answers
-// the file of that path in the repository's resources folder, any other path an empty file.
+// users, sessions and what each user set in memory; the shops, login bonuses and speedrun areas that it offers and a new
+// account's starting inventory are its data file, game_data.json; other calls answer a success (result 1) alone. It is
+// the resource server too: a GET answers the file of that path in the repository's resources folder, any other path an
+// empty file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,7 +53,7 @@ namespace Server
 		readonly List<User> users_ = new List<User>();
 		readonly Dictionary<string, string> session_keys_ = new Dictionary<string, string>();	//!< every session given out, with its key
 		readonly string resources_ = Path.Combine(AppContext.BaseDirectory, "resources");		//!< the resources folder, copied beside the server by its project
-		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops, login bonuses and speedrun areas, copied beside the server too
+		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops, login bonuses, speedrun areas and starting inventory, copied beside the server too
 
 		public string base_url { get; }
 
@@ -263,6 +264,13 @@ namespace Server
 				response["area_list"] = data_["speedrun_areas"].DeepClone();
 				response["user_still_info"] = new JsonArray();
 				response["banner_info"] = new JsonArray();
+				break;
+			case "memoria/get_all_inventory":
+				// a new account's starting inventory and characters, the data file's
+				foreach (string list in new[] { "costumes", "weapons", "characters" }) response[list] = data_["new_account"][list].DeepClone();
+				break;
+			case "character/get_character_list":
+				response["character_data"] = data_["new_account"]["characters"].DeepClone();
 				break;
 			case "shop/get_package_list_from_home":
 				response["package_list"] = new JsonArray();

@@ -28,7 +28,7 @@ namespace Game.Tests.PartyMemoria
 		}
 
 		// The member list holds every character of the master data, five to a page; those the server doesn't list as
-		// met show no name and take no tap.
+		// met (all but a new account's four) show no name and take no tap.
 		[Fact]
 		public void TheMemberListShowsUnmetCharactersLocked()
 		{
@@ -38,8 +38,8 @@ namespace Game.Tests.PartyMemoria
 
 				Assert.Equal(7, members.Length);
 				Assert.Equal(new[] { 5, 2 }, members.GroupBy(m => m.transform.parent).Select(page => page.Count()));
-				Assert.All(members, m => Assert.Equal("???", m.memberNameLabel.text));
-				UICamera.Click(members[2].gameObject);
+				Assert.All(members.Skip(4), m => Assert.Equal("???", m.memberNameLabel.text));
+				UICamera.Click(members[5].gameObject);
 				Assert.NotEqual(ButtonState.Off, GameSystem.instance.button_system.state);
 				Assert.False(MemberBase<MemberMain>.Instance.is_runnning_api_);
 			}
@@ -58,7 +58,7 @@ namespace Game.Tests.PartyMemoria
 				var tips = new GameObject("LoadingTips");
 				tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
 				Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(EngineLoop.MakeComponent<LoadingTips>(tips));
-				MemberController member = MemberScreen(3)[2];
+				MemberController member = MemberScreen(4)[2];
 				// as the list sets up a character that the server lists as met
 				member.SetCharacterData(new CharacterListData { master_id = 10000003, status = 1 }, false);
 				member.memberCollider.enabled = true;

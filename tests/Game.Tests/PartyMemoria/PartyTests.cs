@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using MelraLio;
 using UnityEngine;
 using Xunit;
 
@@ -49,6 +52,30 @@ namespace Game.Tests.PartyMemoria
 				Assert.Equal("12", stored.GetProperty("party1_weapon").GetString());
 				Assert.Equal("0", stored.GetProperty("party2_cos").GetString());
 				Assert.Equal("1", stored.GetProperty("preset_num").GetString());
+			}
+		}
+
+		// A new account's memoria and characters, as the game fetches them from the server with the resource server's
+		// master data: the costumes 0 to 3 with the weapons 0, 2, 1, 3, as the tutorial's second battle takes them, are a
+		// team of four characters, each of them met.
+		[Fact]
+		public void ANewAccountHoldsTheTutorialsTeamOfFourCharacters()
+		{
+			using (var session = new Session())
+			{
+				foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "resources", "data", "master")))
+					GameSystem.instance.data_system.dictionary_data_system.SetDictionaryType(File.ReadAllText(file));
+				var inventory = new getAllInventoryAPI();
+				inventory.Request();
+				Session.Wait(() => inventory.is_end);
+				var characters = new getAllCharacterListAPI();
+				characters.Request();
+				Session.Wait(() => characters.is_end);
+
+				List<UserEquipParam> costumes = new[] { 0, 1, 2, 3 }.Select(i => Session.user.costume_list[i]).ToList();
+				List<UserEquipParam> weapons = new[] { 0, 2, 1, 3 }.Select(i => Session.user.weapon_list[i]).ToList();
+				Assert.Equal(Validation.TeamValidationResult.OK, Validation.ValidateTeam(new Team(null, costumes, weapons)));
+				Assert.Equal(costumes.Select(c => c.id.GetCharacterId_Full()), Session.user.character_param.Select(c => c.character_id));
 			}
 		}
 	}
