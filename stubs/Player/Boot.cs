@@ -181,7 +181,7 @@ namespace Player
 			{ "PartyMain",		"menu_back_ground_.open_load_",	"False" },	// loaded by the party's start, once it has named it
 			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
-			{ "Common.UI.EndlessScrollElementController",	"num_spawn_max_",	"4" },	// the rows that an endless list makes at most, which it moves as it scrolls
+			{ "MenuIconMatrixScroll",			"line_controller_.num_spawn_max_",	"4" },	// the rows that an icon list makes at most, which it moves as it scrolls
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
 		};
