@@ -62,11 +62,17 @@ namespace Player
 		/// <summary>
 		/// An icon list as its prefab holds it (an EndlessScrollView, the matrix of icons beside it): the view's own
 		/// content, whose element controller spawns the rows into the endless scroll on its object, which the view and the
-		/// matrix move and update; a view that the engine stand-in pointed at another list's controller (the one of its
-		/// class in the prefab) gets one of its own.
+		/// matrix move and update, and which the matrix fills with its rows; a view that the engine stand-in pointed at
+		/// another list's controller (the one of its class in the prefab) gets one of its own. The speedrun top's tower
+		/// list is such a content too: its element controller spawns the floors into the endless scroll on its object.
 		/// </summary>
 		static void SetIconLists(GameObject root)
 		{
+			foreach (SpeedrunTopWindow top in root.GetComponentsInChildren<SpeedrunTopWindow>(true))
+			{
+				var floors = (EndlessScrollElementController)FieldOf(top, "element_controller_").GetValue(top);
+				JoinField(floors, "target_scroll_", floors.GetComponent<EndlessScroll>());
+			}
 			foreach (EndlessScrollView view in root.GetComponentsInChildren<EndlessScrollView>(true))
 			{
 				var controller = (EndlessScrollElementController)FieldOf(view, "controller_").GetValue(view);
@@ -122,6 +128,7 @@ namespace Player
 		{
 			{ "CostButton",			"button_",			"OnPush",		"Normal" },	// a cost button's push, told whether the cost is covered
 			{ "EquipDetailWindow",	"favorite_button_",	"PushFavorite",	"Window" },	// the detail window's lock, while the window is up
+			{ "SpeedrunDifficultyButton",	"plate_box_collider_",	"Push",	"Normal" },	// a speedrun floor's plate
 		};
 
 		/// <summary>

@@ -70,7 +70,7 @@ namespace Player
 
 		/// <summary>
 		/// The prefabs that a scene's object holds in a field, where the screen's own start takes a component from the
-		/// prefab: the object's class, its field, and the classes of the components on the prefab's root object (one
+		/// prefab: the object's class, its field (a.b: the field b of the object that its field a holds), and the classes of the components on the prefab's root object (one
 		/// of another assembly than the game's after a comma), or the class of the asset (a text).
 		/// </summary>
 		static readonly string[,] prefab_table_ =
@@ -107,6 +107,10 @@ namespace Player
 			{ "SpeedrunTopStateCtrl",			"speedrun_top_window_",		"SpeedrunTopWindow" },
 			{ "SpeedrunTopWindow",				"help_button_refab_",		"GuidanceLauncher" },
 			{ "SpeedrunTopWindow",				"drop_item_detail_window_prefab_",	"MissionDropWindow" },
+			{ "SpeedrunTopWindow",				"element_controller_.object_to_spawn_",	"SpeedrunDifficultyButton" },	// a floor of the tower's list
+			{ "SpeedrunDifficultyButton",		"common_icon_prefab_",		"MenuCommonIcon" },
+			{ "ExpResultCtrl",					"rank_up_effect_prefab_",	"ParticleCtrl" },			// the arena result's rank-up effect
+			{ "PointResultCtrl",				"point_prefab_",			"ResultPointItemPlate" },	// an item of the arena result's points
 			{ "SpeedrunMain",					"csv_file_",				"UnityEngine.TextAsset,UnityEngine" },
 			{ "SpeedrunMain",					"menu_back_ground_",		"MenuBackGround" },
 			{ "MissionDropWindow",				"window_base_",				"MenuWindowBase" },
@@ -156,7 +160,11 @@ namespace Player
 			{ "MenuMemoria.MemoriaTabManager",	"tab_button_",			"8" },	// the memoria top's tabs, in TabType's order up to the party's
 			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
-			{ "MenuMemoria.MemoriaPowerupPage",	"button_parents_",		"2" },	// the places of its cost buttons (one level, up to ten)
+			{ "MenuMemoria.MemoriaPowerupPage",	"button_parents_",		"2" },
+			{ "MenuEquipIconBase",		"sub_icom_list_",					"2" },	// a memoria icon's marks: worn, set in a party
+			{ "SpeedrunTopWindow",		"endless_scroll_ element_controller_",	"" },	// the tower's list, which its controller fills with floors
+			{ "SpeedrunDifficultyButton",	"plate_parts_object_ plate_box_collider_",	"" },	// a floor's plate, which takes its touch
+			{ "SpeedrunDifficultyButton",	"parts_object_list_",		"2" },	// the decorations of every fifth floor	// the places of its cost buttons (one level, up to ten)
 		};
 
 		/// <summary>
@@ -167,6 +175,7 @@ namespace Player
 		{
 			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
 			{ "ShopSaleList.no_buy_label_object_",	"LocalizeUILabel" },	// the label that tells of a shop with nothing for sale
+			{ "ArenaReslutMain.prefab_pvp_info_plate_",	"ArenaResultPvpInfoCtrl" },	// the arena result's score plate plays itself
 		};
 
 		/// <summary>
@@ -181,7 +190,10 @@ namespace Player
 			{ "PartyMain",		"menu_back_ground_.open_load_",	"False" },	// loaded by the party's start, once it has named it
 			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
-			{ "MenuIconMatrixScroll",			"line_controller_.num_spawn_max_",	"4" },	// the rows that an icon list makes at most, which it moves as it scrolls
+			{ "MenuIconMatrixScroll",			"line_controller_.num_spawn_max_",	"4" },
+			{ "SpeedrunTopWindow",				"element_controller_.num_spawn_max_",	"3" },	// the floors that the tower's list makes at most
+			{ "SpeedrunDifficultyButton",		"door_sprite_name_",	"door door_clear" },	// a floor's door, before and after its clear
+			{ "SpeedrunDifficultyButton",		"boss_sprite_name_",	"boss boss_clear" },	// the rows that an icon list makes at most, which it moves as it scrolls
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
 		};
@@ -347,19 +359,22 @@ namespace Player
 				{
 					Type holder = GameType(prefab_table_[i, 0]);
 					if (behaviour == null || !holder.IsInstanceOfType(behaviour)) continue;
-					FieldInfo field = holder.GetField(prefab_table_[i, 1], fields);
-					string path = "Prefabs/" + prefab_table_[i, 0] + "/" + field.Name;
-					var placeholder = field.GetValue(behaviour) as UnityEngine.Object;
+					string[] steps = prefab_table_[i, 1].Split('.');
+					object owner = behaviour;
+					foreach (string step in steps.Take(steps.Length - 1)) owner = FieldOf(owner, step).GetValue(owner);
+					FieldInfo field = FieldOf(owner, steps[steps.Length - 1]);
+					string path = "Prefabs/" + prefab_table_[i, 0] + "/" + prefab_table_[i, 1];
+					var placeholder = field.GetValue(owner) as UnityEngine.Object;
 					if (GameType(prefab_table_[i, 2]) == typeof(TextAsset))
 					{
 						// a text that the scene holds: blank, as missing art is
-						field.SetValue(behaviour, Resources.Load<TextAsset>(path));
+						field.SetValue(owner, Resources.Load<TextAsset>(path));
 						continue;
 					}
 					GameObject prefab = Prefab(path, prefab_table_[i, 2], holder);
 					for (int tab = 0; tab < tab_table_.GetLength(0); ++tab)
 						if (tab_table_[tab, 0] == prefab_table_[i, 0] && tab_table_[tab, 1] == field.Name) SetTabs(prefab, path, tab_table_[tab, 2]);
-					field.SetValue(behaviour, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
+					field.SetValue(owner, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
 					GameObject placeholder_object = placeholder is Component c ? c.gameObject : placeholder as GameObject;
 					if (placeholder_object != null && placeholder_object.name == field.Name) UnityEngine.Object.DestroyImmediate(placeholder_object);
 				}
@@ -447,8 +462,8 @@ namespace Player
 		/// <summary>
 		/// Makes the fields of one_object_table_ one object (the first field's carries the others' components, their
 		/// placeholders dropped), or fills their lists with such objects, each a new child of the holder filled as a
-		/// blank placeholder is; a list that centres its children (UICenterOnChild) sits in a scroll view, which clips
-		/// and moves it.
+		/// blank placeholder is and joined as the holder's parts are; a list that centres its children (UICenterOnChild)
+		/// sits in a scroll view, which clips and moves it.
 		/// </summary>
 		static void SetOneObjects(GameObject root)
 		{
@@ -460,7 +475,8 @@ namespace Player
 					FieldInfo[] fields = names.Select(name => FieldOf(behaviour, name)).ToArray();
 					if (one_object_table_[i, 2] == "")
 					{
-						JoinOne(behaviour, fields, ((Component)fields[0].GetValue(behaviour)).gameObject);
+						object first = fields[0].GetValue(behaviour);
+						JoinOne(behaviour, fields, first as GameObject ?? ((Component)first).gameObject);
 						continue;
 					}
 					if (((IList)fields[0].GetValue(behaviour)).Count != 0) continue;
@@ -471,8 +487,9 @@ namespace Player
 						foreach (FieldInfo field in fields)
 						{
 							Type element = field.FieldType.GetGenericArguments()[0];
-							((IList)field.GetValue(behaviour)).Add(one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
+							((IList)field.GetValue(behaviour)).Add(element == typeof(GameObject) ? one : one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
 						}
+						SetOneObjects(one);
 					}
 				}
 		}

@@ -243,16 +243,11 @@ namespace Game.Tests.ArenaSpeedrun
 				data.user_param.level = 1;
 				foreach (int id in new[] { 70200001, ArenaSystem.ITEM_ID_MEDAL })
 					data.dictionary_data_system.item.param.list_.Add(new DicItem { id = id, item_id = id, icon_id = 1 });
-				// what the result scene's plate prefabs hold
+				// the result scene's animations, as its prefabs set them
 				System.Action<Scene, LoadSceneMode> prefabs = (scene, mode) =>
 				{
 					var result = Object.FindObjectOfType<ArenaResultStateCtrl>();
-					if (result == null) return;
-					ArenaReslutMain main = result.arena_result_main;
-					Session.SetField(main.prefab_exp_info_plate.GetComponent<ExpResultCtrl>(), "rank_up_effect_prefab_", Session.Prefab<ParticleCtrl>("RankUp").gameObject);
-					Session.SetField(main.prefab_point_info_plate.GetComponent<PointResultCtrl>(), "point_prefab_", Session.Prefab<ResultPointItemPlate>("Point"));
-					EngineLoop.MakeComponent<ArenaResultPvpInfoCtrl>(main.prefab_pvp_info_plate.gameObject);
-					Session.Animated(result);
+					if (result != null) Session.Animated(result);
 				};
 				SceneManager.sceneLoaded += prefabs;
 				try

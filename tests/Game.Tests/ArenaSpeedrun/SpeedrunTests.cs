@@ -1,3 +1,4 @@
+using System.Linq;
 using Common.UI;
 using UnityEngine;
 using WebClient.Struct;
@@ -67,9 +68,11 @@ namespace Game.Tests.ArenaSpeedrun
 		{
 			using (new Session())
 			{
-				SpeedrunTopWindow top = OpenTop();
+				OpenTop();
+				// the plate of the server's area, closed, in the tower's list
+				SpeedrunDifficultyButton floor = Object.FindObjectsOfType<SpeedrunDifficultyButton>().Single(button => button.index == 1);
 
-				top.GoParty(-1);
+				UICamera.Click(Session.Field<BoxCollider>(floor, "plate_box_collider_").gameObject);
 
 				Assert.Equal(BattleDataSystem.BATTLE_TYPE.NORMAL, GameSystem.instance.data_system.battle_data_system.battle_type);
 				Assert.Equal(0, GameSystem.instance.data_system.quest_data_system.mission_id);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Common.UI;
 using MenuMemoria;
@@ -10,30 +11,42 @@ namespace Game.Tests.PartyMemoria
 {
 	public class MemoriaTests
 	{
-		// Rarity rows in type order (character, costume, weapon): level caps by rarity.
-		static void MasterRarities()
-		{
-			var master = new AllDictionary();
-			for (int i = 0; i < 3; ++i) master.rarity.Add(new DicRarity { max_level = new List<int> { 10, 20, 30 } });
-			Session.Master(master);
-		}
-
 		static void HoldStones(int count)
 		{
 			Session.user.item_list.Add(new UserItemParam { id = (int)CommonCostUI.CostKind.StrengthenStone, item_count = count });
 		}
 
-		// The cost button as its prefab joins it: its button sends OnPush to it.
-		static ButtonObj CostButtonFor(System.Action<bool> on_push, int cost)
+		// A new account's memoria, the server's starting inventory, with the resource server's master data, as the game
+		// has them once it has fetched them; the contents that the Home's information opens (none).
+		static void StartingInventory()
 		{
-			var cost_button = Session.SceneObject<CostButton>("CostButton");
-			var button = Session.Field<ButtonObj>(cost_button, "button_");
-			button.functionName_ = "OnPush";
-			button.target_ = cost_button.gameObject;
-			cost_button.Initialize(on_push, CommonCostUI.CostKind.StrengthenStone, cost);
-			EngineLoop.RunFrame();
-			GameSystem.instance.button_system.state = ButtonState.Normal;
-			return button;
+			foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "resources", "data", "master")))
+				GameSystem.instance.data_system.dictionary_data_system.SetDictionaryType(File.ReadAllText(file));
+			var inventory = new getAllInventoryAPI();
+			inventory.Request();
+			Session.Wait(() => inventory.is_end);
+			var info = new homeGetInfoAPI();
+			info.Request();
+			Session.Wait(() => info.is_end);
+		}
+
+		static void Press(string name)
+		{
+			UICamera.Click(GameObject.Find(name));
+			EngineLoop.RunFrames(10);
+		}
+
+		// The memoria screen's powerup tab over the new account's first costume, picked in the icon list that the tab
+		// opens: the page's cost button of one level.
+		static ButtonObj PowerupCostButton(MemoriaStateCtrl ctrl)
+		{
+			Press("tab_button_0");
+			Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Popup);
+			Press("CostumeIcon_0");
+			Session.Wait(() => ctrl.StateIs<PowerupTabState>());
+			EngineLoop.RunFrames(10);
+			var page = Object.FindObjectOfType<MemoriaPowerupPage>();
+			return Session.Field<ButtonObj>(Session.Field<List<CostButton>>(page, "button_instances_")[0], "button_");
 		}
 
 		// The memoria screen (Menu_Memoria) once it has started: with the launcher's badges that the Home fetched, it
@@ -144,55 +157,81 @@ namespace Game.Tests.PartyMemoria
 			}
 		}
 
-		// Favourite: the detail window's lock button marks the player's own copy as locked on the server, and the button
-		// shows it locked.
+		// Each tab that the top handles opens its window over the new account's memoria: the icon list (powerup, skill),
+		// the material select (awakening) and the sell window with its count; the back key leads back to the top.
+		[Fact]
+		public void EachTabOpensItsWindow()
+		{
+			using (var session = new Session())
+			{
+				StartingInventory();
+				MemoriaStateCtrl ctrl = MemoriaScreen();
+
+				foreach (int tab in new[] { 0, 2, 3 })
+				{
+					Press("tab_button_" + tab);
+					Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Popup);
+					MenuIconWindow window = Object.FindObjectsOfType<MenuIconWindow>().Single(w => w.is_open);
+					Assert.Equal(tab == 3 ? "MaterialSelectWindow" : "MenuIconWindow", window.name.Replace("(Clone)", ""));
+					if (tab == 0) Assert.NotNull(GameObject.Find("CostumeIcon_3"));
+					GameSystem.instance.button_system.back_key.OnBackKeyEvent();
+					Session.Wait(() => ctrl.StateIs<MemoriaTopState>());
+				}
+
+				Press("tab_button_4");
+				Session.Wait(() => ctrl.StateIs<SelectSellEquipState>());
+				Assert.Equal("PANEL", Object.FindObjectOfType<SellCount>().transform.parent.name);
+			}
+		}
+
+		// Favourite: the lock button of the detail window that a picked memoria's info button opens marks the player's
+		// own copy as locked on the server, and the button shows it locked.
 		[Fact]
 		public void TheDetailWindowsLockButtonLocksTheMemoria()
 		{
 			using (var session = new Session())
 			{
-				UserEquipParam weapon = HeldWeapon(5);
-				var window = Session.SceneObject<EquipDetailWindow>("EquipDetailWindow");
-				// the lock button as the window's prefab joins it
+				StartingInventory();
+				MemoriaStateCtrl ctrl = MemoriaScreen();
+				PowerupCostButton(ctrl);
+
+				Press("InfoButton");
+				Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Window);
+				var window = Object.FindObjectOfType<EquipDetailWindow>();
 				var lock_sprite = Session.Field<UISprite>(window, "favorite_button_");
-				var button = lock_sprite.gameObject.AddComponent<ButtonObj>();
-				button.functionName_ = "PushFavorite";
-				button.target_ = window.gameObject;
-				button.state = ButtonState.Window;
-				EngineLoop.RunFrame();
+				UICamera.Click(lock_sprite.gameObject);
 
-				window.Open(new UserEquipParam { id = 30100001, instance_id = 5 }, null, null);
-				Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.button_system.state == ButtonState.Window, 300));
-				UICamera.Click(button.gameObject);
-
-				Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.popup_system.is_popup_open, 300));
-				Assert.True(weapon.is_lock);
+				Session.Wait(() => GameSystem.instance.popup_system.is_popup_open);
+				UserEquipParam costume = Session.user.costume_list.Single(eq => eq.instance_id == window.equip_param_.instance_id);
+				Assert.True(costume.is_lock);
 				Assert.Equal("memoria_button_lock_icon_on", lock_sprite.spriteName);
-				Assert.Equal("5", session.Stored("memoria/get_favorite").GetProperty("instance_id").GetString());
+				Assert.Equal(costume.instance_id.ToString(), session.Stored("memoria/get_favorite").GetProperty("instance_id").GetString());
 			}
 		}
 
-		// The cost button lets the powerup run only while the stones held cover its cost; pushed without them, the
-		// power-up tab tells the player that stones are missing.
+		// The powerup tab's cost button lets the powerup run only while the stones held cover its cost: pushed with one
+		// stone too few, the tab tells the player that stones are missing; shown again with the cost held, it runs.
 		[Fact]
 		public void PowerupIsRefusedWhenFewerStonesAreHeldThanItCosts()
 		{
 			using (var session = new Session())
 			{
-				MasterRarities();
-				HoldStones(4);
-				var weapon = new UserEquipParam { id = 30100001, instance_id = 5, level = 1, rare = 1 };
+				StartingInventory();
+				HoldStones(9);
+				MemoriaStateCtrl ctrl = MemoriaScreen();
+				ButtonObj cost = PowerupCostButton(ctrl);
 
-				UICamera.Click(CostButtonFor(new PowerupTabState(weapon).on_powerup_by_level, 5).gameObject);
-
+				UICamera.Click(cost.gameObject);
 				PopupParam shown = GameSystem.instance.popup_system.param_;
 				Assert.Equal("memoria_cant_powerup", shown.header_text_key_);
 				Assert.Equal("memoria_not_enough_powerup_stone", shown.popup_text_key_);
 
-				bool? may_run = null;
-				EngineLoop.RunFrame();
-				UICamera.Click(CostButtonFor(exec => may_run = exec, 4).gameObject);
-				Assert.True(may_run);
+				Press("OkButton");
+				Session.user.item_list.Single(item => item.id == (int)CommonCostUI.CostKind.StrengthenStone).item_count = 10;
+				var tabs = Object.FindObjectOfType<TabManagerForSpawn>();
+				UICamera.Click(Session.Field<List<TabButtonObj>>(tabs, "spawned_tab_buttons_")[0].gameObject);
+				UICamera.Click(cost.gameObject);
+				Session.Wait(() => ctrl.StateIs<MemoriaTrainingEffectState>());
 			}
 		}
 
