@@ -24,6 +24,17 @@ public class AndroidBackKey : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The engine hands the device's back key to the game as Escape.
+	/// </summary>
+	void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			OnBackKeyEvent();
+		}
+	}
+
+	/// <summary>
 	/// バックキーが押された: the last pushed handler runs; it stays pushed until its owner pops it.
 	/// </summary>
 	public void OnBackKeyEvent()

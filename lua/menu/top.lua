@@ -1,7 +1,9 @@
 -- A menu's state at its start (every menu scene but the Home: start_state_ "menu/top"): the methods that
--- MenuStateController stores and calls. Where a screen's back key sends it "BackButton" (MemberMain.OnBackKey and the
--- like), the state leaves for the scene on the scene stack (the state library's BackScene).
+-- MenuStateController stores and calls. On entering, it turns the back key on (the menu UI library's SetBackKeyEnabled);
+-- where a screen's back key sends it "BackButton" (MenuMainBase's back key, MemberMain.OnBackKey and the like), the
+-- state leaves for the scene on the scene stack (the state library's BackScene).
 local state_machine = require("MenuStateMachine.cs")
+local ui = require("MenuPrefabManager.cs")
 local state = {}
 
 function state.Init()
@@ -10,6 +12,7 @@ end
 
 function state.OnEnter()
 	print("Menu state: OnEnter")
+	ui.SetBackKeyEnabled(true)
 end
 
 function state.Wait()

@@ -160,6 +160,28 @@ namespace Player
 		{
 			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
 			{ "ShopSaleList.no_buy_label_object_",	"LocalizeUILabel" },	// the label that tells of a shop with nothing for sale
+			{ "MenuNameBoard.back_button_",	"MenuButtonBack" },	// the name board's back button does as the back key
+		};
+
+		/// <summary>
+		/// The game buttons (Common.UI.ButtonObj) that a scene or prefab sets to send a message: the class that holds the
+		/// button in a field, the field, and the message, sent to the holder where its class has that method, else to
+		/// the button's own object (to a component of beside_table_).
+		/// </summary>
+		static readonly string[,] button_message_table_ =
+		{
+			{ "MenuHomeButton",			"home_button_",	"PushHome" },
+			{ "MenuNameBoard",			"back_button_",	"Push" },
+			{ "MenuPartyBackButton",	"button_",		"PushBackButton" },
+		};
+
+		/// <summary>
+		/// The objects that a scene names otherwise than the field that holds them, where the game's code knows them by
+		/// their name: the holder's class, the field, and the name.
+		/// </summary>
+		static readonly string[,] name_table_ =
+		{
+			{ "MemberMain",	"memberToViewButton",	"MemberToViewModeButton" },	// MemberMain.OnPush acts for that sender
 		};
 
 		/// <summary>
@@ -290,12 +312,13 @@ namespace Player
 		{
 			SetOneObjects(root);
 			SetEmptyFields(root);
-			SetBesides(root);
 			SetPrefabFields(root);
+			SetBesides(root);
 			SetAnchors(root);
 			SetScrollContents(root);
 			JoinUpwardReferences(root);
 			SetButtonMessages(root);
+			SetNames(root);
 			SetPopupContents(root);
 		}
 
@@ -615,7 +638,7 @@ namespace Player
 
 		/// <summary>
 		/// A scene's game buttons (Common.UI.Button) send their click to their own push, as the scene sets their
-		/// message; a button whose message the scene would set otherwise is not here to say so.
+		/// message, and those of button_message_table_ push on with theirs.
 		/// </summary>
 		static void SetButtonMessages(GameObject root)
 		{
@@ -624,6 +647,33 @@ namespace Player
 			foreach (UIButtonMessage button in root.GetComponentsInChildren<UIButtonMessage>(true))
 				if (button_type.IsInstanceOfType(button) && string.IsNullOrEmpty(button.functionName))
 					button.functionName = "push";
+			foreach (MonoBehaviour holder in root.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				for (int i = 0; i < button_message_table_.GetLength(0); ++i)
+				{
+					if (holder == null || !GameType(button_message_table_[i, 0]).IsInstanceOfType(holder)) continue;
+					var button = FieldOf(holder, button_message_table_[i, 1]).GetValue(holder) as Component;
+					if (button == null) continue;
+					string message = button_message_table_[i, 2];
+					FieldOf(button, "functionName_").SetValue(button, message);
+					FieldInfo target = FieldOf(button, "target_");
+					var placeholder = target.GetValue(button) as GameObject;
+					bool to_holder = holder.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null;
+					target.SetValue(button, to_holder ? holder.gameObject : button.gameObject);
+					if (placeholder != null && placeholder.name == target.Name) UnityEngine.Object.DestroyImmediate(placeholder);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The objects of name_table_ take their name.
+		/// </summary>
+		static void SetNames(GameObject root)
+		{
+			foreach (MonoBehaviour holder in root.GetComponentsInChildren<MonoBehaviour>(true))
+				for (int i = 0; i < name_table_.GetLength(0); ++i)
+					if (holder != null && GameType(name_table_[i, 0]).IsInstanceOfType(holder) && FieldOf(holder, name_table_[i, 1]).GetValue(holder) is Component named && named != null)
+						named.gameObject.name = name_table_[i, 2];
 		}
 
 		/// <summary>

@@ -10,6 +10,7 @@ namespace Player
 	///   press NAME   a touch on the active object of that name (as the engine hands a touch to NGUI)
 	///   frames N     runs N frames
 	///   scene NAME   loads that scene through the game's own scene control, as a move from the Home does
+	///   back         the device's back key (the engine hands it to the game as Escape), then runs a frame
 	///   quit         ends
 	/// At the end of the input the game quits. The log goes to the console, with each scene load.
 	/// </summary>
@@ -56,11 +57,16 @@ namespace Player
 					Console.WriteLine("[Player] scene " + words[1]);
 					GameSystem.instance.scene_ctrl.setScene(words[1]);
 					break;
+				case "back":
+					Console.WriteLine("[Player] back");
+					Input.PressKey(KeyCode.Escape);
+					EngineLoop.RunFrame();
+					break;
 				case "quit":
 					Application.Quit();
 					break;
 				default:
-					Console.WriteLine("[Player] unknown input: " + line.Trim() + " (press NAME, frames N, scene NAME, quit)");
+					Console.WriteLine("[Player] unknown input: " + line.Trim() + " (press NAME, frames N, scene NAME, back, quit)");
 					break;
 				}
 			}

@@ -1,7 +1,7 @@
 // Stand-in for the game's server (not rebuilt): takes every path the client posts to, in the client's wire format, and keeps
-// users, sessions and what each user set in memory; the shops, login bonuses and speedrun areas that it offers are its
-// data file, game_data.json; other calls answer a success (result 1) alone. It is the resource server too: a GET answers
-// the file of that path in the repository's resources folder, any other path an empty file.
+// users, sessions and what each user set in memory; the shops, login bonuses, speedrun areas and party presets that it
+// offers are its data file, game_data.json; other calls answer a success (result 1) alone. It is the resource server
+// too: a GET answers the file of that path in the repository's resources folder, any other path an empty file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,7 +52,7 @@ namespace Server
 		readonly List<User> users_ = new List<User>();
 		readonly Dictionary<string, string> session_keys_ = new Dictionary<string, string>();	//!< every session given out, with its key
 		readonly string resources_ = Path.Combine(AppContext.BaseDirectory, "resources");		//!< the resources folder, copied beside the server by its project
-		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops, login bonuses and speedrun areas, copied beside the server too
+		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops, login bonuses, speedrun areas and party presets, copied beside the server too
 
 		public string base_url { get; }
 
@@ -264,6 +264,10 @@ namespace Server
 				response["user_still_info"] = new JsonArray();
 				response["banner_info"] = new JsonArray();
 				break;
+			case "quest/get_party":
+				// the party presets that an account has (the data file's), beside what the user's set_party stored
+				response["party_preset_data"] = data_["party_presets"].DeepClone();
+				goto default;
 			case "shop/get_package_list_from_home":
 				response["package_list"] = new JsonArray();
 				break;

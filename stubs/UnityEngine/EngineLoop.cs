@@ -51,6 +51,7 @@ namespace UnityEngine
 			coroutines_.RemoveAll(c => c.done_);
 			RunDestroys();
 			SceneManagement.SceneManager.RunPendingLoads();
+			Input.EndFrame();
 		}
 
 		public static void RunFrames(int n)
@@ -81,6 +82,7 @@ namespace UnityEngine
 			destroys_.Clear();
 			quitRequested = false;
 			Time.Reset();
+			Input.EndFrame();
 			Application.Reset();
 			PlayerPrefs.Reset();
 			SceneManagement.SceneManager.Reset();
