@@ -38,7 +38,7 @@ namespace Game.Tests.PartyMemoria
 
 		// The memoria screen (Menu_Memoria) once it has started: with the launcher's badges that the Home fetched, it
 		// shows the figure of the resource server's sheet and comes to its top.
-		static MemoriaStateCtrl MemoriaScreen()
+		internal static MemoriaStateCtrl MemoriaScreen()
 		{
 			var launcher = new getLauncherAPI();
 			launcher.Request();

@@ -6,12 +6,9 @@ namespace Game.Tests.PartyMemoria
 {
 	public class PartyTests
 	{
-		// The server's answer to quest/get_party: one empty preset, the last one used.
-		const string kOnePreset = "{\"result\":1,\"last_preset_num\":1,\"party_preset_data\":[{\"party_preset_num\":1,\"party_data\":[]}]}";
-
-		// The party screen (Menu_Party) once its start has got the party from the server and made its select window:
-		// a costume and weapon set in the leader's slot are saved into the preset being edited, and saving sends that
-		// preset's members to the server.
+		// The party screen (Menu_Party) once its start has got the party (the server's one empty preset) and made its
+		// select window: a costume and weapon set in the leader's slot are saved into the preset being edited, and saving
+		// sends that preset's members to the server.
 		[Fact]
 		public void SavingThePartySendsTheEditedPresetsMembers()
 		{
@@ -27,15 +24,11 @@ namespace Game.Tests.PartyMemoria
 				Session.user.weapon_list.Add(weapon);
 				GameSystem.instance.data_system.menu_system.set_preset_ = true;
 
-				PartyMain main;
 				PartyWindowManager window = null;
 				List<PartyMemoriaData> slots = null;
-				using (HomeTitle.HomeTitleSession.AnswerNext(kOnePreset))
-				{
-					main = Scenes.Load<PartyMain>("Menu_Party");
-					Session.Wait(() => (window = Object.FindObjectOfType<PartyWindowManager>()) != null
-						&& (slots = Session.Field<List<PartyMemoriaData>>(window, "party_memoria_data_")).Count == 4);
-				}
+				PartyMain main = Scenes.Load<PartyMain>("Menu_Party");
+				Session.Wait(() => (window = Object.FindObjectOfType<PartyWindowManager>()) != null
+					&& (slots = Session.Field<List<PartyMemoriaData>>(window, "party_memoria_data_")).Count == 4);
 				// as the select window sets the leader's slot when a costume and a weapon are picked
 				slots[0].costume_ = costume;
 				slots[0].weapon_ = weapon;
