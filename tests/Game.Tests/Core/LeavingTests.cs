@@ -60,18 +60,13 @@ namespace Game.Tests.Core
 			}
 		}
 
-		// With a character in the master data, which the member list shows.
 		[Fact]
 		public void TheMemberListsViewModeButtonOpensTheViewMode()
 		{
 			using (new Session())
 			{
-				var master = new WebClient.Struct.AllDictionary();
-				master.character.Add(new WebClient.Struct.DicCharacter { character_id = 10000001 });
-				Session.Master(master);
-				var member = Scenes.Load<MemberMain>("Menu_Member");
-				Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Normal);
-				UICamera.Click(Session.Field<ButtonMessage>(member, "memberToViewButton").gameObject);
+				PartyMemoria.MemberTests.MemberScreen(4);
+				UICamera.Click(Session.Field<ButtonMessage>(MemberBase<MemberMain>.Instance, "memberToViewButton").gameObject);
 				WaitFor("Menu_ViewCharacter");
 			}
 		}

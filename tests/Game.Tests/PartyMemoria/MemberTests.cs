@@ -11,7 +11,7 @@ namespace Game.Tests.PartyMemoria
 	public class MemberTests
 	{
 		// The member screen (Menu_Member) with the given number of characters in the master data, loaded.
-		static MemberController[] MemberScreen(int characters)
+		internal static MemberController[] MemberScreen(int characters)
 		{
 			var master = new AllDictionary();
 			for (int i = 1; i <= characters; ++i) master.character.Add(new DicCharacter { character_id = 10000000 + i });
