@@ -88,6 +88,14 @@ namespace Player
 			{ "ShopInitializer",				"shop_window_",				"ShopSaleList" },
 			{ "ShopStateCtrl",					"shop_fade_",				"UIPanel,NGUI" },
 			{ "ShopTabManager",					"tab_buton_obj_",			"ShopTabButton" },
+			{ "ShopSaleList",					"sale_prefab_",				"ShopSalePlate" },
+			{ "ShopSalePlate",					"common_icon_",				"MenuCommonIcon" },
+			{ "SaleListBase",					"shop_check_window_",		"ShopCheckWindow" },
+			{ "SaleListBase",					"shop_end_window_",			"ShopEndWindow" },
+			{ "SaleListBase",					"shop_failure_window_",		"ShopNotEnoughPopUp" },
+			{ "ShopStateCtrl",					"shop_failed_popup_",		"PayCancelWindow" },
+			{ "ShopCheckWindow",				"menu_window_base_prefab_",	"MenuWindowBase" },
+			{ "ShopCheckWindow",				"icon_prefab_",				"MenuCommonIcon" },
 			{ "MenuMemoria.MemoriaMain",		"fade_prefab_",				"MenuFade" },
 			{ "MenuMemoria.MemoriaMain",		"menu_name_prefab_",		"MenuNameBoard" },
 			{ "MenuMemoria.MemoriaMain",		"menu_home_prefab_",		"MenuHomeButton" },
@@ -127,12 +135,18 @@ namespace Player
 		};
 
 		/// <summary>
-		/// The buttons of a prefab of prefab_table_ that no field holds, which send their click to the prefab's root object:
-		/// the class of a component on the root, the button's name, and its message.
+		/// The buttons of a prefab of prefab_table_, which send their click to the prefab's root object: the class of a
+		/// component on the root, the button's name (or the root component's field that holds the button, or a list of
+		/// them), and its message (Class.Message: the button carries a component of that class, which gets the message).
 		/// </summary>
 		static readonly string[,] prefab_button_table_ =
 		{
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
+			{ "ShopSalePlate",				"collider_",	"BuyItem" },		// a shop's product plate, which its collider makes touchable
+			{ "ShopCheckWindow",			"OkButton",		"PushOKButton" },	// the purchase's confirmation
+			{ "ShopNotEnoughPopUp",			"button_list_",	"PushYesButton" },	// the shortage popup's way to the shop of what is short
+			{ "PayCancelWindow",			"OkButton",		"MenuButtonBack.Push" },	// the refused payment's OK, as the back key
+			{ "ShopEndWindow",				"OkButton",		"MenuButtonBack.Push" },	// the bought goods' OK
 		};
 
 		/// <summary>
@@ -150,6 +164,8 @@ namespace Player
 			{ "MenuMemoria.MemoriaTabManager",	"tab_button_",			"8" },	// the memoria top's tabs, in TabType's order up to the party's
 			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
+			{ "ShopCheckWindow",		"ver_prefab_list_",					"1" },	// the confirmation's notes of the version that a product needs
+			{ "ShopNotEnoughPopUp",		"button_list_",						"2" },	// its ways to the gem shop and to the speedrun's
 		};
 
 		/// <summary>
@@ -291,6 +307,8 @@ namespace Player
 			SetOneObjects(root);
 			SetEmptyFields(root);
 			SetBesides(root);
+			SetOwnObjects(root);
+			SetAtlases(root);
 			SetPrefabFields(root);
 			SetAnchors(root);
 			SetScrollContents(root);
@@ -362,20 +380,41 @@ namespace Player
 			string[] names = classes.Split(' ');
 			if (prefab.GetComponent(GameType(names[0])) != null) return prefab;
 			foreach (string name in names) EngineLoop.MakeComponent(prefab, GameType(name));
-			for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
-			{
-				if (!names.Contains(prefab_button_table_[i, 0])) continue;
-				var button = new GameObject(prefab_button_table_[i, 1]);
-				button.transform.SetParent(prefab.transform, false);
-				var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
-				sender.target = prefab;
-				sender.functionName = prefab_button_table_[i, 2];
-			}
 			if (holder != null)
 				foreach (Component held in prefab.GetComponentsInChildren<Component>(true))
 					if (held != null && holder.IsInstanceOfType(held) && held.gameObject != prefab) UnityEngine.Object.DestroyImmediate(held.gameObject);
 			Join(prefab);
+			for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
+			{
+				if (!names.Contains(prefab_button_table_[i, 0])) continue;
+				string[] message = prefab_button_table_[i, 2].Split('.');
+				foreach (GameObject button in Buttons(prefab.GetComponent(GameType(prefab_button_table_[i, 0])), prefab_button_table_[i, 1]))
+				{
+					if (message.Length == 2) EngineLoop.MakeComponent(button, GameType(message[0]));
+					var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
+					sender.target = message.Length == 2 ? button : prefab;
+					sender.functionName = message[message.Length - 1];
+				}
+			}
 			return prefab;
+		}
+
+		/// <summary>
+		/// A prefab's button of that name: the object that the root component's field of that name holds (each object of a
+		/// list that it holds), else a new child of that name, where no field holds it.
+		/// </summary>
+		static IEnumerable<GameObject> Buttons(Component root, string name)
+		{
+			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			object held = null;
+			for (Type t = root.GetType(); t != null && held == null; t = t.BaseType) held = t.GetField(name, fields)?.GetValue(root);
+			if (held == null)
+			{
+				var button = new GameObject(name);
+				button.transform.SetParent(root.transform, false);
+				return new[] { button };
+			}
+			return (held as IList ?? new[] { held }).Cast<object>().Select(one => one as GameObject ?? ((Component)one).gameObject);
 		}
 
 		/// <summary>
@@ -454,7 +493,7 @@ namespace Player
 						foreach (FieldInfo field in fields)
 						{
 							Type element = field.FieldType.GetGenericArguments()[0];
-							((IList)field.GetValue(behaviour)).Add(one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
+							((IList)field.GetValue(behaviour)).Add(element == typeof(GameObject) ? (object)one : one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
 						}
 					}
 				}

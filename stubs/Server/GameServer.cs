@@ -52,7 +52,7 @@ namespace Server
 		readonly List<User> users_ = new List<User>();
 		readonly Dictionary<string, string> session_keys_ = new Dictionary<string, string>();	//!< every session given out, with its key
 		readonly string resources_ = Path.Combine(AppContext.BaseDirectory, "resources");		//!< the resources folder, copied beside the server by its project
-		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops, login bonuses and speedrun areas, copied beside the server too
+		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops and their products, login bonuses and speedrun areas, copied beside the server too
 
 		public string base_url { get; }
 
@@ -269,6 +269,10 @@ namespace Server
 				break;
 			case "shop/get_shop_list":
 				response["shop_info"] = data_["shops"].DeepClone();
+				break;
+			case "shop/get_product_list":
+				// the data file's products of that shop
+				response["shop_item_list"] = new JsonArray(data_["products"].AsArray().Where(p => (int)p["manage_shop_id"] == Int(fields, "manage_shop_id")).Select(p => p.DeepClone()).ToArray());
 				break;
 			case "debug/cause_restart":
 			case "debug/cause_maintenance":

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using WebClient.Struct;
 using Xunit;
@@ -13,34 +13,74 @@ namespace Game.Tests.ShopGacha
 	// (PurchaseSystem over the billing stand-in).
 	public class ShopTests
 	{
-		// The shop screen (Menu_Shop) once its start has opened the gem shop that the server lists: its window spawns the
-		// shop's list, which gets the shop's product list from the server, and scales in. With the menu's gem bar, and
-		// the window's scale-in, the list's label of an empty list and the windows that the list spawns on a purchase as
-		// their prefabs set them.
-		static ShopSaleList OpenShopList(ShopGachaScene scene)
+		// The shop screen (Menu_Shop) once its start has opened the shop that the menus selected, of those that the
+		// server lists: its window spawns a list for each shop and scales in, and the selected shop's list gets its
+		// products from the server, a plate each. With the menu's gem bar.
+		static ShopSaleList OpenShopList(ManageShopIDs shop)
 		{
 			ShopSaleList list = null;
+			GameSystem.instance.data_system.menu_system.select_shop_manage_id_ = shop;
 			Scenes.Load<ShopMain>("Menu_Shop");
-			var initializer = Object.FindObjectOfType<ShopInitializer>();
-			var window_prefab = Session.Field<Transform>(initializer, "full_shop_window_").GetComponent<ShopWindowManager>();
-			var scale_in = EngineLoop.MakeComponent<ScaleAnimation>(window_prefab.gameObject);
-			Session.SetField(scale_in, "auto_play_", false);
-			Session.SetField(scale_in, "param_start_", 0f);
-			Session.SetField(window_prefab, "scale_animation_", scale_in);
-			Session.Animated(window_prefab);
-			Session.Wait(() => (list = Object.FindObjectOfType<ShopWindowManager>()?.GetComponentInChildren<ShopSaleList>()) != null && list.end_get_data);
-			Assert.Equal("no_sale_" + ManageShopIDs.GemToItem.Value, Session.Field<GameObject>(list, "no_buy_label_object_").GetComponent<LocalizeUILabel>().Key);
+			Session.Wait(() => (list = Shown(shop)) != null && list.end_get_data);
 			Session.Wait(() => list.GetComponentInParent<ShopWindowManager>().transform.localScale.y == 1f);
 			Session.SceneObject<MenuStatusBar>("Jem");
-			Session.SetField(list, "shop_failed_popup_", Session.Prefab<PayCancelWindow>("PayCancelWindow"));
-			Session.SetField(list, "shop_end_window_", Session.Prefab<ShopEndWindow>("ShopEndWindow"));
-			Session.SetField(list, "shop_check_window_", Session.Prefab<ShopCheckWindow>("ShopCheckWindow", check =>
-			{
-				Session.SetField(check, "menu_window_base_prefab_", Session.Prefab<MenuWindowBase>("MenuWindowBase"));
-				Session.SetField(check, "icon_prefab_", Session.Prefab<MenuCommonIcon>("Icon"));
-				Session.SetField(check, "ver_prefab_list_", new List<GameObject> { new GameObject("Ver") });
-			}));
 			return list;
+		}
+
+		// The shown list of that shop.
+		static ShopSaleList Shown(ManageShopIDs shop)
+		{
+			return Object.FindObjectsOfType<ShopSaleList>().FirstOrDefault(list => list.manage_shop_id == shop.Value && list.gameObject.activeInHierarchy);
+		}
+
+		// A popup has opened: its open animation has ended, and the back key, which its OK is, goes to it.
+		static bool Opened()
+		{
+			return GameSystem.instance.button_system.back_key.enabled;
+		}
+
+		// What the player's `press NAME` does: a touch on the active object of that name, then a frame.
+		static void Press(string name)
+		{
+			GameObject target = GameObject.Find(name);
+			Assert.True(target != null, "no active object named " + name);
+			UICamera.Click(target);
+			EngineLoop.RunFrame();
+		}
+
+		// The run of the README: the gem shop's stone costs gems that a new player lacks, so its shortage popup leads to
+		// the shop of gems, whose gems bought with money stay unpaid, and the refusal's OK closes it.
+		[Fact]
+		public void GemsThatThePlayerLacksAreBoughtWithMoneyAndStayUnpaid()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				scene.Hold(0);
+				scene.MasterItems(GameDefine.StrengthenStoneID, kGem);
+				Session.Texts("shop", "check_normal_buy", "check_accounting_buy", "gem_shortage", "gem_shortage_text", "gem_title_text", "gem_flavor");
+				Session.Texts("common", "price_count");
+				var list = OpenShopList(ManageShopIDs.GemToItem);
+				Assert.Equal(GameDefine.StrengthenStoneID, Assert.Single(list.sale_data_list_).item_id[0]);
+				Assert.Single(list.GetComponentsInChildren<ShopSalePlate>());
+
+				Press("sale_prefab_(Clone)/collider_");
+				Press("shop_check_window_(Clone)/OkButton");
+				Session.Wait(() => list.GetComponentInChildren<ShopNotEnoughPopUp>() != null);
+				Assert.Equal("gem_shortage", Session.Field<UILabel>(list.GetComponentInChildren<ShopNotEnoughPopUp>(), "heading_text_").text);
+				Press("shop_failure_window_(Clone)/button_list_0");
+				ShopSaleList gems = null;
+				Session.Wait(() => (gems = Shown(ManageShopIDs.Payment_Gem)) != null && gems.end_get_data);
+				Assert.Equal(kPayGem, Assert.Single(gems.sale_data_list_).item_id[0]);
+
+				Press("sale_prefab_(Clone)/collider_");
+				Press("shop_check_window_(Clone)/OkButton");
+				Session.Wait(() => gems.GetComponentInChildren<PayCancelWindow>() != null && Opened());
+				Assert.True(scene.game_system_.purchase_system.is_failed);
+				Assert.False(scene.game_system_.purchase_system.is_purchase);
+				Press("shop_failed_popup_(Clone)/OkButton");
+				Session.Wait(() => gems.GetComponentInChildren<PayCancelWindow>() == null);
+				Assert.Equal(0, scene.user_param.get_item_count(kGem));
+			}
 		}
 
 		[Fact]
@@ -48,26 +88,19 @@ namespace Game.Tests.ShopGacha
 		{
 			using (var scene = new ShopGachaScene())
 			{
-				const int kStrengthenStone = 70200001;
 				scene.Hold(500);
-				// master data and texts that the confirmation shows (a test loads none from the resource server)
-				scene.MasterItems(kStrengthenStone);
-				var texts = ScriptableObject.CreateInstance<TextManager.TextDataObj>();
-				texts.name = "shop";
-				texts.list_.Add(new TextManager.TextData { key = "check_normal_buy", text = "{0} x{1}" });
-				var asset = new AssetsDataLoad.AssetsData();
-				asset.assets_list.Add(texts);
-				scene.game_system_.text_manager.SetTextData(asset, new[] { "shop" });
-				var list = OpenShopList(scene);
+				scene.MasterItems(GameDefine.StrengthenStoneID, kGem);
+				Session.Texts("shop", "check_normal_buy");
+				var list = OpenShopList(ManageShopIDs.GemToItem);
 
-				var goods = new ShopItemData { sale_item_id = 11, manage_shop_id = ManageShopIDs.GemToItem.Value, pay_item_id = ShopGachaScene.kGem, pay_count = 100 };
-				goods.item_id.Add(kStrengthenStone);
-				goods.count.Add(1);
-				list.BuyItem(goods);
-				list.BuyConnect(goods);
+				Press("sale_prefab_(Clone)/collider_");
+				Press("shop_check_window_(Clone)/OkButton");
 
-				Session.Wait(() => list.GetComponentInChildren<ShopEndWindow>() != null);
+				Session.Wait(() => list.GetComponentInChildren<ShopEndWindow>() != null && Opened());
 				Assert.Equal("buy_end", list.GetComponentInChildren<ShopEndWindow>().transform.Find("localize_").GetComponent<LocalizeUILabel>().Key);
+				Press("shop_end_window_(Clone)/OkButton");
+				Session.Wait(() => list.GetComponentInChildren<ShopEndWindow>() == null);
+				Assert.Equal(Common.UI.ButtonState.All, scene.game_system_.button_system.state);
 			}
 		}
 
@@ -76,19 +109,13 @@ namespace Game.Tests.ShopGacha
 		{
 			using (var scene = new ShopGachaScene())
 			{
-				const int kStrengthenStone = 70200001;
 				scene.Hold(500, (kMedal, 99));
-				scene.MasterItems(kStrengthenStone);
+				scene.MasterItems(GameDefine.StrengthenStoneID, kGem);
 				Session.Texts("shop", "check_normal_buy", "arena_shortage", "arena_shortage_text", "gem_shortage", "gem_shortage_text");
-				var list = OpenShopList(scene);
-				Session.SetField(list, "shop_failure_window_", Session.Prefab<ShopNotEnoughPopUp>("ShopNotEnoughPopUp", popup =>
-				{
-					Session.Animated(popup);
-					Session.SetField(popup, "button_list_", new List<GameObject> { new GameObject("ToGemShop"), new GameObject("ToSpeedrunShop") });
-				}));
+				var list = OpenShopList(ManageShopIDs.GemToItem);
 
 				var goods = new ShopItemData { sale_item_id = 12, manage_shop_id = ManageShopIDs.Arena.Value, pay_item_id = kMedal, pay_count = 100 };
-				goods.item_id.Add(kStrengthenStone);
+				goods.item_id.Add(GameDefine.StrengthenStoneID);
 				goods.count.Add(1);
 				list.BuyItem(goods);
 				list.BuyConnect(goods);
@@ -97,28 +124,6 @@ namespace Game.Tests.ShopGacha
 				Assert.Equal("arena_shortage", Session.Field<UILabel>(list.GetComponentInChildren<ShopNotEnoughPopUp>(), "heading_text_").text);
 				Assert.Equal(99, scene.user_param.get_item_count(kMedal));
 				Assert.Null(list.GetComponentInChildren<ShopEndWindow>());
-			}
-		}
-
-		[Fact]
-		public void GemsBoughtWithMoneyStayUnpaidAndTheRefusalIsShown()
-		{
-			using (var scene = new ShopGachaScene())
-			{
-				scene.Hold(0);
-				PurchaseSystem purchase = scene.game_system_.purchase_system;
-				purchase.Init(new List<PurchaseSystem.ProductData> { new PurchaseSystem.ProductData { name_ = "gem_120", id_ = "gem_120", store_ = "GooglePlay" } });
-				var list = OpenShopList(scene);
-
-				var gems = new ShopItemData { sale_item_id = 21, manage_shop_id = ManageShopIDs.Payment_Gem.Value, pay_item_id = 0, pay_count = 120, product_id = "gem_120" };
-				gems.item_id.Add(ShopGachaScene.kPayGem);
-				gems.count.Add(120);
-				list.BuyConnect(gems);
-
-				Session.Wait(() => list.GetComponentInChildren<PayCancelWindow>() != null);
-				Assert.True(purchase.is_failed);
-				Assert.False(purchase.is_purchase);
-				Assert.Equal(0, scene.user_param.get_item_count(ShopGachaScene.kGem));
 			}
 		}
 	}
