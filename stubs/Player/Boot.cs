@@ -136,12 +136,14 @@ namespace Player
 
 		/// <summary>
 		/// The buttons of a prefab of prefab_table_, which send their click to the prefab's root object: the class of a
-		/// component on the root, the button's name (or the root component's field that holds the button, or a list of
-		/// them), and its message (Class.Message: the button carries a component of that class, which gets the message).
+		/// component on the root, the button's name (or the root component's field that holds the button, as its
+		/// collider, or a list of them), and its message (Class.Message: the button carries a component of that class,
+		/// which gets the message).
 		/// </summary>
 		static readonly string[,] prefab_button_table_ =
 		{
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
+			{ "MemberController",			"memberCollider",	"OnPush" },		// a member's tap
 			{ "ShopSalePlate",				"collider_",	"BuyItem" },		// a shop's product plate, which its collider makes touchable
 			{ "ShopCheckWindow",			"OkButton",		"PushOKButton" },	// the purchase's confirmation
 			{ "ShopNotEnoughPopUp",			"button_list_",	"PushYesButton" },	// the shortage popup's way to the shop of what is short
@@ -221,6 +223,8 @@ namespace Player
 			{ "Prefabs/Menu/Common/API/MenuGetPartyAPI",	"MenuGetPartyAPI" },
 			{ "Prefabs/Menu/Common/API/MenuGetUserDataAPI",	"MenuGetUserDataAPI" },
 			{ "Prefabs/Menu/Party/MenuPartySelectWindow",	"PartyWindowManager" },
+			{ "Prefabs/Menu/Common/MenuNameBoard",			"MenuNameBoard" },	// the menus' name board and status bar, that their state script makes
+			{ "Prefabs/Menu/Common/MenuStatusBar",			"MenuStatusBar" },
 		};
 
 		/// <summary>
@@ -315,6 +319,7 @@ namespace Player
 			JoinUpwardReferences(root);
 			SetButtonMessages(root);
 			SetPopupContents(root);
+			SetSceneButtons(root);
 		}
 
 		/// <summary>

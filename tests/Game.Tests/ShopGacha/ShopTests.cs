@@ -15,7 +15,7 @@ namespace Game.Tests.ShopGacha
 	{
 		// The shop screen (Menu_Shop) once its start has opened the shop that the menus selected, of those that the
 		// server lists: its window spawns a list for each shop and scales in, and the selected shop's list gets its
-		// products from the server, a plate each. With the menu's gem bar.
+		// products from the server, a plate each.
 		static ShopSaleList OpenShopList(ManageShopIDs shop)
 		{
 			ShopSaleList list = null;
@@ -23,7 +23,6 @@ namespace Game.Tests.ShopGacha
 			Scenes.Load<ShopMain>("Menu_Shop");
 			Session.Wait(() => (list = Shown(shop)) != null && list.end_get_data);
 			Session.Wait(() => list.GetComponentInParent<ShopWindowManager>().transform.localScale.y == 1f);
-			Session.SceneObject<MenuStatusBar>("Jem");
 			return list;
 		}
 
