@@ -119,35 +119,5 @@ namespace Player
 				button.functionName_ = "PushIcon";
 			}
 		}
-
-		/// <summary>
-		/// The buttons that a field of a prefab's object holds (Common.UI.ButtonObj), which send their click to that object:
-		/// the object's class, the field, the message, and the button state in which the button takes a touch.
-		/// </summary>
-		static readonly string[,] field_button_table_ =
-		{
-			{ "CostButton",			"button_",			"OnPush",		"Normal" },	// a cost button's push, told whether the cost is covered
-			{ "EquipDetailWindow",	"favorite_button_",	"PushFavorite",	"Window" },	// the detail window's lock, while the window is up
-			{ "SpeedrunDifficultyButton",	"plate_box_collider_",	"Push",	"Normal" },	// a speedrun floor's plate
-		};
-
-		/// <summary>
-		/// Makes the buttons of field_button_table_: each a ButtonObj on the field's object (the one there, or a new one)
-		/// aimed at the holder's object.
-		/// </summary>
-		static void SetFieldButtons(GameObject root)
-		{
-			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
-				for (int i = 0; i < field_button_table_.GetLength(0); ++i)
-				{
-					if (behaviour == null || !GameType(field_button_table_[i, 0]).IsInstanceOfType(behaviour)) continue;
-					GameObject held = ((Component)FieldOf(behaviour, field_button_table_[i, 1]).GetValue(behaviour)).gameObject;
-					var button = held.GetComponent<ButtonObj>() ?? EngineLoop.MakeComponent<ButtonObj>(held);
-					if (button.target_ != null && button.target_.name == "target_") UnityEngine.Object.DestroyImmediate(button.target_);
-					button.target_ = behaviour.gameObject;
-					button.functionName_ = field_button_table_[i, 2];
-					button.state = (ButtonState)Enum.Parse(typeof(ButtonState), field_button_table_[i, 3]);
-				}
-		}
 	}
 }
