@@ -70,8 +70,9 @@ namespace Player
 
 		/// <summary>
 		/// The prefabs that a scene's object holds in a field, where the screen's own start takes a component from the
-		/// prefab: the object's class, its field (a.b: the field b of the object that its field a holds), and the classes of the components on the prefab's root object (one
-		/// of another assembly than the game's after a comma), or the class of the asset (a text).
+		/// prefab: the object's class, its field (a.b: the field b of the object that its field a holds), and the classes
+		/// of the components on the prefab's root object (one of another assembly than the game's after a comma), or the
+		/// class of the asset (a text).
 		/// </summary>
 		static readonly string[,] prefab_table_ =
 		{
@@ -231,10 +232,11 @@ namespace Player
 			{ "PartyMain",		"menu_back_ground_.open_load_",	"False" },	// loaded by the party's start, once it has named it
 			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
-			{ "MenuIconMatrixScroll",			"line_controller_.num_spawn_max_",	"4" },
+			{ "MenuIconMatrixScroll",			"line_controller_.num_spawn_max_",	"4" },	// the rows that an icon list makes at most, which it moves as it scrolls
 			{ "SpeedrunTopWindow",				"element_controller_.num_spawn_max_",	"3" },	// the floors that the tower's list makes at most
 			{ "SpeedrunDifficultyButton",		"door_sprite_name_",	"door door_clear" },	// a floor's door, before and after its clear
-			{ "SpeedrunDifficultyButton",		"boss_sprite_name_",	"boss boss_clear" },	// the rows that an icon list makes at most, which it moves as it scrolls
+			{ "SpeedrunDifficultyButton",		"boss_sprite_name_",	"boss boss_clear" },
+			{ "CostAmount",						"show_kind_",			"StrengthenStone" },	// the item that a cost shows until its screen names one
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
 		};
@@ -391,7 +393,7 @@ namespace Player
 					FieldInfo field = FieldOf(owner, path[path.Length - 1]);
 					if (!typeof(IList).IsAssignableFrom(field.FieldType))
 					{
-						field.SetValue(owner, Convert.ChangeType(value_table_[i, 2], field.FieldType));
+						field.SetValue(owner, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value_table_[i, 2]) : Convert.ChangeType(value_table_[i, 2], field.FieldType));
 						continue;
 					}
 					var list = (IList)Activator.CreateInstance(field.FieldType);
