@@ -212,6 +212,8 @@ namespace Player
 			{ "SpeedrunMain",	"back_ground_count_",	"1" },	// the tower's background pictures
 			{ "MenuBackGround",	"asset_data_path_",		"AssetBundle/BackGround/Menu/" },	// where a menu's background is, as the speedrun top sets it
 			{ "PartyMain",		"menu_back_ground_.open_load_",	"False" },	// loaded by the party's start, once it has named it
+			{ "MissionMain",	"back_ground_.open_load_",	"False" },	// loaded by the story select's ChangeBackGround, once it has named it
+			{ "CharacterViewMain",	"back_ground_sprite_.asset_data_name_",	"bg_2d_010001" },	// the view's background until one is picked (blank art)
 			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
@@ -245,8 +247,9 @@ namespace Player
 			{ "Prefabs/Menu/Common/API/MenuGetPartyAPI",	"MenuGetPartyAPI" },
 			{ "Prefabs/Menu/Common/API/MenuGetUserDataAPI",	"MenuGetUserDataAPI" },
 			{ "Prefabs/Menu/Party/MenuPartySelectWindow",	"PartyWindowManager" },
-			{ "Prefabs/Menu/Common/MenuNameBoard",			"MenuNameBoard" },	// the menus' name board and status bar, that their state script makes
+			{ "Prefabs/Menu/Common/MenuNameBoard",			"MenuNameBoard" },	// the menus' name board, status bar and home button, that their state script makes
 			{ "Prefabs/Menu/Common/MenuStatusBar",			"MenuStatusBar" },
+			{ "Prefabs/Menu/Common/MenuHomeButton",			"MenuHomeButton" },
 		};
 
 		/// <summary>

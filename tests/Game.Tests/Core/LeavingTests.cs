@@ -36,6 +36,19 @@ namespace Game.Tests.Core
 			}
 		}
 
+		// A screen whose code makes no home button has the one that the menus' state script makes.
+		[Fact]
+		public void TheMenusHomeButtonLeavesTheMemberListForTheHome()
+		{
+			using (new Session())
+			{
+				PartyMemoria.MemberTests.MemberScreen(4);
+				Session.Wait(() => GameObject.Find("HomeButton") != null);
+				UICamera.Click(Session.Field<ButtonObj>(GameObject.Find("HomeButton").GetComponent<MenuHomeButton>(), "home_button_").gameObject);
+				WaitFor("Home");
+			}
+		}
+
 		// The name board's back button does as the back key.
 		[Fact]
 		public void TheNameBoardsBackButtonLeavesTheRaidForTheHome()
