@@ -96,7 +96,7 @@ public class GameSystem : MonoBehaviour
 	DebugTextBoxRender			debug_text_box_render_		= null;		//!< デバッグ表示
 
 	[SerializeField]
-	SceneCtrl					scene_ctrl_					= new SceneCtrl();		//!< シーンコントロール
+	SceneCtrl					scene_ctrl_					= new SceneCtrl();		//!< シーンコントロール (until the tutorial system's Start makes its own, which the game uses from then on)
 	[SerializeField]
 	ButtonSystem				button_system_				= new ButtonSystem();	//!< ボタンの状態
 	[SerializeField]
@@ -156,7 +156,7 @@ public class GameSystem : MonoBehaviour
 	//--------------------------------------
 	public void Reboot()
 	{
-		scene_ctrl_.ClearStack();
+		scene_ctrl.ClearStack();
 		assets_data_load_.LoadingDataClear();
 		texture_load_manager_.Clear();
 	}
@@ -221,7 +221,7 @@ public class GameSystem : MonoBehaviour
 	public GameCenter				game_center					{ get { return game_center_; } }
 	public DebugInputSystem			debug_input_system			{ get { return debug_input_system_; } }
 	public DebugTextBoxRender		debug_text_box_render		{ get { return debug_text_box_render_; } }
-	public SceneCtrl				scene_ctrl					{ get { return scene_ctrl_; } }
+	public SceneCtrl				scene_ctrl					{ get { return tutorial_system_.scene_ctrl ?? scene_ctrl_; } }
 	public ButtonSystem				button_system				{ get { return button_system_; } }
 	public TextManager				text_manager				{ get { return text_manager_; } }
 	public CoroutineManager			coroutine_manager			{ get { return coroutine_manager_; } }

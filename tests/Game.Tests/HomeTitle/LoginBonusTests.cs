@@ -29,6 +29,7 @@ namespace Game.Tests.HomeTitle
 			{
 				Player.Boot.MakeScenes();
 				SignIn("Aoba");
+				Session.PastTheTutorial();
 				Scenes.MenuData("login_bonus_name_1001");
 				game.data_system.menu_system.login_bonus_id_ = 1001;
 				LoginBonusMain main;
@@ -61,7 +62,7 @@ namespace Game.Tests.HomeTitle
 			{
 				Player.Boot.MakeScenes();
 				SignIn("Aoba");
-				game.tutorial_system.newbie_tutorial_flag = GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_END;
+				Session.PastTheTutorial();
 				game.data_system.menu_system.login_bonus_id_ = 1001;
 				game.data_system.menu_system.comeback_login_bonus_id_ = 2001;
 

@@ -8,9 +8,10 @@ namespace Game.Tests.HomeTitle
 	public class TitleToHomeTests
 	{
 		// The README's run: from the Boot scene through the title's new play and login, then the loading screen while the
-		// title loads the resource server's files (the server stand-in serves them), into the Home scene.
+		// title loads the resource server's files (the server stand-in serves them); the Home that the title then asks
+		// for is the tutorial's to decide, which takes the new player on to its first step.
 		[Fact]
-		public void AfterTheLoginTheTitleLoadsTheResourcesBehindTheLoadingScreenAndLoadsTheHome()
+		public void AfterTheLoginTheTitleLoadsTheResourcesBehindTheLoadingScreenAndHandsTheNewPlayerToTheTutorial()
 		{
 			EngineLoop.Reset();
 			Core.DeviceFolder.ForgetAuthId();
@@ -27,7 +28,7 @@ namespace Game.Tests.HomeTitle
 				Press("agree_button_");
 				Assert.True(RunUntil(() => title.name_popup.is_open));
 				Press("decide_button_");
-				Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Home"));
+				Assert.True(RunUntil(() => game.tutorial_system.newbie_tutorial_flag == GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_ADV_01));
 
 				Assert.True(game.loading_member_ctrl.is_play);
 				Assert.True(game.data_system.resources_data_system.is_load);

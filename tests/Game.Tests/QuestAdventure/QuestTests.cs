@@ -11,10 +11,12 @@ namespace Game.Tests.QuestAdventure
 	// server stand-in; and the order of scenes that a quest's floor makes.
 	public class QuestTests
 	{
-		// A new user, logged in, as the title screen leaves it.
+		// A new user, logged in, as the title screen leaves it, and past the tutorial.
 		static void Login(Server.GameServer server)
 		{
 			WebConfig.SERVER_PATH = server.base_url;
+			// as the game version's answer gives it: the server stand-in hosts the resources too
+			GameSystem.instance.data_system.resource_url = server.base_url;
 			var create = new createUserAPI { uuid = "quest-test" };
 			create.Request("quest tester");
 			Assert.True(EngineLoop.RunUntil(() => create.is_end, 600));
@@ -22,6 +24,7 @@ namespace Game.Tests.QuestAdventure
 			login.Request();
 			Assert.True(EngineLoop.RunUntil(() => login.is_end, 600));
 			Assert.False(login.is_error);
+			Session.PastTheTutorial();
 		}
 
 		[Fact]

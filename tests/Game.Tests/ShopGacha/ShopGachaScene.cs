@@ -45,8 +45,7 @@ namespace Game.Tests.ShopGacha
 			login.auth_id = user_param.auth_id;
 			login.Request();
 			Session.Wait(() => login.is_end);
-			// a player who has played the newbie tutorial through
-			game_system_.tutorial_system.newbie_tutorial_flag = GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_END;
+			Session.PastTheTutorial();
 		}
 
 		public UserParam user_param { get { return game_system_.data_system.user_param; } }
