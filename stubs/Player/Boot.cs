@@ -88,6 +88,14 @@ namespace Player
 			{ "ShopInitializer",				"shop_window_",				"ShopSaleList" },
 			{ "ShopStateCtrl",					"shop_fade_",				"UIPanel,NGUI" },
 			{ "ShopTabManager",					"tab_buton_obj_",			"ShopTabButton" },
+			{ "ShopSaleList",					"sale_prefab_",				"ShopSalePlate" },
+			{ "ShopSalePlate",					"common_icon_",				"MenuCommonIcon" },
+			{ "SaleListBase",					"shop_check_window_",		"ShopCheckWindow" },
+			{ "SaleListBase",					"shop_end_window_",			"ShopEndWindow" },
+			{ "SaleListBase",					"shop_failure_window_",		"ShopNotEnoughPopUp" },
+			{ "ShopStateCtrl",					"shop_failed_popup_",		"PayCancelWindow" },
+			{ "ShopCheckWindow",				"menu_window_base_prefab_",	"MenuWindowBase" },
+			{ "ShopCheckWindow",				"icon_prefab_",				"MenuCommonIcon" },
 			{ "MenuMemoria.MemoriaMain",		"fade_prefab_",				"MenuFade" },
 			{ "MenuMemoria.MemoriaMain",		"menu_name_prefab_",		"MenuNameBoard" },
 			{ "MenuMemoria.MemoriaMain",		"menu_home_prefab_",		"MenuHomeButton" },
@@ -127,14 +135,20 @@ namespace Player
 		};
 
 		/// <summary>
-		/// The buttons of a prefab of prefab_table_ that no field holds (or the object of the root's field of that name: its
-		/// collider), which send their click to the prefab's root object: the class of a component on the root, the button's
-		/// name, and its message.
+		/// The buttons of a prefab of prefab_table_, which send their click to the prefab's root object: the class of a
+		/// component on the root, the button's name (or the root component's field that holds the button, as its
+		/// collider, or a list of them), and its message (Class.Message: the button carries a component of that class,
+		/// which gets the message).
 		/// </summary>
 		static readonly string[,] prefab_button_table_ =
 		{
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
 			{ "MemberController",			"memberCollider",	"OnPush" },		// a member's tap
+			{ "ShopSalePlate",				"collider_",	"BuyItem" },		// a shop's product plate, which its collider makes touchable
+			{ "ShopCheckWindow",			"OkButton",		"PushOKButton" },	// the purchase's confirmation
+			{ "ShopNotEnoughPopUp",			"button_list_",	"PushYesButton" },	// the shortage popup's way to the shop of what is short
+			{ "PayCancelWindow",			"OkButton",		"MenuButtonBack.Push" },	// the refused payment's OK, as the back key
+			{ "ShopEndWindow",				"OkButton",		"MenuButtonBack.Push" },	// the bought goods' OK
 		};
 
 		/// <summary>
@@ -152,6 +166,8 @@ namespace Player
 			{ "MenuMemoria.MemoriaTabManager",	"tab_button_",			"8" },	// the memoria top's tabs, in TabType's order up to the party's
 			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
+			{ "ShopCheckWindow",		"ver_prefab_list_",					"1" },	// the confirmation's notes of the version that a product needs
+			{ "ShopNotEnoughPopUp",		"button_list_",						"2" },	// its ways to the gem shop and to the speedrun's
 		};
 
 		/// <summary>
@@ -162,6 +178,28 @@ namespace Player
 		{
 			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
 			{ "ShopSaleList.no_buy_label_object_",	"LocalizeUILabel" },	// the label that tells of a shop with nothing for sale
+			{ "MenuNameBoard.back_button_",	"MenuButtonBack" },	// the name board's back button does as the back key
+		};
+
+		/// <summary>
+		/// The game buttons (Common.UI.ButtonObj) that a scene or prefab sets to send a message: the class that holds the
+		/// button in a field, the field, and the message, sent to the holder where its class has that method, else to
+		/// the button's own object (to a component of beside_table_).
+		/// </summary>
+		static readonly string[,] button_message_table_ =
+		{
+			{ "MenuHomeButton",			"home_button_",	"PushHome" },
+			{ "MenuNameBoard",			"back_button_",	"Push" },
+			{ "MenuPartyBackButton",	"button_",		"PushBackButton" },
+		};
+
+		/// <summary>
+		/// The objects that a scene names otherwise than the field that holds them, where the game's code knows them by
+		/// their name: the holder's class, the field, and the name.
+		/// </summary>
+		static readonly string[,] name_table_ =
+		{
+			{ "MemberMain",	"memberToViewButton",	"MemberToViewModeButton" },	// MemberMain.OnPush acts for that sender
 		};
 
 		/// <summary>
@@ -294,12 +332,15 @@ namespace Player
 		{
 			SetOneObjects(root);
 			SetEmptyFields(root);
-			SetBesides(root);
+			SetOwnObjects(root);
+			SetAtlases(root);
 			SetPrefabFields(root);
+			SetBesides(root);
 			SetAnchors(root);
 			SetScrollContents(root);
 			JoinUpwardReferences(root);
 			SetButtonMessages(root);
+			SetNames(root);
 			SetPopupContents(root);
 			SetSceneButtons(root);
 		}
@@ -367,20 +408,41 @@ namespace Player
 			string[] names = classes.Split(' ');
 			if (prefab.GetComponent(GameType(names[0])) != null) return prefab;
 			foreach (string name in names) EngineLoop.MakeComponent(prefab, GameType(name));
-			for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
-			{
-				if (!names.Contains(prefab_button_table_[i, 0])) continue;
-				GameObject button = prefab.transform.Find(prefab_button_table_[i, 1])?.gameObject ?? new GameObject(prefab_button_table_[i, 1]);
-				button.transform.SetParent(prefab.transform, false);
-				var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
-				sender.target = prefab;
-				sender.functionName = prefab_button_table_[i, 2];
-			}
 			if (holder != null)
 				foreach (Component held in prefab.GetComponentsInChildren<Component>(true))
 					if (held != null && holder.IsInstanceOfType(held) && held.gameObject != prefab) UnityEngine.Object.DestroyImmediate(held.gameObject);
 			Join(prefab);
+			for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
+			{
+				if (!names.Contains(prefab_button_table_[i, 0])) continue;
+				string[] message = prefab_button_table_[i, 2].Split('.');
+				foreach (GameObject button in Buttons(prefab.GetComponent(GameType(prefab_button_table_[i, 0])), prefab_button_table_[i, 1]))
+				{
+					if (message.Length == 2) EngineLoop.MakeComponent(button, GameType(message[0]));
+					var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
+					sender.target = message.Length == 2 ? button : prefab;
+					sender.functionName = message[message.Length - 1];
+				}
+			}
 			return prefab;
+		}
+
+		/// <summary>
+		/// A prefab's button of that name: the object that the root component's field of that name holds (each object of a
+		/// list that it holds), else a new child of that name, where no field holds it.
+		/// </summary>
+		static IEnumerable<GameObject> Buttons(Component root, string name)
+		{
+			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			object held = null;
+			for (Type t = root.GetType(); t != null && held == null; t = t.BaseType) held = t.GetField(name, fields)?.GetValue(root);
+			if (held == null)
+			{
+				var button = new GameObject(name);
+				button.transform.SetParent(root.transform, false);
+				return new[] { button };
+			}
+			return (held as IList ?? new[] { held }).Cast<object>().Select(one => one as GameObject ?? ((Component)one).gameObject);
 		}
 
 		/// <summary>
@@ -459,7 +521,7 @@ namespace Player
 						foreach (FieldInfo field in fields)
 						{
 							Type element = field.FieldType.GetGenericArguments()[0];
-							((IList)field.GetValue(behaviour)).Add(one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
+							((IList)field.GetValue(behaviour)).Add(element == typeof(GameObject) ? (object)one : one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
 						}
 					}
 				}
@@ -620,7 +682,7 @@ namespace Player
 
 		/// <summary>
 		/// A scene's game buttons (Common.UI.Button) send their click to their own push, as the scene sets their
-		/// message; a button whose message the scene would set otherwise is not here to say so.
+		/// message, and those of button_message_table_ push on with theirs.
 		/// </summary>
 		static void SetButtonMessages(GameObject root)
 		{
@@ -629,6 +691,33 @@ namespace Player
 			foreach (UIButtonMessage button in root.GetComponentsInChildren<UIButtonMessage>(true))
 				if (button_type.IsInstanceOfType(button) && string.IsNullOrEmpty(button.functionName))
 					button.functionName = "push";
+			foreach (MonoBehaviour holder in root.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				for (int i = 0; i < button_message_table_.GetLength(0); ++i)
+				{
+					if (holder == null || !GameType(button_message_table_[i, 0]).IsInstanceOfType(holder)) continue;
+					var button = FieldOf(holder, button_message_table_[i, 1]).GetValue(holder) as Component;
+					if (button == null) continue;
+					string message = button_message_table_[i, 2];
+					FieldOf(button, "functionName_").SetValue(button, message);
+					FieldInfo target = FieldOf(button, "target_");
+					var placeholder = target.GetValue(button) as GameObject;
+					bool to_holder = holder.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null;
+					target.SetValue(button, to_holder ? holder.gameObject : button.gameObject);
+					if (placeholder != null && placeholder.name == target.Name) UnityEngine.Object.DestroyImmediate(placeholder);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The objects of name_table_ take their name.
+		/// </summary>
+		static void SetNames(GameObject root)
+		{
+			foreach (MonoBehaviour holder in root.GetComponentsInChildren<MonoBehaviour>(true))
+				for (int i = 0; i < name_table_.GetLength(0); ++i)
+					if (holder != null && GameType(name_table_[i, 0]).IsInstanceOfType(holder) && FieldOf(holder, name_table_[i, 1]).GetValue(holder) is Component named && named != null)
+						named.gameObject.name = name_table_[i, 2];
 		}
 
 		/// <summary>
