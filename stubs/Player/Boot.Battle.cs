@@ -51,6 +51,8 @@ namespace Player
 			("Common.UI.EndlessScrollElementController",	"object_to_spawn_",	"CommandBattleButtonControl"),	// the command menu's buttons
 			("DamageSpriteManager",		"damagePrefab_",			"Battle.UI.BattlUIDamageLabel"),
 			("DamageSpriteManager",		"missPrefab_",				"Battle.UI.BattlUIDamageLabel"),
+			("TargetMarkerManager",		"MarkerCircleActive",		"UnityEngine.Transform, UnityEngine"),	// the target's circles, kept by name in the
+			("TargetMarkerManager",		"MarkerCircleDeactive",		"UnityEngine.Transform, UnityEngine"),	// battles' effect pool
 		};
 
 		/// <summary>

@@ -52,10 +52,11 @@ namespace Player
 				if (manager.GetComponent<MenuUIManager>() == null)
 					JoinField(EngineLoop.MakeComponent<MenuUIManager>(manager.gameObject), "main_", main);
 				// the scene's serialized settings for its Lua: the group of scripts that its loader reads beside "menubase"
-				// (asset_data_name_), and the script that its state controller starts from (start_state_, "group/name")
+				// (asset_data_name_), and the script that its state controller starts from (start_state_, "group/name"): the
+				// quest's result has a start of its own, with no name board or status bars
 				string scripts = home != null ? "home" : "menu";
 				FieldOf(main.lua_loader_, "asset_data_name_").SetValue(main.lua_loader_, scripts);
-				FieldOf(manager.main_state_controller, "start_state_").SetValue(manager.main_state_controller, scripts + "/top");
+				FieldOf(manager.main_state_controller, "start_state_").SetValue(manager.main_state_controller, scripts + (main is QuestResultMain ? "/result" : "/top"));
 			}
 			foreach (HomeAdvMain adventure in root.GetComponentsInChildren<HomeAdvMain>(true))
 			{

@@ -29,6 +29,7 @@ namespace Player
 			{ "Title",					"TitleStateCtrl",						"" },
 			{ "Opening",				"OpeningStateCtrl",						"" },
 			{ "Loading",				"LoadingStateCtrl",						"" },
+			{ "Tutorial",				"Tutorial.TutorialScene",				"" },
 			{ "ClearCache",				"ClearCacheStateCtrl",					"" },
 			{ "Home",					"HomeMain",								"" },
 			{ "LoginBonus",				"LoginBonusMain",						"" },
@@ -78,6 +79,24 @@ namespace Player
 			{ "SceneState",						"prefab_quest_main_",		"QuestMain QuestStateCtrl" },
 			{ "SceneState",						"prefab_battle_main_",		"BattleMain" },
 			{ "SceneState",						"prefab_adventure_main_",	"AdventureMain AdventureStateCtrl" },
+			{ "QuestCtrl",						"prefab_event_ctrl_",		"QuestEventCtrl QuestEventLoadCtrl QuestEventPlayCtrl QuestEventLuaCtrl" },	// the quest map's events
+			{ "QuestResultMain",				"prefab_mission_result_",	"MissionResultCtrl" },	// the quest result's panels
+			{ "QuestResultMain",				"prefab_mission_pay_",		"MissionPayCtrl" },
+			{ "QuestResultMain",				"prefab_mission_retry_",	"MissionRetryCtrl" },
+			{ "ResultGetReward",				"rank_up_effect_prefab_",	"ParticleCtrl" },
+			{ "FadeEffectCtrl",					"fade_effect_prefab_",		"FadeEffect" },	// the quest's and floor's ends, and a failure
+			{ "FadeEffectCtrl",					"failure_effect_prefab_",	"FadeEffect" },
+			{ "FadeEffectCtrl",					"floor_effect_prefab_",		"FadeEffect" },
+			{ "MessageCtrl",					"prefab_balloon_l_",		"BalloonObj" },	// the message window's parts, which its start (init) spawns
+			{ "MessageCtrl",					"prefab_balloon_s_",		"BalloonObj" },
+			{ "MessageCtrl",					"prefab_menu_button_",		"QuestMenu" },
+			{ "MessageCtrl",					"prefab_message_",			"MessageObj" },
+			{ "MessageCtrl",					"prefab_message_button_log_",	"MessageButton" },
+			{ "MessageCtrl",					"prefab_message_button_skip_",	"MessageButton" },
+			{ "MessageCtrl",					"prefab_message_log_",		"MessageLog" },
+			{ "MessageCtrl",					"prefab_select_",			"MessageSelect" },
+			{ "MessageLog",						"prefab_item_",				"MessageLogItem" },
+			{ "MessageSelect",					"prefab_item_",				"MessageSelectItem" },
 			{ "MenuMainBase",					"board_",					"CreateNameBoard" },
 			{ "CreateNameBoard",				"name_board_",				"MenuNameBoard" },
 			{ "CreateNameBoard",				"home_button_",				"MenuHomeButton" },
@@ -149,6 +168,7 @@ namespace Player
 			{ "ShopNotEnoughPopUp",			"button_list_",	"PushYesButton" },	// the shortage popup's way to the shop of what is short
 			{ "PayCancelWindow",			"OkButton",		"MenuButtonBack.Push" },	// the refused payment's OK, as the back key
 			{ "ShopEndWindow",				"OkButton",		"MenuButtonBack.Push" },	// the bought goods' OK
+			{ "MessageSelectItem",			"frame_sprite_",	"push" },		// a story's choice, taken by its frame
 		};
 
 		/// <summary>
@@ -168,6 +188,8 @@ namespace Player
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
 			{ "ShopCheckWindow",		"ver_prefab_list_",					"1" },	// the confirmation's notes of the version that a product needs
 			{ "ShopNotEnoughPopUp",		"button_list_",						"2" },	// its ways to the gem shop and to the speedrun's
+			{ "MessageCtrl",			"message_data_",					"1" },	// a story's messages, which its load reads into the first
+			{ "QuestSceneCtrl",			"scene_list_",						"2" },	// the quest map's two scene buffers, shown in turn
 		};
 
 		/// <summary>
@@ -179,6 +201,8 @@ namespace Player
 			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
 			{ "ShopSaleList.no_buy_label_object_",	"LocalizeUILabel" },	// the label that tells of a shop with nothing for sale
 			{ "MenuNameBoard.back_button_",	"MenuButtonBack" },	// the name board's back button does as the back key
+			{ "BattleSpeedControl.auto_play_button_",	"UnityEngine.BoxCollider,UnityEngine" },	// the battle's auto and speed buttons take touches, which
+			{ "BattleSpeedControl.time_toggle",			"UnityEngine.BoxCollider,UnityEngine" },	// the tutorial's first battle turns off
 		};
 
 		/// <summary>
@@ -191,6 +215,7 @@ namespace Player
 			{ "MenuHomeButton",			"home_button_",	"PushHome" },
 			{ "MenuNameBoard",			"back_button_",	"Push" },
 			{ "MenuPartyBackButton",	"button_",		"PushBackButton" },
+			{ "MessageObj",				"button_obj_",	"push" },	// the message window, which a touch moves on
 		};
 
 		/// <summary>
@@ -200,6 +225,8 @@ namespace Player
 		static readonly string[,] name_table_ =
 		{
 			{ "MemberMain",	"memberToViewButton",	"MemberToViewModeButton" },	// MemberMain.OnPush acts for that sender
+			{ "MessageSelect",	"prefab_item_",	"MessageSelectItem" },	// the adventure's pool knows its prefabs by name: a choice
+			{ "MessageLog",		"prefab_item_",	"MessageLogItem" },		// and a line of the log are two
 		};
 
 		/// <summary>
@@ -216,6 +243,12 @@ namespace Player
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
+			{ "MissionResultCtrl",				"scale_anime_.auto_stop_",	"True" },	// the quest result's panel opens and closes once
+			{ "ResultGetReward",				"scale_anime_frame_.auto_stop_",	"True" },	// and its rewards' frame and icons close once
+			{ "ResultGetReward",				"scale_anime_icon_.auto_stop_",		"True" },
+			{ "MessageObj",						"scale_anime_.auto_stop_",	"True" },	// a story's message window, balloons and log open and close once
+			{ "BalloonObj",						"scale_anime_.auto_stop_",	"True" },
+			{ "MessageLog",						"scale_anime_.auto_stop_",	"True" },
 		};
 
 		/// <summary>
@@ -343,6 +376,7 @@ namespace Player
 			SetNames(root);
 			SetPopupContents(root);
 			SetSceneButtons(root);
+			SetColliderMessages(root);
 		}
 
 		/// <summary>
@@ -716,8 +750,8 @@ namespace Player
 		{
 			foreach (MonoBehaviour holder in root.GetComponentsInChildren<MonoBehaviour>(true))
 				for (int i = 0; i < name_table_.GetLength(0); ++i)
-					if (holder != null && GameType(name_table_[i, 0]).IsInstanceOfType(holder) && FieldOf(holder, name_table_[i, 1]).GetValue(holder) is Component named && named != null)
-						named.gameObject.name = name_table_[i, 2];
+					if (holder != null && GameType(name_table_[i, 0]).IsInstanceOfType(holder) && FieldOf(holder, name_table_[i, 1]).GetValue(holder) is UnityEngine.Object named && named != null)
+						(named as GameObject ?? ((Component)named).gameObject).name = name_table_[i, 2];
 		}
 
 		/// <summary>

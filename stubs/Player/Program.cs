@@ -55,7 +55,10 @@ namespace Player
 						break;
 					}
 					Console.WriteLine("[Player] scene " + words[1]);
-					GameSystem.instance.scene_ctrl.setScene(words[1]);
+					// as a move from a menu (the Home's too) goes: through its state controller, which clears the menus' pool
+					MenuMainBase menu = MenuMainBase.current_scene_main;
+					if (menu != null) menu.state_manager_.main_state_controller.NextScene(words[1]);
+					else GameSystem.instance.scene_ctrl.setScene(words[1]);
 					break;
 				case "back":
 					Console.WriteLine("[Player] back");

@@ -1,8 +1,8 @@
 // Stand-in for the game's server (not rebuilt): takes every path the client posts to, in the client's wire format, and keeps
-// users, sessions and what each user set in memory; the shops, login bonuses and speedrun areas that it offers, a new
-// account's starting inventory and the party presets that an account has are its data file, game_data.json; other calls
-// answer a success (result 1) alone. It is the resource server too: a GET answers the file of that path in the
-// repository's resources folder, any other path an empty file.
+// users, sessions and what each user set or reported in memory; the shops, login bonuses, speedrun areas and quests that
+// it offers, a new account's starting inventory and the party presets that an account has are its data file,
+// game_data.json; other calls answer a success (result 1) alone. It is the resource server too: a GET answers the file
+// of that path in the repository's resources folder, any other path an empty file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,6 +46,8 @@ namespace Server
 			public string access_token;		//!< what user/register linked, for user/inherit
 			public string session_id;		//!< the last login's session; an older one is no longer valid
 			public HashSet<DateTime> login_days = new HashSet<DateTime>();	//!< the days (UTC) that the user logged in on
+			public int mission_id;			//!< the quest that the user started last
+			public HashSet<int> cleared = new HashSet<int>();	//!< the quests whose result the user reported as a clear
 			public Dictionary<string, Dictionary<string, string>> stored = new Dictionary<string, Dictionary<string, string>>();	//!< fields of set/update calls by what they set
 		}
 
@@ -53,7 +55,7 @@ namespace Server
 		readonly List<User> users_ = new List<User>();
 		readonly Dictionary<string, string> session_keys_ = new Dictionary<string, string>();	//!< every session given out, with its key
 		readonly string resources_ = Path.Combine(AppContext.BaseDirectory, "resources");		//!< the resources folder, copied beside the server by its project
-		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops and their products, login bonuses, speedrun areas, starting inventory and party presets, copied beside the server too
+		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops and their products, login bonuses, speedrun areas, quests, starting inventory and party presets, copied beside the server too
 
 		public string base_url { get; }
 
@@ -275,6 +277,20 @@ namespace Server
 				break;
 			case "character/get_character_list":
 				response["character_data"] = data_["new_account"]["characters"].DeepClone();
+				break;
+			case "quest/get_opened_quest":
+				// the data file's quests, each cleared (status 2) once the user has reported it so, else open
+				response["mission_ids"] = new JsonArray(data_["quests"].AsArray().Select(q => (JsonNode)new JsonObject { ["released_id"] = (int)q["mission_id"],
+					["status"] = user.cleared.Contains((int)q["mission_id"]) ? 2 : 1 }).ToArray());
+				break;
+			case "quest/quest_start":
+				// the floor of that quest in the data file; another quest's floor has nothing on it
+				user.mission_id = Int(fields, "mission_id");
+				response["floorData"] = data_["quests"].AsArray().FirstOrDefault(q => (int)q["mission_id"] == user.mission_id)?["floorData"].DeepClone();
+				break;
+			case "quest/quest_result":
+				// a result of a clear (1, or 2 with its bonus) marks the quest last started as cleared
+				if (Int(fields, "resultStatus") >= 1) user.cleared.Add(user.mission_id);
 				break;
 			case "shop/get_package_list_from_home":
 				response["package_list"] = new JsonArray();

@@ -64,14 +64,6 @@ namespace Game.Tests.QuestAdventure
 
 		const string MESSAGES = "0,Rin,0,,Good morning.,1,Rin,0,,Left,2,Rin,0,,Right,3,Rin,0,,You went left.,4,Rin,0,,You went right.,";
 
-		// What a prefab holds beyond the engine's blank placeholder: the component of its field.
-		static T Prefab<T>(Component owner, string field) where T : Component
-		{
-			GameObject prefab = Session.Field<GameObject>(owner, field);
-			prefab.name = typeof(T).Name;
-			return EngineLoop.MakeComponent<T>(prefab);
-		}
-
 		// The prefabs' animations: a curve that they play once, stopping at its end.
 		static void Animations(GameObject root)
 		{
@@ -99,40 +91,6 @@ namespace Game.Tests.QuestAdventure
 			Assert.True(target != null, "no active object named " + name);
 			UICamera.Click(target);
 			EngineLoop.RunFrame();
-		}
-
-		// The Adventure screen's prefab (AdventureMain driven by AdventureStateCtrl) as the Adventure scene's SceneState
-		// holds it, with the message window's parts.
-		static void AdventurePrefab(GameObject prefab)
-		{
-			AdventureMain main = prefab.GetComponent<AdventureMain>();
-			MessageCtrl message = Session.Field<MessageCtrl>(main, "prefab_message_ctrl_");
-			GameObject scene_message = new GameObject("MessageData");
-			scene_message.transform.SetParent(message.transform, false);
-			Session.Field<List<MessageData>>(message, "message_data_").Add(EngineLoop.MakeComponent<MessageData>(scene_message));
-			MessageSelect select = Prefab<MessageSelect>(message, "prefab_select_");
-			Prefab<MessageSelectItem>(select, "prefab_item_");
-			UIButtonMessage item_button = Session.Field<GameObject>(select, "prefab_item_").AddComponent<UIButtonMessage>();
-			item_button.target = item_button.gameObject;
-			item_button.functionName = "push";
-			Prefab<QuestMenu>(message, "prefab_menu_button_");
-			Prefab<MessageButton>(message, "prefab_message_button_log_");
-			Prefab<MessageButton>(message, "prefab_message_button_skip_");
-			MessageObj window = Prefab<MessageObj>(message, "prefab_message_");
-			window.button_obj.target_ = window.gameObject;
-			window.button_obj.functionName_ = "push";
-			Prefab<MessageLogItem>(Prefab<MessageLog>(message, "prefab_message_log_"), "prefab_item_");
-			Prefab<BalloonObj>(message, "prefab_balloon_l_");
-			Prefab<BalloonObj>(message, "prefab_balloon_s_");
-			FigureModel figure = Prefab<FigureModel>(Session.Field<FigureCtrl>(main, "prefab_figure_ctrl_"), "prefab_figure_model_");
-			foreach (string parts in new[] { "sprite_face_list_", "sprite_parts_list_" })
-				for (int i = 0; i < 5; ++i)
-				{
-					GameObject part = new GameObject(parts + i);
-					part.transform.SetParent(figure.transform, false);
-					Session.Field<List<UISprite>>(figure, parts).Add(EngineLoop.MakeComponent<UISprite>(part));
-				}
-			Animations(prefab);
 		}
 
 		static UILabel Label(Component owner, string field)
@@ -164,17 +122,15 @@ namespace Game.Tests.QuestAdventure
 			{
 				File.Delete(version_file);
 			}
-			// the game-system prefab's fades and loading screen (a tips card), and the tip that it shows between scenes
+			// the game-system prefab's fades, and the tip that its loading screen shows between scenes
 			Animations(game_system.gameObject);
 			game_system.tips_data.param_list.Add(new TipsData.Param { category = 10000, weight = 100 });
-			GameObject tips = new GameObject("LoadingTips");
-			tips.transform.SetParent(game_system.loading_tips_ctrl.transform, false);
-			Session.Field<List<LoadingTips>>(game_system.loading_tips_ctrl, "tips_list_").Add(EngineLoop.MakeComponent<LoadingTips>(tips));
 
-			// the Adventure scene: its SceneState makes the screen's prefab, the next part of the scene list
+			// the Adventure scene: its SceneState makes the screen's prefab (the Player's, with the message window's parts), the
+			// next part of the scene list; its animations play their curves
 			SceneManager.sceneLoaded += (scene, mode) =>
 			{
-				if (scene.name == "Adventure") AdventurePrefab(Session.Field<GameObject>(Object.FindObjectOfType<SceneState>(), "prefab_adventure_main_"));
+				if (scene.name == "Adventure") Animations(Session.Field<GameObject>(Object.FindObjectOfType<SceneState>(), "prefab_adventure_main_"));
 			};
 
 			// as a story of the home, an episode or a quest's floor starts it: the story, then the scene after it
@@ -201,17 +157,17 @@ namespace Game.Tests.QuestAdventure
 			Assert.Equal("Good morning.", Label(window, "label_message_").text);
 			Assert.Equal(new Vector3(120f, -40f, 0f), lua_ctrl.figure_ctrl.figure_model_list[0].transform.localPosition);
 
-			Press("MessageObj(Clone)/button_obj_");
+			Press("prefab_message_(Clone)/button_obj_");
 			List<MessageSelectItem> items = Session.Field<List<MessageSelectItem>>(Session.Field<MessageSelect>(lua_ctrl.message_ctrl, "message_select_"), "item_list_");
 			Assert.True(EngineLoop.RunUntil(() => items.Count == 2 && items.TrueForAll(item => item.gameObject.activeInHierarchy), 300));
 			Assert.Equal(new[] { "Left", "Right" }, items.ConvertAll(item => Label(item, "label_select_").text));
 			// the first choice that is shown is the one of that name that a press finds
-			Press("MessageSelectItem(Clone)");
+			Press("MessageSelectItem(Clone)/frame_sprite_");
 
 			Assert.True(EngineLoop.RunUntil(() => window.is_message_end && Label(window, "label_message_").text != "Good morning.", 300));
 			Assert.Equal("You went left.", Label(window, "label_message_").text);
 
-			Press("MessageObj(Clone)/button_obj_");
+			Press("prefab_message_(Clone)/button_obj_");
 			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home", 900));
 		}
 	}

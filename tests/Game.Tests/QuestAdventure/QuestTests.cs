@@ -41,9 +41,10 @@ namespace Game.Tests.QuestAdventure
 				Assert.False(start.is_error);
 				QuestDataSystem quest = game_system.data_system.quest_data_system;
 				Assert.True(quest.is_quest);
-				// a floor with no waves: the battle counts as cleared and the result screen comes next
-				Assert.Equal(new List<string> { "QuestResult" }, quest.scene_list);
-				Assert.Equal(BattleDataSystem.BATTLE_RESULT.kCLEAR, game_system.data_system.battle_data_system.battle_result.result);
+				// the server's floor of that quest (the tutorial's first battle): one wave, fought on the quest's map, then the
+				// result; the battle is yet to be won
+				Assert.Equal(new List<string> { "Quest", "Battle", "Quest", "QuestResult" }, quest.scene_list);
+				Assert.Equal(BattleDataSystem.BATTLE_RESULT.kNONE, game_system.data_system.battle_data_system.battle_result.result);
 			}
 		}
 
