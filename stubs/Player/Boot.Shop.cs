@@ -2,6 +2,7 @@
 // and the atlases whose sprites the game's code looks up by name.
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Player
@@ -14,6 +15,7 @@ namespace Player
 		static readonly string[,] own_object_table_ =
 		{
 			{ "ShopWindowManager",	"scale_animation_" },	// the shop window's scale-in, which scales the window itself
+			{ "MenuMainBase",		"prefab_manager_" },	// a menu's prefab manager, the anchors that the tutorial's steps find on the menu
 		};
 
 		/// <summary>
@@ -27,7 +29,7 @@ namespace Player
 
 		/// <summary>
 		/// Points the fields of own_object_table_ at a component of their holder's own object, made there (in place of the
-		/// field's blank placeholder).
+		/// field's blank placeholder, and wherever the scene pointed at that).
 		/// </summary>
 		static void SetOwnObjects(GameObject root)
 		{
@@ -35,8 +37,10 @@ namespace Player
 				for (int i = 0; i < own_object_table_.GetLength(0); ++i)
 				{
 					if (behaviour == null || !GameType(own_object_table_[i, 0]).IsInstanceOfType(behaviour)) continue;
-					Type type = FieldOf(behaviour, own_object_table_[i, 1]).FieldType;
-					JoinField(behaviour, own_object_table_[i, 1], behaviour.GetComponent(type) ?? EngineLoop.MakeComponent(behaviour.gameObject, type));
+					FieldInfo field = FieldOf(behaviour, own_object_table_[i, 1]);
+					Component own = behaviour.GetComponent(field.FieldType) ?? EngineLoop.MakeComponent(behaviour.gameObject, field.FieldType);
+					Repoint(root, field.GetValue(behaviour) as Component, own);
+					JoinField(behaviour, own_object_table_[i, 1], own);
 				}
 		}
 

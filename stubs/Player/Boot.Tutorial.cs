@@ -1,4 +1,7 @@
-// The engine's part in the tutorial's route: the colliders that its screens' prefabs make touchable.
+// The engine's part in the tutorial's route: the colliders that its screens' prefabs make touchable, and the objects that
+// its steps find where the scene puts them.
+using System;
+using System.Reflection;
 using UnityEngine;
 
 namespace Player
@@ -13,6 +16,20 @@ namespace Player
 		{
 			{ "ResultGetReward",	"push_colider_",	"ResultGetRewardPush" },	// the quest result's rewards, closed by a touch
 		};
+
+		/// <summary>
+		/// The fields under root that point at the blank placeholder held (the scene's one object of its class, as the engine
+		/// stand-in fills them) point at the object that the scene holds in its place.
+		/// </summary>
+		static void Repoint(GameObject root, Component held, Component own)
+		{
+			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			if (held == null) return;
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+				for (Type t = behaviour == null ? null : behaviour.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (FieldInfo field in t.GetFields(fields))
+						if (ReferenceEquals(field.GetValue(behaviour), held)) field.SetValue(behaviour, own);
+		}
 
 		/// <summary>
 		/// The colliders of collider_message_table_ under root send their message.

@@ -146,7 +146,7 @@ namespace Player
 			{ "MenuPartyPresetPageList",		"page_prefab_",				"MenuGachaNewPagePlate" },
 			{ "MenuIconWindow",					"sort_popup_prefab_",		"MenuSortPopup" },
 			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit" },
-			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuIconBase MenuDragScrollView" },
+			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuCharacterIcon MenuDragScrollView" },	// a character to filter by
 			{ "PresentMain",					"prefab_IntimacyRewardList",	"IntimacyRewardList" },
 			{ "MemberListManager",				"PrefMemberGroup",			"UIGrid,NGUI" },
 			{ "MemberListManager",				"PrefMemberObj",			"MemberController" },

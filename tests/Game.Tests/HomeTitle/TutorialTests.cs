@@ -88,8 +88,8 @@ namespace Game.Tests.HomeTitle
 			}
 		}
 
-		// The draws and the team: each draw's script takes the player to the gacha screen, from which the next move goes on
-		// to the next step; the team step's script waits at the Home, where the party is set, and the move from there
+		// The draws and the team: each draw's script takes the player to the gacha screen and runs there (on the menu's
+		// anchors), and the next move goes on to the next step; the team step's script waits at the Home, where the party is set, and the move from there
 		// starts the second battle's quest.
 		[Fact]
 		public void TheDrawsAndTheTeamGoThroughTheirScreensToTheSecondBattle()
@@ -99,6 +99,7 @@ namespace Game.Tests.HomeTitle
 				NewPlayer(GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_COSTUME_GASHA);
 				game.scene_ctrl.setScene("Home");
 				Assert.True(RunUntil(() => scene == "Menu_Gacha"));
+				Assert.True(RunUntil(() => game.tutorial_system.NoTag));	// the draw's script has run its flow on the screen
 				MenuMainBase costume_gacha = MoveOn();
 				Assert.True(RunUntil(() => step == GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_WEAPON_GASHA && MenuMainBase.current_scene_main is MenuGachaMain weapon_gacha && weapon_gacha != costume_gacha));
 				MoveOn();
