@@ -108,7 +108,7 @@ namespace Player
 		{
 			foreach (MenuIconBase icon in root.GetComponentsInChildren<MenuIconBase>(true))
 			{
-				if (icon == null || icon.GetComponent<MenuDragScrollView>() != null) continue;
+				if (icon == null || icon.GetComponent<ButtonObj>() != null) continue;
 				EngineLoop.MakeComponent<MenuDragScrollView>(icon.gameObject);
 				var unit = icon.GetComponent<MenuSelectUnit>() ?? EngineLoop.MakeComponent<MenuSelectUnit>(icon.gameObject);
 				JoinField(icon, "select_unit_", unit);

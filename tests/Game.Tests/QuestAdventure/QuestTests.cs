@@ -11,10 +11,12 @@ namespace Game.Tests.QuestAdventure
 	// server stand-in; and the order of scenes that a quest's floor makes.
 	public class QuestTests
 	{
-		// A new user, logged in, as the title screen leaves it.
+		// A new user, logged in, as the title screen leaves it, and past the tutorial.
 		static void Login(Server.GameServer server)
 		{
 			WebConfig.SERVER_PATH = server.base_url;
+			// as the game version's answer gives it: the server stand-in hosts the resources too
+			GameSystem.instance.data_system.resource_url = server.base_url;
 			var create = new createUserAPI { uuid = "quest-test" };
 			create.Request("quest tester");
 			Assert.True(EngineLoop.RunUntil(() => create.is_end, 600));
@@ -22,6 +24,7 @@ namespace Game.Tests.QuestAdventure
 			login.Request();
 			Assert.True(EngineLoop.RunUntil(() => login.is_end, 600));
 			Assert.False(login.is_error);
+			Session.PastTheTutorial();
 		}
 
 		[Fact]
@@ -38,9 +41,10 @@ namespace Game.Tests.QuestAdventure
 				Assert.False(start.is_error);
 				QuestDataSystem quest = game_system.data_system.quest_data_system;
 				Assert.True(quest.is_quest);
-				// a floor with no waves: the battle counts as cleared and the result screen comes next
-				Assert.Equal(new List<string> { "QuestResult" }, quest.scene_list);
-				Assert.Equal(BattleDataSystem.BATTLE_RESULT.kCLEAR, game_system.data_system.battle_data_system.battle_result.result);
+				// the server's floor of that quest (the tutorial's first battle): one wave, fought on the quest's map, then the
+				// result; the battle is yet to be won
+				Assert.Equal(new List<string> { "Quest", "Battle", "Quest", "QuestResult" }, quest.scene_list);
+				Assert.Equal(BattleDataSystem.BATTLE_RESULT.kNONE, game_system.data_system.battle_data_system.battle_result.result);
 			}
 		}
 
