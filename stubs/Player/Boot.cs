@@ -124,6 +124,12 @@ namespace Player
 			{ "MemberListManager",				"PrefMemberGroup",			"UIGrid,NGUI" },
 			{ "MemberListManager",				"PrefMemberObj",			"MemberController" },
 			{ "MemberListManager",				"scroll_pin_prefab_",		"ScrollPin" },
+			{ "MessageCtrl",					"prefab_menu_button_",		"QuestMenu" },	// a message control's parts that its start (init) takes
+			{ "MessageCtrl",					"prefab_message_button_skip_",	"MessageButton" },
+			{ "MessageCtrl",					"prefab_message_button_log_",	"MessageButton" },
+			{ "MessageCtrl",					"prefab_message_",			"MessageObj" },
+			{ "MessageCtrl",					"prefab_message_log_",		"MessageLog" },
+			{ "MessageLog",						"prefab_item_",				"MessageLogItem" },
 		};
 
 		/// <summary>
@@ -135,6 +141,8 @@ namespace Player
 		{
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
 			{ "MemberController",			"memberCollider",	"OnPush" },		// a member's tap
+			{ "MenuLoginBonusItemPopUp",	"TodayButton",		"PushTodayPopUp" },	// the today popup's touch, and after its slide to tomorrow's
+			{ "MenuLoginBonusItemPopUp",	"TomorrowButton",	"PushTomorrowItemWindow" },
 		};
 
 		/// <summary>
@@ -152,6 +160,7 @@ namespace Player
 			{ "MenuMemoria.MemoriaTabManager",	"tab_button_",			"8" },	// the memoria top's tabs, in TabType's order up to the party's
 			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
+			{ "MessageCtrl",			"message_data_",					"1" },	// the messages of the one screen that a home event plays on
 		};
 
 		/// <summary>
@@ -162,6 +171,7 @@ namespace Player
 		{
 			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
 			{ "ShopSaleList.no_buy_label_object_",	"LocalizeUILabel" },	// the label that tells of a shop with nothing for sale
+			{ "MessageObj.button_obj_",	"UnityEngine.BoxCollider,UnityEngine" },	// the collider of the message's button
 		};
 
 		/// <summary>

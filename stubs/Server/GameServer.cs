@@ -254,6 +254,17 @@ namespace Server
 				// a record for each of the home's launcher buttons (LauncherButtonType, read by index), nothing new in any
 				response["launcher_list"] = new JsonArray(Enumerable.Range(0, 9).Select(i => (JsonNode)new JsonObject { ["new_badge"] = 0, ["pop_up_flag"] = 0 }).ToArray());
 				break;
+			case "character/get_character_data":
+				// the character of that id among the starting ones
+				response["character_data"] = Of(data_["new_account"]["characters"], "master_id", Int(fields, "character_id"));
+				break;
+			case "character/get_episode_list":
+				// the character's episodes of the data file
+				response["episodes"] = Of(data_["episodes"], "character_id", Int(fields, "character_id"));
+				break;
+			case "user/get_event_episode":
+				response["episode_list"] = data_["event_episodes"].DeepClone();
+				break;
 			case "character/get_intimacy_reward_info":
 				// a character's rewards by intimacy: the stand-in holds none
 				response["reward_info"] = new JsonArray();
@@ -321,13 +332,14 @@ namespace Server
 		}
 
 		/// <summary>
-		/// The user at the first rank (the rank table runs from 1), and the login bonus that the user has: the first of
-		/// the data file's.
+		/// The user at the first rank (the rank table runs from 1), the login bonus that the user has: the first of the
+		/// data file's, and a launcher record for each of the user's characters, nothing new in any.
 		/// </summary>
 		JsonObject UserData(User user)
 		{
 			return new JsonObject { ["user_info"] = new JsonObject { ["name"] = user.name ?? string.Empty, ["friend_id"] = user.friend_id, ["level"] = 1 },
-				["stamina_list"] = Stamina(), ["login_bonus_id"] = data_["login_bonuses"][0]["login_bonus_id"].DeepClone() };
+				["stamina_list"] = Stamina(), ["login_bonus_id"] = data_["login_bonuses"][0]["login_bonus_id"].DeepClone(),
+				["character_launcher"] = new JsonArray(data_["new_account"]["characters"].AsArray().Select(c => (JsonNode)new JsonObject { ["master_id"] = c["master_id"].DeepClone(), ["launcher"] = new JsonObject() }).ToArray()) };
 		}
 
 		/// <summary>
@@ -357,6 +369,14 @@ namespace Server
 		static JsonArray Users(IEnumerable<User> users, int offset, int count)
 		{
 			return new JsonArray(users.Skip(offset).Take(count).Select(u => (JsonNode)new JsonObject { ["friend_code"] = u.friend_id, ["name"] = u.name ?? string.Empty }).ToArray());
+		}
+
+		/// <summary>
+		/// The records of a list of the data file whose field of that name holds that id.
+		/// </summary>
+		static JsonArray Of(JsonNode list, string field, int id)
+		{
+			return new JsonArray(list.AsArray().Where(record => (int)record[field] == id).Select(record => record.DeepClone()).ToArray());
 		}
 
 		static int Int(Dictionary<string, string> fields, string name)

@@ -102,26 +102,20 @@ namespace Game.Tests.QuestAdventure
 		}
 
 		// The Adventure screen's prefab (AdventureMain driven by AdventureStateCtrl) as the Adventure scene's SceneState
-		// holds it, with the message window's parts.
+		// holds it, with the message window's parts beyond those that the Player gives its message control.
 		static void AdventurePrefab(GameObject prefab)
 		{
 			AdventureMain main = prefab.GetComponent<AdventureMain>();
 			MessageCtrl message = Session.Field<MessageCtrl>(main, "prefab_message_ctrl_");
-			GameObject scene_message = new GameObject("MessageData");
-			scene_message.transform.SetParent(message.transform, false);
-			Session.Field<List<MessageData>>(message, "message_data_").Add(EngineLoop.MakeComponent<MessageData>(scene_message));
 			MessageSelect select = Prefab<MessageSelect>(message, "prefab_select_");
 			Prefab<MessageSelectItem>(select, "prefab_item_");
 			UIButtonMessage item_button = Session.Field<GameObject>(select, "prefab_item_").AddComponent<UIButtonMessage>();
 			item_button.target = item_button.gameObject;
 			item_button.functionName = "push";
-			Prefab<QuestMenu>(message, "prefab_menu_button_");
-			Prefab<MessageButton>(message, "prefab_message_button_log_");
-			Prefab<MessageButton>(message, "prefab_message_button_skip_");
-			MessageObj window = Prefab<MessageObj>(message, "prefab_message_");
+			MessageObj window = Session.Field<GameObject>(message, "prefab_message_").GetComponent<MessageObj>();
 			window.button_obj.target_ = window.gameObject;
 			window.button_obj.functionName_ = "push";
-			Prefab<MessageLogItem>(Prefab<MessageLog>(message, "prefab_message_log_"), "prefab_item_");
+			Animations(window.gameObject);
 			Prefab<BalloonObj>(message, "prefab_balloon_l_");
 			Prefab<BalloonObj>(message, "prefab_balloon_s_");
 			FigureModel figure = Prefab<FigureModel>(Session.Field<FigureCtrl>(main, "prefab_figure_ctrl_"), "prefab_figure_model_");
@@ -201,7 +195,7 @@ namespace Game.Tests.QuestAdventure
 			Assert.Equal("Good morning.", Label(window, "label_message_").text);
 			Assert.Equal(new Vector3(120f, -40f, 0f), lua_ctrl.figure_ctrl.figure_model_list[0].transform.localPosition);
 
-			Press("MessageObj(Clone)/button_obj_");
+			Press("prefab_message_(Clone)/button_obj_");
 			List<MessageSelectItem> items = Session.Field<List<MessageSelectItem>>(Session.Field<MessageSelect>(lua_ctrl.message_ctrl, "message_select_"), "item_list_");
 			Assert.True(EngineLoop.RunUntil(() => items.Count == 2 && items.TrueForAll(item => item.gameObject.activeInHierarchy), 300));
 			Assert.Equal(new[] { "Left", "Right" }, items.ConvertAll(item => Label(item, "label_select_").text));
@@ -211,7 +205,7 @@ namespace Game.Tests.QuestAdventure
 			Assert.True(EngineLoop.RunUntil(() => window.is_message_end && Label(window, "label_message_").text != "Good morning.", 300));
 			Assert.Equal("You went left.", Label(window, "label_message_").text);
 
-			Press("MessageObj(Clone)/button_obj_");
+			Press("prefab_message_(Clone)/button_obj_");
 			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home", 900));
 		}
 	}
