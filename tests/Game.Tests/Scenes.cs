@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -29,6 +30,21 @@ namespace Game.Tests
 			user_data.Request();
 			Session.Wait(() => user_data.is_end);
 			Session.Texts("menu", name_board_keys);
+		}
+
+		/// What the game holds in the Home after the tutorial: the resource server's master and resource data (the title's
+		/// loading), the player's data and inventory with the new account's characters (the Home's and the tutorial's calls).
+		public static void HomeData()
+		{
+			DataSystem data = GameSystem.instance.data_system;
+			foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "resources", "data", "master")))
+				data.dictionary_data_system.SetDictionaryType(File.ReadAllText(file));
+			data.resources_data_system.load();
+			var user_data = new getUserDataAPI();
+			user_data.Request();
+			var inventory = new getAllInventoryAPI();
+			inventory.Request();
+			Session.Wait(() => data.resources_data_system.is_load && user_data.is_end && inventory.is_end);
 		}
 	}
 }

@@ -54,6 +54,30 @@ namespace Game.Tests.HomeTitle
 			}
 		}
 
+		// After the day's bonus (the server's, of one day) one of the player's characters greets: its login bonus event,
+		// the resource server's script, says its message; the today popup takes a touch once it is said, and the scene
+		// ends in the Home.
+		[Fact]
+		public void TheGreetingAfterTheBonusEndsInTheHome()
+		{
+			using (new HomeTitleSession())
+			{
+				Player.Boot.MakeScenes();
+				SignIn("Aoba");
+				game.tutorial_system.newbie_tutorial_flag = GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_END;
+				Scenes.HomeData();
+				Session.Texts("menu", "login_bonus_name_33000001");
+
+				LoginBonusMain main = Scenes.Load<LoginBonusMain>("LoginBonus");
+				Assert.True(RunUntil(() => Object.FindObjectOfType<MenuLoginBonusIconManager>() != null));
+				Press("OkButton");
+				Assert.True(RunUntil(() => main.adv_ctrl_.IeEndMessage()));
+				Assert.Equal("greeting", Session.Field<UILabel>(main.adventure_ctrl_.message_ctrl.message_obj, "label_message_").text);
+				Press("TodayButton");
+				Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Home"));
+			}
+		}
+
 		[Fact]
 		public void AComebackBonusComesFirstThenTheDailyOneThenHome()
 		{

@@ -1,10 +1,10 @@
-using System.Collections.Generic;
 using System.Linq;
 using Common.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using WebClient.Struct;
 using Xunit;
+using static Game.Tests.HomeTitle.HomeTitleSession;
 
 namespace Game.Tests.PartyMemoria
 {
@@ -40,31 +40,59 @@ namespace Game.Tests.PartyMemoria
 			}
 		}
 
-		// A met character's tap opens its profile, the character's details keyed by its id; the profile's episode
-		// button opens the episodes, set to lead back to the profile.
+		// The profile of the first of a new account's characters, chosen in the member list as `press memberCollider`
+		// does, with what the game holds in the Home; once its model has loaded.
+		static void FirstMembersProfile()
+		{
+			Scenes.HomeData();
+			Scenes.Load<MemberMain>("Menu_Member");
+			Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Normal);
+
+			Press("memberCollider");
+			Session.Wait(() => SceneManager.GetActiveScene().name == "Menu_Profile" && GameSystem.instance.button_system.state == ButtonState.Normal);
+			Session.Wait(() => !Session.Field<ProfileModelManager>(MemberBase<ProfileMain>.Instance, "ModelManager").isLoading);
+		}
+
+		// A met character's tap opens its profile, the server's data of that character; the profile's episode button
+		// opens the character's episodes from the server, set to lead back to the profile, and a plate's press plays its
+		// story, which leads back to the episodes.
 		[Fact]
-		public void AMembersTapOpensItsProfileWhichLeadsToItsEpisodes()
+		public void AMembersTapOpensItsProfileWhoseEpisodesPlayTheirStories()
 		{
 			using (var session = new Session())
 			{
-				MemberController member = MemberScreen(4)[2];
-				// as the list sets up a character that the server lists as met
-				member.SetCharacterData(new CharacterListData { master_id = 10000003, status = 1 }, false);
-				member.memberCollider.enabled = true;
-
-				UICamera.Click(member.memberCollider.gameObject);
-				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Menu_Profile", 600));
-
+				FirstMembersProfile();
 				MenuSystem menu = GameSystem.instance.data_system.menu_system;
-				Assert.Equal(10000003, menu.SelectedMemberData.master_id);
-				EngineLoop.RunFrames(5);
-				ProfileViewManager profile = MemberBase<ProfileMain>.Instance.ProfileManager;
-				Assert.Equal("character_full_name_03", profile.Name_L.Key);
-				Assert.Equal("birthday_10000003", profile.BirthDay_L.Key);
+				Assert.Equal(10000001, menu.SelectedMemberData.master_id);
+				Assert.Equal(20000001, MemberBase<ProfileMain>.Instance.CharaData.avatar_id);
+				Assert.Equal("character_full_name_01", MemberBase<ProfileMain>.Instance.ProfileManager.Name_L.Key);
 
-				UICamera.Click(GameObject.Find("EpisodeButton"));
-				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Menu_Episode", 600));
+				Press("EpisodeButton");
+				Session.Wait(() => GameObject.Find("Episode250100001") != null);
 				Assert.Equal("Menu_Profile", menu.EpisodeBackSceneName);
+				Press("Episode250100001");
+				Assert.Equal("data/still/Story/still_250100001.event.txt", GameSystem.instance.data_system.adventure_data_system.adventure_path
+					+ GameSystem.instance.data_system.adventure_data_system.adventure_file);
+				Session.Wait(() => SceneManager.GetActiveScene().name == "Adventure");
+				Session.Wait(() => SceneManager.GetActiveScene().name == "Menu_Episode");
+			}
+		}
+
+		// The profile's present button opens the character's presents: its rewards by intimacy (none on the server), and
+		// its model, once loaded, with the character's present event from the resource server made ready to play.
+		[Fact]
+		public void TheProfilesPresentButtonOpensTheCharactersPresents()
+		{
+			using (var session = new Session())
+			{
+				FirstMembersProfile();
+				Press("PresentButton");
+				Session.Wait(() => SceneManager.GetActiveScene().name == "Menu_Present" && GameSystem.instance.button_system.state == ButtonState.Normal);
+
+				PresentMain present = MemberBase<PresentMain>.Instance;
+				Assert.Empty(present.RewardData);
+				Session.Wait(() => !present.ModelControl.isLoading);
+				Assert.True(present.AdvMain.home_event_ctrl.is_lua_load);
 			}
 		}
 	}
