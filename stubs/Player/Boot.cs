@@ -88,6 +88,14 @@ namespace Player
 			{ "ShopInitializer",				"shop_window_",				"ShopSaleList" },
 			{ "ShopStateCtrl",					"shop_fade_",				"UIPanel,NGUI" },
 			{ "ShopTabManager",					"tab_buton_obj_",			"ShopTabButton" },
+			{ "ShopSaleList",					"sale_prefab_",				"ShopSalePlate" },
+			{ "ShopSalePlate",					"common_icon_",				"MenuCommonIcon" },
+			{ "SaleListBase",					"shop_check_window_",		"ShopCheckWindow" },
+			{ "SaleListBase",					"shop_end_window_",			"ShopEndWindow" },
+			{ "SaleListBase",					"shop_failure_window_",		"ShopNotEnoughPopUp" },
+			{ "ShopStateCtrl",					"shop_failed_popup_",		"PayCancelWindow" },
+			{ "ShopCheckWindow",				"menu_window_base_prefab_",	"MenuWindowBase" },
+			{ "ShopCheckWindow",				"icon_prefab_",				"MenuCommonIcon" },
 			{ "MenuMemoria.MemoriaMain",		"fade_prefab_",				"MenuFade" },
 			{ "MenuMemoria.MemoriaMain",		"menu_name_prefab_",		"MenuNameBoard" },
 			{ "MenuMemoria.MemoriaMain",		"menu_home_prefab_",		"MenuHomeButton" },
@@ -133,9 +141,10 @@ namespace Player
 		};
 
 		/// <summary>
-		/// The buttons of a prefab of prefab_table_ that no field holds (or the object of the root's field of that name: its
-		/// collider), which send their click to the prefab's root object: the class of a component on the root, the button's
-		/// name, and its message.
+		/// The buttons of a prefab of prefab_table_ (or of a scene's root object), which send their click to the root
+		/// object: the class of a component on the root, the button's name (or the root component's field that holds the
+		/// button, as its collider, or a list of them), and its message (Class.Message: the button carries a component of
+		/// that class, which gets the message).
 		/// </summary>
 		static readonly string[,] prefab_button_table_ =
 		{
@@ -143,6 +152,14 @@ namespace Player
 			{ "MemberController",			"memberCollider",	"OnPush" },		// a member's tap
 			{ "MenuLoginBonusItemPopUp",	"TodayButton",		"PushTodayPopUp" },	// the today popup's touch, and after its slide to tomorrow's
 			{ "MenuLoginBonusItemPopUp",	"TomorrowButton",	"PushTomorrowItemWindow" },
+			{ "ProfileMain",				"AvaterButton",		"ProfileButton.OnPushButton" },	// the profile's buttons, which its main picks by their names
+			{ "ProfileMain",				"EpisodeButton",	"ProfileButton.OnPushButton" },
+			{ "ProfileMain",				"PresentButton",	"ProfileButton.OnPushButton" },
+			{ "ShopSalePlate",				"collider_",	"BuyItem" },		// a shop's product plate, which its collider makes touchable
+			{ "ShopCheckWindow",			"OkButton",		"PushOKButton" },	// the purchase's confirmation
+			{ "ShopNotEnoughPopUp",			"button_list_",	"PushYesButton" },	// the shortage popup's way to the shop of what is short
+			{ "PayCancelWindow",			"OkButton",		"MenuButtonBack.Push" },	// the refused payment's OK, as the back key
+			{ "ShopEndWindow",				"OkButton",		"MenuButtonBack.Push" },	// the bought goods' OK
 		};
 
 		/// <summary>
@@ -161,6 +178,8 @@ namespace Player
 			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
 			{ "MessageCtrl",			"message_data_",					"1" },	// the messages of the one screen that a home event plays on
+			{ "ShopCheckWindow",		"ver_prefab_list_",					"1" },	// the confirmation's notes of the version that a product needs
+			{ "ShopNotEnoughPopUp",		"button_list_",						"2" },	// its ways to the gem shop and to the speedrun's
 		};
 
 		/// <summary>
@@ -305,13 +324,15 @@ namespace Player
 			SetOneObjects(root);
 			SetEmptyFields(root);
 			SetBesides(root);
+			SetOwnObjects(root);
+			SetAtlases(root);
 			SetPrefabFields(root);
 			SetAnchors(root);
 			SetScrollContents(root);
 			JoinUpwardReferences(root);
 			SetButtonMessages(root);
 			SetPopupContents(root);
-			SetSceneButtons(root);
+			SetButtons(root);
 		}
 
 		/// <summary>
@@ -369,7 +390,7 @@ namespace Player
 		/// as a scene is): an object outside the scene, as the engine hands one back. A field of the prefab's that
 		/// refers to an object of its holder's class points outside the prefab, which the engine leaves empty (the
 		/// holder sets it when it spawns the prefab): its blank placeholder is dropped. Its buttons of prefab_button_table_
-		/// are made with it.
+		/// are made with it (SetButtons, as it is joined).
 		/// </summary>
 		static GameObject Prefab(string path, string classes, Type holder = null)
 		{
@@ -377,20 +398,49 @@ namespace Player
 			string[] names = classes.Split(' ');
 			if (prefab.GetComponent(GameType(names[0])) != null) return prefab;
 			foreach (string name in names) EngineLoop.MakeComponent(prefab, GameType(name));
-			for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
-			{
-				if (!names.Contains(prefab_button_table_[i, 0])) continue;
-				GameObject button = prefab.transform.Find(prefab_button_table_[i, 1])?.gameObject ?? new GameObject(prefab_button_table_[i, 1]);
-				button.transform.SetParent(prefab.transform, false);
-				var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
-				sender.target = prefab;
-				sender.functionName = prefab_button_table_[i, 2];
-			}
 			if (holder != null)
 				foreach (Component held in prefab.GetComponentsInChildren<Component>(true))
 					if (held != null && holder.IsInstanceOfType(held) && held.gameObject != prefab) UnityEngine.Object.DestroyImmediate(held.gameObject);
 			Join(prefab);
 			return prefab;
+		}
+
+		/// <summary>
+		/// Makes the buttons of prefab_button_table_ on a prefab's (or a scene's) root object.
+		/// </summary>
+		static void SetButtons(GameObject root)
+		{
+			for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
+			{
+				Component holder = root.GetComponent(GameType(prefab_button_table_[i, 0]));
+				if (holder == null) continue;
+				string[] message = prefab_button_table_[i, 2].Split('.');
+				foreach (GameObject button in Buttons(holder, prefab_button_table_[i, 1]))
+				{
+					if (message.Length == 2) EngineLoop.MakeComponent(button, GameType(message[0]));
+					var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
+					sender.target = message.Length == 2 ? button : root;
+					sender.functionName = message[message.Length - 1];
+				}
+			}
+		}
+
+		/// <summary>
+		/// A prefab's button of that name: the object that the root component's field of that name holds (each object of a
+		/// list that it holds), else a new child of that name, where no field holds it.
+		/// </summary>
+		static IEnumerable<GameObject> Buttons(Component root, string name)
+		{
+			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			object held = null;
+			for (Type t = root.GetType(); t != null && held == null; t = t.BaseType) held = t.GetField(name, fields)?.GetValue(root);
+			if (held == null)
+			{
+				var button = new GameObject(name);
+				button.transform.SetParent(root.transform, false);
+				return new[] { button };
+			}
+			return (held as IList ?? new[] { held }).Cast<object>().Select(one => one as GameObject ?? ((Component)one).gameObject);
 		}
 
 		/// <summary>
@@ -469,7 +519,7 @@ namespace Player
 						foreach (FieldInfo field in fields)
 						{
 							Type element = field.FieldType.GetGenericArguments()[0];
-							((IList)field.GetValue(behaviour)).Add(one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
+							((IList)field.GetValue(behaviour)).Add(element == typeof(GameObject) ? (object)one : one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
 						}
 					}
 				}
