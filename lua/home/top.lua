@@ -1,9 +1,11 @@
 -- The Home's state at its start (the Home scene's start_state_ "home/top"): the methods that MenuStateController
 -- stores and calls. On entering, it makes the prefab that fetches the player's data (MenuGetUserDataAPI, in the
--- centre) on this state controller, which hands on its "Success" or "Failure" to NextCallback. The Home's other
--- prefabs that a state makes come from asset bundles (engine content, not written).
+-- centre) on this state controller, which hands on its "Success" or "Failure" to NextCallback; then the one that
+-- fetches the player's inventory, the characters among it (MenuGetAllInventoryAPI), which hands on its own. The Home's
+-- other prefabs that a state makes come from asset bundles (engine content, not written).
 local ui = require("MenuPrefabManager.cs")
 local state = {}
+local inventory = false
 
 function state.Init()
 	print("Home state: Init")
@@ -21,7 +23,13 @@ function state.OnExit()
 end
 
 function state.NextCallback(argument)
+	if inventory then
+		print("Home state: inventory " .. argument)
+		return
+	end
 	print("Home state: user data " .. argument)
+	inventory = true
+	ui.CreatePrefab("Prefabs/Menu/Common/API/MenuGetAllInventoryAPI", "MenuGetAllInventoryAPI", 4, "")
 end
 
 function state.CancelCallback(argument)

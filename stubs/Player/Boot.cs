@@ -259,6 +259,7 @@ namespace Player
 		{
 			{ "Prefabs/Menu/Common/API/MenuGetPartyAPI",	"MenuGetPartyAPI" },
 			{ "Prefabs/Menu/Common/API/MenuGetUserDataAPI",	"MenuGetUserDataAPI" },
+			{ "Prefabs/Menu/Common/API/MenuGetAllInventoryAPI",	"MenuGetAllInventoryAPI" },
 			{ "Prefabs/Menu/Party/MenuPartySelectWindow",	"PartyWindowManager" },
 			{ "Prefabs/Menu/Common/MenuNameBoard",			"MenuNameBoard" },	// the menus' name board, status bar and home button, that their state script makes
 			{ "Prefabs/Menu/Common/MenuStatusBar",			"MenuStatusBar" },

@@ -33,7 +33,7 @@ namespace Game.Tests
 		}
 
 		/// What the game holds in the Home after the tutorial: the resource server's master and resource data (the title's
-		/// loading), the player's data and inventory with the new account's characters (the Home's and the tutorial's calls).
+		/// loading), the player's data and inventory with the new account's characters (the Home's calls).
 		public static void HomeData()
 		{
 			DataSystem data = GameSystem.instance.data_system;

@@ -43,9 +43,11 @@ namespace Game.Tests.HomeTitle
 				Assert.Same(home.home_state_ctrl_, home.menu_state_controller);
 				Assert.NotNull(home.state_manager_.GetComponent<MenuUIManager>());
 				// the player's data, which the prefab that the state makes fetches: the user's rank from the server, then
-				// the home's information (the contents' open status, read by index)
+				// the home's information (the contents' open status, read by index); then the player's inventory, the new
+				// account's four characters among it
 				Session.Wait(() => Session.user.level == 1);
 				Session.Wait(() => Session.user.content_open_status.Count == 3);
+				Session.Wait(() => Session.user.character_param.Count == 4);
 			}
 		}
 
