@@ -71,8 +71,9 @@ namespace Player
 
 		/// <summary>
 		/// The prefabs that a scene's object holds in a field, where the screen's own start takes a component from the
-		/// prefab: the object's class, its field, and the classes of the components on the prefab's root object (one
-		/// of another assembly than the game's after a comma), or the class of the asset (a text).
+		/// prefab: the object's class, its field (a.b: the field b of the object that its field a holds), and the classes
+		/// of the components on the prefab's root object (one of another assembly than the game's after a comma), or the
+		/// class of the asset (a text).
 		/// </summary>
 		static readonly string[,] prefab_table_ =
 		{
@@ -123,6 +124,9 @@ namespace Player
 			{ "MenuMemoria.MemoriaMain",		"check_popup_prefab_",		"MenuMemoria.MemoriaCheckWindow" },
 			{ "MenuMemoria.MemoriaMain",		"dismantle_popup_prefab_",	"MenuMemoria.MemoriaDismantleWindow" },
 			{ "MenuMemoria.MemoriaTabManager",	"info_button_prefab_",		"MenuMemoria.MemoriaInfoButton" },
+			{ "MenuMemoria.MemoriaMain",		"info_button_prefab_",		"OpenInfoButton" },
+			{ "OpenInfoButton",					"detail_window_prefab_",	"WeaponWindowManager" },
+			{ "WeaponWindowManager",			"window_prefab_",			"EquipDetailWindow" },
 			{ "FigureCtrl",						"prefab_figure_model_",		"FigureModel" },
 			{ "Follow.FollowMain",				"follow_main_window_prefab_",	"Common.UI.TabManagerForSpawn FollowStatus" },
 			{ "Follow.FollowMain",				"follow_settings_prefab_",	"Follow.FollowSettings" },
@@ -131,6 +135,10 @@ namespace Player
 			{ "SpeedrunTopStateCtrl",			"speedrun_top_window_",		"SpeedrunTopWindow" },
 			{ "SpeedrunTopWindow",				"help_button_refab_",		"GuidanceLauncher" },
 			{ "SpeedrunTopWindow",				"drop_item_detail_window_prefab_",	"MissionDropWindow" },
+			{ "SpeedrunTopWindow",				"element_controller_.object_to_spawn_",	"SpeedrunDifficultyButton" },	// a floor of the tower's list
+			{ "SpeedrunDifficultyButton",		"common_icon_prefab_",		"MenuCommonIcon" },
+			{ "ExpResultCtrl",					"rank_up_effect_prefab_",	"ParticleCtrl" },			// the arena result's rank-up effect
+			{ "PointResultCtrl",				"point_prefab_",			"ResultPointItemPlate" },	// an item of the arena result's points
 			{ "SpeedrunMain",					"csv_file_",				"UnityEngine.TextAsset,UnityEngine" },
 			{ "SpeedrunMain",					"menu_back_ground_",		"MenuBackGround" },
 			{ "MissionDropWindow",				"window_base_",				"MenuWindowBase" },
@@ -146,7 +154,7 @@ namespace Player
 			{ "MenuPartyPresetPageList",		"page_prefab_",				"MenuGachaNewPagePlate" },
 			{ "MenuIconWindow",					"sort_popup_prefab_",		"MenuSortPopup" },
 			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit" },
-			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuCharacterIcon MenuDragScrollView" },	// a character to filter by
+			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuCharacterIcon" },	// a character to filter by
 			{ "PresentMain",					"prefab_IntimacyRewardList",	"IntimacyRewardList" },
 			{ "MemberListManager",				"PrefMemberGroup",			"UIGrid,NGUI" },
 			{ "MemberListManager",				"PrefMemberObj",			"MemberController" },
@@ -162,6 +170,9 @@ namespace Player
 		static readonly string[,] prefab_button_table_ =
 		{
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
+			{ "OpenInfoButton",				"InfoButton",	"Push" },			// a memoria's button that opens its detail window
+			{ "EquipDetailWindow",			"favorite_button_",	"PushFavorite" },	// the memoria detail window's lock
+			{ "SpeedrunDifficultyButton",	"plate_box_collider_",	"Push" },		// a speedrun floor's plate
 			{ "MemberController",			"memberCollider",	"OnPush" },		// a member's tap
 			{ "MenuLoginBonusItemPopUp",	"TodayButton",		"PushTodayPopUp" },	// the today popup's touch, and after its slide to tomorrow's
 			{ "MenuLoginBonusItemPopUp",	"TomorrowButton",	"PushTomorrowItemWindow" },
@@ -191,6 +202,11 @@ namespace Player
 			{ "MenuMemoria.MemoriaTabManager",	"tab_button_",			"8" },	// the memoria top's tabs, in TabType's order up to the party's
 			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
+			{ "MenuMemoria.MemoriaPowerupPage",	"button_parents_",		"2" },	// the places of its cost buttons (one level, up to ten)
+			{ "MenuEquipIconBase",		"sub_icom_list_",					"2" },	// a memoria icon's marks: worn, set in a party
+			{ "SpeedrunTopWindow",		"endless_scroll_ element_controller_",	"" },	// the tower's list, which its controller fills with floors
+			{ "SpeedrunDifficultyButton",	"plate_parts_object_ plate_box_collider_",	"" },	// a floor's plate, which takes its touch
+			{ "SpeedrunDifficultyButton",	"parts_object_list_",		"2" },	// the decorations of every fifth floor
 			{ "ShopCheckWindow",		"ver_prefab_list_",					"1" },	// the confirmation's notes of the version that a product needs
 			{ "ShopNotEnoughPopUp",		"button_list_",						"2" },	// its ways to the gem shop and to the speedrun's
 			{ "MessageCtrl",			"message_data_",					"1" },	// a story's messages, which its load reads into the first
@@ -206,6 +222,7 @@ namespace Player
 			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
 			{ "ShopSaleList.no_buy_label_object_",	"LocalizeUILabel" },	// the label that tells of a shop with nothing for sale
 			{ "MessageObj.button_obj_",	"UnityEngine.BoxCollider,UnityEngine" },	// the collider of the message's button
+			{ "ArenaReslutMain.prefab_pvp_info_plate_",	"ArenaResultPvpInfoCtrl" },	// the arena result's score plate plays itself
 			{ "MenuNameBoard.back_button_",	"MenuButtonBack" },	// the name board's back button does as the back key
 			{ "BattleSpeedControl.auto_play_button_",	"UnityEngine.BoxCollider,UnityEngine" },	// the battle's auto and speed buttons take touches, which
 			{ "BattleSpeedControl.time_toggle",			"UnityEngine.BoxCollider,UnityEngine" },	// the tutorial's first battle turns off
@@ -221,6 +238,7 @@ namespace Player
 			{ "MenuHomeButton",			"home_button_",	"PushHome" },
 			{ "MenuNameBoard",			"back_button_",	"Push" },
 			{ "MenuPartyBackButton",	"button_",		"PushBackButton" },
+			{ "CostButton",				"button_",		"OnPush" },	// told whether the cost is covered
 			{ "MessageObj",				"button_obj_",	"push" },	// the message window, which a touch moves on
 		};
 
@@ -249,6 +267,11 @@ namespace Player
 			{ "CharacterViewMain",	"back_ground_sprite_.asset_data_name_",	"bg_2d_010001" },	// the view's background until one is picked (blank art)
 			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
+			{ "MenuIconMatrixScroll",			"line_controller_.num_spawn_max_",	"4" },	// the rows that an icon list makes at most, which it moves as it scrolls
+			{ "SpeedrunTopWindow",				"element_controller_.num_spawn_max_",	"3" },	// the floors that the tower's list makes at most
+			{ "SpeedrunDifficultyButton",		"door_sprite_name_",	"door door_clear" },	// a floor's door, before and after its clear
+			{ "SpeedrunDifficultyButton",		"boss_sprite_name_",	"boss boss_clear" },
+			{ "CostAmount",						"show_kind_",			"StrengthenStone" },	// the item that a cost shows until its screen names one
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
 			{ "MissionResultCtrl",				"scale_anime_.auto_stop_",	"True" },	// the quest result's panel opens and closes once
@@ -266,6 +289,7 @@ namespace Player
 		static readonly string[,] empty_table_ =
 		{
 			{ "CharacterResourcesManager",	"shadow_contorol" },	// made by its initialize (SetShadow)
+			{ "WeaponWindowManager",		"window_" },			// made by its start
 		};
 
 		/// <summary>
@@ -275,6 +299,7 @@ namespace Player
 		static readonly string[,] tab_table_ =
 		{
 			{ "Follow.FollowMain",	"follow_main_window_prefab_",	"FollowListControll FollowListControll FindFriendWindow" },
+			{ "MenuMemoria.MemoriaMain",	"PowerupTab",	"MenuMemoria.MemoriaPowerupPage MenuMemoria.MemoriaEvolutionPage MenuMemoria.MemoriaSymbolPage" },	// a kind of its prefab_list_
 		};
 
 		/// <summary>
@@ -374,12 +399,15 @@ namespace Player
 		static void Join(GameObject root)
 		{
 			SetOneObjects(root);
+			SetIconLists(root);
+			SetIcons(root);
 			SetEmptyFields(root);
 			SetOwnObjects(root);
 			SetAtlases(root);
 			SetPrefabFields(root);
 			SetBesides(root);
 			SetAnchors(root);
+			SetMemoriaPrefabs(root);
 			SetScrollContents(root);
 			JoinUpwardReferences(root);
 			SetButtonMessages(root);
@@ -409,7 +437,7 @@ namespace Player
 					FieldInfo field = FieldOf(owner, path[path.Length - 1]);
 					if (!typeof(IList).IsAssignableFrom(field.FieldType))
 					{
-						field.SetValue(owner, Convert.ChangeType(value_table_[i, 2], field.FieldType));
+						field.SetValue(owner, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value_table_[i, 2]) : Convert.ChangeType(value_table_[i, 2], field.FieldType));
 						continue;
 					}
 					var list = (IList)Activator.CreateInstance(field.FieldType);
@@ -420,19 +448,22 @@ namespace Player
 				{
 					Type holder = GameType(prefab_table_[i, 0]);
 					if (behaviour == null || !holder.IsInstanceOfType(behaviour)) continue;
-					FieldInfo field = holder.GetField(prefab_table_[i, 1], fields);
-					string path = "Prefabs/" + prefab_table_[i, 0] + "/" + field.Name;
-					var placeholder = field.GetValue(behaviour) as UnityEngine.Object;
+					string[] steps = prefab_table_[i, 1].Split('.');
+					object owner = behaviour;
+					foreach (string step in steps.Take(steps.Length - 1)) owner = FieldOf(owner, step).GetValue(owner);
+					FieldInfo field = FieldOf(owner, steps[steps.Length - 1]);
+					string path = "Prefabs/" + prefab_table_[i, 0] + "/" + prefab_table_[i, 1];
+					var placeholder = field.GetValue(owner) as UnityEngine.Object;
 					if (GameType(prefab_table_[i, 2]) == typeof(TextAsset))
 					{
 						// a text that the scene holds: blank, as missing art is
-						field.SetValue(behaviour, Resources.Load<TextAsset>(path));
+						field.SetValue(owner, Resources.Load<TextAsset>(path));
 						continue;
 					}
 					GameObject prefab = Prefab(path, prefab_table_[i, 2], holder);
 					for (int tab = 0; tab < tab_table_.GetLength(0); ++tab)
 						if (tab_table_[tab, 0] == prefab_table_[i, 0] && tab_table_[tab, 1] == field.Name) SetTabs(prefab, path, tab_table_[tab, 2]);
-					field.SetValue(behaviour, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
+					field.SetValue(owner, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
 					GameObject placeholder_object = placeholder is Component c ? c.gameObject : placeholder as GameObject;
 					if (placeholder_object != null && placeholder_object.name == field.Name) UnityEngine.Object.DestroyImmediate(placeholder_object);
 				}
@@ -549,8 +580,8 @@ namespace Player
 		/// <summary>
 		/// Makes the fields of one_object_table_ one object (the first field's carries the others' components, their
 		/// placeholders dropped), or fills their lists with such objects, each a new child of the holder filled as a
-		/// blank placeholder is; a list that centres its children (UICenterOnChild) sits in a scroll view, which clips
-		/// and moves it.
+		/// blank placeholder is and joined as the holder's parts are; a list that centres its children (UICenterOnChild)
+		/// sits in a scroll view, which clips and moves it.
 		/// </summary>
 		static void SetOneObjects(GameObject root)
 		{
@@ -562,7 +593,8 @@ namespace Player
 					FieldInfo[] fields = names.Select(name => FieldOf(behaviour, name)).ToArray();
 					if (one_object_table_[i, 2] == "")
 					{
-						JoinOne(behaviour, fields, ((Component)fields[0].GetValue(behaviour)).gameObject);
+						object first = fields[0].GetValue(behaviour);
+						JoinOne(behaviour, fields, first as GameObject ?? ((Component)first).gameObject);
 						continue;
 					}
 					if (((IList)fields[0].GetValue(behaviour)).Count != 0) continue;
@@ -575,6 +607,7 @@ namespace Player
 							Type element = field.FieldType.GetGenericArguments()[0];
 							((IList)field.GetValue(behaviour)).Add(element == typeof(GameObject) ? (object)one : one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
 						}
+						SetOneObjects(one);
 					}
 				}
 		}
