@@ -162,10 +162,10 @@ namespace Player
 		};
 
 		/// <summary>
-		/// The buttons of a prefab of prefab_table_, which send their click to the prefab's root object: the class of a
-		/// component on the root, the button's name (or the root component's field that holds the button, as its
-		/// collider, or a list of them), and its message (Class.Message: the button carries a component of that class,
-		/// which gets the message).
+		/// The buttons of a prefab of prefab_table_ (or of a scene's root object), which send their click to the root
+		/// object: the class of a component on the root, the button's name (or the root component's field that holds the
+		/// button, as its collider, or a list of them), and its message (Class.Message: the button carries a component of
+		/// that class, which gets the message).
 		/// </summary>
 		static readonly string[,] prefab_button_table_ =
 		{
@@ -174,6 +174,11 @@ namespace Player
 			{ "EquipDetailWindow",			"favorite_button_",	"PushFavorite" },	// the memoria detail window's lock
 			{ "SpeedrunDifficultyButton",	"plate_box_collider_",	"Push" },		// a speedrun floor's plate
 			{ "MemberController",			"memberCollider",	"OnPush" },		// a member's tap
+			{ "MenuLoginBonusItemPopUp",	"TodayButton",		"PushTodayPopUp" },	// the today popup's touch, and after its slide to tomorrow's
+			{ "MenuLoginBonusItemPopUp",	"TomorrowButton",	"PushTomorrowItemWindow" },
+			{ "ProfileMain",				"AvaterButton",		"ProfileButton.OnPushButton" },	// the profile's buttons, which its main picks by their names
+			{ "ProfileMain",				"EpisodeButton",	"ProfileButton.OnPushButton" },
+			{ "ProfileMain",				"PresentButton",	"ProfileButton.OnPushButton" },
 			{ "ShopSalePlate",				"collider_",	"BuyItem" },		// a shop's product plate, which its collider makes touchable
 			{ "ShopCheckWindow",			"OkButton",		"PushOKButton" },	// the purchase's confirmation
 			{ "ShopNotEnoughPopUp",			"button_list_",	"PushYesButton" },	// the shortage popup's way to the shop of what is short
@@ -216,6 +221,7 @@ namespace Player
 		{
 			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
 			{ "ShopSaleList.no_buy_label_object_",	"LocalizeUILabel" },	// the label that tells of a shop with nothing for sale
+			{ "MessageObj.button_obj_",	"UnityEngine.BoxCollider,UnityEngine" },	// the collider of the message's button
 			{ "ArenaReslutMain.prefab_pvp_info_plate_",	"ArenaResultPvpInfoCtrl" },	// the arena result's score plate plays itself
 			{ "MenuNameBoard.back_button_",	"MenuButtonBack" },	// the name board's back button does as the back key
 			{ "BattleSpeedControl.auto_play_button_",	"UnityEngine.BoxCollider,UnityEngine" },	// the battle's auto and speed buttons take touches, which
@@ -407,7 +413,7 @@ namespace Player
 			SetButtonMessages(root);
 			SetNames(root);
 			SetPopupContents(root);
-			SetSceneButtons(root);
+			SetButtons(root);
 			SetColliderMessages(root);
 		}
 
@@ -469,7 +475,7 @@ namespace Player
 		/// as a scene is): an object outside the scene, as the engine hands one back. A field of the prefab's that
 		/// refers to an object of its holder's class points outside the prefab, which the engine leaves empty (the
 		/// holder sets it when it spawns the prefab): its blank placeholder is dropped. Its buttons of prefab_button_table_
-		/// are made with it.
+		/// are made with it (SetButtons, as it is joined).
 		/// </summary>
 		static GameObject Prefab(string path, string classes, Type holder = null)
 		{
@@ -481,19 +487,27 @@ namespace Player
 				foreach (Component held in prefab.GetComponentsInChildren<Component>(true))
 					if (held != null && holder.IsInstanceOfType(held) && held.gameObject != prefab) UnityEngine.Object.DestroyImmediate(held.gameObject);
 			Join(prefab);
+			return prefab;
+		}
+
+		/// <summary>
+		/// Makes the buttons of prefab_button_table_ on a prefab's (or a scene's) root object.
+		/// </summary>
+		static void SetButtons(GameObject root)
+		{
 			for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
 			{
-				if (!names.Contains(prefab_button_table_[i, 0])) continue;
+				Component holder = root.GetComponent(GameType(prefab_button_table_[i, 0]));
+				if (holder == null) continue;
 				string[] message = prefab_button_table_[i, 2].Split('.');
-				foreach (GameObject button in Buttons(prefab.GetComponent(GameType(prefab_button_table_[i, 0])), prefab_button_table_[i, 1]))
+				foreach (GameObject button in Buttons(holder, prefab_button_table_[i, 1]))
 				{
 					if (message.Length == 2) EngineLoop.MakeComponent(button, GameType(message[0]));
 					var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
-					sender.target = message.Length == 2 ? button : prefab;
+					sender.target = message.Length == 2 ? button : root;
 					sender.functionName = message[message.Length - 1];
 				}
 			}
-			return prefab;
 		}
 
 		/// <summary>
