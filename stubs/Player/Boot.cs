@@ -627,18 +627,25 @@ namespace Player
 		}
 
 		/// <summary>
-		/// A scene popup's button that the scene joins to the popup: the popup's field, the message it sends the popup
-		/// when clicked, and whether it carries a collider (that the popup switches).
+		/// A scene popup's button that the scene joins to the popup: the popup's field (or the name of a button under the
+		/// popup that no field holds), the message it sends the popup when clicked, and whether it carries a collider
+		/// (that the popup switches).
 		/// </summary>
 		static readonly (string popup, string field, string message, bool collider)[] popup_buttons_ =
 		{
 			("AgreementPopup",	"agree_button_",	"OnAgreed",		false),
+			("AgreementPopup",	"disagree_button",	"OnDisagreed",	false),
 			("TitleNamePopup",	"decide_button_",	"PushDecide",	true),
+			("SupportPopup",	"help_button",		"PushHelp",		false),
+			("SupportPopup",	"news_button",		"PushNews",		false),
+			("SupportPopup",	"legal_button",		"PushLegal",	false),
+			("SupportPopup",	"back_button",		"PushBackButton",	false),
 		};
 
 		/// <summary>
 		/// A scene's popups (WindowLikeUIBase) as the scene holds them: the animation that opens and closes each stops
-		/// at its end (the popup waits for that), and the buttons of popup_buttons_ send their message to their popup.
+		/// at its end (the popup waits for that), and the buttons of popup_buttons_ send their message to their popup (a
+		/// game button, Common.UI.ButtonObj, sends it itself).
 		/// </summary>
 		static void SetPopupContents(GameObject root)
 		{
@@ -652,8 +659,21 @@ namespace Player
 				if (animation != null) animation.GetType().GetField("auto_stop_", fields).SetValue(animation, true);
 				foreach (var (popup_name, field, message, collider) in popup_buttons_)
 				{
-					FieldInfo button_field = popup.GetType().Name == popup_name ? popup.GetType().GetField(field, fields) : null;
-					var button = button_field == null ? null : button_field.GetValue(popup) as GameObject;
+					if (popup.GetType().Name != popup_name) continue;
+					FieldInfo button_field = popup.GetType().GetField(field, fields);
+					object held = button_field != null ? button_field.GetValue(popup) : popup.transform.Find(field);
+					var button = held as GameObject ?? (held as Component)?.gameObject;
+					if (button_field == null && button == null)
+					{
+						button = new GameObject(field);
+						button.transform.SetParent(popup.transform, false);
+					}
+					if (held is Common.UI.ButtonObj game_button)
+					{
+						game_button.target_ = popup.gameObject;
+						game_button.functionName_ = message;
+						continue;
+					}
 					if (button == null || button.GetComponent<UIButtonMessage>() != null) continue;
 					if (collider) EngineLoop.MakeComponent<BoxCollider>(button);
 					var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);

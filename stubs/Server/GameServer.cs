@@ -194,6 +194,7 @@ namespace Server
 			case "system/get_game_version":
 				response["game_url"] = base_url;
 				response["resource_url"] = base_url;	// it hosts the resources too
+				response["info_url"] = base_url;	// and the web pages' place (the web view stand-in shows none)
 				break;
 			case "user/create_user":
 				user = new User { auth_id = Guid.NewGuid().ToString("N"), uuid = fields.GetValueOrDefault("uuid"), name = fields.GetValueOrDefault("name"), friend_id = (users_.Count + 1).ToString("D8") };

@@ -11,8 +11,7 @@ namespace Game.Tests.HomeTitle
 		{
 			using (new HomeTitleSession())
 			{
-				var title = Session.SceneObject<TitleStateCtrl>("Title");
-				TitleScene(title);
+				var title = TitleScene();
 				EngineLoop.RunFrame();
 				title.StopAllCoroutines();
 

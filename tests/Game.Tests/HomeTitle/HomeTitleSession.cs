@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using WebClient;
 using Xunit;
 
@@ -22,8 +23,9 @@ namespace Game.Tests.HomeTitle
 			WebConfig.SERVER_PATH = server.base_url;
 			Player.Boot.MakeGameSystem();
 			EngineLoop.RunFrame();
-			// as the game version's answer gives it: the server stand-in hosts the resources too
+			// as the game version's answer gives it: the server stand-in hosts the resources and the web pages' place too
 			game.data_system.resource_url = server.base_url;
+			game.data_system.info_url = server.base_url;
 		}
 
 		public static GameSystem game { get { return GameSystem.instance; } }
@@ -72,33 +74,13 @@ namespace Game.Tests.HomeTitle
 			open_popup.PushOkButton();
 		}
 
-		/// What the Title scene sets beyond the engine's blank placeholders: its buttons send their click to their push,
-		/// the name entry's decide button (with its collider) sends PushDecide and the agreement's buttons OnAgreed and
-		/// OnDisagreed, and its popups open and close with a curve that they play once.
-		public static void TitleScene(TitleStateCtrl title)
+		/// The Title scene as the game loads it (the Player's scene table makes and joins it), started.
+		public static TitleStateCtrl TitleScene()
 		{
-			TitleSceneCtrl scene = title.title_main.title_scene_ctrl;
-			foreach (Common.UI.Button button in title.GetComponentsInChildren<Common.UI.Button>(true))
-				button.functionName = "push";
-			foreach (BaseAnimation animation in title.GetComponentsInChildren<BaseAnimation>(true))
-			{
-				Session.SetField(animation, "animation_", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
-				Session.SetField(animation, "auto_stop_", true);
-			}
-			GameObject decide = Session.Field<GameObject>(scene.name_popup, "decide_button_");
-			decide.AddComponent<BoxCollider>();
-			Message(decide, scene.name_popup, "PushDecide");
-			Message(Session.Field<GameObject>(scene.agreement_popup, "agree_button_"), scene.agreement_popup, "OnAgreed");
-			var disagree = new GameObject("disagree_button");
-			disagree.transform.SetParent(scene.agreement_popup.transform, false);
-			Message(disagree, scene.agreement_popup, "OnDisagreed");
-		}
-
-		static void Message(GameObject button, Component target, string function_name)
-		{
-			UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-			message.target = target.gameObject;
-			message.functionName = function_name;
+			Player.Boot.MakeScenes();
+			SceneManager.LoadScene("Title");
+			EngineLoop.RunFrame();
+			return UnityEngine.Object.FindObjectOfType<TitleStateCtrl>();
 		}
 
 		/// What the player's `press NAME` does: a touch on the active object of that name, then a frame.

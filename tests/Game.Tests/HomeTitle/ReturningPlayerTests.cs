@@ -20,8 +20,7 @@ namespace Game.Tests.HomeTitle
 				{
 					WebConfig.SERVER_PATH = first.server.base_url;
 					Assert.Equal(string.Empty, user.auth_id);
-					var title = Session.SceneObject<TitleStateCtrl>("Title");
-					TitleScene(title);
+					var title = TitleScene();
 					Assert.True(RunUntil(() => title.currentState_.EndsWith("TitlePlayState")));
 
 					Press("start_button_");

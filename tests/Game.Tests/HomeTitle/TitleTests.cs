@@ -12,8 +12,7 @@ namespace Game.Tests.HomeTitle
 			using (new HomeTitleSession())
 			{
 				Core.DeviceFolder.ForgetAuthId();
-				var title = Session.SceneObject<TitleStateCtrl>("Title");
-				TitleScene(title);
+				var title = TitleScene();
 				Assert.True(RunUntil(() => title.currentState_.EndsWith("TitlePlayState")));
 
 				// the press lines of a run: the title, a new play (not a transfer), the terms, the name
@@ -43,8 +42,7 @@ namespace Game.Tests.HomeTitle
 		{
 			using (new HomeTitleSession())
 			{
-				var title = Session.SceneObject<TitleStateCtrl>("Title");
-				TitleScene(title);
+				var title = TitleScene();
 				EngineLoop.RunFrame();
 				title.StopAllCoroutines();
 				TitleNamePopup name_popup = title.title_main.title_scene_ctrl.name_popup;
