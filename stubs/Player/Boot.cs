@@ -133,6 +133,8 @@ namespace Player
 		static readonly string[,] prefab_button_table_ =
 		{
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
+			{ "FindFriendWindow",			"input_button",	"BeginInput" },		// the friend code's input field, which opens the keyboard
+			{ "FindFriendWindow",			"find_button",	"ExecuteFinding" },	// the search by the code typed in
 		};
 
 		/// <summary>
@@ -150,6 +152,7 @@ namespace Player
 			{ "MenuMemoria.MemoriaTabManager",	"tab_button_",			"8" },	// the memoria top's tabs, in TabType's order up to the party's
 			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
+			{ "FoundWindow",			"button_follow_ button_follow_collider_",	"" },	// the follow button and its collider
 		};
 
 		/// <summary>
@@ -176,6 +179,17 @@ namespace Player
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
+			{ "Follow.FollowSettings",			"api_settings_.following_list_unit_",	"10" },	// the users that a follow list asks for at a time
+			{ "FoundWindow",					"button_follow_.state_",	"Popup" },	// a popup's button takes touches while a popup is open
+		};
+
+		/// <summary>
+		/// The fields of a scene object's held object that the scene points at the object that another of its fields
+		/// holds: the object's class, the field (a.b: the field b of the object that its field a holds), and the other field.
+		/// </summary>
+		static readonly string[,] shared_table_ =
+		{
+			{ "FindFriendWindow",	"input_reflector_.target_",	"input_friend_code_" },	// the keyboard's text goes to the code's label
 		};
 
 		/// <summary>
@@ -189,11 +203,12 @@ namespace Player
 
 		/// <summary>
 		/// The tabs of a tab manager (TabManagerForSpawn) on a prefab of prefab_table_, where the screen's start shows
-		/// their pages: the prefab's holder class and field, and the component classes of each tab's page, in order.
+		/// their pages: the prefab's holder class and field, the component classes of each tab's page, in order, and
+		/// the tabs' names.
 		/// </summary>
 		static readonly string[,] tab_table_ =
 		{
-			{ "Follow.FollowMain",	"follow_main_window_prefab_",	"FollowListControll FollowListControll FindFriendWindow" },
+			{ "Follow.FollowMain",	"follow_main_window_prefab_",	"FollowListControll FollowListControll FindFriendWindow",	"following_tab recommended_tab finding_tab" },
 		};
 
 		/// <summary>
@@ -290,6 +305,7 @@ namespace Player
 		{
 			SetOneObjects(root);
 			SetEmptyFields(root);
+			SetSharedFields(root);
 			SetBesides(root);
 			SetPrefabFields(root);
 			SetAnchors(root);
@@ -319,7 +335,7 @@ namespace Player
 					FieldInfo field = FieldOf(owner, path[path.Length - 1]);
 					if (!typeof(IList).IsAssignableFrom(field.FieldType))
 					{
-						field.SetValue(owner, Convert.ChangeType(value_table_[i, 2], field.FieldType));
+						field.SetValue(owner, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value_table_[i, 2]) : Convert.ChangeType(value_table_[i, 2], field.FieldType));
 						continue;
 					}
 					var list = (IList)Activator.CreateInstance(field.FieldType);
@@ -341,7 +357,7 @@ namespace Player
 					}
 					GameObject prefab = Prefab(path, prefab_table_[i, 2], holder);
 					for (int tab = 0; tab < tab_table_.GetLength(0); ++tab)
-						if (tab_table_[tab, 0] == prefab_table_[i, 0] && tab_table_[tab, 1] == field.Name) SetTabs(prefab, path, tab_table_[tab, 2]);
+						if (tab_table_[tab, 0] == prefab_table_[i, 0] && tab_table_[tab, 1] == field.Name) SetTabs(prefab, path, tab_table_[tab, 2], tab_table_[tab, 3]);
 					field.SetValue(behaviour, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
 					GameObject placeholder_object = placeholder is Component c ? c.gameObject : placeholder as GameObject;
 					if (placeholder_object != null && placeholder_object.name == field.Name) UnityEngine.Object.DestroyImmediate(placeholder_object);
@@ -379,11 +395,11 @@ namespace Player
 		}
 
 		/// <summary>
-		/// The tab manager of a prefab holds a tab for each page class (made once): its button and its page, each a
-		/// prefab, both placed under the manager; its pages are all spawned at its start and shown by activating them
-		/// (a screen of tab_table_ takes each page as it is spawned).
+		/// The tab manager of a prefab holds a tab for each page class (made once): its button (named as the tab) and its
+		/// page, each a prefab, both placed under the manager; its pages are all spawned at its start and shown by
+		/// activating them (a screen of tab_table_ takes each page as it is spawned).
 		/// </summary>
-		static void SetTabs(GameObject prefab, string path, string pages)
+		static void SetTabs(GameObject prefab, string path, string pages, string names)
 		{
 			const BindingFlags fields = BindingFlags.Instance | BindingFlags.NonPublic;
 			Type tab_type = typeof(Common.UI.TabManagerForSpawn.TabElement);
@@ -392,10 +408,11 @@ namespace Player
 			if (tabs.Count != 0) return;
 			typeof(Common.UI.TabManagerForSpawn).GetField("switch_option_", fields).SetValue(manager, Common.UI.TabManagerForSpawn.SwitchPageOption.byActive);
 			string[] classes = pages.Split(' ');
+			string[] tab_names = names.Split(' ');
 			for (int i = 0; i < classes.Length; ++i)
 			{
 				var tab = new Common.UI.TabManagerForSpawn.TabElement();
-				tab_type.GetField("tab_button_prefab_", fields).SetValue(tab, Prefab(path + "/tab", "Common.UI.TabButtonObj").GetComponent<Common.UI.TabButtonObj>());
+				tab_type.GetField("tab_button_prefab_", fields).SetValue(tab, Prefab(path + "/" + tab_names[i], "Common.UI.TabButtonObj").GetComponent<Common.UI.TabButtonObj>());
 				tab_type.GetField("original_page_prefab_", fields).SetValue(tab, Prefab(path + "/page" + i, classes[i]));
 				tab_type.GetField("tab_parent_", fields).SetValue(tab, manager.transform);
 				tab_type.GetField("page_parent_", fields).SetValue(tab, manager.transform);
@@ -486,6 +503,21 @@ namespace Player
 			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
 				for (int i = 0; i < empty_table_.GetLength(0); ++i)
 					if (behaviour != null && GameType(empty_table_[i, 0]).IsInstanceOfType(behaviour)) JoinField(behaviour, empty_table_[i, 1], null);
+		}
+
+		/// <summary>
+		/// Points the fields of shared_table_ at the object of the other field.
+		/// </summary>
+		static void SetSharedFields(GameObject root)
+		{
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+				for (int i = 0; i < shared_table_.GetLength(0); ++i)
+				{
+					if (behaviour == null || !GameType(shared_table_[i, 0]).IsInstanceOfType(behaviour)) continue;
+					string[] path = shared_table_[i, 1].Split('.');
+					var held = (Component)FieldOf(behaviour, path[0]).GetValue(behaviour);
+					JoinField(held, path[1], (Component)FieldOf(behaviour, shared_table_[i, 2]).GetValue(behaviour));
+				}
 		}
 
 		/// <summary>
@@ -640,6 +672,7 @@ namespace Player
 			("SupportPopup",	"news_button",		"PushNews",		false),
 			("SupportPopup",	"legal_button",		"PushLegal",	false),
 			("SupportPopup",	"back_button",		"PushBackButton",	false),
+			("FoundWindow",		"button_follow_",	"TapNext",		false),
 		};
 
 		/// <summary>

@@ -8,6 +8,7 @@ namespace Player
 	/// <summary>
 	/// Starts the game (Boot) and reads the player's input a line at a time:
 	///   press NAME   a touch on the active object of that name (as the engine hands a touch to NGUI)
+	///   type NAME TEXT   a touch on the active object of that name, and TEXT typed on the keyboard that it opens
 	///   frames N     runs N frames
 	///   scene NAME   loads that scene through the game's own scene control, as a move from the Home does
 	///   quit         ends
@@ -45,6 +46,20 @@ namespace Player
 					}
 					Console.WriteLine("[Player] press " + words[1]);
 					UICamera.Click(target);
+					EngineLoop.RunFrame();
+					break;
+				case "type":
+					string[] typing = words.Length < 2 ? new string[0] : words[1].Split(new[] { ' ' }, 2);
+					GameObject field = typing.Length < 2 ? null : GameObject.Find(typing[0]);
+					if (field == null)
+					{
+						Console.WriteLine("[Player] type takes an active object and a text: type NAME TEXT");
+						break;
+					}
+					Console.WriteLine("[Player] type " + words[1]);
+					TouchScreenKeyboard.typed_ = typing[1];
+					UICamera.Click(field);
+					TouchScreenKeyboard.typed_ = null;
 					EngineLoop.RunFrame();
 					break;
 				case "scene":

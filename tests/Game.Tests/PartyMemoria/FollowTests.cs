@@ -1,8 +1,10 @@
+using System.IO;
 using System.Linq;
 using Common.UI;
 using Follow;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.HomeTitle.HomeTitleSession;
 
 namespace Game.Tests.PartyMemoria
 {
@@ -19,59 +21,87 @@ namespace Game.Tests.PartyMemoria
 			return created.user_data.user_info.friend_id;
 		}
 
-		// The follow screen (Menu_Follow) once it has loaded its lists, with the found window and its follow button as
-		// the screen's prefabs set them (the page size, the button's message, popup state and collider, the window's
-		// animation stopping at its end); the plate shows a last login of just now, as the server stand-in gives none.
-		static FollowStateCtrl FollowScreen(out ButtonObj follow_button)
+		// The follow screen (Menu_Follow) once it has loaded its lists, for a player whose memoria the game has fetched
+		// with the resource server's master data (the find page shows the main costume's character); the plate shows a
+		// last login of just now, as the server stand-in gives none.
+		static FollowStateCtrl FollowScreen()
 		{
 			Session.Texts("party_memoria", "convert_other_pattern_before");
 			Scenes.MenuData();
-			FollowMain main = Scenes.Load<FollowMain>("Menu_Follow");
-			Session.Field<FollowSettings>(main, "follow_settings_prefab_").api_settings.following_list_unit_ = 10;
-			var found = Session.Field<FoundWindow>(main, "found_window_prefab_");
-			Session.SetField(Session.Field<object>(found, "_animation"), "auto_stop_", true);
-			var button = Session.Field<ButtonObj>(found, "button_follow_");
-			button.functionName_ = "TapNext";
-			button.target_ = found.gameObject;
-			Session.SetField(found, "button_follow_collider_", button.gameObject.AddComponent<BoxCollider>());
+			foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "resources", "data", "master")))
+				GameSystem.instance.data_system.dictionary_data_system.SetDictionaryType(File.ReadAllText(file));
+			var inventory = new getAllInventoryAPI();
+			inventory.Request();
+			Session.Wait(() => inventory.is_end);
+			Scenes.Load<FollowMain>("Menu_Follow");
 			var ctrl = Object.FindObjectOfType<FollowStateCtrl>();
 			Assert.True(EngineLoop.RunUntil(() => !ctrl.StateIs<FollowInitializeState>(), 300));
-			follow_button = Session.Field<ButtonObj>(main.found_window_instance, "button_follow_");
-			follow_button.state = ButtonState.Popup;
 			return ctrl;
 		}
 
-		// The player found by code, in the found window once it has opened; then its button pushed.
-		static void FindAndPush(FollowStateCtrl ctrl, string code, ButtonObj follow_button)
+		// The find page's search for the code typed in, as a run's `type input_button CODE` and `press find_button`.
+		static void Find(string code)
 		{
-			new FollowFindingState(code) { owner = ctrl }.OnEnter(ctrl);
+			Press("finding_tab(Clone)");
+			TouchScreenKeyboard.typed_ = code;
+			Press("input_button");
+			TouchScreenKeyboard.typed_ = null;
+			Press("find_button");
+		}
+
+		// The player found by code, in the found window once it has opened; then its follow button pushed.
+		static void FindAndPush(FollowStateCtrl ctrl, string code)
+		{
+			Find(code);
 			Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<FollowFindingResultState>(), 300));
 			Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.button_system.state == ButtonState.Popup, 300));
-			UICamera.Click(follow_button.gameObject);
+			Press("button_follow_");
 			Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.popup_system.is_popup_open, 300));
 		}
 
 		static PopupParam Popup { get { return GameSystem.instance.popup_system.param_; } }
 
-		// The follow screen: the recommended players come from the server; a player found by friend code and followed
-		// from the found window moves from the recommended list to the following list.
+		// The follow screen: the recommended players come from the server, a page of them; a player found by friend code
+		// and followed from the found window moves from the recommended list to the following list, each shown on its tab.
 		[Fact]
 		public void APlayerFoundByCodeAndFollowedIsListedAsFollowed()
 		{
 			using (var session = new Session())
 			{
 				string code = OtherPlayer("friend");
-				FollowStateCtrl ctrl = FollowScreen(out ButtonObj follow_button);
+				FollowStateCtrl ctrl = FollowScreen();
 				FollowMain main = ctrl.follow_main;
 				Assert.Equal(new[] { code }, main.recommended_users.Select(user => user.friend_code));
 				Assert.Empty(main.following_users);
 
-				FindAndPush(ctrl, code, follow_button);
+				FindAndPush(ctrl, code);
 				Popup.ok_call_back_();
 
 				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<FollowWaitingState>(), 300));
 				Assert.Equal(new[] { code }, main.following_users.Select(user => user.friend_code));
 				Assert.Empty(main.recommended_users);
+				Press("following_tab(Clone)");
+				Assert.Equal(0, Session.Field<TabManagerForSpawn>(main, "follow_window_").current_tab_id);
+			}
+		}
+
+		// A code that no player has, or none typed: the server's error is shown in the error popup, and after its OK the
+		// screen waits for the next action, no player found.
+		[Fact]
+		public void AnUnknownOrEmptyCodeIsToldAndTheScreenWaitsAgain()
+		{
+			using (var session = new Session())
+			{
+				FollowStateCtrl ctrl = FollowScreen();
+				foreach (string code in new[] { "99999999", "" })
+				{
+					Find(code);
+					Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.popup_system.is_popup_open, 300));
+					Assert.Equal(PopupMode.Normal, Popup.popup_mode_);
+					Press("OkButton");
+					Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<FollowWaitingState>(), 300));
+					Assert.False(ctrl.follow_main.found_window_instance.is_open);
+				}
 			}
 		}
 
@@ -83,19 +113,19 @@ namespace Game.Tests.PartyMemoria
 			using (var session = new Session())
 			{
 				string code = OtherPlayer("friend");
-				FollowStateCtrl ctrl = FollowScreen(out ButtonObj follow_button);
+				FollowStateCtrl ctrl = FollowScreen();
 				FollowMain main = ctrl.follow_main;
-				FindAndPush(ctrl, code, follow_button);
+				FindAndPush(ctrl, code);
 				Popup.ok_call_back_();
 				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<FollowWaitingState>(), 300));
 
-				FindAndPush(ctrl, code, follow_button);
+				FindAndPush(ctrl, code);
 				Assert.Equal(PopupMode.Select, Popup.popup_mode_);
 				Popup.no_call_back_();
 				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<FollowWaitingState>(), 300));
 				Assert.Equal(new[] { code }, main.following_users.Select(user => user.friend_code));
 
-				FindAndPush(ctrl, code, follow_button);
+				FindAndPush(ctrl, code);
 				Popup.ok_call_back_();
 				Assert.True(EngineLoop.RunUntil(() => Popup.popup_mode_ == PopupMode.Normal && GameSystem.instance.popup_system.is_popup_open, 300));
 				Popup.ok_call_back_();
@@ -111,14 +141,11 @@ namespace Game.Tests.PartyMemoria
 		{
 			using (var session = new Session())
 			{
-				var user_data = new getUserDataAPI();
-				user_data.Request();
-				Assert.True(EngineLoop.RunUntil(() => user_data.is_end, 300));
-				FollowStateCtrl ctrl = FollowScreen(out ButtonObj follow_button);
-				new FollowFindingState(Session.user.friend_id) { owner = ctrl }.OnEnter(ctrl);
+				FollowStateCtrl ctrl = FollowScreen();
+				Find(Session.user.friend_id);
 				Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.button_system.state == ButtonState.Popup, 300));
 
-				UICamera.Click(follow_button.gameObject);
+				Press("button_follow_");
 				EngineLoop.RunFrames(30);
 
 				Assert.True(ctrl.StateIs<FollowFindingResultState>());
