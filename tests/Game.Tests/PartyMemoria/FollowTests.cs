@@ -39,12 +39,12 @@ namespace Game.Tests.PartyMemoria
 			return ctrl;
 		}
 
-		// The find page's search for the code typed in, as a run's `type input_button CODE` and `press find_button`.
+		// The find page's search for the code typed in, as a run's `type input_friend_code_ CODE` and `press find_button`.
 		static void Find(string code)
 		{
 			Press("finding_tab(Clone)");
 			TouchScreenKeyboard.typed_ = code;
-			Press("input_button");
+			Press("input_friend_code_");
 			TouchScreenKeyboard.typed_ = null;
 			Press("find_button");
 		}
