@@ -11,6 +11,7 @@ namespace Player
 	///   type NAME TEXT   a touch on the active object of that name, and TEXT typed on the keyboard that it opens
 	///   frames N     runs N frames
 	///   scene NAME   loads that scene through the game's own scene control, as a move from the Home does
+	///   back         the device's back key (the engine hands it to the game as Escape), then runs a frame
 	///   quit         ends
 	/// At the end of the input the game quits. The log goes to the console, with each scene load.
 	/// </summary>
@@ -71,11 +72,16 @@ namespace Player
 					Console.WriteLine("[Player] scene " + words[1]);
 					GameSystem.instance.scene_ctrl.setScene(words[1]);
 					break;
+				case "back":
+					Console.WriteLine("[Player] back");
+					Input.PressKey(KeyCode.Escape);
+					EngineLoop.RunFrame();
+					break;
 				case "quit":
 					Application.Quit();
 					break;
 				default:
-					Console.WriteLine("[Player] unknown input: " + line.Trim() + " (press NAME, frames N, scene NAME, quit)");
+					Console.WriteLine("[Player] unknown input: " + line.Trim() + " (press NAME, frames N, scene NAME, back, quit)");
 					break;
 				}
 			}
