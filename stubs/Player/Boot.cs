@@ -29,6 +29,7 @@ namespace Player
 			{ "Title",					"TitleStateCtrl",						"" },
 			{ "Opening",				"OpeningStateCtrl",						"" },
 			{ "Loading",				"LoadingStateCtrl",						"" },
+			{ "Tutorial",				"Tutorial.TutorialScene",				"" },
 			{ "ClearCache",				"ClearCacheStateCtrl",					"" },
 			{ "Home",					"HomeMain",								"" },
 			{ "LoginBonus",				"LoginBonusMain",						"" },
@@ -70,14 +71,33 @@ namespace Player
 
 		/// <summary>
 		/// The prefabs that a scene's object holds in a field, where the screen's own start takes a component from the
-		/// prefab: the object's class, its field, and the classes of the components on the prefab's root object (one
-		/// of another assembly than the game's after a comma), or the class of the asset (a text).
+		/// prefab: the object's class, its field (a.b: the field b of the object that its field a holds), and the classes
+		/// of the components on the prefab's root object (one of another assembly than the game's after a comma), or the
+		/// class of the asset (a text).
 		/// </summary>
 		static readonly string[,] prefab_table_ =
 		{
 			{ "SceneState",						"prefab_quest_main_",		"QuestMain QuestStateCtrl" },
 			{ "SceneState",						"prefab_battle_main_",		"BattleMain" },
 			{ "SceneState",						"prefab_adventure_main_",	"AdventureMain AdventureStateCtrl" },
+			{ "QuestCtrl",						"prefab_event_ctrl_",		"QuestEventCtrl QuestEventLoadCtrl QuestEventPlayCtrl QuestEventLuaCtrl" },	// the quest map's events
+			{ "QuestResultMain",				"prefab_mission_result_",	"MissionResultCtrl" },	// the quest result's panels
+			{ "QuestResultMain",				"prefab_mission_pay_",		"MissionPayCtrl" },
+			{ "QuestResultMain",				"prefab_mission_retry_",	"MissionRetryCtrl" },
+			{ "ResultGetReward",				"rank_up_effect_prefab_",	"ParticleCtrl" },
+			{ "FadeEffectCtrl",					"fade_effect_prefab_",		"FadeEffect" },	// the quest's and floor's ends, and a failure
+			{ "FadeEffectCtrl",					"failure_effect_prefab_",	"FadeEffect" },
+			{ "FadeEffectCtrl",					"floor_effect_prefab_",		"FadeEffect" },
+			{ "MessageCtrl",					"prefab_balloon_l_",		"BalloonObj" },	// the message window's parts, which its start (init) spawns
+			{ "MessageCtrl",					"prefab_balloon_s_",		"BalloonObj" },
+			{ "MessageCtrl",					"prefab_menu_button_",		"QuestMenu" },
+			{ "MessageCtrl",					"prefab_message_",			"MessageObj" },
+			{ "MessageCtrl",					"prefab_message_button_log_",	"MessageButton" },
+			{ "MessageCtrl",					"prefab_message_button_skip_",	"MessageButton" },
+			{ "MessageCtrl",					"prefab_message_log_",		"MessageLog" },
+			{ "MessageCtrl",					"prefab_select_",			"MessageSelect" },
+			{ "MessageLog",						"prefab_item_",				"MessageLogItem" },
+			{ "MessageSelect",					"prefab_item_",				"MessageSelectItem" },
 			{ "MenuMainBase",					"board_",					"CreateNameBoard" },
 			{ "CreateNameBoard",				"name_board_",				"MenuNameBoard" },
 			{ "CreateNameBoard",				"home_button_",				"MenuHomeButton" },
@@ -104,6 +124,9 @@ namespace Player
 			{ "MenuMemoria.MemoriaMain",		"check_popup_prefab_",		"MenuMemoria.MemoriaCheckWindow" },
 			{ "MenuMemoria.MemoriaMain",		"dismantle_popup_prefab_",	"MenuMemoria.MemoriaDismantleWindow" },
 			{ "MenuMemoria.MemoriaTabManager",	"info_button_prefab_",		"MenuMemoria.MemoriaInfoButton" },
+			{ "MenuMemoria.MemoriaMain",		"info_button_prefab_",		"OpenInfoButton" },
+			{ "OpenInfoButton",					"detail_window_prefab_",	"WeaponWindowManager" },
+			{ "WeaponWindowManager",			"window_prefab_",			"EquipDetailWindow" },
 			{ "FigureCtrl",						"prefab_figure_model_",		"FigureModel" },
 			{ "Follow.FollowMain",				"follow_main_window_prefab_",	"Common.UI.TabManagerForSpawn FollowStatus" },
 			{ "Follow.FollowMain",				"follow_settings_prefab_",	"Follow.FollowSettings" },
@@ -112,6 +135,10 @@ namespace Player
 			{ "SpeedrunTopStateCtrl",			"speedrun_top_window_",		"SpeedrunTopWindow" },
 			{ "SpeedrunTopWindow",				"help_button_refab_",		"GuidanceLauncher" },
 			{ "SpeedrunTopWindow",				"drop_item_detail_window_prefab_",	"MissionDropWindow" },
+			{ "SpeedrunTopWindow",				"element_controller_.object_to_spawn_",	"SpeedrunDifficultyButton" },	// a floor of the tower's list
+			{ "SpeedrunDifficultyButton",		"common_icon_prefab_",		"MenuCommonIcon" },
+			{ "ExpResultCtrl",					"rank_up_effect_prefab_",	"ParticleCtrl" },			// the arena result's rank-up effect
+			{ "PointResultCtrl",				"point_prefab_",			"ResultPointItemPlate" },	// an item of the arena result's points
 			{ "SpeedrunMain",					"csv_file_",				"UnityEngine.TextAsset,UnityEngine" },
 			{ "SpeedrunMain",					"menu_back_ground_",		"MenuBackGround" },
 			{ "MissionDropWindow",				"window_base_",				"MenuWindowBase" },
@@ -127,7 +154,7 @@ namespace Player
 			{ "MenuPartyPresetPageList",		"page_prefab_",				"MenuGachaNewPagePlate" },
 			{ "MenuIconWindow",					"sort_popup_prefab_",		"MenuSortPopup" },
 			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit" },
-			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuIconBase" },
+			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuCharacterIcon" },	// a character to filter by
 			{ "PresentMain",					"prefab_IntimacyRewardList",	"IntimacyRewardList" },
 			{ "MemberListManager",				"PrefMemberGroup",			"UIGrid,NGUI" },
 			{ "MemberListManager",				"PrefMemberObj",			"MemberController" },
@@ -145,12 +172,16 @@ namespace Player
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
 			{ "FindFriendWindow",			"input_friend_code_",	"BeginInput" },	// the friend code's input field, which opens the keyboard
 			{ "FindFriendWindow",			"find_button",	"ExecuteFinding" },	// the search by the code typed in
+			{ "OpenInfoButton",				"InfoButton",	"Push" },			// a memoria's button that opens its detail window
+			{ "EquipDetailWindow",			"favorite_button_",	"PushFavorite" },	// the memoria detail window's lock
+			{ "SpeedrunDifficultyButton",	"plate_box_collider_",	"Push" },		// a speedrun floor's plate
 			{ "MemberController",			"memberCollider",	"OnPush" },		// a member's tap
 			{ "ShopSalePlate",				"collider_",	"BuyItem" },		// a shop's product plate, which its collider makes touchable
 			{ "ShopCheckWindow",			"OkButton",		"PushOKButton" },	// the purchase's confirmation
 			{ "ShopNotEnoughPopUp",			"button_list_",	"PushYesButton" },	// the shortage popup's way to the shop of what is short
 			{ "PayCancelWindow",			"OkButton",		"MenuButtonBack.Push" },	// the refused payment's OK, as the back key
 			{ "ShopEndWindow",				"OkButton",		"MenuButtonBack.Push" },	// the bought goods' OK
+			{ "MessageSelectItem",			"frame_sprite_",	"push" },		// a story's choice, taken by its frame
 		};
 
 		/// <summary>
@@ -169,8 +200,15 @@ namespace Player
 			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
 			{ "FoundWindow",			"button_follow_ button_follow_collider_",	"" },	// the follow button and its collider
+			{ "MenuMemoria.MemoriaPowerupPage",	"button_parents_",		"2" },	// the places of its cost buttons (one level, up to ten)
+			{ "MenuEquipIconBase",		"sub_icom_list_",					"2" },	// a memoria icon's marks: worn, set in a party
+			{ "SpeedrunTopWindow",		"endless_scroll_ element_controller_",	"" },	// the tower's list, which its controller fills with floors
+			{ "SpeedrunDifficultyButton",	"plate_parts_object_ plate_box_collider_",	"" },	// a floor's plate, which takes its touch
+			{ "SpeedrunDifficultyButton",	"parts_object_list_",		"2" },	// the decorations of every fifth floor
 			{ "ShopCheckWindow",		"ver_prefab_list_",					"1" },	// the confirmation's notes of the version that a product needs
 			{ "ShopNotEnoughPopUp",		"button_list_",						"2" },	// its ways to the gem shop and to the speedrun's
+			{ "MessageCtrl",			"message_data_",					"1" },	// a story's messages, which its load reads into the first
+			{ "QuestSceneCtrl",			"scene_list_",						"2" },	// the quest map's two scene buffers, shown in turn
 		};
 
 		/// <summary>
@@ -181,7 +219,10 @@ namespace Player
 		{
 			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
 			{ "ShopSaleList.no_buy_label_object_",	"LocalizeUILabel" },	// the label that tells of a shop with nothing for sale
+			{ "ArenaReslutMain.prefab_pvp_info_plate_",	"ArenaResultPvpInfoCtrl" },	// the arena result's score plate plays itself
 			{ "MenuNameBoard.back_button_",	"MenuButtonBack" },	// the name board's back button does as the back key
+			{ "BattleSpeedControl.auto_play_button_",	"UnityEngine.BoxCollider,UnityEngine" },	// the battle's auto and speed buttons take touches, which
+			{ "BattleSpeedControl.time_toggle",			"UnityEngine.BoxCollider,UnityEngine" },	// the tutorial's first battle turns off
 		};
 
 		/// <summary>
@@ -194,6 +235,8 @@ namespace Player
 			{ "MenuHomeButton",			"home_button_",	"PushHome" },
 			{ "MenuNameBoard",			"back_button_",	"Push" },
 			{ "MenuPartyBackButton",	"button_",		"PushBackButton" },
+			{ "CostButton",				"button_",		"OnPush" },	// told whether the cost is covered
+			{ "MessageObj",				"button_obj_",	"push" },	// the message window, which a touch moves on
 		};
 
 		/// <summary>
@@ -203,6 +246,8 @@ namespace Player
 		static readonly string[,] name_table_ =
 		{
 			{ "MemberMain",	"memberToViewButton",	"MemberToViewModeButton" },	// MemberMain.OnPush acts for that sender
+			{ "MessageSelect",	"prefab_item_",	"MessageSelectItem" },	// the adventure's pool knows its prefabs by name: a choice
+			{ "MessageLog",		"prefab_item_",	"MessageLogItem" },		// and a line of the log are two
 		};
 
 		/// <summary>
@@ -219,10 +264,21 @@ namespace Player
 			{ "CharacterViewMain",	"back_ground_sprite_.asset_data_name_",	"bg_2d_010001" },	// the view's background until one is picked (blank art)
 			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
+			{ "MenuIconMatrixScroll",			"line_controller_.num_spawn_max_",	"4" },	// the rows that an icon list makes at most, which it moves as it scrolls
+			{ "SpeedrunTopWindow",				"element_controller_.num_spawn_max_",	"3" },	// the floors that the tower's list makes at most
+			{ "SpeedrunDifficultyButton",		"door_sprite_name_",	"door door_clear" },	// a floor's door, before and after its clear
+			{ "SpeedrunDifficultyButton",		"boss_sprite_name_",	"boss boss_clear" },
+			{ "CostAmount",						"show_kind_",			"StrengthenStone" },	// the item that a cost shows until its screen names one
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
 			{ "Follow.FollowSettings",			"api_settings_.following_list_unit_",	"10" },	// the users that a follow list asks for at a time
 			{ "FoundWindow",					"button_follow_.state_",	"Popup" },	// a popup's button takes touches while a popup is open
+			{ "MissionResultCtrl",				"scale_anime_.auto_stop_",	"True" },	// the quest result's panel opens and closes once
+			{ "ResultGetReward",				"scale_anime_frame_.auto_stop_",	"True" },	// and its rewards' frame and icons close once
+			{ "ResultGetReward",				"scale_anime_icon_.auto_stop_",		"True" },
+			{ "MessageObj",						"scale_anime_.auto_stop_",	"True" },	// a story's message window, balloons and log open and close once
+			{ "BalloonObj",						"scale_anime_.auto_stop_",	"True" },
+			{ "MessageLog",						"scale_anime_.auto_stop_",	"True" },
 		};
 
 		/// <summary>
@@ -241,6 +297,7 @@ namespace Player
 		static readonly string[,] empty_table_ =
 		{
 			{ "CharacterResourcesManager",	"shadow_contorol" },	// made by its initialize (SetShadow)
+			{ "WeaponWindowManager",		"window_" },			// made by its start
 		};
 
 		/// <summary>
@@ -251,6 +308,7 @@ namespace Player
 		static readonly string[,] tab_table_ =
 		{
 			{ "Follow.FollowMain",	"follow_main_window_prefab_",	"FollowListControll FollowListControll FindFriendWindow",	"following_tab recommended_tab finding_tab" },
+			{ "MenuMemoria.MemoriaMain",	"PowerupTab",	"MenuMemoria.MemoriaPowerupPage MenuMemoria.MemoriaEvolutionPage MenuMemoria.MemoriaSymbolPage",	"powerup_tab evolution_tab symbol_tab" },	// a kind of its prefab_list_
 		};
 
 		/// <summary>
@@ -349,6 +407,8 @@ namespace Player
 		static void Join(GameObject root)
 		{
 			SetOneObjects(root);
+			SetIconLists(root);
+			SetIcons(root);
 			SetEmptyFields(root);
 			SetSharedFields(root);
 			SetOwnObjects(root);
@@ -356,12 +416,14 @@ namespace Player
 			SetPrefabFields(root);
 			SetBesides(root);
 			SetAnchors(root);
+			SetMemoriaPrefabs(root);
 			SetScrollContents(root);
 			JoinUpwardReferences(root);
 			SetButtonMessages(root);
 			SetNames(root);
 			SetPopupContents(root);
 			SetSceneButtons(root);
+			SetColliderMessages(root);
 		}
 
 		/// <summary>
@@ -395,19 +457,22 @@ namespace Player
 				{
 					Type holder = GameType(prefab_table_[i, 0]);
 					if (behaviour == null || !holder.IsInstanceOfType(behaviour)) continue;
-					FieldInfo field = holder.GetField(prefab_table_[i, 1], fields);
-					string path = "Prefabs/" + prefab_table_[i, 0] + "/" + field.Name;
-					var placeholder = field.GetValue(behaviour) as UnityEngine.Object;
+					string[] steps = prefab_table_[i, 1].Split('.');
+					object owner = behaviour;
+					foreach (string step in steps.Take(steps.Length - 1)) owner = FieldOf(owner, step).GetValue(owner);
+					FieldInfo field = FieldOf(owner, steps[steps.Length - 1]);
+					string path = "Prefabs/" + prefab_table_[i, 0] + "/" + prefab_table_[i, 1];
+					var placeholder = field.GetValue(owner) as UnityEngine.Object;
 					if (GameType(prefab_table_[i, 2]) == typeof(TextAsset))
 					{
 						// a text that the scene holds: blank, as missing art is
-						field.SetValue(behaviour, Resources.Load<TextAsset>(path));
+						field.SetValue(owner, Resources.Load<TextAsset>(path));
 						continue;
 					}
 					GameObject prefab = Prefab(path, prefab_table_[i, 2], holder);
 					for (int tab = 0; tab < tab_table_.GetLength(0); ++tab)
 						if (tab_table_[tab, 0] == prefab_table_[i, 0] && tab_table_[tab, 1] == field.Name) SetTabs(prefab, path, tab_table_[tab, 2], tab_table_[tab, 3]);
-					field.SetValue(behaviour, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
+					field.SetValue(owner, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
 					GameObject placeholder_object = placeholder is Component c ? c.gameObject : placeholder as GameObject;
 					if (placeholder_object != null && placeholder_object.name == field.Name) UnityEngine.Object.DestroyImmediate(placeholder_object);
 				}
@@ -517,8 +582,8 @@ namespace Player
 		/// <summary>
 		/// Makes the fields of one_object_table_ one object (the first field's carries the others' components, their
 		/// placeholders dropped), or fills their lists with such objects, each a new child of the holder filled as a
-		/// blank placeholder is; a list that centres its children (UICenterOnChild) sits in a scroll view, which clips
-		/// and moves it.
+		/// blank placeholder is and joined as the holder's parts are; a list that centres its children (UICenterOnChild)
+		/// sits in a scroll view, which clips and moves it.
 		/// </summary>
 		static void SetOneObjects(GameObject root)
 		{
@@ -530,7 +595,8 @@ namespace Player
 					FieldInfo[] fields = names.Select(name => FieldOf(behaviour, name)).ToArray();
 					if (one_object_table_[i, 2] == "")
 					{
-						JoinOne(behaviour, fields, ((Component)fields[0].GetValue(behaviour)).gameObject);
+						object first = fields[0].GetValue(behaviour);
+						JoinOne(behaviour, fields, first as GameObject ?? ((Component)first).gameObject);
 						continue;
 					}
 					if (((IList)fields[0].GetValue(behaviour)).Count != 0) continue;
@@ -543,6 +609,7 @@ namespace Player
 							Type element = field.FieldType.GetGenericArguments()[0];
 							((IList)field.GetValue(behaviour)).Add(element == typeof(GameObject) ? (object)one : one.GetComponent(element) ?? EngineLoop.MakeComponent(one, element));
 						}
+						SetOneObjects(one);
 					}
 				}
 		}
@@ -751,8 +818,8 @@ namespace Player
 		{
 			foreach (MonoBehaviour holder in root.GetComponentsInChildren<MonoBehaviour>(true))
 				for (int i = 0; i < name_table_.GetLength(0); ++i)
-					if (holder != null && GameType(name_table_[i, 0]).IsInstanceOfType(holder) && FieldOf(holder, name_table_[i, 1]).GetValue(holder) is Component named && named != null)
-						named.gameObject.name = name_table_[i, 2];
+					if (holder != null && GameType(name_table_[i, 0]).IsInstanceOfType(holder) && FieldOf(holder, name_table_[i, 1]).GetValue(holder) is UnityEngine.Object named && named != null)
+						(named as GameObject ?? ((Component)named).gameObject).name = name_table_[i, 2];
 		}
 
 		/// <summary>
