@@ -48,7 +48,7 @@ namespace Player
 					string path = "Prefabs/MenuMemoria.MemoriaMain/" + kind;
 					GameObject prefab = Prefab(path, memoria_prefab_table_[i, 1], typeof(MemoriaMain));
 					for (int tab = 0; tab < tab_table_.GetLength(0); ++tab)
-						if (tab_table_[tab, 0] == "MenuMemoria.MemoriaMain" && tab_table_[tab, 1] == kind) SetTabs(prefab, path, tab_table_[tab, 2]);
+						if (tab_table_[tab, 0] == "MenuMemoria.MemoriaMain" && tab_table_[tab, 1] == kind) SetTabs(prefab, path, tab_table_[tab, 2], tab_table_[tab, 3]);
 					list.Add(new MemoriaMain.MemoriaPrefab
 					{
 						kind_ = (MemoriaMain.MemoriaPrefabKind)Enum.Parse(typeof(MemoriaMain.MemoriaPrefabKind), kind),

@@ -170,6 +170,8 @@ namespace Player
 		static readonly string[,] prefab_button_table_ =
 		{
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
+			{ "FindFriendWindow",			"input_friend_code_",	"BeginInput" },	// the friend code's input field, which opens the keyboard
+			{ "FindFriendWindow",			"find_button",	"ExecuteFinding" },	// the search by the code typed in
 			{ "OpenInfoButton",				"InfoButton",	"Push" },			// a memoria's button that opens its detail window
 			{ "EquipDetailWindow",			"favorite_button_",	"PushFavorite" },	// the memoria detail window's lock
 			{ "SpeedrunDifficultyButton",	"plate_box_collider_",	"Push" },		// a speedrun floor's plate
@@ -202,6 +204,7 @@ namespace Player
 			{ "MenuMemoria.MemoriaTabManager",	"tab_button_",			"8" },	// the memoria top's tabs, in TabType's order up to the party's
 			{ "FigureModel",			"sprite_face_list_",				"5" },	// the face's parts (eyes, mouth, ...) that a figure sheet's type names
 			{ "FigureModel",			"sprite_parts_list_",				"5" },
+			{ "FoundWindow",			"button_follow_ button_follow_collider_",	"" },	// the follow button and its collider
 			{ "MenuMemoria.MemoriaPowerupPage",	"button_parents_",		"2" },	// the places of its cost buttons (one level, up to ten)
 			{ "MenuEquipIconBase",		"sub_icom_list_",					"2" },	// a memoria icon's marks: worn, set in a party
 			{ "SpeedrunTopWindow",		"endless_scroll_ element_controller_",	"" },	// the tower's list, which its controller fills with floors
@@ -274,12 +277,23 @@ namespace Player
 			{ "CostAmount",						"show_kind_",			"StrengthenStone" },	// the item that a cost shows until its screen names one
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
+			{ "Follow.FollowSettings",			"api_settings_.following_list_unit_",	"10" },	// the users that a follow list asks for at a time
+			{ "FoundWindow",					"button_follow_.state_",	"Popup" },	// a popup's button takes touches while a popup is open
 			{ "MissionResultCtrl",				"scale_anime_.auto_stop_",	"True" },	// the quest result's panel opens and closes once
 			{ "ResultGetReward",				"scale_anime_frame_.auto_stop_",	"True" },	// and its rewards' frame and icons close once
 			{ "ResultGetReward",				"scale_anime_icon_.auto_stop_",		"True" },
 			{ "MessageObj",						"scale_anime_.auto_stop_",	"True" },	// a story's message window, balloons and log open and close once
 			{ "BalloonObj",						"scale_anime_.auto_stop_",	"True" },
 			{ "MessageLog",						"scale_anime_.auto_stop_",	"True" },
+		};
+
+		/// <summary>
+		/// The fields of a scene object's held object that the scene points at the object that another of its fields
+		/// holds: the object's class, the field (a.b: the field b of the object that its field a holds), and the other field.
+		/// </summary>
+		static readonly string[,] shared_table_ =
+		{
+			{ "FindFriendWindow",	"input_reflector_.target_",	"input_friend_code_" },	// the keyboard's text goes to the code's label
 		};
 
 		/// <summary>
@@ -294,12 +308,13 @@ namespace Player
 
 		/// <summary>
 		/// The tabs of a tab manager (TabManagerForSpawn) on a prefab of prefab_table_, where the screen's start shows
-		/// their pages: the prefab's holder class and field, and the component classes of each tab's page, in order.
+		/// their pages: the prefab's holder class and field, the component classes of each tab's page, in order, and
+		/// the tabs' names.
 		/// </summary>
 		static readonly string[,] tab_table_ =
 		{
-			{ "Follow.FollowMain",	"follow_main_window_prefab_",	"FollowListControll FollowListControll FindFriendWindow" },
-			{ "MenuMemoria.MemoriaMain",	"PowerupTab",	"MenuMemoria.MemoriaPowerupPage MenuMemoria.MemoriaEvolutionPage MenuMemoria.MemoriaSymbolPage" },	// a kind of its prefab_list_
+			{ "Follow.FollowMain",	"follow_main_window_prefab_",	"FollowListControll FollowListControll FindFriendWindow",	"following_tab recommended_tab finding_tab" },
+			{ "MenuMemoria.MemoriaMain",	"PowerupTab",	"MenuMemoria.MemoriaPowerupPage MenuMemoria.MemoriaEvolutionPage MenuMemoria.MemoriaSymbolPage",	"powerup_tab evolution_tab symbol_tab" },	// a kind of its prefab_list_
 		};
 
 		/// <summary>
@@ -402,6 +417,7 @@ namespace Player
 			SetIconLists(root);
 			SetIcons(root);
 			SetEmptyFields(root);
+			SetSharedFields(root);
 			SetOwnObjects(root);
 			SetAtlases(root);
 			SetPrefabFields(root);
@@ -462,7 +478,7 @@ namespace Player
 					}
 					GameObject prefab = Prefab(path, prefab_table_[i, 2], holder);
 					for (int tab = 0; tab < tab_table_.GetLength(0); ++tab)
-						if (tab_table_[tab, 0] == prefab_table_[i, 0] && tab_table_[tab, 1] == field.Name) SetTabs(prefab, path, tab_table_[tab, 2]);
+						if (tab_table_[tab, 0] == prefab_table_[i, 0] && tab_table_[tab, 1] == field.Name) SetTabs(prefab, path, tab_table_[tab, 2], tab_table_[tab, 3]);
 					field.SetValue(owner, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
 					GameObject placeholder_object = placeholder is Component c ? c.gameObject : placeholder as GameObject;
 					if (placeholder_object != null && placeholder_object.name == field.Name) UnityEngine.Object.DestroyImmediate(placeholder_object);
@@ -529,11 +545,11 @@ namespace Player
 		}
 
 		/// <summary>
-		/// The tab manager of a prefab holds a tab for each page class (made once): its button and its page, each a
-		/// prefab, both placed under the manager; its pages are all spawned at its start and shown by activating them
-		/// (a screen of tab_table_ takes each page as it is spawned).
+		/// The tab manager of a prefab holds a tab for each page class (made once): its button (named as the tab) and its
+		/// page, each a prefab, both placed under the manager; its pages are all spawned at its start and shown by
+		/// activating them (a screen of tab_table_ takes each page as it is spawned).
 		/// </summary>
-		static void SetTabs(GameObject prefab, string path, string pages)
+		static void SetTabs(GameObject prefab, string path, string pages, string names)
 		{
 			const BindingFlags fields = BindingFlags.Instance | BindingFlags.NonPublic;
 			Type tab_type = typeof(Common.UI.TabManagerForSpawn.TabElement);
@@ -542,10 +558,11 @@ namespace Player
 			if (tabs.Count != 0) return;
 			typeof(Common.UI.TabManagerForSpawn).GetField("switch_option_", fields).SetValue(manager, Common.UI.TabManagerForSpawn.SwitchPageOption.byActive);
 			string[] classes = pages.Split(' ');
+			string[] tab_names = names.Split(' ');
 			for (int i = 0; i < classes.Length; ++i)
 			{
 				var tab = new Common.UI.TabManagerForSpawn.TabElement();
-				tab_type.GetField("tab_button_prefab_", fields).SetValue(tab, Prefab(path + "/tab", "Common.UI.TabButtonObj").GetComponent<Common.UI.TabButtonObj>());
+				tab_type.GetField("tab_button_prefab_", fields).SetValue(tab, Prefab(path + "/" + tab_names[i], "Common.UI.TabButtonObj").GetComponent<Common.UI.TabButtonObj>());
 				tab_type.GetField("original_page_prefab_", fields).SetValue(tab, Prefab(path + "/page" + i, classes[i]));
 				tab_type.GetField("tab_parent_", fields).SetValue(tab, manager.transform);
 				tab_type.GetField("page_parent_", fields).SetValue(tab, manager.transform);
@@ -638,6 +655,21 @@ namespace Player
 			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
 				for (int i = 0; i < empty_table_.GetLength(0); ++i)
 					if (behaviour != null && GameType(empty_table_[i, 0]).IsInstanceOfType(behaviour)) JoinField(behaviour, empty_table_[i, 1], null);
+		}
+
+		/// <summary>
+		/// Points the fields of shared_table_ at the object of the other field.
+		/// </summary>
+		static void SetSharedFields(GameObject root)
+		{
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+				for (int i = 0; i < shared_table_.GetLength(0); ++i)
+				{
+					if (behaviour == null || !GameType(shared_table_[i, 0]).IsInstanceOfType(behaviour)) continue;
+					string[] path = shared_table_[i, 1].Split('.');
+					var held = (Component)FieldOf(behaviour, path[0]).GetValue(behaviour);
+					JoinField(held, path[1], (Component)FieldOf(behaviour, shared_table_[i, 2]).GetValue(behaviour));
+				}
 		}
 
 		/// <summary>
@@ -806,18 +838,26 @@ namespace Player
 		}
 
 		/// <summary>
-		/// A scene popup's button that the scene joins to the popup: the popup's field, the message it sends the popup
-		/// when clicked, and whether it carries a collider (that the popup switches).
+		/// A scene popup's button that the scene joins to the popup: the popup's field (or the name of a button under the
+		/// popup that no field holds), the message it sends the popup when clicked, and whether it carries a collider
+		/// (that the popup switches).
 		/// </summary>
 		static readonly (string popup, string field, string message, bool collider)[] popup_buttons_ =
 		{
 			("AgreementPopup",	"agree_button_",	"OnAgreed",		false),
+			("AgreementPopup",	"disagree_button",	"OnDisagreed",	false),
 			("TitleNamePopup",	"decide_button_",	"PushDecide",	true),
+			("SupportPopup",	"help_button",		"PushHelp",		false),
+			("SupportPopup",	"news_button",		"PushNews",		false),
+			("SupportPopup",	"legal_button",		"PushLegal",	false),
+			("SupportPopup",	"back_button",		"PushBackButton",	false),
+			("FoundWindow",		"button_follow_",	"TapNext",		false),
 		};
 
 		/// <summary>
 		/// A scene's popups (WindowLikeUIBase) as the scene holds them: the animation that opens and closes each stops
-		/// at its end (the popup waits for that), and the buttons of popup_buttons_ send their message to their popup.
+		/// at its end (the popup waits for that), and the buttons of popup_buttons_ send their message to their popup (a
+		/// game button, Common.UI.ButtonObj, sends it itself).
 		/// </summary>
 		static void SetPopupContents(GameObject root)
 		{
@@ -831,8 +871,21 @@ namespace Player
 				if (animation != null) animation.GetType().GetField("auto_stop_", fields).SetValue(animation, true);
 				foreach (var (popup_name, field, message, collider) in popup_buttons_)
 				{
-					FieldInfo button_field = popup.GetType().Name == popup_name ? popup.GetType().GetField(field, fields) : null;
-					var button = button_field == null ? null : button_field.GetValue(popup) as GameObject;
+					if (popup.GetType().Name != popup_name) continue;
+					FieldInfo button_field = popup.GetType().GetField(field, fields);
+					object held = button_field != null ? button_field.GetValue(popup) : popup.transform.Find(field);
+					var button = held as GameObject ?? (held as Component)?.gameObject;
+					if (button_field == null && button == null)
+					{
+						button = new GameObject(field);
+						button.transform.SetParent(popup.transform, false);
+					}
+					if (held is Common.UI.ButtonObj game_button)
+					{
+						game_button.target_ = popup.gameObject;
+						game_button.functionName_ = message;
+						continue;
+					}
 					if (button == null || button.GetComponent<UIButtonMessage>() != null) continue;
 					if (collider) EngineLoop.MakeComponent<BoxCollider>(button);
 					var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
