@@ -211,17 +211,13 @@ namespace Game.Tests.PartyMemoria
 
 		// The powerup tab's cost button lets the powerup run only while the stones held cover its cost: pushed with one
 		// stone too few, the tab tells the player that stones are missing; shown again with the cost held, it runs.
-		// (Memoria rise to level 10 at each rarity, each level for 10 stones.)
+		// (The master data's costumes rise to level 2, for 10 stones.)
 		[Fact]
 		public void PowerupIsRefusedWhenFewerStonesAreHeldThanItCosts()
 		{
 			using (var session = new Session())
 			{
 				StartingInventory();
-				var master = new AllDictionary();
-				for (int i = 0; i < 3; ++i) master.rarity.Add(new DicRarity { max_level = new List<int> { 10 } });
-				for (int level = 1; level <= 10; ++level) master.powerup.Add(new DicPowerUp { master_id = (int)CommonCostUI.CostKind.StrengthenStone, num = 10 });
-				Session.Master(master);
 				HoldStones(9);
 				MemoriaStateCtrl ctrl = MemoriaScreen();
 				ButtonObj cost = PowerupCostButton(ctrl);
