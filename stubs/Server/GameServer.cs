@@ -312,7 +312,7 @@ namespace Server
 				break;
 			case "shop/get_product_list":
 				// the data file's products of that shop
-				response["shop_item_list"] = new JsonArray(data_["products"].AsArray().Where(p => (int)p["manage_shop_id"] == Int(fields, "manage_shop_id")).Select(p => p.DeepClone()).ToArray());
+				response["shop_item_list"] = Of(data_["products"], "manage_shop_id", Int(fields, "manage_shop_id"));
 				break;
 			case "debug/cause_restart":
 			case "debug/cause_maintenance":
