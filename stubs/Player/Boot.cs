@@ -162,10 +162,9 @@ namespace Player
 		};
 
 		/// <summary>
-		/// The buttons of a prefab of prefab_table_ (or of a scene's root object), which send their click to the root
-		/// object: the class of a component on the root, the button's name (or the root component's field that holds the
-		/// button, as its collider, or a list of them), and its message (Class.Message: the button carries a component of
-		/// that class, which gets the message).
+		/// The buttons of a scene's or prefab's objects, which send their click to the object: the class of a component on
+		/// it, the button's name (or the component's field that holds the button, as its collider, or a list of them), and
+		/// its message (Class.Message: the button carries a component of that class, which gets the message).
 		/// </summary>
 		static readonly string[,] prefab_button_table_ =
 		{
@@ -187,6 +186,7 @@ namespace Player
 			{ "PayCancelWindow",			"OkButton",		"MenuButtonBack.Push" },	// the refused payment's OK, as the back key
 			{ "ShopEndWindow",				"OkButton",		"MenuButtonBack.Push" },	// the bought goods' OK
 			{ "MessageSelectItem",			"frame_sprite_",	"push" },		// a story's choice, taken by its frame
+			{ "ResultGetReward",			"push_colider_",	"ResultGetRewardPush" },	// the quest result's rewards, closed by a touch
 		};
 
 		/// <summary>
@@ -243,6 +243,7 @@ namespace Player
 			{ "MenuPartyBackButton",	"button_",		"PushBackButton" },
 			{ "CostButton",				"button_",		"OnPush" },	// told whether the cost is covered
 			{ "MessageObj",				"button_obj_",	"push" },	// the message window, which a touch moves on
+			{ "FoundWindow",			"button_follow_",	"TapNext" },	// the found player's follow
 		};
 
 		/// <summary>
@@ -430,7 +431,6 @@ namespace Player
 			SetNames(root);
 			SetPopupContents(root);
 			SetButtons(root);
-			SetColliderMessages(root);
 		}
 
 		/// <summary>
@@ -507,23 +507,23 @@ namespace Player
 		}
 
 		/// <summary>
-		/// Makes the buttons of prefab_button_table_ on a prefab's (or a scene's) root object.
+		/// Makes the buttons of prefab_button_table_ on the objects of a prefab (or a scene) that carry their classes.
 		/// </summary>
 		static void SetButtons(GameObject root)
 		{
-			for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
-			{
-				Component holder = root.GetComponent(GameType(prefab_button_table_[i, 0]));
-				if (holder == null) continue;
-				string[] message = prefab_button_table_[i, 2].Split('.');
-				foreach (GameObject button in Buttons(holder, prefab_button_table_[i, 1]))
+			foreach (MonoBehaviour holder in root.GetComponentsInChildren<MonoBehaviour>(true))
+				for (int i = 0; i < prefab_button_table_.GetLength(0); ++i)
 				{
-					if (message.Length == 2) EngineLoop.MakeComponent(button, GameType(message[0]));
-					var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
-					sender.target = message.Length == 2 ? button : root;
-					sender.functionName = message[message.Length - 1];
+					if (holder == null || !GameType(prefab_button_table_[i, 0]).IsInstanceOfType(holder)) continue;
+					string[] message = prefab_button_table_[i, 2].Split('.');
+					foreach (GameObject button in Buttons(holder, prefab_button_table_[i, 1]))
+					{
+						if (message.Length == 2) EngineLoop.MakeComponent(button, GameType(message[0]));
+						var sender = EngineLoop.MakeComponent<UIButtonMessage>(button);
+						sender.target = message.Length == 2 ? button : holder.gameObject;
+						sender.functionName = message[message.Length - 1];
+					}
 				}
-			}
 		}
 
 		/// <summary>
@@ -851,13 +851,11 @@ namespace Player
 			("SupportPopup",	"news_button",		"PushNews",		false),
 			("SupportPopup",	"legal_button",		"PushLegal",	false),
 			("SupportPopup",	"back_button",		"PushBackButton",	false),
-			("FoundWindow",		"button_follow_",	"TapNext",		false),
 		};
 
 		/// <summary>
 		/// A scene's popups (WindowLikeUIBase) as the scene holds them: the animation that opens and closes each stops
-		/// at its end (the popup waits for that), and the buttons of popup_buttons_ send their message to their popup (a
-		/// game button, Common.UI.ButtonObj, sends it itself).
+		/// at its end (the popup waits for that), and the buttons of popup_buttons_ send their message to their popup.
 		/// </summary>
 		static void SetPopupContents(GameObject root)
 		{
@@ -879,12 +877,6 @@ namespace Player
 					{
 						button = new GameObject(field);
 						button.transform.SetParent(popup.transform, false);
-					}
-					if (held is Common.UI.ButtonObj game_button)
-					{
-						game_button.target_ = popup.gameObject;
-						game_button.functionName_ = message;
-						continue;
 					}
 					if (button == null || button.GetComponent<UIButtonMessage>() != null) continue;
 					if (collider) EngineLoop.MakeComponent<BoxCollider>(button);
