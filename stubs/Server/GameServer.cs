@@ -1,6 +1,7 @@
 // Stand-in for the game's server (not rebuilt): takes every path the client posts to, in the client's wire format, and keeps
-// users, sessions and what each user set or reported in memory; the shops, login bonuses, speedrun areas and quests that
-// it offers, a new account's starting inventory and the party presets that an account has are its data file,
+// users, sessions and what each user set or reported in memory, and each account's limits, characters, memoria and items
+// from the data file at its creation, as they now stand; the shops, login bonuses, speedrun areas and quests that it
+// offers, a new account's starting inventory and the party presets that an account has are its data file,
 // game_data.json; other calls answer a success (result 1) alone. It is the resource server too: a GET answers the file
 // of that path in the repository's resources folder, any other path an empty file.
 using System;
@@ -48,6 +49,7 @@ namespace Server
 			public HashSet<DateTime> login_days = new HashSet<DateTime>();	//!< the days (UTC) that the user logged in on
 			public int mission_id;			//!< the quest that the user started last
 			public HashSet<int> cleared = new HashSet<int>();	//!< the quests whose result the user reported as a clear
+			public JsonNode account;		//!< the limits, characters, memoria and items: the data file's new_account at the account's creation, as they now stand
 			public Dictionary<string, Dictionary<string, string>> stored = new Dictionary<string, Dictionary<string, string>>();	//!< fields of set/update calls by what they set
 		}
 
@@ -58,6 +60,7 @@ namespace Server
 		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops and their products, login bonuses, speedrun areas, quests, starting inventory and party presets, copied beside the server too
 
 		public string base_url { get; }
+		public string aterm_url { get; set; }	//!< the account site's address (AccountSite), which the program that starts both sets
 
 		public GameServer(int port)
 		{
@@ -198,9 +201,11 @@ namespace Server
 				response["game_url"] = base_url;
 				response["resource_url"] = base_url;	// it hosts the resources too
 				response["info_url"] = base_url;	// and the web pages' place (the web view stand-in shows none)
+				response["aterm_url"] = aterm_url;	// the account transfer's sign-in and token calls
 				break;
 			case "user/create_user":
-				user = new User { auth_id = Guid.NewGuid().ToString("N"), uuid = fields.GetValueOrDefault("uuid"), name = fields.GetValueOrDefault("name"), friend_id = (users_.Count + 1).ToString("D8") };
+				user = new User { auth_id = Guid.NewGuid().ToString("N"), uuid = fields.GetValueOrDefault("uuid"), name = fields.GetValueOrDefault("name"), friend_id = (users_.Count + 1).ToString("D8"),
+					account = data_["new_account"].DeepClone() };
 				users_.Add(user);
 				response["auth_id"] = user.auth_id;
 				response["user_data"] = UserData(user);
@@ -258,8 +263,8 @@ namespace Server
 				response["launcher_list"] = new JsonArray(Enumerable.Range(0, 9).Select(i => (JsonNode)new JsonObject { ["new_badge"] = 0, ["pop_up_flag"] = 0 }).ToArray());
 				break;
 			case "character/get_character_data":
-				// the character of that id among the starting ones
-				response["character_data"] = Of(data_["new_account"]["characters"], "master_id", Int(fields, "character_id"));
+				// the character of that id among the account's
+				response["character_data"] = Of(user.account["characters"], "master_id", Int(fields, "character_id"));
 				break;
 			case "character/get_episode_list":
 				// the character's episodes of the data file
@@ -284,11 +289,11 @@ namespace Server
 				response["party_preset_data"] = data_["party_presets"].DeepClone();
 				goto default;
 			case "memoria/get_all_inventory":
-				// a new account's starting inventory and characters, the data file's
-				foreach (string list in new[] { "costumes", "weapons", "characters" }) response[list] = data_["new_account"][list].DeepClone();
+				// the account's memoria and characters
+				foreach (string list in new[] { "costumes", "weapons", "characters" }) response[list] = user.account[list].DeepClone();
 				break;
 			case "character/get_character_list":
-				response["character_data"] = data_["new_account"]["characters"].DeepClone();
+				response["character_data"] = user.account["characters"].DeepClone();
 				break;
 			case "quest/get_opened_quest":
 				// the data file's quests, each cleared (status 2) once the user has reported it so, else open
@@ -357,14 +362,15 @@ namespace Server
 		}
 
 		/// <summary>
-		/// The user at the first rank (the rank table runs from 1), the login bonus that the user has: the first of the
-		/// data file's, and a launcher record for each of the user's characters, nothing new in any.
+		/// The user at the first rank (the rank table runs from 1), the account's limits and items, the login bonus that the
+		/// user has: the first of the data file's, and a launcher record for each of the user's characters, nothing new in any.
 		/// </summary>
 		JsonObject UserData(User user)
 		{
 			return new JsonObject { ["user_info"] = new JsonObject { ["name"] = user.name ?? string.Empty, ["friend_id"] = user.friend_id, ["level"] = 1 },
+				["costume_max"] = user.account["costume_max"].DeepClone(), ["weapon_max"] = user.account["weapon_max"].DeepClone(), ["item_list"] = user.account["items"].DeepClone(),
 				["stamina_list"] = Stamina(), ["login_bonus_id"] = data_["login_bonuses"][0]["login_bonus_id"].DeepClone(),
-				["character_launcher"] = new JsonArray(data_["new_account"]["characters"].AsArray().Select(c => (JsonNode)new JsonObject { ["master_id"] = c["master_id"].DeepClone(), ["launcher"] = new JsonObject() }).ToArray()) };
+				["character_launcher"] = new JsonArray(user.account["characters"].AsArray().Select(c => (JsonNode)new JsonObject { ["master_id"] = c["master_id"].DeepClone(), ["launcher"] = new JsonObject() }).ToArray()) };
 		}
 
 		/// <summary>
