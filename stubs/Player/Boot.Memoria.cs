@@ -60,6 +60,40 @@ namespace Player
 		}
 
 		/// <summary>
+		/// The panels that a memoria page or panel nests (MemoriaInfoBase.nested_prefab_list_), which it makes at its wake,
+		/// each from its prefab under a place of its own: the page's class and its panels' classes, in order.
+		/// </summary>
+		static readonly string[,] memoria_panel_table_ =
+		{
+			{ "MenuMemoria.MemoriaRaiseRackPage",		"MenuMemoria.MemoriaInfoLevel MenuMemoria.MemoriaInfoRack MenuMemoria.MemoriaInfoRaiseRackCost" },	// the limit break's level, rack and material
+			{ "MenuMemoria.MemoriaAwakePage",			"MenuMemoria.MemoriaInfoAwakeCostRoot" },	// the awakening's materials,
+			{ "MenuMemoria.MemoriaInfoAwakeCostRoot",	"MenuMemoria.MemoriaInfoAwakeCost MenuMemoria.MemoriaInfoAwakeCost MenuMemoria.MemoriaInfoAwakeCost MenuMemoria.MemoriaInfoAwakeCost" },	// a slot for each of four
+			{ "MenuMemoria.MemoriaEvolutionPage",		"MemoriaInfoEvolutionChanges" },	// the evolution's changes,
+			{ "MemoriaInfoEvolutionChanges",			"MenuMemoria.MemoriaInfoEvolutionCost MenuMemoria.MemoriaInfoEvolutionCost MenuMemoria.MemoriaInfoEvolutionCost MenuMemoria.MemoriaInfoEvolutionCost" },	// with its four costs
+		};
+
+		/// <summary>
+		/// Fills the nested panels of memoria_panel_table_ (a prefab of each class, made once) with their places.
+		/// </summary>
+		static void SetMemoriaPanels(GameObject root)
+		{
+			foreach (MemoriaInfoBase page in root.GetComponentsInChildren<MemoriaInfoBase>(true))
+				for (int i = 0; i < memoria_panel_table_.GetLength(0); ++i)
+				{
+					var list = (List<MemoriaInfoBase.NestedUI>)FieldOf(page, "nested_prefab_list_").GetValue(page);
+					if (page.GetType() != GameType(memoria_panel_table_[i, 0]) || list.Count != 0) continue;
+					string[] classes = memoria_panel_table_[i, 1].Split(' ');
+					for (int panel = 0; panel < classes.Length; ++panel)
+					{
+						var place = new GameObject("nested_prefab_list_" + panel);
+						place.transform.SetParent(page.transform, false);
+						GameObject prefab = Prefab("Prefabs/" + memoria_panel_table_[i, 0] + "/" + classes[panel], classes[panel]);
+						list.Add(new MemoriaInfoBase.NestedUI { instance_parent = place.transform, prefab_ = prefab.GetComponent<MemoriaInfoBase>() });
+					}
+				}
+		}
+
+		/// <summary>
 		/// An icon list as its prefab holds it (an EndlessScrollView, the matrix of icons beside it): the view's own
 		/// content, whose element controller spawns the rows into the endless scroll on its object, which the view and the
 		/// matrix move and update, and which the matrix fills with its rows; a view that the engine stand-in pointed at

@@ -153,7 +153,9 @@ namespace Player
 			{ "MenuPartyCharacterWindow",		"summon_prefab_",			"MenuSummonsIcon" },
 			{ "MenuPartyPresetPageList",		"page_prefab_",				"MenuGachaNewPagePlate" },
 			{ "MenuIconWindow",					"sort_popup_prefab_",		"MenuSortPopup" },
-			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit" },
+			{ "MenuMemoria.MemoriaDismantleWindow",	"spawn_prefab_",		"MenuCommonIcon" },	// an icon of a memoria to sell
+			{ "MenuMemoria.MemoriaInfoRaiseRackCost",	"common_icon_prefab_",	"MenuCommonIcon ButtonReferer" },	// the limit break's material icon, its button
+			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit MenuIconBase" },	// the filter's clear, an icon
 			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuCharacterIcon" },	// a character to filter by
 			{ "PresentMain",					"prefab_IntimacyRewardList",	"IntimacyRewardList" },
 			{ "MemberListManager",				"PrefMemberGroup",			"UIGrid,NGUI" },
@@ -187,18 +189,40 @@ namespace Player
 			{ "ShopEndWindow",				"OkButton",		"MenuButtonBack.Push" },	// the bought goods' OK
 			{ "MessageSelectItem",			"frame_sprite_",	"push" },		// a story's choice, taken by its frame
 			{ "ResultGetReward",			"push_colider_",	"ResultGetRewardPush" },	// the quest result's rewards, closed by a touch
+			{ "MenuIconWindow",				"ok_button_",		"CloseCallBack" },	// an icon list's OK, which decides its picks
+			{ "MenuIconWindow",				"weapon_button_",	"WeaponButton" },	// its tabs of weapons and costumes
+			{ "MenuIconWindow",				"costume_button_",	"CostumeButton" },
+			{ "MenuIconWindow",				"sort_button",		"PushSort" },		// the sort popup's opener
+			{ "MenuSortPopup",				"rare_button",		"PushRare" },		// the sort popup's keys, in SortType's order, and its OK
+			{ "MenuSortPopup",				"lv_button",		"PushLv" },
+			{ "MenuSortPopup",				"hp_button",		"PushHP" },
+			{ "MenuSortPopup",				"atk_button",		"PushAtk" },
+			{ "MenuSortPopup",				"def_button",		"PushDef" },
+			{ "MenuSortPopup",				"spd_button",		"PushSpd" },
+			{ "MenuSortPopup",				"critical_rate_button",		"PushCriticalRate" },
+			{ "MenuSortPopup",				"critical_power_button",	"PushCriticalPower" },
+			{ "MenuSortPopup",				"OkButton",			"PushOk" },
+			{ "MenuWeaponFilterPopup",		"fire_button",		"PushFire" },		// the weapon filter's elements, and its clear
+			{ "MenuWeaponFilterPopup",		"water_button",		"PushWater" },
+			{ "MenuWeaponFilterPopup",		"wind_button",		"PushWind" },
+			{ "MenuWeaponFilterPopup",		"shine_button",		"PushShine" },
+			{ "MenuWeaponFilterPopup",		"dark_button",		"PushDark" },
+			{ "MenuWeaponFilterPopup",		"filter_clear_icon_",	"ClearFilter" },
+			{ "MenuFade",					"collider_",		"TapFade" },		// a memoria effect's fade, which a touch ends
+			{ "MenuMemoria.MemoriaExeButton",	"exe_button_sprite_",	"OnPush" },	// a memoria window's buttons (the sale's cancel and OK)
 		};
 
 		/// <summary>
 		/// The fields of a scene object that hold one object, the first field's (a list's root with its grid and the
 		/// centring of its pages; a scroll view with the list that it scrolls); where the fields are lists, which the scene
-		/// fills with that many objects of its own, the i-th of each list is one object.
+		/// fills with that many objects of its own (or with one under the object of each field named, in order), the i-th
+		/// of each list is one object.
 		/// </summary>
 		static readonly string[,] one_object_table_ =
 		{
 			{ "MemberListManager",		"MemberRoot uiGrid centerChild",	"" },
 			{ "MenuSummonIconWindow",	"scrolls_ items_root_",				"" },
-			{ "MenuIconWindow",			"scrolls_ items_root_",				"2" },	// the weapon and the costume list
+			{ "MenuIconWindow",			"scrolls_ items_root_",				"costume_list_object_ weapon_list_object_" },	// the costume and the weapon list, each in the object that shows it
 			{ "MenuLoginBonusIconManager",	"parent_list_",				"7" },	// a place for each day of a page
 			{ "LoadingTipsCtrl",		"tips_list_",						"1" },	// the game-system prefab's tip card, that the loading between menus shows
 			{ "MenuMemoria.MemoriaTabManager",	"tab_button_",			"8" },	// the memoria top's tabs, in TabType's order up to the party's
@@ -213,6 +237,12 @@ namespace Player
 			{ "ShopCheckWindow",		"ver_prefab_list_",					"1" },	// the confirmation's notes of the version that a product needs
 			{ "ShopNotEnoughPopUp",		"button_list_",						"2" },	// its ways to the gem shop and to the speedrun's
 			{ "MessageCtrl",			"message_data_",					"1" },	// a story's messages, which its load reads into the first
+			{ "MenuSortPopup",			"button_sprite_",					"8" },	// the sort keys' marks, in SortType's order
+			{ "MenuMemoria.MemoriaDismantleWindow",	"button_list_",			"2" },	// the sale's cancel and OK
+			{ "MenuMemoria.MemoriaInfoRaiseRackCost",	"icon_parents_",		"1" },	// the place of a memoria panel's icon: the limit break's material,
+			{ "MenuMemoria.MemoriaInfoAwakeCost",		"icon_parents_",		"1" },	// an awakening's material, an evolution's cost and its next skill
+			{ "MenuMemoria.MemoriaInfoEvolutionCost",	"icon_parents_",		"1" },
+			{ "MemoriaInfoEvolutionChanges",			"icon_parents_",		"1" },
 			{ "QuestSceneCtrl",			"scene_list_",						"2" },	// the quest map's two scene buffers, shown in turn
 		};
 
@@ -244,6 +274,7 @@ namespace Player
 			{ "CostButton",				"button_",		"OnPush" },	// told whether the cost is covered
 			{ "MessageObj",				"button_obj_",	"push" },	// the message window, which a touch moves on
 			{ "FoundWindow",			"button_follow_",	"TapNext" },	// the found player's follow
+			{ "ButtonReferer",			"button_obj_",	"OnPush" },	// a memoria page's button (evolution, limit break, awakening, a material's icon)
 		};
 
 		/// <summary>
@@ -259,8 +290,8 @@ namespace Player
 
 		/// <summary>
 		/// The plain values that a scene sets in a field, where a screen's start needs one other than the type's
-		/// default: the object's class, its field (a.b: the field b of the object that its field a holds), and the value (a
-		/// list's items, split by spaces).
+		/// default: the object's class, its field (a.b: the field b of the object that its field a holds, or of each
+		/// component that has one on the prefab that it holds), and the value (a list's items, split by spaces).
 		/// </summary>
 		static readonly string[,] value_table_ =
 		{
@@ -270,6 +301,8 @@ namespace Player
 			{ "MissionMain",	"back_ground_.open_load_",	"False" },	// loaded by the story select's ChangeBackGround, once it has named it
 			{ "CharacterViewMain",	"back_ground_sprite_.asset_data_name_",	"bg_2d_010001" },	// the view's background until one is picked (blank art)
 			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
+			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_.state_",	"Popup" },	// the costume filter's clear takes touches in the popup that it sits in
+			{ "MenuIconWindow",					"is_select_list_",		"True" },	// an icon list shows its tabs of weapons and costumes (the party's turns them off)
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
 			{ "MenuIconMatrixScroll",			"line_controller_.num_spawn_max_",	"4" },	// the rows that an icon list makes at most, which it moves as it scrolls
 			{ "SpeedrunTopWindow",				"element_controller_.num_spawn_max_",	"3" },	// the floors that the tower's list makes at most
@@ -295,6 +328,17 @@ namespace Player
 		static readonly string[,] shared_table_ =
 		{
 			{ "FindFriendWindow",	"input_reflector_.target_",	"input_friend_code_" },	// the keyboard's text goes to the code's label
+		};
+
+		/// <summary>
+		/// The objects that a plain value of a scene object holds (a serializable class in its field, whose object fields
+		/// the engine stand-in leaves empty): the object's class, and the value's fields (a.b: the field b of the value in
+		/// its field a), each a new child named after the value, carrying the field's component.
+		/// </summary>
+		static readonly string[,] value_object_table_ =
+		{
+			{ "MenuMemoria.MemoriaInfoRaiseRackCost",	"level_label_.localizer_ item_name_label_.localizer_ rack_label_.localizer_" },	// the limit break's and an awakening's
+			{ "MenuMemoria.MemoriaInfoAwakeCost",		"material_level_.localizer_ material_rack_.localizer_ required_material_rack_.localizer_" },	// labels of a material
 		};
 
 		/// <summary>
@@ -419,12 +463,14 @@ namespace Player
 			SetIcons(root);
 			SetEmptyFields(root);
 			SetSharedFields(root);
+			SetValueObjects(root);
 			SetOwnObjects(root);
 			SetAtlases(root);
 			SetPrefabFields(root);
 			SetBesides(root);
 			SetAnchors(root);
 			SetMemoriaPrefabs(root);
+			SetMemoriaPanels(root);
 			SetScrollContents(root);
 			JoinUpwardReferences(root);
 			SetButtonMessages(root);
@@ -435,7 +481,7 @@ namespace Player
 
 		/// <summary>
 		/// Points each field of prefab_table_ under root at its prefab: an object outside the scene carrying the
-		/// table's components, made once and joined as a scene is (in place of the field's blank placeholder); and sets
+		/// table's components, made once and joined as a scene is (in place of the field's blank placeholder); then sets
 		/// the values of value_table_.
 		/// </summary>
 		static void SetPrefabFields(GameObject root)
@@ -443,23 +489,6 @@ namespace Player
 			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
 			{
-				for (int i = 0; i < value_table_.GetLength(0); ++i)
-				{
-					Type holder = GameType(value_table_[i, 0]);
-					if (behaviour == null || !holder.IsInstanceOfType(behaviour)) continue;
-					object owner = behaviour;
-					string[] path = value_table_[i, 1].Split('.');
-					foreach (string step in path.Take(path.Length - 1)) owner = FieldOf(owner, step).GetValue(owner);
-					FieldInfo field = FieldOf(owner, path[path.Length - 1]);
-					if (!typeof(IList).IsAssignableFrom(field.FieldType))
-					{
-						field.SetValue(owner, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value_table_[i, 2]) : Convert.ChangeType(value_table_[i, 2], field.FieldType));
-						continue;
-					}
-					var list = (IList)Activator.CreateInstance(field.FieldType);
-					foreach (string item in value_table_[i, 2].Split(' ')) list.Add(Convert.ChangeType(item, field.FieldType.GetGenericArguments()[0]));
-					field.SetValue(owner, list);
-				}
 				for (int i = 0; i < prefab_table_.GetLength(0); ++i)
 				{
 					Type holder = GameType(prefab_table_[i, 0]);
@@ -482,6 +511,28 @@ namespace Player
 					field.SetValue(owner, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
 					GameObject placeholder_object = placeholder is Component c ? c.gameObject : placeholder as GameObject;
 					if (placeholder_object != null && placeholder_object.name == field.Name) UnityEngine.Object.DestroyImmediate(placeholder_object);
+				}
+				for (int i = 0; i < value_table_.GetLength(0); ++i)
+				{
+					Type holder = GameType(value_table_[i, 0]);
+					if (behaviour == null || !holder.IsInstanceOfType(behaviour)) continue;
+					object owner = behaviour;
+					string[] path = value_table_[i, 1].Split('.');
+					foreach (string step in path.Take(path.Length - 1)) owner = FieldOf(owner, step).GetValue(owner);
+					string name = path[path.Length - 1];
+					// a prefab that the field holds (its root): the field of each of its components that has one
+					foreach (object one in owner is Transform prefab ? prefab.GetComponents<MonoBehaviour>().Where(held => held.GetType().GetField(name, fields) != null) : (IEnumerable<object>)new[] { owner })
+					{
+						FieldInfo field = FieldOf(one, name);
+						if (!typeof(IList).IsAssignableFrom(field.FieldType))
+						{
+							field.SetValue(one, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value_table_[i, 2]) : Convert.ChangeType(value_table_[i, 2], field.FieldType));
+							continue;
+						}
+						var list = (IList)Activator.CreateInstance(field.FieldType);
+						foreach (string item in value_table_[i, 2].Split(' ')) list.Add(Convert.ChangeType(item, field.FieldType.GetGenericArguments()[0]));
+						field.SetValue(one, list);
+					}
 				}
 			}
 		}
@@ -615,10 +666,13 @@ namespace Player
 						continue;
 					}
 					if (((IList)fields[0].GetValue(behaviour)).Count != 0) continue;
-					for (int place = 0; place < int.Parse(one_object_table_[i, 2]); ++place)
+					string[] places = one_object_table_[i, 2].Split(' ');
+					bool counted = int.TryParse(places[0], out int count);
+					for (int place = 0; place < (counted ? count : places.Length); ++place)
 					{
 						var one = new GameObject(names[0] + place);
-						one.transform.SetParent(behaviour.transform, false);
+						object parent = counted ? behaviour : FieldOf(behaviour, places[place]).GetValue(behaviour);
+						one.transform.SetParent((parent as GameObject ?? ((Component)parent).gameObject).transform, false);
 						foreach (FieldInfo field in fields)
 						{
 							Type element = field.FieldType.GetGenericArguments()[0];
@@ -655,6 +709,27 @@ namespace Player
 			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
 				for (int i = 0; i < empty_table_.GetLength(0); ++i)
 					if (behaviour != null && GameType(empty_table_[i, 0]).IsInstanceOfType(behaviour)) JoinField(behaviour, empty_table_[i, 1], null);
+		}
+
+		/// <summary>
+		/// Makes the objects of value_object_table_.
+		/// </summary>
+		static void SetValueObjects(GameObject root)
+		{
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+				for (int i = 0; i < value_object_table_.GetLength(0); ++i)
+				{
+					if (behaviour == null || !GameType(value_object_table_[i, 0]).IsInstanceOfType(behaviour)) continue;
+					foreach (string[] path in value_object_table_[i, 1].Split(' ').Select(name => name.Split('.')))
+					{
+						object value = FieldOf(behaviour, path[0]).GetValue(behaviour);
+						FieldInfo field = FieldOf(value, path[1]);
+						if (field.GetValue(value) != null) continue;
+						var one = new GameObject(path[0]);
+						one.transform.SetParent(behaviour.transform, false);
+						field.SetValue(value, EngineLoop.MakeComponent(one, field.FieldType));
+					}
+				}
 		}
 
 		/// <summary>

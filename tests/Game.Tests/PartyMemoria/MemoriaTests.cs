@@ -36,12 +36,18 @@ namespace Game.Tests.PartyMemoria
 			EngineLoop.RunFrames(10);
 		}
 
+		// The icon list that the memoria top's powerup tab opens.
+		static void OpenIconList()
+		{
+			Press("tab_button_0");
+			Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Popup);
+		}
+
 		// The memoria screen's powerup tab over the new account's first costume, picked in the icon list that the tab
 		// opens: the page's cost button of one level.
 		static ButtonObj PowerupCostButton(MemoriaStateCtrl ctrl)
 		{
-			Press("tab_button_0");
-			Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Popup);
+			OpenIconList();
 			Press("CostumeIcon_0");
 			Session.Wait(() => ctrl.StateIs<PowerupTabState>());
 			EngineLoop.RunFrames(10);
@@ -254,33 +260,72 @@ namespace Game.Tests.PartyMemoria
 			Assert.Equal(new long[] { 1, 3, 4, 2 }, sort.RunSort(list, SortType.Lv).Select(eq => eq.instance_id));
 		}
 
-		// The weapon filter keeps the weapons of the pushed element; cleared, it lists every element's weapons, element
-		// by element.
+		// The icon list that the powerup tab opens: its weapon tab lists the new account's four weapons in place of the
+		// costumes.
 		[Fact]
-		public void TheElementFilterKeepsThePushedElementsWeapons()
+		public void TheListsWeaponTabListsTheWeapons()
 		{
 			using (var session = new Session())
 			{
-				var master = new AllDictionary();
-				master.weapon.Add(new DicWeapon { weapon_id = 30100001, element = (int)GameDefine.MASTER_ELEMENT.ELEMENT_FIRE });
-				master.weapon.Add(new DicWeapon { weapon_id = 30100002, element = (int)GameDefine.MASTER_ELEMENT.ELEMENT_WATER });
-				Session.Master(master);
-				var weapons = new List<UserEquipParam>
-				{
-					new UserEquipParam { id = 30100002, instance_id = 1 },
-					new UserEquipParam { id = 30100001, instance_id = 2 },
-					new UserEquipParam { id = 30100002, instance_id = 3 },
-				};
-				var filter = Session.SceneObject<MenuWeaponFilterPopup>("WeaponFilter");
-				List<long> shown = null;
-				filter.push_call_back_ = () => shown = filter.RunFilter(weapons).Select(eq => eq.instance_id).ToList();
-				filter.Init();
+				StartingInventory();
+				MemoriaScreen();
+				OpenIconList();
 
-				filter.PushWater();
-				Assert.Equal(new long[] { 1, 3 }, shown);
+				Press("weapon_button_");
 
-				filter.ClearFilter();
-				Assert.Equal(new long[] { 2, 1, 3 }, shown);
+				Assert.NotNull(GameObject.Find("WeaponIcon_3"));
+				Assert.Null(GameObject.Find("CostumeIcon_0"));
+			}
+		}
+
+		// The sort popup's key reorders the list when it closes: by rarity an evolved costume comes first, by level the
+		// one powered up.
+		[Fact]
+		public void ASortKeyReordersTheListOnTheSortPopupsOk()
+		{
+			using (var session = new Session())
+			{
+				StartingInventory();
+				List<UserEquipParam> costumes = Session.user.costume_list;
+				costumes[3].rare = 2;
+				costumes[0].level = 2;
+				MemoriaScreen();
+				OpenIconList();
+				System.Func<UserEquipParam> first = () => GameObject.Find("CostumeIcon_0").GetComponent<MenuIconBase>().GetEquipData();
+				Assert.Same(costumes[3], first());
+
+				Press("sort_button");
+				Press("lv_button");
+				Press("sort_popup_prefab_(Clone)/OkButton");
+
+				Session.Wait(() => first() == costumes[0]);
+			}
+		}
+
+		// The weapon filter keeps the weapons of the pushed element (the new account's are fire) until its clear; the
+		// costume filter keeps the costumes of the pushed character until its clear icon.
+		[Fact]
+		public void AFilterKeepsItsElementOrCharacterUntilCleared()
+		{
+			using (var session = new Session())
+			{
+				StartingInventory();
+				MemoriaScreen();
+				OpenIconList();
+
+				Press("icon_prefab_(Clone)");
+				Assert.NotNull(GameObject.Find("CostumeIcon_0"));
+				Assert.Null(GameObject.Find("CostumeIcon_1"));
+				Press("filter_clear_icon_prefab_(Clone)");
+				Assert.NotNull(GameObject.Find("CostumeIcon_3"));
+
+				Press("weapon_button_");
+				Press("fire_button");
+				Assert.NotNull(GameObject.Find("WeaponIcon_3"));
+				Press("water_button");
+				Assert.Null(GameObject.Find("WeaponIcon_0"));
+				Press("filter_popup_/filter_clear_icon_");
+				Assert.NotNull(GameObject.Find("WeaponIcon_3"));
 			}
 		}
 	}
