@@ -275,6 +275,7 @@ namespace Player
 			{ "MessageObj",				"button_obj_",	"push" },	// the message window, which a touch moves on
 			{ "FoundWindow",			"button_follow_",	"TapNext" },	// the found player's follow
 			{ "ButtonReferer",			"button_obj_",	"OnPush" },	// a memoria page's button (evolution, limit break, awakening, a material's icon)
+			{ "MenuMemoria.MemoriaInfoAwakeCost",	"button_",	"OnPush" },	// an awakening's material slot
 		};
 
 		/// <summary>
