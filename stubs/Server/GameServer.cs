@@ -1,9 +1,10 @@
 // Stand-in for the game's server (not rebuilt): takes every path the client posts to, in the client's wire format, and keeps
-// users, sessions and what each user set or reported in memory, and each account's limits, characters, memoria and items
-// from the data file at its creation, as they now stand; the shops, login bonuses, speedrun areas and quests that it
-// offers, a new account's starting inventory and the party presets that an account has are its data file,
-// game_data.json; other calls answer a success (result 1) alone. It is the resource server too: a GET answers the file
-// of that path in the repository's resources folder, any other path an empty file.
+// users, sessions and what each user set or reported in memory, and each account's limits, characters, memoria, items and
+// party presets from the data file at its creation, as they now stand: the presets as quest/set_party and set_party_speedrun
+// report them, the memoria and items as a powerup, evolution, limit break, awakening, lock or sale changes them at the
+// master dictionaries' prices (resources/data/master). The shops, login bonuses, speedrun areas and quests that it offers
+// and a new account are its data file, game_data.json; other calls answer a success (result 1) alone. It is the resource
+// server too: a GET answers the file of that path in the repository's resources folder, any other path an empty file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +37,9 @@ namespace Server
 		const int COMMAND_RESTART = 1;		//!< the client goes back to the title
 		const int COMMAND_MAINTENANCE = 2;	//!< the same, as maintenance
 		const int COMMAND_RETRY = 3;		//!< the client offers to send the call again
+		const int RACK_MAX = 10;			//!< a memoria's highest limit break (MemoriaInfoRack)
+		const int MAGIC_STONE = 70400001;	//!< the item that a limit break without a material costs, one (MemoriaRaiseRackPage)
+		const int STRENGTHEN_STONE = 70200001;	//!< the powerup's stone, a third of which a sold memoria's levels give back (UserEquipParam.CalcSellValue)
 
 		class User
 		{
@@ -49,15 +53,17 @@ namespace Server
 			public HashSet<DateTime> login_days = new HashSet<DateTime>();	//!< the days (UTC) that the user logged in on
 			public int mission_id;			//!< the quest that the user started last
 			public HashSet<int> cleared = new HashSet<int>();	//!< the quests whose result the user reported as a clear
-			public JsonNode account;		//!< the limits, characters, memoria and items: the data file's new_account at the account's creation, as they now stand
+			public JsonNode account;		//!< the limits, characters, memoria, items and party presets: the data file's new_account at the account's creation, as they now stand
+			public int last_preset_num;		//!< the party preset that quest/set_party reported last (1-based; 0 none)
 			public Dictionary<string, Dictionary<string, string>> stored = new Dictionary<string, Dictionary<string, string>>();	//!< fields of set/update calls by what they set
 		}
 
 		readonly HttpListener listener_ = new HttpListener();
 		readonly List<User> users_ = new List<User>();
 		readonly Dictionary<string, string> session_keys_ = new Dictionary<string, string>();	//!< every session given out, with its key
-		readonly string resources_ = Path.Combine(AppContext.BaseDirectory, "resources");		//!< the resources folder, copied beside the server by its project
-		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops and their products, login bonuses, speedrun areas, quests, starting inventory and party presets, copied beside the server too
+		static readonly string resources_ = Path.Combine(AppContext.BaseDirectory, "resources");	//!< the resources folder, copied beside the server by its project
+		readonly JsonObject master_ = Master();	//!< the master dictionaries' tables, whose prices the server applies
+		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops and their products, login bonuses, speedrun areas, quests and a new account, copied beside the server too
 
 		public string base_url { get; }
 		public string aterm_url { get; set; }	//!< the account site's address (AccountSite), which the program that starts both sets
@@ -278,19 +284,74 @@ namespace Server
 				response["reward_info"] = new JsonArray();
 				break;
 			case "dungeon/get_area":
-				// the speedrun's areas of the data file, none open (status 0): their opening rests on outcomes, which the
-				// stand-in doesn't decide; no stills, no banners
+				// the speedrun's areas of the data file, each open or not as the file has it: their opening rests on outcomes,
+				// which the stand-in doesn't decide; no stills, no banners
 				response["area_list"] = data_["speedrun_areas"].DeepClone();
 				response["user_still_info"] = new JsonArray();
 				response["banner_info"] = new JsonArray();
 				break;
 			case "quest/get_party":
-				// the party presets that an account has (the data file's), beside what the user's set_party stored
-				response["party_preset_data"] = data_["party_presets"].DeepClone();
-				goto default;
+				// the account's party presets, as set_party left them
+				response["party_preset_data"] = user.account["party_presets"].DeepClone();
+				response["last_preset_num"] = user.last_preset_num;
+				break;
+			case "quest/set_party":
+			case "quest/set_party_speedrun":
+				// the members and summon of one preset of the account's (preset_num, 1-based), whatever the mission; a
+				// speedrun preset's of each of its three parties
+				bool speedrun = path.EndsWith("speedrun");
+				JsonNode preset = user.account[speedrun ? "speedrun_presets" : "party_presets"].AsArray()
+					.FirstOrDefault(p => (int)p["party_preset_num"] == Int(fields, "preset_num"));
+				if (preset == null)
+				{
+					error = Error(COMMAND_OTHER, "No such party preset.");
+					break;
+				}
+				if (speedrun)
+					preset["party"] = new JsonArray(Enumerable.Range(1, 3).Select(i => Party(new JsonObject(), fields, "party" + i + "_", "party" + i + "_summon_id")).ToArray());
+				else
+				{
+					Party(preset, fields, "party", "summon_id");
+					user.last_preset_num = Int(fields, "preset_num");
+				}
+				break;
+			case "quest/get_party_speedrun":
+				// the account's three speedrun presets, each of three parties, as set_party_speedrun left them
+				for (int i = 0; i < 3; i++) response["party_preset_data" + (i == 0 ? string.Empty : (i + 1).ToString())] = user.account["speedrun_presets"][i].DeepClone();
+				break;
 			case "memoria/get_all_inventory":
 				// the account's memoria and characters
 				foreach (string list in new[] { "costumes", "weapons", "characters" }) response[list] = user.account[list].DeepClone();
+				break;
+			case "memoria/powerup":
+			case "memoria/evolution":
+			case "memoria/skill_level":
+			case "memoria/awake":
+			case "memoria/set_favorite":
+				// the account's memoria of that instance changed as the request asks, at the master data's price: the memoria
+				// as it now stands and the account's items
+				JsonNode memoria = Memoria(user, Long(fields, fields.ContainsKey("base_id") ? "base_id" : "instance_id"));
+				string refusal = memoria == null ? "No such memoria." : Raise(user, path, memoria, fields);
+				if (refusal != null)
+				{
+					error = Error(COMMAND_OTHER, refusal);
+					break;
+				}
+				response["equip_data"] = memoria.DeepClone();
+				response["item_info"] = user.account["items"].DeepClone();
+				break;
+			case "memoria/dismantle":
+				// each sold memoria of the account's gone, its dismantle items (the master's) given and a third of the stones
+				// that its levels cost; the account's items
+				foreach (JsonNode sold in (fields.GetValueOrDefault("costume") + "," + fields.GetValueOrDefault("weapon")).Split(',', StringSplitOptions.RemoveEmptyEntries)
+					.Select(id => Memoria(user, long.Parse(id))).Where(m => m != null).ToList())
+				{
+					sold.Parent.AsArray().Remove(sold);
+					foreach (JsonNode item in Row("dismantle", "master_id", (int)sold["master_id"])?["item_list"].AsArray() ?? new JsonArray())
+						Give(user, (int)item["master_id"], (int)item["num"]);
+					Give(user, STRENGTHEN_STONE, Enumerable.Range(2, (int)sold["level"] - 1).Sum(level => (int)master_["powerup"][level - 1]["num"]) / 3);
+				}
+				response["item_info"] = user.account["items"].DeepClone();
 				break;
 			case "character/get_character_list":
 				response["character_data"] = user.account["characters"].DeepClone();
@@ -397,6 +458,124 @@ namespace Server
 			return new JsonArray(new JsonObject(), new JsonObject());
 		}
 
+		/// <summary>
+		/// Sets a party's four members (costume and weapon instance ids, of the fields PREFIX1_cos, PREFIX1_weapon, ...,
+		/// PREFIX4_weapon) and summon as the client reads them, and gives it back.
+		/// </summary>
+		static JsonNode Party(JsonNode party, Dictionary<string, string> fields, string prefix, string summon_field)
+		{
+			party["party_data"] = new JsonArray(Enumerable.Range(1, 4).Select(i => (JsonNode)new JsonObject {
+				["costume"] = long.Parse(fields[prefix + i + "_cos"]), ["weapon"] = long.Parse(fields[prefix + i + "_weapon"]) }).ToArray());
+			party["summon_id"] = Int(fields, summon_field);
+			return party;
+		}
+
+		/// <summary>
+		/// Applies a memoria call to the account's memoria, paying its price from the account's items: a powerup's levels
+		/// (cnt, up to the highest at the memoria's rarity, each the master's powerup row of the level reached), an
+		/// evolution (to the next rarity at level 1, for the master's evolution row of the memoria, else of its kind: a
+		/// weapon's attribute, a costume's id below 30000), a limit break (the rack raised by the material memoria's rack,
+		/// the material consumed, or by one for a magic stone, up to RACK_MAX), an awakening (the master's awake_cost row's
+		/// after_memoria_id, the materials consumed) or the lock turned over (status 0 and 2, or 4 and 5 for the main one).
+		/// Gives why it refuses, or null.
+		/// </summary>
+		string Raise(User user, string path, JsonNode memoria, Dictionary<string, string> fields)
+		{
+			int id = (int)memoria["master_id"], rarity = (int)memoria["rarity"], level = (int)memoria["level"];
+			switch (path)
+			{
+			case "memoria/powerup":
+				int to = Math.Max(level, Math.Min(level + Int(fields, "cnt"), (int)master_["rarity"][id / 10000000 - 1]["max_level"][rarity - 1]));
+				if (!Pay(user, Enumerable.Range(level + 1, to - level).Select(l => master_["powerup"][l - 1]))) return "Not enough items.";
+				memoria["level"] = to;
+				break;
+			case "memoria/evolution":
+				var rows = master_["evolution"].AsArray().Where(r => (int)r["rarity"] == rarity);
+				JsonNode row = rows.FirstOrDefault(r => (int)r["memoria_id"] == id)
+					?? rows.LastOrDefault(r => id / 10000000 == 2 ? (int)r["memoria_id"] < 30000 : (int)r["memoria_id"] == 30000 + id % 10);
+				if (row == null) return "This memoria does not evolve.";
+				if (!Pay(user, row["cost_item_list"].AsArray())) return "Not enough items.";
+				memoria["rarity"] = rarity + 1;
+				memoria["level"] = 1;
+				break;
+			case "memoria/skill_level":
+				JsonNode material = Long(fields, "material_ids") == 0 ? null : Memoria(user, Long(fields, "material_ids"));
+				if (material == null && Long(fields, "material_ids") != 0) return "No such memoria.";
+				if (material == null && !Pay(user, new[] { new JsonObject { ["master_id"] = MAGIC_STONE, ["num"] = 1 } })) return "Not enough items.";
+				material?.Parent.AsArray().Remove(material);
+				memoria["rack"] = Math.Min((int)memoria["rack"] + ((int?)material?["rack"] ?? 1), RACK_MAX);
+				break;
+			case "memoria/awake":
+				JsonNode awake = Row("awake_cost", "memoria_id", id);
+				List<JsonNode> materials = fields.GetValueOrDefault("material_ids", string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries)
+					.Select(m => Memoria(user, long.Parse(m))).ToList();
+				if (awake == null) return "This memoria does not awaken.";
+				if (materials.Contains(null)) return "No such memoria.";
+				foreach (JsonNode used in materials) used.Parent.AsArray().Remove(used);
+				memoria["master_id"] = (int)awake["after_memoria_id"];
+				break;
+			case "memoria/set_favorite":
+				int status = (int?)memoria["status"] ?? 0;
+				memoria["status"] = status >= 4 ? 9 - status : 2 - status;
+				break;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The account's memoria (costume or weapon) of that instance; null if it has none.
+		/// </summary>
+		static JsonNode Memoria(User user, long instance_id)
+		{
+			return user.account["costumes"].AsArray().Concat(user.account["weapons"].AsArray()).FirstOrDefault(m => (long)m["instance_id"] == instance_id);
+		}
+
+		/// <summary>
+		/// Takes the costs (records of master_id and num) from the account's items if it holds them all; false if it lacks
+		/// any.
+		/// </summary>
+		static bool Pay(User user, IEnumerable<JsonNode> costs)
+		{
+			var totals = costs.GroupBy(c => (int)c["master_id"]).ToDictionary(g => g.Key, g => g.Sum(c => (int)c["num"]));
+			if (totals.Any(t => Held(user, t.Key) < t.Value)) return false;
+			foreach (var t in totals) Give(user, t.Key, -t.Value);
+			return true;
+		}
+
+		static int Held(User user, int master_id)
+		{
+			return (int?)user.account["items"].AsArray().FirstOrDefault(i => (int)i["master_id"] == master_id)?["num"] ?? 0;
+		}
+
+		/// <summary>
+		/// Adds to (or, negative, takes from) the account's count of an item.
+		/// </summary>
+		static void Give(User user, int master_id, int num)
+		{
+			JsonNode item = user.account["items"].AsArray().FirstOrDefault(i => (int)i["master_id"] == master_id);
+			if (item == null) user.account["items"].AsArray().Add(item = new JsonObject { ["master_id"] = master_id, ["num"] = 0 });
+			item["num"] = (int)item["num"] + num;
+		}
+
+		/// <summary>
+		/// The row of a master table whose field of that name holds that id; null if none.
+		/// </summary>
+		JsonNode Row(string table, string field, int id)
+		{
+			return master_[table].AsArray().FirstOrDefault(row => (int)row[field] == id);
+		}
+
+		/// <summary>
+		/// The tables of every master dictionary file (its plain JSON in the resources folder) in one object.
+		/// </summary>
+		static JsonObject Master()
+		{
+			var master = new JsonObject();
+			foreach (string file in Directory.GetFiles(Path.Combine(resources_, MASTER_PATH)))
+				foreach (var table in JsonNode.Parse(File.ReadAllText(file))["response"]["dictionary"].AsObject()) master[table.Key] = table.Value.DeepClone();
+			return master;
+		}
+
 		static JsonArray Users(IEnumerable<User> users, int offset, int count)
 		{
 			return new JsonArray(users.Skip(offset).Take(count).Select(u => (JsonNode)new JsonObject { ["friend_code"] = u.friend_id, ["name"] = u.name ?? string.Empty }).ToArray());
@@ -413,6 +592,11 @@ namespace Server
 		static int Int(Dictionary<string, string> fields, string name)
 		{
 			return int.TryParse(fields.GetValueOrDefault(name), out int i) ? i : 0;
+		}
+
+		static long Long(Dictionary<string, string> fields, string name)
+		{
+			return long.TryParse(fields.GetValueOrDefault(name), out long l) ? l : 0;
 		}
 
 		static JsonObject Error(int command, string message)

@@ -14,15 +14,15 @@ namespace Game.Tests.ArenaSpeedrun
 
 		// The speedrun top scene (Menu_Speedrun_Top) of a new player, as the Home's information leaves it (nothing open, the
 		// speedrun's first adventure not yet seen): the top plays that adventure (the Quest scene's Adventure), comes back
-		// and takes the server's areas (one, 1000001, whose first floor is mission 100000101), its buttons on as its
-		// fade-in leaves them.
+		// and takes the server's areas (1000001, closed, whose first floor is mission 100000101, and an open one), its
+		// buttons on as its fade-in leaves them.
 		static SpeedrunTopWindow OpenTop()
 		{
 			Scenes.MenuData("speedrun_top");
 			Session.Texts("speedrun", "top_still_floor", "top_still_remaining");
 			HomeInfo();
 			Scenes.Load<SpeedrunMain>("Menu_Speedrun_Top");
-			Session.Wait(() => speedrun.area_data_list.Count == 3, 1500);
+			Session.Wait(() => speedrun.area_data_list.Count == 4, 1500);
 			EngineLoop.RunFrame();
 			GameSystem.instance.button_system.state = ButtonState.All;
 			return Object.FindObjectOfType<SpeedrunTopWindow>();
@@ -43,7 +43,7 @@ namespace Game.Tests.ArenaSpeedrun
 			{
 				SpeedrunTopWindow top = OpenTop();
 				// the areas of the answer lie between two empty ends
-				Assert.Equal(new[] { -1, 0, -1 }, speedrun.area_data_list.ConvertAll(area => area.status));
+				Assert.Equal(new[] { -1, 0, 1, -1 }, speedrun.area_data_list.ConvertAll(area => area.status));
 				// the first adventure, played on the way in, counts as seen: the Home's next information says so
 				HomeInfo();
 				Assert.Equal(1, Session.user.new_dungeon_adv_flg);

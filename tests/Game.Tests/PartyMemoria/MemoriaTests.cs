@@ -205,7 +205,8 @@ namespace Game.Tests.PartyMemoria
 				UserEquipParam costume = Session.user.costume_list.Single(eq => eq.instance_id == window.equip_param_.instance_id);
 				Assert.True(costume.is_lock);
 				Assert.Equal("memoria_button_lock_icon_on", lock_sprite.spriteName);
-				Assert.Equal(costume.instance_id.ToString(), session.Stored("memoria/get_favorite").GetProperty("instance_id").GetString());
+				var held = session.Stored("memoria/get_all_inventory").GetProperty("costumes").EnumerateArray().Single(c => c.GetProperty("instance_id").GetInt64() == costume.instance_id);
+				Assert.Equal(costume.status, held.GetProperty("status").GetInt32());
 			}
 		}
 

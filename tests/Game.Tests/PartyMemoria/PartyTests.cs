@@ -9,7 +9,7 @@ namespace Game.Tests.PartyMemoria
 {
 	public class PartyTests
 	{
-		// The party screen (Menu_Party) once its start has got the party (the server's one empty preset) and made its
+		// The party screen (Menu_Party) once its start has got the party (the new account's two empty presets) and made its
 		// select window: a costume and weapon set in the leader's slot are saved into the preset being edited, and saving
 		// sends that preset's members to the server.
 		[Fact]
@@ -41,10 +41,11 @@ namespace Game.Tests.PartyMemoria
 
 				Assert.Equal(11, main.preset_data_[0].party_data_[0].memoria_id_list_[0].costume_);
 				var stored = session.Stored("quest/get_party");
-				Assert.Equal("11", stored.GetProperty("party1_cos").GetString());
-				Assert.Equal("12", stored.GetProperty("party1_weapon").GetString());
-				Assert.Equal("0", stored.GetProperty("party2_cos").GetString());
-				Assert.Equal("1", stored.GetProperty("preset_num").GetString());
+				var members = stored.GetProperty("party_preset_data")[0].GetProperty("party_data");
+				Assert.Equal(11, members[0].GetProperty("costume").GetInt64());
+				Assert.Equal(12, members[0].GetProperty("weapon").GetInt64());
+				Assert.Equal(0, members[1].GetProperty("costume").GetInt64());
+				Assert.Equal(1, stored.GetProperty("last_preset_num").GetInt32());
 			}
 		}
 
