@@ -2,9 +2,10 @@
 // users, sessions and what each user set or reported in memory, and each account's limits, characters, memoria, items and
 // party presets from the data file at its creation, as they now stand: the presets as quest/set_party and set_party_speedrun
 // report them, the memoria and items as a powerup, evolution, limit break, awakening, lock or sale changes them at the
-// master dictionaries' prices (resources/data/master). The shops, login bonuses, speedrun areas and quests that it offers
-// and a new account are its data file, game_data.json; other calls answer a success (result 1) alone. It is the resource
-// server too: a GET answers the file of that path in the repository's resources folder, any other path an empty file.
+// master dictionaries' prices (resources/data/master), the characters' intimacy and the items as a present adds and takes
+// them. The shops, login bonuses, speedrun areas, quests, presents' values and intimacy rewards that it offers and a new
+// account are its data file, game_data.json; other calls answer a success (result 1) alone. It is the resource server too:
+// a GET answers the file of that path in the repository's resources folder, any other path an empty file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,6 +40,7 @@ namespace Server
 		const int COMMAND_RETRY = 3;		//!< the client offers to send the call again
 		const int RACK_MAX = 10;			//!< a memoria's highest limit break (MemoriaInfoRack)
 		const int MAGIC_STONE = 70400001;	//!< the item that a limit break without a material costs, one (MemoriaRaiseRackPage)
+		const int ITEM_KIND_PRESENT = 17;	//!< the master's item kind of a present (GameDefine.ITEM_KIND)
 		const int STRENGTHEN_STONE = 70200001;	//!< the powerup's stone, a third of which a sold memoria's levels give back (UserEquipParam.CalcSellValue)
 
 		class User
@@ -51,10 +53,12 @@ namespace Server
 			public string access_token;		//!< what user/register linked, for user/inherit
 			public string session_id;		//!< the last login's session; an older one is no longer valid
 			public HashSet<DateTime> login_days = new HashSet<DateTime>();	//!< the days (UTC) that the user logged in on
+			public long last_login;			//!< when the user logged in last (unix seconds)
 			public int mission_id;			//!< the quest that the user started last
 			public HashSet<int> cleared = new HashSet<int>();	//!< the quests whose result the user reported as a clear
 			public JsonNode account;		//!< the limits, characters, memoria, items and party presets: the data file's new_account at the account's creation, as they now stand
 			public int last_preset_num;		//!< the party preset that quest/set_party reported last (1-based; 0 none)
+			public Dictionary<int, int> last_presents = new Dictionary<int, int>();	//!< the present that each character was given last
 			public Dictionary<string, Dictionary<string, string>> stored = new Dictionary<string, Dictionary<string, string>>();	//!< fields of set/update calls by what they set
 		}
 
@@ -63,10 +67,11 @@ namespace Server
 		readonly Dictionary<string, string> session_keys_ = new Dictionary<string, string>();	//!< every session given out, with its key
 		static readonly string resources_ = Path.Combine(AppContext.BaseDirectory, "resources");	//!< the resources folder, copied beside the server by its project
 		readonly JsonObject master_ = Master();	//!< the master dictionaries' tables, whose prices the server applies
-		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops and their products, login bonuses, speedrun areas, quests and a new account, copied beside the server too
+		readonly JsonNode data_ = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "game_data.json")));	//!< the shops and their products, login bonuses, speedrun areas, quests, presents, intimacy rewards and a new account, copied beside the server too
 
 		public string base_url { get; }
 		public string aterm_url { get; set; }	//!< the account site's address (AccountSite), which the program that starts both sets
+		public DateTime? today { get; set; }	//!< the day that user/login counts as a login day: the UTC date, unless a test sets another
 
 		public GameServer(int port)
 		{
@@ -229,7 +234,8 @@ namespace Server
 				response["session_id"] = user.session_id;
 				response["encryption_key"] = session_keys_[user.session_id];
 				response["is_tutorial"] = int.Parse(user.stored.GetValueOrDefault("tutorial/flag")?.GetValueOrDefault("flag") ?? "0");
-				user.login_days.Add(DateTime.UtcNow.Date);
+				user.login_days.Add(today ?? DateTime.UtcNow.Date);
+				user.last_login = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 				break;
 			case "user/inherit":
 				user = users_.Find(u => u.access_token != null && u.access_token == fields.GetValueOrDefault("access_token"));
@@ -280,8 +286,49 @@ namespace Server
 				response["episode_list"] = data_["event_episodes"].DeepClone();
 				break;
 			case "character/get_intimacy_reward_info":
-				// a character's rewards by intimacy: the stand-in holds none
-				response["reward_info"] = new JsonArray();
+				// a character's rewards by intimacy: the data file's, the same for every character
+				response["reward_info"] = data_["intimacy_rewards"].DeepClone();
+				break;
+			case "character/get_present":
+				// the account's items of the master's present kind
+				var present_ids = master_["item"].AsArray().Where(item => (int?)item["kind"] == ITEM_KIND_PRESENT).Select(item => (int)item["item_id"]).ToList();
+				response["item_list"] = new JsonArray(user.account["items"].AsArray().Where(item => present_ids.Contains((int)item["master_id"])).Select(item => item.DeepClone()).ToArray());
+				break;
+			case "character/send_present":
+				// one of the account's present taken and its value (the data file's) added to the character's intimacy;
+				// whether the character likes it, whether it was the character's last present too, no birthday, and the
+				// rewards (the data file's) of the intimacy reached, given to the account
+				int present_id = Int(fields, "present_id"), character_id = Int(fields, "character_id");
+				JsonNode present = data_["presents"].AsArray().FirstOrDefault(p => (int)p["master_id"] == present_id);
+				JsonNode character = user.account["characters"].AsArray().FirstOrDefault(c => (int)c["master_id"] == character_id);
+				if (present == null || character == null || !Pay(user, new[] { new JsonObject { ["master_id"] = present_id, ["num"] = 1 } }))
+				{
+					error = Error(COMMAND_OTHER, "The account holds no such present or character.");
+					break;
+				}
+				int before = (int?)character["intimacy"] ?? 0, after = before + (int)present["intimacy"];
+				character["intimacy"] = after;
+				var rewards = data_["intimacy_rewards"].AsArray().Where(r => before < (int)r["intimacy"] && (int)r["intimacy"] <= after).SelectMany(r => r["item_list"].AsArray()).ToList();
+				foreach (JsonNode item in rewards) Give(user, (int)item["master_id"], (int)item["num"]);
+				response["add_result"] = new JsonArray(new JsonObject { ["master_id"] = character_id, ["intimacy"] = (int)present["intimacy"],
+					["item"] = new JsonArray(rewards.Select(item => (JsonNode)new JsonObject { ["drop_id"] = item["master_id"].DeepClone(), ["drop_cnt"] = item["num"].DeepClone() }).ToArray()),
+					["is_rankup"] = Rank(after) > Rank(before) ? 1 : 0 });
+				response["is_like"] = present["like"].AsArray().Any(c => (int)c == character_id) ? 1 : 0;
+				response["is_same_present"] = user.last_presents.GetValueOrDefault(character_id) == present_id ? 1 : 0;
+				response["birthday_count"] = 0;
+				user.last_presents[character_id] = present_id;
+				break;
+			case "user/get_user_info":
+				// the name, rank and comment (what user/set_user_introduce stored) of the user with that code
+				User shown = users_.Find(u => u.friend_id == fields.GetValueOrDefault("friend_id"));
+				if (shown == null)
+				{
+					error = Error(COMMAND_OTHER, "No user has this code.");
+					break;
+				}
+				response["name"] = shown.name ?? string.Empty;
+				response["level"] = 1;
+				response["intro"] = shown.stored.GetValueOrDefault("user/user_introduce")?.GetValueOrDefault("change_introduce") ?? string.Empty;
 				break;
 			case "dungeon/get_area":
 				// the speedrun's areas of the data file, each open or not as the file has it: their opening rests on outcomes,
@@ -576,9 +623,21 @@ namespace Server
 			return master;
 		}
 
+		/// <summary>
+		/// A follow list's records: each user's code, name, rank (the first) and last login.
+		/// </summary>
 		static JsonArray Users(IEnumerable<User> users, int offset, int count)
 		{
-			return new JsonArray(users.Skip(offset).Take(count).Select(u => (JsonNode)new JsonObject { ["friend_code"] = u.friend_id, ["name"] = u.name ?? string.Empty }).ToArray());
+			return new JsonArray(users.Skip(offset).Take(count).Select(u => (JsonNode)new JsonObject { ["friend_code"] = u.friend_id, ["name"] = u.name ?? string.Empty,
+				["level"] = 1, ["last_login"] = u.last_login }).ToArray());
+		}
+
+		/// <summary>
+		/// The intimacy rank of an intimacy: the count of the master's ranks whose intimacy it reaches.
+		/// </summary>
+		int Rank(int intimacy)
+		{
+			return master_["character_intimacy_rank"].AsArray().Count(rank => (int)rank["intimacy"] <= intimacy);
 		}
 
 		/// <summary>

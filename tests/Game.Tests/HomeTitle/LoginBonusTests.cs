@@ -55,16 +55,18 @@ namespace Game.Tests.HomeTitle
 			}
 		}
 
-		// After the day's bonus (the server's, of one day) one of the player's characters greets: its login bonus event,
-		// the resource server's script, says its message; the today popup takes a touch once it is said, and the scene
-		// ends in the Home.
+		// After the day's bonus (the server's, on the second login day, the last of its two) one of the player's characters
+		// greets: its login bonus event, the resource server's script, says its message; the today popup takes a touch once
+		// it is said, and the scene ends in the Home.
 		[Fact]
 		public void TheGreetingAfterTheBonusEndsInTheHome()
 		{
-			using (new HomeTitleSession())
+			using (var session = new HomeTitleSession())
 			{
 				Player.Boot.MakeScenes();
 				SignIn("Aoba");
+				session.server.today = System.DateTime.UtcNow.Date.AddDays(1);
+				LogIn();
 				game.tutorial_system.newbie_tutorial_flag = GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_END;
 				Scenes.HomeData();
 				Session.Texts("menu", "login_bonus_name_33000001");
