@@ -474,7 +474,7 @@ public class MenuIconWindow : PopupBase
   // @param equip_count_might_change 装備データの数が元と変わっているかもしれない場合(装備を付け外し後の再描画時やユニット選択時は必ずtrue)選別-ソート処理を行って、リスト更新が必要な場合のみ更新しています
   public void SetWindowItem(
     IconWindowType window_type = IconWindowType.Normal,
-    bool equip_count_might_change = false
+    bool equip_count_might_change = true
   ) {
     // The list is rebuilt when the window type changes, when the sort choice differs from the one
     // used last, or when the filtered count no longer matches the scroll.

@@ -1,10 +1,10 @@
 /// <summary>
-/// 選択ウィンドウの種類 (also the index of a window's item roots; Costume 0 and Weapon 1)
+/// 選択ウィンドウの種類 (also the index of a window's item roots; Weapon 0 and Costume 1)
 /// </summary>
 public enum SelectWindowMode
 {
-	Costume,		//!< コスチューム
 	Weapon,			//!< 武器
+	Costume,		//!< コスチューム
 	Summon,			//!< 召喚獣
 	Accessorie,		//!< アクセサリ
 	Back,			//!< 背中

@@ -227,8 +227,8 @@ namespace MenuMemoria
 
                 // 装備種別が切り替わっていたら一度元の種別になおす
                 var back_up = equip_selector.window_mode_;
-                // The cast assumes Costume is 0 and the other mode is 1; this expression picks the
-                // mode not currently shown.
+                // The cast assumes Weapon is 0 and Costume 1; this expression picks the mode not
+                // currently shown.
                 var other = (SelectWindowMode)(equip_selector.window_mode_ == SelectWindowMode.Costume ? 0 : 1);
                 equip_selector.window_mode_ = other;
                 equip_selector.SetWindowItem(equip_selector.window_type);

@@ -154,6 +154,7 @@ namespace Player
 			{ "MenuPartyPresetPageList",		"page_prefab_",				"MenuGachaNewPagePlate" },
 			{ "MenuIconWindow",					"sort_popup_prefab_",		"MenuSortPopup" },
 			{ "MenuMemoria.MemoriaDismantleWindow",	"spawn_prefab_",		"MenuCommonIcon" },	// an icon of a memoria to sell
+			{ "EvolutionEffectPlayer",			"star_prefab_",				"UnityEngine.Animator,UnityEngine" },	// a star of the evolution effect, which it stops
 			{ "MenuMemoria.MemoriaInfoRaiseRackCost",	"common_icon_prefab_",	"MenuCommonIcon ButtonReferer" },	// the limit break's material icon, its button
 			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit MenuIconBase" },	// the filter's clear, an icon
 			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuCharacterIcon" },	// a character to filter by
@@ -222,7 +223,7 @@ namespace Player
 		{
 			{ "MemberListManager",		"MemberRoot uiGrid centerChild",	"" },
 			{ "MenuSummonIconWindow",	"scrolls_ items_root_",				"" },
-			{ "MenuIconWindow",			"scrolls_ items_root_",				"costume_list_object_ weapon_list_object_" },	// the costume and the weapon list, each in the object that shows it
+			{ "MenuIconWindow",			"scrolls_ items_root_",				"weapon_list_object_ costume_list_object_" },	// the weapon and the costume list, each in the object that shows it
 			{ "MenuLoginBonusIconManager",	"parent_list_",				"7" },	// a place for each day of a page
 			{ "LoadingTipsCtrl",		"tips_list_",						"1" },	// the game-system prefab's tip card, that the loading between menus shows
 			{ "MenuMemoria.MemoriaTabManager",	"tab_button_",			"8" },	// the memoria top's tabs, in TabType's order up to the party's
@@ -243,6 +244,7 @@ namespace Player
 			{ "MenuMemoria.MemoriaInfoAwakeCost",		"icon_parents_",		"1" },	// an awakening's material, an evolution's cost and its next skill
 			{ "MenuMemoria.MemoriaInfoEvolutionCost",	"icon_parents_",		"1" },
 			{ "MemoriaInfoEvolutionChanges",			"icon_parents_",		"1" },
+			{ "MenuMemoria.MemoriaEffectController",	"arosal_effect_list_",	"4" },	// the awakening's effects, whose fourth it moves
 			{ "QuestSceneCtrl",			"scene_list_",						"2" },	// the quest map's two scene buffers, shown in turn
 		};
 
@@ -302,6 +304,8 @@ namespace Player
 			{ "MissionMain",	"back_ground_.open_load_",	"False" },	// loaded by the story select's ChangeBackGround, once it has named it
 			{ "CharacterViewMain",	"back_ground_sprite_.asset_data_name_",	"bg_2d_010001" },	// the view's background until one is picked (blank art)
 			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
+			{ "EvolutionEffectPlayer",			"locator_x_",			"0 0 0 0 0 0" },
+			{ "MenuMemoria.MemoriaEffectController",	"arosal_is_screen_list_",	"False False False False" },	// the awakening's effects play at the model	// the places of the evolution effect's six stars
 			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_.state_",	"Popup" },	// the costume filter's clear takes touches in the popup that it sits in
 			{ "MenuIconWindow",					"is_select_list_",		"True" },	// an icon list shows its tabs of weapons and costumes (the party's turns them off)
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },

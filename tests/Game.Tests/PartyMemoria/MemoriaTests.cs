@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Common.UI;
 using MenuMemoria;
@@ -16,15 +15,16 @@ namespace Game.Tests.PartyMemoria
 			Session.user.item_list.Add(new UserItemParam { id = (int)CommonCostUI.CostKind.StrengthenStone, item_count = count });
 		}
 
-		// A new account's memoria, the server's starting inventory, with the resource server's master data, as the game
-		// has them once it has fetched them; the contents that the Home's information opens (none).
+		static UserItemParam Stones()
+		{
+			return Session.user.item_list.Single(item => item.id == (int)CommonCostUI.CostKind.StrengthenStone);
+		}
+
+		// A new account's memoria and items, the server's starting inventory, with the resource server's data, as the
+		// game has them once it has fetched them in the Home; the contents that the Home's information opens (none).
 		static void StartingInventory()
 		{
-			foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "resources", "data", "master")))
-				GameSystem.instance.data_system.dictionary_data_system.SetDictionaryType(File.ReadAllText(file));
-			var inventory = new getAllInventoryAPI();
-			inventory.Request();
-			Session.Wait(() => inventory.is_end);
+			Scenes.HomeData();
 			var info = new homeGetInfoAPI();
 			info.Request();
 			Session.Wait(() => info.is_end);
@@ -34,6 +34,19 @@ namespace Game.Tests.PartyMemoria
 		{
 			UICamera.Click(GameObject.Find(name));
 			EngineLoop.RunFrames(10);
+		}
+
+		// An icon of the window (MenuIconWindow, MaterialSelectWindow) that is open.
+		static void PressIcon(string window, string icon)
+		{
+			UICamera.Click(Object.FindObjectsOfType<MenuIconBase>().Single(one => one.name == icon && one.GetComponentInParent<MenuIconWindow>().name == window + "(Clone)").gameObject);
+			EngineLoop.RunFrames(10);
+		}
+
+		// The touch that ends a memoria effect.
+		static void Tap()
+		{
+			Press("fade_prefab_(Clone)/collider_");
 		}
 
 		// The icon list that the memoria top's powerup tab opens.
@@ -75,72 +88,137 @@ namespace Game.Tests.PartyMemoria
 			return weapon;
 		}
 
+		// A powerup of one level paid with the new account's stones: its result ends on a tap, and the next fetch, as the
+		// Home makes it, holds the costume a level higher and the stones fewer.
 		[Fact]
-		public void PowerupAsksTheServerThenPlaysTheTrainingEffect()
+		public void APowerupIsPaidWithTheStartingStonesAndEndsOnATap()
 		{
 			using (var session = new Session())
 			{
-				UserEquipParam weapon = HeldWeapon(5);
+				StartingInventory();
 				MemoriaStateCtrl ctrl = MemoriaScreen();
+				ButtonObj cost = PowerupCostButton(ctrl);
 
-				new MemoriaTrainingConnectState(weapon) { owner = ctrl }.OnEnter(ctrl);
+				UICamera.Click(cost.gameObject);
+				Session.Wait(() => ctrl.StateIs<MemoriaTrainingEffectState>());
+				Tap();
+				Session.Wait(() => ctrl.StateIs<PowerupTabState>());
 
-				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<MemoriaTrainingEffectState>(), 300));
+				Scenes.HomeData();
+				Assert.Equal(2, Session.user.costume_list.Single(eq => eq.instance_id == 1).level);
+				Assert.Equal(10, Stones().item_count);
 			}
 		}
 
+		// The evolution page of a costume at its highest level shows its cost, and its button evolves it on the server:
+		// a rarity higher, at level 1.
 		[Fact]
-		public void EvolutionAsksTheServerThenPlaysTheEvolutionEffect()
+		public void TheEvolutionPagesButtonEvolvesTheCostume()
 		{
 			using (var session = new Session())
 			{
-				UserEquipParam weapon = HeldWeapon(5);
+				StartingInventory();
 				MemoriaStateCtrl ctrl = MemoriaScreen();
+				UICamera.Click(PowerupCostButton(ctrl).gameObject);
+				Session.Wait(() => ctrl.StateIs<MemoriaTrainingEffectState>());
+				Tap();
+				Session.Wait(() => ctrl.StateIs<PowerupTabState>());
 
-				new MemoriaEvolutionConnectState(weapon) { owner = ctrl }.OnEnter(ctrl);
+				Press("evolution_tab(Clone)");
+				Assert.Equal("10/10", GameObject.Find("nested_prefab_list_0/MenuMemoria.MemoriaInfoEvolutionCost(Clone)/amount_label_").GetComponent<UILabel>().text);
+				Press("page1(Clone)/button_parent_/button_prefab_(Clone)/button_obj_");
+				Session.Wait(() => ctrl.StateIs<MemoriaEvolutionEffectState>());
+				Tap();
+				Session.Wait(() => ctrl.StateIs<PowerupTabState>());
 
-				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<MemoriaEvolutionEffectState>(), 300));
+				UserEquipParam costume = Session.user.costume_list.Single(eq => eq.instance_id == 1);
+				Assert.Equal(new[] { 2, 1 }, new[] { costume.rare, costume.level });
 			}
 		}
 
-		// Limit break (awakening): once the server has taken the picks, the target is replaced by the server's copy and
-		// the material copy is gone from the player's memoria.
+		// The limit break's page shows the weapon's rack and its material's slot, whose icon opens the material select;
+		// with a copy of the weapon picked, its button raises the rack on the server, which takes the copy.
 		[Fact]
-		public void LimitBreakConsumesTheMaterialThenPlaysItsEffect()
+		public void TheLimitBreakPagesButtonTakesThePickedMaterial()
 		{
 			using (var session = new Session())
 			{
-				UserEquipParam weapon = HeldWeapon(5);
-				UserEquipParam material = HeldWeapon(6);
+				StartingInventory();
 				MemoriaStateCtrl ctrl = MemoriaScreen();
+				Press("tab_button_2");
+				Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Popup);
+				Press("weapon_button_");
+				PressIcon("MenuIconWindow", "WeaponIcon_0");
+				Session.Wait(() => ctrl.StateIs<RaiseRackState>());
+				Assert.Equal("2/10", GameObject.Find("rack_after_label_").GetComponent<UILabel>().text);
 
-				new MemoriaArosalConnectState(weapon, new List<UserEquipParam> { material }) { owner = ctrl }.OnEnter(ctrl);
+				Press("icon_parents_0/common_icon_prefab_(Clone)/button_obj_");
+				Session.Wait(() => ctrl.StateIs<SelectRaiseRackMaterialState>() && GameSystem.instance.button_system.state == ButtonState.Popup);
+				PressIcon("MaterialSelectWindow", "WeaponIcon_1");
+				Session.Wait(() => ctrl.StateIs<RaiseRackState>());
+				Press("execute_button_prefab_(Clone)/button_obj_");
+				Session.Wait(() => ctrl.StateIs<MemoriaSkillEffectState>());
+				Tap();
+				Session.Wait(() => ctrl.StateIs<RaiseRackState>());
 
-				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<MemoriaArosalEffectState>(), 300));
-				Assert.DoesNotContain(material, Session.user.weapon_list);
-				Assert.DoesNotContain(weapon, Session.user.weapon_list);
-				Assert.Single(Session.user.weapon_list);
+				Assert.Equal(2, Session.user.weapon_list.Single(eq => eq.instance_id == 5).rack);
+				Assert.Equal(3, Session.user.weapon_list.Count);
 			}
 		}
 
-		// Dismantle: the memoria picked in the sell window are sold and gone; the others stay; the screen goes back to
-		// picking.
+		// The awakening's page refuses to run with its material slot empty (the popup that the code names); with a copy
+		// of the weapon picked in the slot, its button awakens the weapon on the server, which takes the copy.
 		[Fact]
-		public void DismantleRemovesTheSoldMemoriaOnly()
+		public void TheAwakeningPagesButtonNeedsItsMaterial()
 		{
 			using (var session = new Session())
 			{
-				UserEquipParam sold = HeldWeapon(5);
-				HeldWeapon(6);
+				StartingInventory();
 				MemoriaStateCtrl ctrl = MemoriaScreen();
-				// as the sell window keeps the picks
-				ctrl.memoria_main.costume_id_ = new List<long>();
-				ctrl.memoria_main.weapon_id_ = new List<long> { 5 };
+				Press("tab_button_3");
+				Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Popup);
+				Press("weapon_button_");
+				PressIcon("MaterialSelectWindow", "WeaponIcon_0");
+				Session.Wait(() => ctrl.StateIs<MemoriaAwakeState>());
 
-				new MemoriaDismantleConnectState(new List<UserEquipParam> { sold }) { owner = ctrl }.OnEnter(ctrl);
+				Press("button_parent_/button_prefab_(Clone)/button_obj_");
+				Assert.Equal("memoria_not_enough_material", GameSystem.instance.popup_system.param_.popup_text_key_);
+				Press("OkButton");
+				Press("nested_prefab_list_0/MenuMemoria.MemoriaInfoAwakeCost(Clone)/detail_window_generator_/button_obj_");
+				Session.Wait(() => ctrl.StateIs<SelectAwakeMaterialState>() && GameSystem.instance.button_system.state == ButtonState.Popup);
+				PressIcon("MaterialSelectWindow", "WeaponIcon_1");
+				Session.Wait(() => ctrl.StateIs<MemoriaAwakeState>());
+				Press("button_parent_/button_prefab_(Clone)/button_obj_");
+				Session.Wait(() => ctrl.StateIs<MemoriaArosalEffectState>());
+				Tap();
+				Session.Wait(() => ctrl.StateIs<SelectAwakeEquipState>());
 
-				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<SelectSellEquipState>(), 300));
-				Assert.Equal(new long[] { 6 }, Session.user.weapon_list.Select(eq => eq.instance_id));
+				Assert.Equal(30000021, Session.user.weapon_list.Single(eq => eq.instance_id == 5).id);
+				Assert.Equal(3, Session.user.weapon_list.Count);
+			}
+		}
+
+		// A sale: the sell window shows the picked costume's value, its OK opens the confirmation, whose OK sells it on the
+		// server; the costume is gone from the player's memoria and from the list.
+		[Fact]
+		public void TheSalesConfirmationSellsThePickedCostume()
+		{
+			using (var session = new Session())
+			{
+				StartingInventory();
+				MemoriaStateCtrl ctrl = MemoriaScreen();
+				Press("tab_button_4");
+				Session.Wait(() => ctrl.StateIs<SelectSellEquipState>() && GameSystem.instance.button_system.state == ButtonState.Popup);
+				PressIcon("MenuIconWindow", "CostumeIcon_3");
+				Assert.Equal("1", GameObject.Find("SaleValue(Clone)/label_").GetComponent<UILabel>().text);
+
+				Press("MenuIconWindow(Clone)/ok_button_");
+				Session.Wait(() => ctrl.StateIs<MemoriaDismantleState>());
+				Press("button_list_1/exe_button_sprite_");
+				Session.Wait(() => ctrl.StateIs<SelectSellEquipState>() && Session.user.costume_list.Count == 3);
+
+				Assert.DoesNotContain(Session.user.costume_list, eq => eq.instance_id == 4);
+				Assert.Null(GameObject.Find("CostumeIcon_3"));
 			}
 		}
 
@@ -225,7 +303,7 @@ namespace Game.Tests.PartyMemoria
 			using (var session = new Session())
 			{
 				StartingInventory();
-				HoldStones(9);
+				Stones().item_count = 9;
 				MemoriaStateCtrl ctrl = MemoriaScreen();
 				ButtonObj cost = PowerupCostButton(ctrl);
 
@@ -235,7 +313,7 @@ namespace Game.Tests.PartyMemoria
 				Assert.Equal("memoria_not_enough_powerup_stone", shown.popup_text_key_);
 
 				Press("OkButton");
-				Session.user.item_list.Single(item => item.id == (int)CommonCostUI.CostKind.StrengthenStone).item_count = 10;
+				Stones().item_count = 10;
 				var tabs = Object.FindObjectOfType<TabManagerForSpawn>();
 				UICamera.Click(Session.Field<List<TabButtonObj>>(tabs, "spawned_tab_buttons_")[0].gameObject);
 				UICamera.Click(cost.gameObject);
