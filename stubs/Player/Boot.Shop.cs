@@ -16,6 +16,10 @@ namespace Player
 		{
 			{ "ShopWindowManager",	"scale_animation_" },	// the shop window's scale-in, which scales the window itself
 			{ "MenuMainBase",		"prefab_manager_" },	// a menu's prefab manager, the anchors that the tutorial's steps find on the menu
+			{ "PresentSendPopup",	"_animation" },		// the present screen's popups open and close by their own animation, and its
+			{ "PresentReturnPopup",	"_animation" },		// rank-up effect plays its own
+			{ "PresentEffectController",	"animation_" },
+			{ "Common.UI.EndlessScrollElementController",	"target_scroll_" },	// an endless list's controller spawns into the scroll beside it
 		};
 
 		/// <summary>
@@ -29,7 +33,7 @@ namespace Player
 
 		/// <summary>
 		/// Points the fields of own_object_table_ at a component of their holder's own object, made there (in place of the
-		/// field's blank placeholder, and wherever the scene pointed at that).
+		/// field's blank placeholder, and wherever the scene pointed at that; not where it held another holder's own).
 		/// </summary>
 		static void SetOwnObjects(GameObject root)
 		{
@@ -39,7 +43,8 @@ namespace Player
 					if (behaviour == null || !GameType(own_object_table_[i, 0]).IsInstanceOfType(behaviour)) continue;
 					FieldInfo field = FieldOf(behaviour, own_object_table_[i, 1]);
 					Component own = behaviour.GetComponent(field.FieldType) ?? EngineLoop.MakeComponent(behaviour.gameObject, field.FieldType);
-					Repoint(root, field.GetValue(behaviour) as Component, own);
+					var held = field.GetValue(behaviour) as Component;
+					if (held != null && held.gameObject.name == field.Name) Repoint(root, held, own);
 					JoinField(behaviour, own_object_table_[i, 1], own);
 				}
 		}

@@ -132,6 +132,7 @@ namespace Player
 			{ "Follow.FollowMain",				"follow_settings_prefab_",	"Follow.FollowSettings" },
 			{ "Follow.FollowMain",				"found_window_prefab_",		"FoundWindow" },
 			{ "Follow.FollowMain",				"detail_window_prefab_",	"PlayerDetailWindow" },
+			{ "FollowListControll",				"element_controller_.object_to_spawn_",	"FollowPlate" },	// a player's plate of a follow list
 			{ "SpeedrunTopStateCtrl",			"speedrun_top_window_",		"SpeedrunTopWindow" },
 			{ "SpeedrunTopWindow",				"help_button_refab_",		"GuidanceLauncher" },
 			{ "SpeedrunTopWindow",				"drop_item_detail_window_prefab_",	"MissionDropWindow" },
@@ -156,6 +157,9 @@ namespace Player
 			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit" },
 			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuCharacterIcon" },	// a character to filter by
 			{ "PresentMain",					"prefab_IntimacyRewardList",	"IntimacyRewardList" },
+			{ "PresentListManager",				"PrefPresentObj",			"PresentController" },	// a present's plate
+			{ "PresentReturnPopup",				"return_icon_prefab_",		"PresentReturnIcon" },	// an item of a rank's return present
+			{ "PresentReturnIcon",				"common_icon_prefab_",		"MenuCommonIcon" },
 			{ "MemberListManager",				"PrefMemberGroup",			"UIGrid,NGUI" },
 			{ "MemberListManager",				"PrefMemberObj",			"MemberController" },
 			{ "MemberListManager",				"scroll_pin_prefab_",		"ScrollPin" },
@@ -171,6 +175,9 @@ namespace Player
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
 			{ "FindFriendWindow",			"input_friend_code_",	"BeginInput" },	// the friend code's input field, which opens the keyboard
 			{ "FindFriendWindow",			"find_button",	"ExecuteFinding" },	// the search by the code typed in
+			{ "PlayerDetailWindow",			"CloseButton",	"PushClose" },		// a player's detail window, closed
+			{ "FollowPlate",				"button_1",		"PushButton1" },	// a follow list plate's buttons: the player's detail, and follow or unfollow
+			{ "FollowPlate",				"button_2",		"PushButton2" },
 			{ "OpenInfoButton",				"InfoButton",	"Push" },			// a memoria's button that opens its detail window
 			{ "EquipDetailWindow",			"favorite_button_",	"PushFavorite" },	// the memoria detail window's lock
 			{ "SpeedrunDifficultyButton",	"plate_box_collider_",	"Push" },		// a speedrun floor's plate
@@ -180,6 +187,11 @@ namespace Player
 			{ "ProfileMain",				"AvaterButton",		"ProfileButton.OnPushButton" },	// the profile's buttons, which its main picks by their names
 			{ "ProfileMain",				"EpisodeButton",	"ProfileButton.OnPushButton" },
 			{ "ProfileMain",				"PresentButton",	"ProfileButton.OnPushButton" },
+			{ "PresentSendPopup",			"OkButton",		"PushOkButton" },	// the present's send popup: sent, or not
+			{ "PresentSendPopup",			"CancelButton",	"PushCancelButton" },
+			{ "PresentReturnPopup",			"OkButton",		"PushOkButton" },	// a rank's return present, taken
+			{ "PresentMain",				"RewardListButton",	"OnPushOpenList" },	// the intimacy rewards' list, opened and closed
+			{ "IntimacyRewardList",			"CloseButton",	"OnPushClose" },
 			{ "ShopSalePlate",				"collider_",	"BuyItem" },		// a shop's product plate, which its collider makes touchable
 			{ "ShopCheckWindow",			"OkButton",		"PushOKButton" },	// the purchase's confirmation
 			{ "ShopNotEnoughPopUp",			"button_list_",	"PushYesButton" },	// the shortage popup's way to the shop of what is short
@@ -197,6 +209,8 @@ namespace Player
 		static readonly string[,] one_object_table_ =
 		{
 			{ "MemberListManager",		"MemberRoot uiGrid centerChild",	"" },
+			{ "MemberController",		"memberNameLabelLocalize memberNameLabel",	"" },	// a member's name: one label, keyed or "???"
+			{ "MemberController",		"EnglishNameLabelLocalize EnglishNameLabel",	"" },
 			{ "MenuSummonIconWindow",	"scrolls_ items_root_",				"" },
 			{ "MenuIconWindow",			"scrolls_ items_root_",				"2" },	// the weapon and the costume list
 			{ "MenuLoginBonusIconManager",	"parent_list_",				"7" },	// a place for each day of a page
@@ -208,6 +222,7 @@ namespace Player
 			{ "MenuMemoria.MemoriaPowerupPage",	"button_parents_",		"2" },	// the places of its cost buttons (one level, up to ten)
 			{ "MenuEquipIconBase",		"sub_icom_list_",					"2" },	// a memoria icon's marks: worn, set in a party
 			{ "SpeedrunTopWindow",		"endless_scroll_ element_controller_",	"" },	// the tower's list, which its controller fills with floors
+			{ "FollowListControll",		"endless_scroll_ element_controller_",	"" },	// a follow list, which its controller fills with plates
 			{ "SpeedrunDifficultyButton",	"plate_parts_object_ plate_box_collider_",	"" },	// a floor's plate, which takes its touch
 			{ "SpeedrunDifficultyButton",	"parts_object_list_",		"2" },	// the decorations of every fifth floor
 			{ "ShopCheckWindow",		"ver_prefab_list_",					"1" },	// the confirmation's notes of the version that a product needs
@@ -227,6 +242,7 @@ namespace Player
 			{ "MessageObj.button_obj_",	"UnityEngine.BoxCollider,UnityEngine" },	// the collider of the message's button
 			{ "ArenaReslutMain.prefab_pvp_info_plate_",	"ArenaResultPvpInfoCtrl" },	// the arena result's score plate plays itself
 			{ "MenuNameBoard.back_button_",	"MenuButtonBack" },	// the name board's back button does as the back key
+			{ "PresentMain.Emotions",	"UnityEngine.Animator,UnityEngine" },	// the present's emotion, which ends by its animator
 			{ "BattleSpeedControl.auto_play_button_",	"UnityEngine.BoxCollider,UnityEngine" },	// the battle's auto and speed buttons take touches, which
 			{ "BattleSpeedControl.time_toggle",			"UnityEngine.BoxCollider,UnityEngine" },	// the tutorial's first battle turns off
 		};
@@ -260,7 +276,7 @@ namespace Player
 		/// <summary>
 		/// The plain values that a scene sets in a field, where a screen's start needs one other than the type's
 		/// default: the object's class, its field (a.b: the field b of the object that its field a holds), and the value (a
-		/// list's items, split by spaces).
+		/// list's items, split by spaces; a Vector3 as x,y,z).
 		/// </summary>
 		static readonly string[,] value_table_ =
 		{
@@ -279,6 +295,8 @@ namespace Player
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
 			{ "Follow.FollowSettings",			"api_settings_.following_list_unit_",	"10" },	// the users that a follow list asks for at a time
+			{ "FollowListControll",				"element_controller_.num_spawn_max_",	"5" },	// the plates that a follow list makes at most
+			{ "FollowListControll",				"plate_button2_text_keys_",	"cancel_follow do_follow" },	// a plate's second button: unfollow, follow (by FollowListType)
 			{ "FoundWindow",					"button_follow_.state_",	"Popup" },	// a popup's button takes touches while a popup is open
 			{ "MissionResultCtrl",				"scale_anime_.auto_stop_",	"True" },	// the quest result's panel opens and closes once
 			{ "ResultGetReward",				"scale_anime_frame_.auto_stop_",	"True" },	// and its rewards' frame and icons close once
@@ -286,6 +304,8 @@ namespace Player
 			{ "MessageObj",						"scale_anime_.auto_stop_",	"True" },	// a story's message window, balloons and log open and close once
 			{ "BalloonObj",						"scale_anime_.auto_stop_",	"True" },
 			{ "MessageLog",						"scale_anime_.auto_stop_",	"True" },
+			{ "PresentEffectController",		"animation_.auto_stop_",	"True" },	// a rank's effect plays once
+			{ "PresentReturnPopup",				"popup_pos_",				"0,0,0 0,0,0 0,0,0" },	// the return present popup's places: top, middle, bottom
 		};
 
 		/// <summary>
@@ -457,7 +477,7 @@ namespace Player
 						continue;
 					}
 					var list = (IList)Activator.CreateInstance(field.FieldType);
-					foreach (string item in value_table_[i, 2].Split(' ')) list.Add(Convert.ChangeType(item, field.FieldType.GetGenericArguments()[0]));
+					foreach (string item in value_table_[i, 2].Split(' ')) list.Add(Value(item, field.FieldType.GetGenericArguments()[0]));
 					field.SetValue(owner, list);
 				}
 				for (int i = 0; i < prefab_table_.GetLength(0); ++i)
@@ -484,6 +504,16 @@ namespace Player
 					if (placeholder_object != null && placeholder_object.name == field.Name) UnityEngine.Object.DestroyImmediate(placeholder_object);
 				}
 			}
+		}
+
+		/// <summary>
+		/// A list item of value_table_ as its type: a Vector3 written x,y,z.
+		/// </summary>
+		static object Value(string text, Type type)
+		{
+			if (type != typeof(Vector3)) return Convert.ChangeType(text, type);
+			float[] xyz = text.Split(',').Select(float.Parse).ToArray();
+			return new Vector3(xyz[0], xyz[1], xyz[2]);
 		}
 
 		/// <summary>
