@@ -42,7 +42,7 @@ namespace Game.Tests.Core
 		{
 			using (new Session())
 			{
-				PartyMemoria.MemberTests.MemberScreen(4);
+				PartyMemoria.MemberTests.MemberScreen();
 				Session.Wait(() => GameObject.Find("HomeButton") != null);
 				UICamera.Click(Session.Field<ButtonObj>(GameObject.Find("HomeButton").GetComponent<MenuHomeButton>(), "home_button_").gameObject);
 				WaitFor("Home");
@@ -78,7 +78,7 @@ namespace Game.Tests.Core
 		{
 			using (new Session())
 			{
-				PartyMemoria.MemberTests.MemberScreen(4);
+				PartyMemoria.MemberTests.MemberScreen();
 				UICamera.Click(Session.Field<ButtonMessage>(MemberBase<MemberMain>.Instance, "memberToViewButton").gameObject);
 				WaitFor("Menu_ViewCharacter");
 			}

@@ -2,7 +2,6 @@ using System.Linq;
 using Common.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using WebClient.Struct;
 using Xunit;
 using static Game.Tests.HomeTitle.HomeTitleSession;
 
@@ -10,31 +9,35 @@ namespace Game.Tests.PartyMemoria
 {
 	public class MemberTests
 	{
-		// The member screen (Menu_Member) with the given number of characters in the master data, loaded.
-		internal static MemberController[] MemberScreen(int characters)
+		// What the game holds in the Home, and its texts from the resource server's bundle.
+		static void HomeDataAndTexts()
 		{
-			var master = new AllDictionary();
-			for (int i = 1; i <= characters; ++i) master.character.Add(new DicCharacter { character_id = 10000000 + i });
-			Session.Master(master);
+			Scenes.HomeData();
+			GameSystem.instance.text_manager.load();
+			Session.Wait(() => GameSystem.instance.text_manager.is_load);
+		}
 
+		// The member screen (Menu_Member) with what the game holds in the Home, loaded.
+		internal static MemberController[] MemberScreen()
+		{
+			HomeDataAndTexts();
 			MemberListManager list = Scenes.Load<MemberMain>("Menu_Member").memberListManager;
-			Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.button_system.state == ButtonState.Normal, 300));
+			Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Normal);
 			return Session.Field<Transform>(list, "MemberRoot").GetComponentsInChildren<MemberController>();
 		}
 
-		// The member list holds every character of the master data, five to a page; those the server doesn't list as
-		// met (all but a new account's four) show no name and take no tap.
+		// The member list holds every character of the master data (the resource server's: the new account's four, which
+		// the server lists as met, and a fifth), each met one named; the unmet one shows no name and takes no tap.
 		[Fact]
-		public void TheMemberListShowsUnmetCharactersLocked()
+		public void TheMemberListNamesTheMetCharactersAndLocksTheUnmetOne()
 		{
 			using (var session = new Session())
 			{
-				MemberController[] members = MemberScreen(7);
+				MemberController[] members = MemberScreen();
 
-				Assert.Equal(7, members.Length);
-				Assert.Equal(new[] { 5, 2 }, members.GroupBy(m => m.transform.parent).Select(page => page.Count()));
-				Assert.All(members.Skip(4), m => Assert.Equal("???", m.memberNameLabel.text));
-				UICamera.Click(members[5].memberCollider.gameObject);
+				Assert.Equal(new[] { "character_name_01", "character_name_02", "character_name_03", "character_name_04", "???" }, members.Select(m => m.memberNameLabel.text));
+				Assert.Equal(new[] { "character_english_name_01", "character_english_name_02", "character_english_name_03", "character_english_name_04", "???" }, members.Select(m => m.EnglishNameLabel.text));
+				UICamera.Click(members[4].memberCollider.gameObject);
 				Assert.NotEqual(ButtonState.Off, GameSystem.instance.button_system.state);
 				Assert.False(MemberBase<MemberMain>.Instance.is_runnning_api_);
 			}
@@ -42,9 +45,9 @@ namespace Game.Tests.PartyMemoria
 
 		// The profile of the first of a new account's characters, chosen in the member list as `press memberCollider`
 		// does, with what the game holds in the Home; once its model has loaded.
-		static void FirstMembersProfile()
+		internal static void FirstMembersProfile()
 		{
-			Scenes.HomeData();
+			HomeDataAndTexts();
 			Scenes.Load<MemberMain>("Menu_Member");
 			Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Normal);
 
@@ -53,9 +56,9 @@ namespace Game.Tests.PartyMemoria
 			Session.Wait(() => !Session.Field<ProfileModelManager>(MemberBase<ProfileMain>.Instance, "ModelManager").isLoading);
 		}
 
-		// A met character's tap opens its profile, the server's data of that character; the profile's episode button
-		// opens the character's episodes from the server, set to lead back to the profile, and a plate's press plays its
-		// story, which leads back to the episodes.
+		// A met character's tap opens its profile, the server's data of that character, with its texts; the profile's
+		// episode button opens the character's episodes from the server, set to lead back to the profile, and a plate's
+		// press plays its story, which leads back to the episodes.
 		[Fact]
 		public void AMembersTapOpensItsProfileWhoseEpisodesPlayTheirStories()
 		{
@@ -65,7 +68,10 @@ namespace Game.Tests.PartyMemoria
 				MenuSystem menu = GameSystem.instance.data_system.menu_system;
 				Assert.Equal(10000001, menu.SelectedMemberData.master_id);
 				Assert.Equal(20000001, MemberBase<ProfileMain>.Instance.CharaData.avatar_id);
-				Assert.Equal("character_full_name_01", MemberBase<ProfileMain>.Instance.ProfileManager.Name_L.Key);
+				ProfileViewManager profile = MemberBase<ProfileMain>.Instance.ProfileManager;
+				Assert.Equal("character_full_name_01", profile.Name_L.text);
+				Assert.Equal(new[] { "birthday", "hobby", "constellation", "like", "bloodtype", "hate", "height", "cv", "selfintro" }.Select(text => text + "_10000001"),
+					new[] { profile.BirthDay_L, profile.Hobby_L, profile.Constellation_L, profile.Like_L, profile.BloodType_L, profile.Hate_L, profile.Height_L, profile.CV_L, profile.SelfIntro_L }.Select(label => label.text));
 
 				Press("EpisodeButton");
 				Session.Wait(() => GameObject.Find("Episode250100001") != null);
