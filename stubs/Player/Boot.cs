@@ -139,6 +139,7 @@ namespace Player
 			{ "SpeedrunDifficultyButton",		"common_icon_prefab_",		"MenuCommonIcon" },
 			{ "ExpResultCtrl",					"rank_up_effect_prefab_",	"ParticleCtrl" },			// the arena result's rank-up effect
 			{ "PointResultCtrl",				"point_prefab_",			"ResultPointItemPlate" },	// an item of the arena result's points
+			{ "ArenaReslutMain",				"prefab_pvp_info_plate_",	"ArenaResultPvpInfoPlate ArenaResultPvpInfoCtrl" },	// the arena result's score plate, which plays itself
 			{ "SpeedrunMain",					"csv_file_",				"UnityEngine.TextAsset,UnityEngine" },
 			{ "SpeedrunMain",					"menu_back_ground_",		"MenuBackGround" },
 			{ "MissionDropWindow",				"window_base_",				"MenuWindowBase" },
@@ -187,6 +188,8 @@ namespace Player
 			{ "ShopEndWindow",				"OkButton",		"MenuButtonBack.Push" },	// the bought goods' OK
 			{ "MessageSelectItem",			"frame_sprite_",	"push" },		// a story's choice, taken by its frame
 			{ "ResultGetReward",			"push_colider_",	"ResultGetRewardPush" },	// the quest result's rewards, closed by a touch
+			{ "ArenaResultCtrl",			"push_collider",	"push" },		// the arena result's touch, which plays its plates through and leaves
+			{ "BossArenaResultCtrl",		"push_collider",	"push" },		// and the boss arena result's
 		};
 
 		/// <summary>
@@ -225,7 +228,6 @@ namespace Player
 			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
 			{ "ShopSaleList.no_buy_label_object_",	"LocalizeUILabel" },	// the label that tells of a shop with nothing for sale
 			{ "MessageObj.button_obj_",	"UnityEngine.BoxCollider,UnityEngine" },	// the collider of the message's button
-			{ "ArenaReslutMain.prefab_pvp_info_plate_",	"ArenaResultPvpInfoCtrl" },	// the arena result's score plate plays itself
 			{ "MenuNameBoard.back_button_",	"MenuButtonBack" },	// the name board's back button does as the back key
 			{ "BattleSpeedControl.auto_play_button_",	"UnityEngine.BoxCollider,UnityEngine" },	// the battle's auto and speed buttons take touches, which
 			{ "BattleSpeedControl.time_toggle",			"UnityEngine.BoxCollider,UnityEngine" },	// the tutorial's first battle turns off
@@ -286,6 +288,10 @@ namespace Player
 			{ "MessageObj",						"scale_anime_.auto_stop_",	"True" },	// a story's message window, balloons and log open and close once
 			{ "BalloonObj",						"scale_anime_.auto_stop_",	"True" },
 			{ "MessageLog",						"scale_anime_.auto_stop_",	"True" },
+			{ "ExpResultCtrl",					"trans_anime_.auto_stop_",	"True" },	// the arena results' plates open and close once
+			{ "PointResultCtrl",				"trans_anime_.auto_stop_",	"True" },
+			{ "ArenaResultPvpInfoCtrl",			"trans_anime_.auto_stop_",	"True" },
+			{ "ArenaReslutMain",				"bg_plate_.asset_data_name_",	"bg_2d_040001" },	// the arena result's background, the arena's (as an arena battle's party names it; blank art)
 		};
 
 		/// <summary>

@@ -243,30 +243,41 @@ namespace Game.Tests.ArenaSpeedrun
 				data.user_param.level = 1;
 				foreach (int id in new[] { 70200001, ArenaSystem.ITEM_ID_MEDAL })
 					data.dictionary_data_system.item.param.list_.Add(new DicItem { id = id, item_id = id, icon_id = 1 });
-				// the result scene's animations, as its prefabs set them
-				System.Action<Scene, LoadSceneMode> prefabs = (scene, mode) =>
-				{
-					var result = Object.FindObjectOfType<ArenaResultStateCtrl>();
-					if (result != null) Session.Animated(result);
-				};
-				SceneManager.sceneLoaded += prefabs;
-				try
-				{
-					GameSystem.instance.scene_ctrl.setScene("ArenaResult", false);
-					// taps on the result until it leaves
-					Session.Wait(() =>
-					{
-						var result = Object.FindObjectOfType<ArenaResultStateCtrl>();
-						if (result != null) result.arena_result_main.arena_result_ctrl.push();
-						return SceneManager.GetActiveScene().name == "Menu_Arena";
-					}, 3000);
-				}
-				finally
-				{
-					SceneManager.sceneLoaded -= prefabs;
-				}
+				GameSystem.instance.scene_ctrl.setScene("ArenaResult", false);
+				TapUntil("Menu_Arena");
 				Assert.NotNull(arena.arena_pvp_response);
+				// the background loaded by its name: the file thread goes on
+				Assert.True(Session.Field<System.Threading.Thread>(GameSystem.instance.thread_system, "thread_").IsAlive);
 			}
+		}
+
+		// The result scene of a lost boss battle (BossArenaResult, as the battle loads it): the result is reported to the
+		// server, the plates of the master data's rank and items played through and closed by taps, and Menu_Lose comes.
+		[Fact]
+		public void LostBossBattleIsReportedAndTheResultLeadsToTheLoss()
+		{
+			using (new Session())
+			{
+				Scenes.HomeData();
+				DataSystem data = GameSystem.instance.data_system;
+				data.battle_data_system.battle_type = BattleDataSystem.BATTLE_TYPE.ARENA;
+				data.battle_data_system.battle_result.result = BattleDataSystem.BATTLE_RESULT.kDEADPARTY;
+				arena.Enemy_Type = ArenaSystem.ENEMY_TYPE.kBOSS;
+				arena.boss_battle_id = 510001;
+				GameSystem.instance.scene_ctrl.setScene("BossArenaResult", false);
+				TapUntil("Menu_Lose");
+			}
+		}
+
+		// Taps on the result (the Player's tap, as a `press push_collider`) until the scene that it leaves for comes.
+		static void TapUntil(string scene)
+		{
+			Session.Wait(() =>
+			{
+				GameObject tap = GameObject.Find("push_collider");
+				if (tap != null) UICamera.Click(tap);
+				return SceneManager.GetActiveScene().name == scene;
+			}, 3000);
 		}
 	}
 }
