@@ -291,6 +291,7 @@ namespace Player
 			{ "ExpResultCtrl",					"trans_anime_.auto_stop_",	"True" },	// the arena results' plates open and close once
 			{ "PointResultCtrl",				"trans_anime_.auto_stop_",	"True" },
 			{ "ArenaResultPvpInfoCtrl",			"trans_anime_.auto_stop_",	"True" },
+			{ "AgreementPopup",					"agreement_url_",		"agreement/" },	// the terms' page, a web page of the game's (Seven.MakeWebViewURL) as the support popup's are
 			{ "ArenaReslutMain",				"bg_plate_.asset_data_name_",	"bg_2d_040001" },	// the arena result's background, the arena's (as an arena battle's party names it; blank art)
 		};
 
@@ -852,6 +853,7 @@ namespace Player
 		{
 			("AgreementPopup",	"agree_button_",	"OnAgreed",		false),
 			("AgreementPopup",	"disagree_button",	"OnDisagreed",	false),
+			("AgreementPopup",	"agreement_button",	"ShowAgreement",	false),
 			("TitleNamePopup",	"decide_button_",	"PushDecide",	true),
 			("SupportPopup",	"help_button",		"PushHelp",		false),
 			("SupportPopup",	"news_button",		"PushNews",		false),
