@@ -151,6 +151,9 @@ namespace Player
 			{ "HomeLoginBonusADVControl",		"model_collider_",			"HomeCharacterControl" },
 			{ "PartyWindowManager",				"character_window_prefab_",	"MenuPartyCharacterWindow" },
 			{ "MenuPartyCharacterWindow",		"summon_prefab_",			"MenuSummonsIcon" },
+			{ "MenuPartyCharacterWindow",		"weapon_icon_prefab_",		"MenuEquipIcon" },	// a slot's weapon icon, and those that a select unit shows
+			{ "MenuSelectIconUnit",				"weapon_prefab_",			"MenuEquipIcon" },
+			{ "MenuSelectIconUnit",				"costume_prefab_",			"MenuEquipIcon" },
 			{ "MenuPartyPresetPageList",		"page_prefab_",				"MenuGachaNewPagePlate" },
 			{ "MenuIconWindow",					"sort_popup_prefab_",		"MenuSortPopup" },
 			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit" },
@@ -174,6 +177,22 @@ namespace Player
 			{ "OpenInfoButton",				"InfoButton",	"Push" },			// a memoria's button that opens its detail window
 			{ "EquipDetailWindow",			"favorite_button_",	"PushFavorite" },	// the memoria detail window's lock
 			{ "SpeedrunDifficultyButton",	"plate_box_collider_",	"Push" },		// a speedrun floor's plate
+			{ "SpeedrunDifficultyButton",	"EnemyButton",	"PushEnemyButton" },	// and its enemies' and drops' window
+			{ "SpeedrunTopWindow",			"episode_button_transform_",	"GoEpisode" },	// the speedrun top's buttons, which it moves to its anchors
+			{ "SpeedrunTopWindow",			"album_button_transform_",	"GoAlbum" },
+			{ "SpeedrunTopWindow",			"preset_button_transform_",	"GoPreset" },
+			{ "GuidanceLauncher",			"HelpButton",	"Launch" },			// a help button, which replays its guidance
+			{ "PartyWindowManager",			"start_button_",	"PushStartButton" },	// the party's save (its start while presets are edited)
+			{ "PartyWindowManager",			"left_button_",	"PushPresetLeft" },		// the presets' arrows
+			{ "PartyWindowManager",			"right_button_",	"PushPresetRight" },
+			{ "PartyWindowManager",			"AvatarButton",	"PushAvatarButton" },	// the avatars' switch
+			{ "PartyWindowManager",			"AutoButton",	"PushAutoButton" },		// the party made by itself
+			{ "MenuPartyCharacterWindow",	"empty_icon_",	"PushCostumeIcon" },	// a slot's costume, empty or set, which opens the costume list
+			{ "MenuPartyCharacterWindow",	"costume_item_",	"PushCostumeIcon" },
+			{ "MenuPartyCharacterWindow",	"empty_weapon_",	"PushWeaponIcon" },		// and its weapon, which opens the weapon list
+			{ "MenuPartyCharacterWindow",	"weapon_item_",	"PushWeaponIcon" },
+			{ "MenuPartyCharacterWindow",	"summon_parent_",	"PushSummonIcon" },	// the leader's summon
+			{ "MenuPartyCharacterWindow",	"ClearButton",	"PushClearPower" },		// the slot's clear
 			{ "MemberController",			"memberCollider",	"OnPush" },		// a member's tap
 			{ "MenuLoginBonusItemPopUp",	"TodayButton",		"PushTodayPopUp" },	// the today popup's touch, and after its slide to tomorrow's
 			{ "MenuLoginBonusItemPopUp",	"TomorrowButton",	"PushTomorrowItemWindow" },
