@@ -324,6 +324,8 @@ namespace Player
 		{
 			{ "CharacterResourcesManager",	"shadow_contorol" },	// made by its initialize (SetShadow)
 			{ "WeaponWindowManager",		"window_" },			// made by its start
+			{ "StrategyMain",				"menu_strategy_" },		// the strategy menu's prefabs, which its Lua makes and which set these at their start
+			{ "StrategyMain",				"shop_select_window_" },
 		};
 
 		/// <summary>

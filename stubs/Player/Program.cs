@@ -1,5 +1,6 @@
 // The engine's part in starting the game: makes the Boot scene's objects and runs the frame loop on typed input.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -7,7 +8,8 @@ namespace Player
 {
 	/// <summary>
 	/// Starts the game (Boot) and reads the player's input a line at a time:
-	///   press NAME   a touch on the active object of that name (as the engine hands a touch to NGUI)
+	///   press NAME   a touch on the active object of that name (as the engine hands a touch to NGUI); NAME#N: the N-th
+	///                active object of that name (from 1, in the order of their making), where several share it
 	///   type NAME TEXT   a touch on the active object of that name, and TEXT typed on the keyboard that it opens
 	///   frames N     runs N frames
 	///   scene NAME   loads that scene through the game's own scene control, as a move from the Home does
@@ -39,7 +41,7 @@ namespace Player
 					EngineLoop.RunFrames(n);
 					break;
 				case "press":
-					GameObject target = words.Length < 2 ? null : GameObject.Find(words[1]);
+					GameObject target = words.Length < 2 ? null : Find(words[1]);
 					if (target == null)
 					{
 						Console.WriteLine("[Player] no active object named " + (words.Length < 2 ? "(none)" : words[1]));
@@ -90,6 +92,19 @@ namespace Player
 			}
 			Application.Quit();
 			return 0;
+		}
+
+		/// <summary>
+		/// The active object of that name or path (GameObject.Find), or with "#N" after a name the N-th active object of it.
+		/// </summary>
+		static GameObject Find(string name)
+		{
+			string[] nth = name.Split('#');
+			if (nth.Length < 2) return GameObject.Find(name);
+			int n;
+			if (!int.TryParse(nth[1], out n)) return null;
+			Transform found = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == nth[0]).Skip(n - 1).FirstOrDefault();
+			return found == null ? null : found.gameObject;
 		}
 	}
 }

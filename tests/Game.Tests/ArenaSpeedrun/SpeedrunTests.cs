@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Common.UI;
 using UnityEngine;
@@ -36,29 +37,53 @@ namespace Game.Tests.ArenaSpeedrun
 			Session.Wait(() => info.is_end);
 		}
 
-		[Fact]
-		public void ChosenDifficultyStartsTheDungeonOfItsFirstFloor()
+		// A touch on a button of the Player's scene or prefab.
+		static void Press(GameObject button)
 		{
-			using (new Session())
+			UICamera.Click(button);
+			EngineLoop.RunFrames(30);
+		}
+
+		static void WaitForScene(string scene)
+		{
+			Session.Wait(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == scene);
+		}
+
+		// The open floor's plate leads to its party (Menu_Party, the speedrun's three teams), whose leader takes a costume
+		// and a weapon from their lists (the master data's and the new account's); its start, the cost button, saves the
+		// teams (quest/set_party_speedrun) and starts the floor's dungeon (dungeon/start_dungeon): the strategy menu loads.
+		[Fact]
+		public void OpenFloorLeadsToItsPartyWhoseStartLoadsTheStrategy()
+		{
+			using (var session = new Session())
 			{
-				SpeedrunTopWindow top = OpenTop();
+				OpenTop();
 				// the areas of the answer lie between two empty ends
 				Assert.Equal(new[] { -1, 0, 1, -1 }, speedrun.area_data_list.ConvertAll(area => area.status));
 				// the first adventure, played on the way in, counts as seen: the Home's next information says so
 				HomeInfo();
 				Assert.Equal(1, Session.user.new_dungeon_adv_flg);
+				Scenes.HomeData();
+				SpeedrunDifficultyButton floor = Object.FindObjectsOfType<SpeedrunDifficultyButton>().Single(button => button.index == 2);
 
-				top.GoParty(1);
+				Press(Session.Field<BoxCollider>(floor, "plate_box_collider_").gameObject);
+				PartyWindowManager window = null;
+				Session.Wait(() => (window = Object.FindObjectOfType<PartyWindowManager>()) != null && Session.Field<List<MenuPartyCharacterWindow>>(window, "character_window_").Count == 4);
+				EngineLoop.RunFrames(30);
 				Assert.Equal(BattleDataSystem.BATTLE_TYPE.SPEED_RUN, GameSystem.instance.data_system.battle_data_system.battle_type);
-				Assert.Equal(100000101, GameSystem.instance.data_system.quest_data_system.mission_id);
-				Assert.Equal(1, speedrun.select_area_data);
+				Assert.Equal(100000201, GameSystem.instance.data_system.quest_data_system.mission_id);
+				Assert.Equal(3, Object.FindObjectOfType<PartyMain>().party_data_list_.Count);
+				MenuPartyCharacterWindow leader = Session.Field<List<MenuPartyCharacterWindow>>(window, "character_window_")[0];
+				Press(Session.Field<GameObject>(leader, "empty_icon_"));
+				Press(GameObject.Find("CostumeIcon_0"));
+				Press(Session.Field<GameObject>(leader, "empty_weapon_"));
+				Press(GameObject.Find("WeaponIcon_0"));
 
-				// the party screen's start of the chosen dungeon
-				var start = new startDungeonAPI();
-				start.Request(GameSystem.instance.data_system.quest_data_system.mission_id);
-				Session.Wait(() => start.is_end);
-				Assert.False(start.is_error);
-				Assert.Equal(100000101, GameSystem.instance.data_system.user_param.last_dungeon_id);
+				Press(Session.Field<ButtonObj>(Session.Field<CostButton>(window, "cost_button_"), "button_").gameObject);
+				WaitForScene("Menu_Speedrun_Strategy");
+				var stored = session.Stored("quest/get_party_speedrun").GetProperty("party_preset_data").GetProperty("party")[0].GetProperty("party_data")[0];
+				Assert.Equal(leader.memoria_.costume_.instance_id, stored.GetProperty("costume").GetInt64());
+				Assert.Equal(100000201, GameSystem.instance.data_system.user_param.last_dungeon_id);
 				Assert.Equal(BACKUP_SCENE.STRATEGY, GameSystem.instance.backup_system.battle_backup_system_.backup_battle_param.backup_scene_);
 			}
 		}
@@ -89,11 +114,74 @@ namespace Game.Tests.ArenaSpeedrun
 				// the tip that the loading screen shows on leaving the top
 				GameSystem.instance.tips_data.param_list.Add(new TipsData.Param { category = 201, weight = 100 });
 
-				top.GoEpisode();
-				Session.Wait(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu_Episode");
+				Press(Session.Field<Transform>(top, "episode_button_transform_").gameObject);
+				WaitForScene("Menu_Episode");
 
 				Assert.Equal("Menu_Speedrun_Top", GameSystem.instance.data_system.menu_system.EpisodeBackSceneName);
 				Assert.Equal(10001004, GameSystem.instance.data_system.menu_system.SelectedMemberData.master_id);
+			}
+		}
+
+		// The top's preset button opens the party for the speedrun's three presets (quest/get_party_speedrun).
+		[Fact]
+		public void PresetButtonOpensTheSpeedrunsPresets()
+		{
+			using (new Session())
+			{
+				SpeedrunTopWindow top = OpenTop();
+
+				Press(Session.Field<Transform>(top, "preset_button_transform_").gameObject);
+				WaitForScene("Menu_Party");
+
+				Assert.Equal(BattleDataSystem.BATTLE_TYPE.SPEED_RUN, GameSystem.instance.data_system.battle_data_system.battle_type);
+				Session.Wait(() => Object.FindObjectOfType<PartyMain>().preset_data_.Count == 3);
+			}
+		}
+
+		// The top's album button loads the album.
+		[Fact]
+		public void AlbumButtonLoadsTheAlbum()
+		{
+			using (new Session())
+			{
+				SpeedrunTopWindow top = OpenTop();
+
+				Press(Session.Field<Transform>(top, "album_button_transform_").gameObject);
+				WaitForScene("Menu_Album");
+			}
+		}
+
+		// A floor's enemy button asks the server for its enemies (dungeon/get_enemy_info, none), kept for the area, and
+		// shows them in the drop window.
+		[Fact]
+		public void EnemyButtonShowsTheFloorsEnemiesInTheDropWindow()
+		{
+			using (new Session())
+			{
+				OpenTop();
+				SpeedrunDifficultyButton floor = Object.FindObjectsOfType<SpeedrunDifficultyButton>().Single(button => button.index == 2);
+
+				Press(floor.transform.Find("EnemyButton").gameObject);
+
+				Session.Wait(() => Object.FindObjectOfType<SpeedrunMain>().enemy_data_list.ContainsKey(speedrun.area_data_list[2].area_id));
+				Assert.True(Object.FindObjectOfType<MissionDropWindow>().gameObject.activeInHierarchy);
+			}
+		}
+
+		// The top's help button replays its guidance (7, the guidance bundle's, doing nothing) to its end.
+		[Fact]
+		public void HelpButtonReplaysItsGuidance()
+		{
+			using (new Session())
+			{
+				SpeedrunTopWindow top = OpenTop();
+				GameObject help = Session.Field<Transform>(top, "help_button_parent_").GetComponentInChildren<GuidanceLauncher>().transform.Find("HelpButton").gameObject;
+
+				Press(help);
+
+				// a guidance that the bundle lacks throws in the replay, which leaves it running and the buttons off
+				Assert.False(GameSystem.instance.tutorial_system.is_replaying_guidance);
+				Assert.Equal(ButtonState.All, GameSystem.instance.button_system.state);
 			}
 		}
 

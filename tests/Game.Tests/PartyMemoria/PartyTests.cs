@@ -9,43 +9,119 @@ namespace Game.Tests.PartyMemoria
 {
 	public class PartyTests
 	{
-		// The party screen (Menu_Party) once its start has got the party (the new account's two empty presets) and made its
-		// select window: a costume and weapon set in the leader's slot are saved into the preset being edited, and saving
-		// sends that preset's members to the server.
+		static List<MenuPartyCharacterWindow> Slots(PartyWindowManager window)
+		{
+			return Session.Field<List<MenuPartyCharacterWindow>>(window, "character_window_");
+		}
+
+		// A touch on a button of the Player's scene or prefab.
+		static void Press(GameObject button)
+		{
+			UICamera.Click(button);
+			EngineLoop.RunFrames(30);
+		}
+
+		// The party screen (Menu_Party) as the memoria's party tab enters it, to edit the presets, with the master data and
+		// the new account's memoria that the game holds in the Home: its start gets the presets and makes its select
+		// window with a window for each slot, its buttons on.
+		static PartyWindowManager Open()
+		{
+			GameSystem.instance.data_system.menu_system.set_preset_ = true;
+			Scenes.Load<PartyMain>("Menu_Party");
+			PartyWindowManager window = null;
+			Session.Wait(() => (window = Object.FindObjectOfType<PartyWindowManager>()) != null && Slots(window).Count == 4);
+			EngineLoop.RunFrames(30);
+			return window;
+		}
+
+		// The first preset holds the tutorial's team, as its team step saves it (quest/set_party of the costumes and
+		// weapons 0 to 3, preset 0).
+		static PartyWindowManager OpenWithTheTutorialsTeam()
+		{
+			Scenes.HomeData();
+			List<UserEquipParam> costumes = Session.user.costume_list, weapons = Session.user.weapon_list;
+			var team = new setPartyAPI();
+			team.Request(1000, costumes[0].instance_id, weapons[0].instance_id, costumes[1].instance_id, weapons[1].instance_id,
+				costumes[2].instance_id, weapons[2].instance_id, costumes[3].instance_id, weapons[3].instance_id, 0, 0, string.Empty);
+			Session.Wait(() => team.is_end);
+			return Open();
+		}
+
 		[Fact]
-		public void SavingThePartySendsTheEditedPresetsMembers()
+		public void TheTutorialsTeamIsShownInTheSlotsWithItsPower()
+		{
+			using (new Session())
+			{
+				PartyWindowManager window = OpenWithTheTutorialsTeam();
+
+				List<UserEquipParam> costumes = Session.user.costume_list.Take(4).ToList(), weapons = Session.user.weapon_list.Take(4).ToList();
+				Assert.Equal(costumes.Select(c => c.instance_id), Slots(window).Select(slot => slot.memoria_.costume_.instance_id));
+				Assert.Equal(weapons.Select(w => w.instance_id), Slots(window).Select(slot => slot.memoria_.weapon_.instance_id));
+				Assert.Equal(Seven.GetTeamCombatPower(new Team(null, costumes, weapons)).ToString(), Session.Field<UILabel>(window, "team_pow_label_").text);
+			}
+		}
+
+		// The arrows move to the second preset (empty) and back to the first, wrapping.
+		[Fact]
+		public void TheArrowsSwitchThePresets()
+		{
+			using (new Session())
+			{
+				PartyWindowManager window = OpenWithTheTutorialsTeam();
+				long leader = Slots(window)[0].memoria_.costume_.instance_id;
+
+				Press(Session.Field<GameObject>(window, "right_button_"));
+				Assert.Equal(1, window.select_preset_);
+				Assert.All(Slots(window), slot => Assert.Equal(0, slot.memoria_.costume_.instance_id));
+				Press(Session.Field<GameObject>(window, "right_button_"));
+				Assert.Equal(0, window.select_preset_);
+				Assert.Equal(leader, Slots(window)[0].memoria_.costume_.instance_id);
+				Press(Session.Field<GameObject>(window, "left_button_"));
+				Assert.Equal(1, window.select_preset_);
+			}
+		}
+
+		// The leader's costume and weapon picked from their lists (the slot's empty icons open them) are saved with the
+		// save button (quest/set_party), which goes back to the memoria screen; the party entered again shows them.
+		[Fact]
+		public void ACostumeAndWeaponPickedAndSavedAreShownOnEnteringAgain()
+		{
+			using (new Session())
+			{
+				Scenes.HomeData();
+				PartyWindowManager window = Open();
+				MenuPartyCharacterWindow leader = Slots(window)[0];
+
+				Press(Session.Field<GameObject>(leader, "empty_icon_"));
+				UserEquipParam costume = GameObject.Find("CostumeIcon_0").GetComponent<MenuEquipIcon>().GetEquipData();
+				Press(GameObject.Find("CostumeIcon_0"));
+				Press(Session.Field<GameObject>(leader, "empty_weapon_"));
+				UserEquipParam weapon = GameObject.Find("WeaponIcon_0").GetComponent<MenuEquipIcon>().GetEquipData();
+				Press(GameObject.Find("WeaponIcon_0"));
+				Assert.Same(costume, leader.memoria_.costume_);
+				Assert.Same(weapon, leader.memoria_.weapon_);
+
+				Press(Session.Field<GameObject>(window, "start_button_"));
+				Session.Wait(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu_Memoria");
+				leader = Slots(Open())[0];
+				Assert.Equal(costume.instance_id, leader.memoria_.costume_.instance_id);
+				Assert.Equal(weapon.instance_id, leader.memoria_.weapon_.instance_id);
+			}
+		}
+
+		// A team whose leader's slot is cleared is refused at the start, and nothing is saved.
+		[Fact]
+		public void TheStartWithNoLeaderIsRefused()
 		{
 			using (var session = new Session())
 			{
-				var costume = new UserEquipParam { id = 20100001, instance_id = 11 };
-				var weapon = new UserEquipParam { id = 30100001, instance_id = 12 };
-				Scenes.MenuData();
-				var master = new WebClient.Struct.AllDictionary();
-				master.costume.Add(new WebClient.Struct.DicCostume { costume_id = 20100001, character_id = 1000001 });
-				Session.Master(master);
-				Session.user.costume_list.Add(costume);
-				Session.user.weapon_list.Add(weapon);
-				GameSystem.instance.data_system.menu_system.set_preset_ = true;
+				PartyWindowManager window = OpenWithTheTutorialsTeam();
 
-				PartyWindowManager window = null;
-				List<PartyMemoriaData> slots = null;
-				PartyMain main = Scenes.Load<PartyMain>("Menu_Party");
-				Session.Wait(() => (window = Object.FindObjectOfType<PartyWindowManager>()) != null
-					&& (slots = Session.Field<List<PartyMemoriaData>>(window, "party_memoria_data_")).Count == 4);
-				// as the select window sets the leader's slot when a costume and a weapon are picked
-				slots[0].costume_ = costume;
-				slots[0].weapon_ = weapon;
+				Press(Slots(window)[0].transform.Find("ClearButton").gameObject);
+				Press(Session.Field<GameObject>(window, "start_button_"));
 
-				window.SetParty();
-				EngineLoop.RunFrames(60);
-
-				Assert.Equal(11, main.preset_data_[0].party_data_[0].memoria_id_list_[0].costume_);
-				var stored = session.Stored("quest/get_party");
-				var members = stored.GetProperty("party_preset_data")[0].GetProperty("party_data");
-				Assert.Equal(11, members[0].GetProperty("costume").GetInt64());
-				Assert.Equal(12, members[0].GetProperty("weapon").GetInt64());
-				Assert.Equal(0, members[1].GetProperty("costume").GetInt64());
-				Assert.Equal(1, stored.GetProperty("last_preset_num").GetInt32());
+				Assert.Equal("sortie_error_no_leader", GameSystem.instance.popup_system.param_.popup_text_key_);
+				Assert.NotEqual(0, session.Stored("quest/get_party").GetProperty("party_preset_data")[0].GetProperty("party_data")[0].GetProperty("costume").GetInt64());
 			}
 		}
 
