@@ -55,11 +55,54 @@ namespace Game.Tests.HomeTitle
 			}
 		}
 
-		// After the day's bonus (the server's, on the second login day, the last of its two) one of the player's characters
-		// greets: its login bonus event, the resource server's script, says its message; the today popup takes a touch once
-		// it is said, and the scene ends in the Home.
+		// The login bonus scene after the day's bonus, for a player past the tutorial with what the game holds in the Home:
+		// today's item is up, and one of the player's characters greets with its login bonus event, the resource server's
+		// script, whose message has been said.
+		static LoginBonusMain TodaysItemAndGreeting()
+		{
+			game.tutorial_system.newbie_tutorial_flag = GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_END;
+			Scenes.HomeData();
+			Session.Texts("menu", "login_bonus_name_33000001");
+			LoginBonusMain main = Scenes.Load<LoginBonusMain>("LoginBonus");
+			Assert.True(RunUntil(() => Object.FindObjectOfType<MenuLoginBonusIconManager>() != null));
+			Press("OkButton");
+			Assert.True(RunUntil(() => main.adv_ctrl_.IeEndMessage()));
+			return main;
+		}
+
+		static string Message(LoginBonusMain main)
+		{
+			return Session.Field<UILabel>(main.adventure_ctrl_.message_ctrl.message_obj, "label_message_").text;
+		}
+
+		// On the first day of the server's bonus of two days, the greeting says today's message; the today popup's touch
+		// slides it to the next day's item, and once the next day's message is said, that item's touch ends the scene in
+		// the Home.
 		[Fact]
-		public void TheGreetingAfterTheBonusEndsInTheHome()
+		public void TheFirstDaySlidesToTheNextDaysItemThenEndsInTheHome()
+		{
+			using (new HomeTitleSession())
+			{
+				Player.Boot.MakeScenes();
+				SignIn("Aoba");
+				LoginBonusMain main = TodaysItemAndGreeting();
+				var popup = Object.FindObjectOfType<MenuLoginBonusItemPopUp>();
+				Assert.Equal(2, popup.GetComponentsInChildren<MenuLoginBonusIcon>().Length);
+				Assert.Equal(70200001, main.tomorrow_item_info_.item_id);
+				Assert.Equal("greeting", Message(main));
+
+				Press("TodayButton");
+				Assert.True(RunUntil(() => popup.GetComponent<MenuMoveAnimation>()?.isEnd() == true && main.adv_ctrl_.IeEndMessage()));
+				Assert.Equal("next_day", Message(main));
+				Press("TomorrowButton");
+				Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Home"));
+			}
+		}
+
+		// A later day, as the server counts the player's login days, is the bonus's last: the today popup's touch, once the
+		// greeting is said, ends the scene in the Home.
+		[Fact]
+		public void TheLastDaysTouchEndsInTheHome()
 		{
 			using (var session = new HomeTitleSession())
 			{
@@ -67,15 +110,10 @@ namespace Game.Tests.HomeTitle
 				SignIn("Aoba");
 				session.server.today = System.DateTime.UtcNow.Date.AddDays(1);
 				LogIn();
-				game.tutorial_system.newbie_tutorial_flag = GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_END;
-				Scenes.HomeData();
-				Session.Texts("menu", "login_bonus_name_33000001");
+				LoginBonusMain main = TodaysItemAndGreeting();
+				Assert.Equal(2, main.login_bonus_day);
+				Assert.Equal("greeting", Message(main));
 
-				LoginBonusMain main = Scenes.Load<LoginBonusMain>("LoginBonus");
-				Assert.True(RunUntil(() => Object.FindObjectOfType<MenuLoginBonusIconManager>() != null));
-				Press("OkButton");
-				Assert.True(RunUntil(() => main.adv_ctrl_.IeEndMessage()));
-				Assert.Equal("greeting", Session.Field<UILabel>(main.adventure_ctrl_.message_ctrl.message_obj, "label_message_").text);
 				Press("TodayButton");
 				Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Home"));
 			}

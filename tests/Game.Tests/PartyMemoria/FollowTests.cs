@@ -135,6 +135,64 @@ namespace Game.Tests.PartyMemoria
 			}
 		}
 
+		// The active list's first plate.
+		static FollowPlate Plate()
+		{
+			return Object.FindObjectOfType<FollowListControll>().GetComponentInChildren<FollowPlate>();
+		}
+
+		// A recommended player is on a plate (name and rank, as the server keeps them), whose follow button follows them;
+		// on the following list's plate then, its unfollow button asks first and, agreed, releases them.
+		[Fact]
+		public void APlayerOnAPlateIsFollowedThenUnfollowedAfterItsQuestion()
+		{
+			using (var session = new Session())
+			{
+				OtherPlayer("friend");
+				FollowStateCtrl ctrl = FollowScreen();
+				Press("recommended_tab(Clone)");
+				Assert.Equal("friend", Session.Field<UILabel>(Plate(), "user_name_label_").text);
+				Assert.Equal("RANK 1", Session.Field<LocalizeUILabel>(Plate(), "rank_localizer_").text);
+
+				Press("button_2");
+				Assert.True(EngineLoop.RunUntil(() => GameSystem.instance.popup_system.is_popup_open, 300));
+				Press("OkButton");
+				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<FollowWaitingState>(), 300));
+				Press("following_tab(Clone)");
+				Assert.Equal("friend", Session.Field<UILabel>(Plate(), "user_name_label_").text);
+
+				Press("button_2");
+				Assert.True(EngineLoop.RunUntil(() => Popup.popup_mode_ == PopupMode.Select && GameSystem.instance.popup_system.is_popup_open, 300));
+				Press("OkButton");
+				Assert.True(EngineLoop.RunUntil(() => Popup.popup_mode_ == PopupMode.Normal && GameSystem.instance.popup_system.is_popup_open, 300));
+				Press("OkButton");
+				Assert.True(EngineLoop.RunUntil(() => ctrl.StateIs<FollowWaitingState>(), 300));
+				Assert.Empty(ctrl.follow_main.following_users);
+			}
+		}
+
+		// A plate's detail button opens the player's detail window with the server's profile of that player, closed by its
+		// close button.
+		[Fact]
+		public void APlatesDetailButtonOpensThePlayersDetail()
+		{
+			using (var session = new Session())
+			{
+				string code = OtherPlayer("friend");
+				FollowStateCtrl ctrl = FollowScreen();
+				Press("recommended_tab(Clone)");
+				Press("button_1");
+				PlayerDetailWindow detail = ctrl.follow_main.detail_window_instance;
+				Assert.True(EngineLoop.RunUntil(() => detail.is_open, 300));
+				Assert.Equal("friend", Session.Field<UILabel>(detail, "name_label_").text);
+				Assert.Equal("1", Session.Field<UILabel>(detail, "level_label_").text);
+				Assert.Equal("ID " + code, Session.Field<UILabel>(detail, "id_label_").text);
+
+				Press("CloseButton");
+				Assert.True(EngineLoop.RunUntil(() => !detail.is_open && ctrl.StateIs<FollowWaitingState>(), 300));
+			}
+		}
+
 		// A player who finds their own code can't follow themselves: the found window's button takes no touch.
 		[Fact]
 		public void ThePlayersOwnCodeCannotBeFollowed()

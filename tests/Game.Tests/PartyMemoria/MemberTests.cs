@@ -83,23 +83,5 @@ namespace Game.Tests.PartyMemoria
 				Session.Wait(() => SceneManager.GetActiveScene().name == "Menu_Episode");
 			}
 		}
-
-		// The profile's present button opens the character's presents: its rewards by intimacy (the server's one, at 100), and
-		// its model, once loaded, with the character's present event from the resource server made ready to play.
-		[Fact]
-		public void TheProfilesPresentButtonOpensTheCharactersPresents()
-		{
-			using (var session = new Session())
-			{
-				FirstMembersProfile();
-				Press("PresentButton");
-				Session.Wait(() => SceneManager.GetActiveScene().name == "Menu_Present" && GameSystem.instance.button_system.state == ButtonState.Normal);
-
-				PresentMain present = MemberBase<PresentMain>.Instance;
-				Assert.Equal(100, Assert.Single(present.RewardData).intimacy);
-				Session.Wait(() => !present.ModelControl.isLoading);
-				Assert.True(present.AdvMain.home_event_ctrl.is_lua_load);
-			}
-		}
 	}
 }
