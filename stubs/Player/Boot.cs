@@ -132,6 +132,7 @@ namespace Player
 			{ "Follow.FollowMain",				"follow_settings_prefab_",	"Follow.FollowSettings" },
 			{ "Follow.FollowMain",				"found_window_prefab_",		"FoundWindow" },
 			{ "Follow.FollowMain",				"detail_window_prefab_",	"PlayerDetailWindow" },
+			{ "FollowListControll",				"element_controller_.object_to_spawn_",	"FollowPlate" },	// a player's plate of a follow list
 			{ "SpeedrunTopStateCtrl",			"speedrun_top_window_",		"SpeedrunTopWindow" },
 			{ "SpeedrunTopWindow",				"help_button_refab_",		"GuidanceLauncher" },
 			{ "SpeedrunTopWindow",				"drop_item_detail_window_prefab_",	"MissionDropWindow" },
@@ -139,6 +140,7 @@ namespace Player
 			{ "SpeedrunDifficultyButton",		"common_icon_prefab_",		"MenuCommonIcon" },
 			{ "ExpResultCtrl",					"rank_up_effect_prefab_",	"ParticleCtrl" },			// the arena result's rank-up effect
 			{ "PointResultCtrl",				"point_prefab_",			"ResultPointItemPlate" },	// an item of the arena result's points
+			{ "ArenaReslutMain",				"prefab_pvp_info_plate_",	"ArenaResultPvpInfoPlate ArenaResultPvpInfoCtrl" },	// the arena result's score plate, which plays itself
 			{ "SpeedrunMain",					"csv_file_",				"UnityEngine.TextAsset,UnityEngine" },
 			{ "SpeedrunMain",					"menu_back_ground_",		"MenuBackGround" },
 			{ "MissionDropWindow",				"window_base_",				"MenuWindowBase" },
@@ -151,6 +153,9 @@ namespace Player
 			{ "HomeLoginBonusADVControl",		"model_collider_",			"HomeCharacterControl" },
 			{ "PartyWindowManager",				"character_window_prefab_",	"MenuPartyCharacterWindow" },
 			{ "MenuPartyCharacterWindow",		"summon_prefab_",			"MenuSummonsIcon" },
+			{ "MenuPartyCharacterWindow",		"weapon_icon_prefab_",		"MenuEquipIcon" },	// a slot's weapon icon, and those that a select unit shows
+			{ "MenuSelectIconUnit",				"weapon_prefab_",			"MenuEquipIcon" },
+			{ "MenuSelectIconUnit",				"costume_prefab_",			"MenuEquipIcon" },
 			{ "MenuPartyPresetPageList",		"page_prefab_",				"MenuGachaNewPagePlate" },
 			{ "MenuIconWindow",					"sort_popup_prefab_",		"MenuSortPopup" },
 			{ "MenuMemoria.MemoriaDismantleWindow",	"spawn_prefab_",		"MenuCommonIcon" },	// an icon of a memoria to sell
@@ -159,6 +164,9 @@ namespace Player
 			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_",	"MenuSelectUnit MenuIconBase" },	// the filter's clear, an icon
 			{ "MenuCostumeFilterPopup",			"icon_prefab_",				"MenuCharacterIcon" },	// a character to filter by
 			{ "PresentMain",					"prefab_IntimacyRewardList",	"IntimacyRewardList" },
+			{ "PresentListManager",				"PrefPresentObj",			"PresentController" },	// a present's plate
+			{ "PresentReturnPopup",				"return_icon_prefab_",		"PresentReturnIcon" },	// an item of a rank's return present
+			{ "PresentReturnIcon",				"common_icon_prefab_",		"MenuCommonIcon" },
 			{ "MemberListManager",				"PrefMemberGroup",			"UIGrid,NGUI" },
 			{ "MemberListManager",				"PrefMemberObj",			"MemberController" },
 			{ "MemberListManager",				"scroll_pin_prefab_",		"ScrollPin" },
@@ -174,15 +182,39 @@ namespace Player
 			{ "MenuLoginBonusIconManager",	"OkButton",		"PushOKButton" },	// the login bonus window's OK
 			{ "FindFriendWindow",			"input_friend_code_",	"BeginInput" },	// the friend code's input field, which opens the keyboard
 			{ "FindFriendWindow",			"find_button",	"ExecuteFinding" },	// the search by the code typed in
+			{ "PlayerDetailWindow",			"CloseButton",	"PushClose" },		// a player's detail window, closed
+			{ "FollowPlate",				"button_1",		"PushButton1" },	// a follow list plate's buttons: the player's detail, and follow or unfollow
+			{ "FollowPlate",				"button_2",		"PushButton2" },
 			{ "OpenInfoButton",				"InfoButton",	"Push" },			// a memoria's button that opens its detail window
 			{ "EquipDetailWindow",			"favorite_button_",	"PushFavorite" },	// the memoria detail window's lock
 			{ "SpeedrunDifficultyButton",	"plate_box_collider_",	"Push" },		// a speedrun floor's plate
+			{ "SpeedrunDifficultyButton",	"EnemyButton",	"PushEnemyButton" },	// and its enemies' and drops' window
+			{ "SpeedrunTopWindow",			"episode_button_transform_",	"GoEpisode" },	// the speedrun top's buttons, which it moves to its anchors
+			{ "SpeedrunTopWindow",			"album_button_transform_",	"GoAlbum" },
+			{ "SpeedrunTopWindow",			"preset_button_transform_",	"GoPreset" },
+			{ "GuidanceLauncher",			"HelpButton",	"Launch" },			// a help button, which replays its guidance
+			{ "PartyWindowManager",			"start_button_",	"PushStartButton" },	// the party's save (its start while presets are edited)
+			{ "PartyWindowManager",			"left_button_",	"PushPresetLeft" },		// the presets' arrows
+			{ "PartyWindowManager",			"right_button_",	"PushPresetRight" },
+			{ "PartyWindowManager",			"AvatarButton",	"PushAvatarButton" },	// the avatars' switch
+			{ "PartyWindowManager",			"AutoButton",	"PushAutoButton" },		// the party made by itself
+			{ "MenuPartyCharacterWindow",	"empty_icon_",	"PushCostumeIcon" },	// a slot's costume, empty or set, which opens the costume list
+			{ "MenuPartyCharacterWindow",	"costume_item_",	"PushCostumeIcon" },
+			{ "MenuPartyCharacterWindow",	"empty_weapon_",	"PushWeaponIcon" },		// and its weapon, which opens the weapon list
+			{ "MenuPartyCharacterWindow",	"weapon_item_",	"PushWeaponIcon" },
+			{ "MenuPartyCharacterWindow",	"summon_parent_",	"PushSummonIcon" },	// the leader's summon
+			{ "MenuPartyCharacterWindow",	"ClearButton",	"PushClearPower" },		// the slot's clear
 			{ "MemberController",			"memberCollider",	"OnPush" },		// a member's tap
 			{ "MenuLoginBonusItemPopUp",	"TodayButton",		"PushTodayPopUp" },	// the today popup's touch, and after its slide to tomorrow's
 			{ "MenuLoginBonusItemPopUp",	"TomorrowButton",	"PushTomorrowItemWindow" },
 			{ "ProfileMain",				"AvaterButton",		"ProfileButton.OnPushButton" },	// the profile's buttons, which its main picks by their names
 			{ "ProfileMain",				"EpisodeButton",	"ProfileButton.OnPushButton" },
 			{ "ProfileMain",				"PresentButton",	"ProfileButton.OnPushButton" },
+			{ "PresentSendPopup",			"OkButton",		"PushOkButton" },	// the present's send popup: sent, or not
+			{ "PresentSendPopup",			"CancelButton",	"PushCancelButton" },
+			{ "PresentReturnPopup",			"OkButton",		"PushOkButton" },	// a rank's return present, taken
+			{ "PresentMain",				"RewardListButton",	"OnPushOpenList" },	// the intimacy rewards' list, opened and closed
+			{ "IntimacyRewardList",			"CloseButton",	"OnPushClose" },
 			{ "ShopSalePlate",				"collider_",	"BuyItem" },		// a shop's product plate, which its collider makes touchable
 			{ "ShopCheckWindow",			"OkButton",		"PushOKButton" },	// the purchase's confirmation
 			{ "ShopNotEnoughPopUp",			"button_list_",	"PushYesButton" },	// the shortage popup's way to the shop of what is short
@@ -190,6 +222,8 @@ namespace Player
 			{ "ShopEndWindow",				"OkButton",		"MenuButtonBack.Push" },	// the bought goods' OK
 			{ "MessageSelectItem",			"frame_sprite_",	"push" },		// a story's choice, taken by its frame
 			{ "ResultGetReward",			"push_colider_",	"ResultGetRewardPush" },	// the quest result's rewards, closed by a touch
+			{ "ArenaResultCtrl",			"push_collider",	"push" },		// the arena result's touch, which plays its plates through and leaves
+			{ "BossArenaResultCtrl",		"push_collider",	"push" },		// and the boss arena result's
 			{ "MenuIconWindow",				"ok_button_",		"CloseCallBack" },	// an icon list's OK, which decides its picks
 			{ "MenuIconWindow",				"weapon_button_",	"WeaponButton" },	// its tabs of weapons and costumes
 			{ "MenuIconWindow",				"costume_button_",	"CostumeButton" },
@@ -222,6 +256,8 @@ namespace Player
 		static readonly string[,] one_object_table_ =
 		{
 			{ "MemberListManager",		"MemberRoot uiGrid centerChild",	"" },
+			{ "MemberController",		"memberNameLabelLocalize memberNameLabel",	"" },	// a member's name: one label, keyed or "???"
+			{ "MemberController",		"EnglishNameLabelLocalize EnglishNameLabel",	"" },
 			{ "MenuSummonIconWindow",	"scrolls_ items_root_",				"" },
 			{ "MenuIconWindow",			"scrolls_ items_root_",				"weapon_list_object_ costume_list_object_" },	// the weapon and the costume list, each in the object that shows it
 			{ "MenuLoginBonusIconManager",	"parent_list_",				"7" },	// a place for each day of a page
@@ -233,6 +269,7 @@ namespace Player
 			{ "MenuMemoria.MemoriaPowerupPage",	"button_parents_",		"2" },	// the places of its cost buttons (one level, up to ten)
 			{ "MenuEquipIconBase",		"sub_icom_list_",					"2" },	// a memoria icon's marks: worn, set in a party
 			{ "SpeedrunTopWindow",		"endless_scroll_ element_controller_",	"" },	// the tower's list, which its controller fills with floors
+			{ "FollowListControll",		"endless_scroll_ element_controller_",	"" },	// a follow list, which its controller fills with plates
 			{ "SpeedrunDifficultyButton",	"plate_parts_object_ plate_box_collider_",	"" },	// a floor's plate, which takes its touch
 			{ "SpeedrunDifficultyButton",	"parts_object_list_",		"2" },	// the decorations of every fifth floor
 			{ "ShopCheckWindow",		"ver_prefab_list_",					"1" },	// the confirmation's notes of the version that a product needs
@@ -257,8 +294,8 @@ namespace Player
 			{ "AlphaAnimationLabel",	"UILabel,NGUI" },	// the label that it animates
 			{ "ShopSaleList.no_buy_label_object_",	"LocalizeUILabel" },	// the label that tells of a shop with nothing for sale
 			{ "MessageObj.button_obj_",	"UnityEngine.BoxCollider,UnityEngine" },	// the collider of the message's button
-			{ "ArenaReslutMain.prefab_pvp_info_plate_",	"ArenaResultPvpInfoCtrl" },	// the arena result's score plate plays itself
 			{ "MenuNameBoard.back_button_",	"MenuButtonBack" },	// the name board's back button does as the back key
+			{ "PresentMain.Emotions",	"UnityEngine.Animator,UnityEngine" },	// the present's emotion, which ends by its animator
 			{ "BattleSpeedControl.auto_play_button_",	"UnityEngine.BoxCollider,UnityEngine" },	// the battle's auto and speed buttons take touches, which
 			{ "BattleSpeedControl.time_toggle",			"UnityEngine.BoxCollider,UnityEngine" },	// the tutorial's first battle turns off
 		};
@@ -294,7 +331,8 @@ namespace Player
 		/// <summary>
 		/// The plain values that a scene sets in a field, where a screen's start needs one other than the type's
 		/// default: the object's class, its field (a.b: the field b of the object that its field a holds, or of each
-		/// component that has one on the prefab that it holds), and the value (a list's items, split by spaces).
+		/// component that has one on the prefab that it holds), and the value (a list's items, split by spaces; a Vector3
+		/// as x,y,z).
 		/// </summary>
 		static readonly string[,] value_table_ =
 		{
@@ -304,8 +342,8 @@ namespace Player
 			{ "MissionMain",	"back_ground_.open_load_",	"False" },	// loaded by the story select's ChangeBackGround, once it has named it
 			{ "CharacterViewMain",	"back_ground_sprite_.asset_data_name_",	"bg_2d_010001" },	// the view's background until one is picked (blank art)
 			{ "MenuIconMatrixScroll",			"num_element_in_line_",	"1" },	// icons in a row of an icon list
-			{ "EvolutionEffectPlayer",			"locator_x_",			"0 0 0 0 0 0" },
-			{ "MenuMemoria.MemoriaEffectController",	"arosal_is_screen_list_",	"False False False False" },	// the awakening's effects play at the model	// the places of the evolution effect's six stars
+			{ "EvolutionEffectPlayer",			"locator_x_",			"0 0 0 0 0 0" },	// the places of the evolution effect's six stars
+			{ "MenuMemoria.MemoriaEffectController",	"arosal_is_screen_list_",	"False False False False" },	// the awakening's effects play at the model
 			{ "MenuCostumeFilterPopup",			"filter_clear_icon_prefab_.state_",	"Popup" },	// the costume filter's clear takes touches in the popup that it sits in
 			{ "MenuIconWindow",					"is_select_list_",		"True" },	// an icon list shows its tabs of weapons and costumes (the party's turns them off)
 			{ "MenuSummonIconMatrixScroll",		"num_element_in_line_",	"1" },
@@ -317,6 +355,8 @@ namespace Player
 			{ "MenuMemoria.MemoriaMain",		"sub_content_textkeys_",	"memoria memoria memoria memoria memoria" },	// the name board's text on the top and each tab's screen
 			{ "MenuMemoria.MemoriaMain",		"sub_content_guidance_id_",	"-1 -1 -1 -1 -1" },	// and its guidance: none
 			{ "Follow.FollowSettings",			"api_settings_.following_list_unit_",	"10" },	// the users that a follow list asks for at a time
+			{ "FollowListControll",				"element_controller_.num_spawn_max_",	"5" },	// the plates that a follow list makes at most
+			{ "FollowListControll",				"plate_button2_text_keys_",	"cancel_follow do_follow" },	// a plate's second button: unfollow, follow (by FollowListType)
 			{ "FoundWindow",					"button_follow_.state_",	"Popup" },	// a popup's button takes touches while a popup is open
 			{ "MissionResultCtrl",				"scale_anime_.auto_stop_",	"True" },	// the quest result's panel opens and closes once
 			{ "ResultGetReward",				"scale_anime_frame_.auto_stop_",	"True" },	// and its rewards' frame and icons close once
@@ -324,6 +364,13 @@ namespace Player
 			{ "MessageObj",						"scale_anime_.auto_stop_",	"True" },	// a story's message window, balloons and log open and close once
 			{ "BalloonObj",						"scale_anime_.auto_stop_",	"True" },
 			{ "MessageLog",						"scale_anime_.auto_stop_",	"True" },
+			{ "PresentEffectController",		"animation_.auto_stop_",	"True" },	// a rank's effect plays once
+			{ "PresentReturnPopup",				"popup_pos_",				"0,0,0 0,0,0 0,0,0" },	// the return present popup's places: top, middle, bottom
+			{ "ExpResultCtrl",					"trans_anime_.auto_stop_",	"True" },	// the arena results' plates open and close once
+			{ "PointResultCtrl",				"trans_anime_.auto_stop_",	"True" },
+			{ "ArenaResultPvpInfoCtrl",			"trans_anime_.auto_stop_",	"True" },
+			{ "AgreementPopup",					"agreement_url_",		"agreement/" },	// the terms' page, a web page of the game's (Seven.MakeWebViewURL) as the support popup's are
+			{ "ArenaReslutMain",				"bg_plate_.asset_data_name_",	"bg_2d_040001" },	// the arena result's background, the arena's (as an arena battle's party names it; blank art)
 		};
 
 		/// <summary>
@@ -354,6 +401,8 @@ namespace Player
 		{
 			{ "CharacterResourcesManager",	"shadow_contorol" },	// made by its initialize (SetShadow)
 			{ "WeaponWindowManager",		"window_" },			// made by its start
+			{ "StrategyMain",				"menu_strategy_" },		// the strategy menu's prefabs, which its Lua makes and which set these at their start
+			{ "StrategyMain",				"shop_select_window_" },
 		};
 
 		/// <summary>
@@ -535,11 +584,21 @@ namespace Player
 							continue;
 						}
 						var list = (IList)Activator.CreateInstance(field.FieldType);
-						foreach (string item in value_table_[i, 2].Split(' ')) list.Add(Convert.ChangeType(item, field.FieldType.GetGenericArguments()[0]));
+						foreach (string item in value_table_[i, 2].Split(' ')) list.Add(Value(item, field.FieldType.GetGenericArguments()[0]));
 						field.SetValue(one, list);
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// A list item of value_table_ as its type: a Vector3 written x,y,z.
+		/// </summary>
+		static object Value(string text, Type type)
+		{
+			if (type != typeof(Vector3)) return Convert.ChangeType(text, type);
+			float[] xyz = text.Split(',').Select(float.Parse).ToArray();
+			return new Vector3(xyz[0], xyz[1], xyz[2]);
 		}
 
 		/// <summary>
@@ -926,6 +985,7 @@ namespace Player
 		{
 			("AgreementPopup",	"agree_button_",	"OnAgreed",		false),
 			("AgreementPopup",	"disagree_button",	"OnDisagreed",	false),
+			("AgreementPopup",	"agreement_button",	"ShowAgreement",	false),
 			("TitleNamePopup",	"decide_button_",	"PushDecide",	true),
 			("SupportPopup",	"help_button",		"PushHelp",		false),
 			("SupportPopup",	"news_button",		"PushNews",		false),
