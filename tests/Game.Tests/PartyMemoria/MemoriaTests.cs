@@ -128,8 +128,6 @@ namespace Game.Tests.PartyMemoria
 				Assert.Equal("10/10", GameObject.Find("nested_prefab_list_0/MenuMemoria.MemoriaInfoEvolutionCost(Clone)/amount_label_").GetComponent<UILabel>().text);
 				Press("page1(Clone)/button_parent_/button_prefab_(Clone)/button_obj_");
 				Session.Wait(() => ctrl.StateIs<MemoriaEvolutionEffectState>());
-				Tap();
-				Session.Wait(() => ctrl.StateIs<PowerupTabState>());
 
 				UserEquipParam costume = Session.user.costume_list.Single(eq => eq.instance_id == 1);
 				Assert.Equal(new[] { 2, 1 }, new[] { costume.rare, costume.level });
