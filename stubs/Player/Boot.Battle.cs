@@ -241,7 +241,6 @@ namespace Player
 			var centring = EngineLoop.MakeComponent<UICenterOnChild>(list.gameObject);
 			JoinField(menu, "endless_scroll_", scroll);
 			JoinField(menu, "centor_on_child_", centring);
-			JoinField(list, "target_scroll_", scroll);
 			var hover = (GetHoveredObject)FieldOf(menu, "hovered_obj_").GetValue(menu);
 			JoinField(hover, "scroll_view", view);
 			JoinField(hover, "centor_on_child_", centring);

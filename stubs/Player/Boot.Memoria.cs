@@ -95,18 +95,12 @@ namespace Player
 
 		/// <summary>
 		/// An icon list as its prefab holds it (an EndlessScrollView, the matrix of icons beside it): the view's own
-		/// content, whose element controller spawns the rows into the endless scroll on its object, which the view and the
-		/// matrix move and update, and which the matrix fills with its rows; a view that the engine stand-in pointed at
-		/// another list's controller (the one of its class in the prefab) gets one of its own. The speedrun top's tower
-		/// list is such a content too: its element controller spawns the floors into the endless scroll on its object.
+		/// content, whose element controller spawns the rows into the endless scroll on its object (own_object_table_),
+		/// which the view and the matrix move and update, and which the matrix fills with its rows; a view that the engine
+		/// stand-in pointed at another list's controller (the one of its class in the prefab) gets one of its own.
 		/// </summary>
 		static void SetIconLists(GameObject root)
 		{
-			foreach (SpeedrunTopWindow top in root.GetComponentsInChildren<SpeedrunTopWindow>(true))
-			{
-				var floors = (EndlessScrollElementController)FieldOf(top, "element_controller_").GetValue(top);
-				JoinField(floors, "target_scroll_", floors.GetComponent<EndlessScroll>());
-			}
 			foreach (EndlessScrollView view in root.GetComponentsInChildren<EndlessScrollView>(true))
 			{
 				var controller = (EndlessScrollElementController)FieldOf(view, "controller_").GetValue(view);
@@ -118,7 +112,6 @@ namespace Player
 					FieldOf(view, "controller_").SetValue(view, controller);
 				}
 				var scroll = controller.GetComponent<EndlessScroll>();
-				JoinField(controller, "target_scroll_", scroll);
 				JoinField(view, "endless_scroll_", scroll);
 				foreach (MonoBehaviour matrix in view.GetComponents<MonoBehaviour>())
 					for (Type t = matrix.GetType(); t != null; t = t.BaseType)

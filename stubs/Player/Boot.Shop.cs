@@ -44,7 +44,11 @@ namespace Player
 					FieldInfo field = FieldOf(behaviour, own_object_table_[i, 1]);
 					Component own = behaviour.GetComponent(field.FieldType) ?? EngineLoop.MakeComponent(behaviour.gameObject, field.FieldType);
 					var held = field.GetValue(behaviour) as Component;
-					if (held != null && held.gameObject.name == field.Name) Repoint(root, held, own);
+					if (held != null && held.gameObject.name == field.Name)
+					{
+						Repoint(root, held, own);	// this field among them, so the placeholder is dropped here
+						UnityEngine.Object.DestroyImmediate(held.gameObject);
+					}
 					JoinField(behaviour, own_object_table_[i, 1], own);
 				}
 		}
