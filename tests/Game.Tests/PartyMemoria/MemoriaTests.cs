@@ -111,7 +111,8 @@ namespace Game.Tests.PartyMemoria
 		}
 
 		// The evolution page of a costume at its highest level shows its cost, and its button evolves it on the server:
-		// a rarity higher, at level 1.
+		// a rarity higher, at level 1; the effect's tap leads back to the page, which shows the next evolution and its
+		// cost over the stones left (none: in red).
 		[Fact]
 		public void TheEvolutionPagesButtonEvolvesTheCostume()
 		{
@@ -128,9 +129,13 @@ namespace Game.Tests.PartyMemoria
 				Assert.Equal("10/10", GameObject.Find("nested_prefab_list_0/MenuMemoria.MemoriaInfoEvolutionCost(Clone)/amount_label_").GetComponent<UILabel>().text);
 				Press("page1(Clone)/button_parent_/button_prefab_(Clone)/button_obj_");
 				Session.Wait(() => ctrl.StateIs<MemoriaEvolutionEffectState>());
+				Tap();
+				Session.Wait(() => ctrl.StateIs<PowerupTabState>());
 
 				UserEquipParam costume = Session.user.costume_list.Single(eq => eq.instance_id == 1);
 				Assert.Equal(new[] { 2, 1 }, new[] { costume.rare, costume.level });
+				Assert.Equal(new[] { "3", "2" }, new[] { "rarity_after_", "max_level_after_" }.Select(label => GameObject.Find(label).GetComponent<UILabel>().text));
+				Assert.Equal("[FF1F1FFF]0[-]/10", GameObject.Find("nested_prefab_list_0/MenuMemoria.MemoriaInfoEvolutionCost(Clone)/amount_label_").GetComponent<UILabel>().text);
 			}
 		}
 
@@ -164,8 +169,9 @@ namespace Game.Tests.PartyMemoria
 			}
 		}
 
-		// The awakening's page refuses to run with its material slot empty (the popup that the code names); with a copy
-		// of the weapon picked in the slot, its button awakens the weapon on the server, which takes the copy.
+		// The awakening's select lists no costume (none can be awakened or is awakened); its page refuses to run with its
+		// material slot empty (the popup that the code names); with a copy of the weapon picked in the slot, its button
+		// awakens the weapon on the server, which takes the copy.
 		[Fact]
 		public void TheAwakeningPagesButtonNeedsItsMaterial()
 		{
@@ -175,6 +181,7 @@ namespace Game.Tests.PartyMemoria
 				MemoriaStateCtrl ctrl = MemoriaScreen();
 				Press("tab_button_3");
 				Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Popup);
+				Assert.Null(GameObject.Find("CostumeIcon_0"));
 				Press("weapon_button_");
 				PressIcon("MaterialSelectWindow", "WeaponIcon_0");
 				Session.Wait(() => ctrl.StateIs<MemoriaAwakeState>());
