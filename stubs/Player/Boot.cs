@@ -380,6 +380,7 @@ namespace Player
 		static readonly string[,] shared_table_ =
 		{
 			{ "FindFriendWindow",	"input_reflector_.target_",	"input_friend_code_" },	// the keyboard's text goes to the code's label
+			{ "PartyMain",			"state_ctrl.prefab_manager",	"prefab_manager_" },	// the party's state controller places what it creates in the main's (filled first, it held one of its own)
 		};
 
 		/// <summary>
@@ -516,9 +517,9 @@ namespace Player
 			SetIconLists(root);
 			SetIcons(root);
 			SetEmptyFields(root);
-			SetSharedFields(root);
 			SetValueObjects(root);
 			SetOwnObjects(root);
+			SetSharedFields(root);
 			SetAtlases(root);
 			SetPrefabFields(root);
 			SetBesides(root);
@@ -797,7 +798,7 @@ namespace Player
 		}
 
 		/// <summary>
-		/// Points the fields of shared_table_ at the object of the other field.
+		/// Points the fields of shared_table_ at the object of the other field, once it holds its own object (SetOwnObjects).
 		/// </summary>
 		static void SetSharedFields(GameObject root)
 		{

@@ -23,14 +23,26 @@ namespace Game.Tests.PartyMemoria
 
 		// The party screen (Menu_Party) as the memoria's party tab enters it, to edit the presets, with the master data and
 		// the new account's memoria that the game holds in the Home: its start gets the presets and makes its select
-		// window with a window for each slot, its buttons on.
+		// window with a window for each slot, its buttons on; its state controller finds each prefab that it creates
+		// (no warning of one not found, no exception).
 		static PartyWindowManager Open()
 		{
 			GameSystem.instance.data_system.menu_system.set_preset_ = true;
-			Scenes.Load<PartyMain>("Menu_Party");
+			var log = new StringWriter();
+			TextWriter console = System.Console.Error;
+			System.Console.SetError(log);
 			PartyWindowManager window = null;
-			Session.Wait(() => (window = Object.FindObjectOfType<PartyWindowManager>()) != null && Slots(window).Count == 4);
-			EngineLoop.RunFrames(30);
+			try
+			{
+				Scenes.Load<PartyMain>("Menu_Party");
+				Session.Wait(() => (window = Object.FindObjectOfType<PartyWindowManager>()) != null && Slots(window).Count == 4);
+				EngineLoop.RunFrames(30);
+			}
+			finally
+			{
+				System.Console.SetError(console);
+			}
+			Assert.DoesNotContain(log.ToString().Split('\n'), line => line.StartsWith("Exception") || line.StartsWith("Warning"));
 			return window;
 		}
 
