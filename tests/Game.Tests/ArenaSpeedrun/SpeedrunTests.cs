@@ -105,6 +105,8 @@ namespace Game.Tests.ArenaSpeedrun
 			}
 		}
 
+		// The top's episode button opens the tower's character's episodes (10001004's, the server's data file's), set to
+		// lead back to the top; the episode's plate plays its story, a speedrun still's, which leads back to the episodes.
 		[Fact]
 		public void EpisodeOfTheTowerIsOpenedFromTheTopAndLeadsBackToIt()
 		{
@@ -119,6 +121,12 @@ namespace Game.Tests.ArenaSpeedrun
 
 				Assert.Equal("Menu_Speedrun_Top", GameSystem.instance.data_system.menu_system.EpisodeBackSceneName);
 				Assert.Equal(10001004, GameSystem.instance.data_system.menu_system.SelectedMemberData.master_id);
+				Session.Wait(() => GameObject.Find("Episode250200001") != null);
+				Press(GameObject.Find("Episode250200001"));
+				AdventureDataSystem adventure = GameSystem.instance.data_system.adventure_data_system;
+				Assert.Equal("data/still/Event/still_250200001.event.txt", adventure.adventure_path + adventure.adventure_file);
+				WaitForScene("Adventure");
+				WaitForScene("Menu_Episode");
 			}
 		}
 
