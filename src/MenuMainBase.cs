@@ -6,10 +6,11 @@ using UnityEngine;
 /// メニューシーンのメイン.
 /// The root of a menu scene: holds the scene's menu managers (prefabs, Lua states, resources,
 /// animations) and is the scene's current main until the scene ends. The back key goes to the
-/// main state's "BackButton" while the scene runs.
+/// main state's "BackButton" while the scene runs. A scene whose root is no menu main (the album's)
+/// holds one of this class itself.
 /// </summary>
 //--------------------------------------
-public abstract class MenuMainBase : MonoBehaviour
+public class MenuMainBase : MonoBehaviour
 {
 	static MenuMainBase	current_scene_main_ = null;
 

@@ -42,6 +42,7 @@ namespace Player
 			{ "BossArenaResult",		"BossArenaResultStateCtrl",				"" },
 			{ "ArenaLoad",				"ArenaLoadStateCtrl",					"" },
 			{ "Empty",					"UnityEngine.Transform, UnityEngine",	"Empty" },
+			{ "Menu_Album",				"MenuMainBase",							"" },	// the album's menu main (AlbumMain is none), whose state manager AlbumMain takes
 			{ "Menu_Album",				"AlbumMain",							"" },
 			{ "Menu_Arena",				"ArenaMain",							"" },
 			{ "Menu_Challenge",			"ChallengeMain",						"MenuChallengeMain" },

@@ -171,11 +171,11 @@ namespace UnityEngine
 		}
 
 		/// Sets what a scene would have set in c's empty serialized fields (FillValues); a Component or GameObject field
-		/// gets a new child object named after the field, carrying that component, filled the same way (a type already
-		/// on the chain above is left empty). A field of exactly a game class of which the scene (for a prefab outside
-		/// the scene: the prefab) already holds one object gets that object, as the scene points it there; a class with
-		/// several fields of that type holds objects of its own. The new children are handed back inactive, so that
-		/// they wake after c.
+		/// gets a new child object named after the field, carrying that component, filled the same way (a type of which
+		/// an object on the chain above already is one, a menu's main for one, is left empty). A field of exactly a game
+		/// class of which the scene (for a prefab outside the scene: the prefab) already holds one object gets that
+		/// object, as the scene points it there; a class with several fields of that type holds objects of its own. The
+		/// new children are handed back inactive, so that they wake after c.
 		internal static List<GameObject> Fill(Component c, List<Type> chain)
 		{
 			var made = new List<GameObject>();
@@ -196,7 +196,7 @@ namespace UnityEngine
 							continue;
 						}
 					}
-					if (ft.IsAbstract || chain.Contains(ft)) continue;
+					if (ft.IsAbstract || chain.Exists(ft.IsAssignableFrom)) continue;
 					var child = new GameObject(f.Name);
 					child.active_self_ = false;
 					child.transform.SetParent(c.transform, false);

@@ -12,15 +12,18 @@ namespace Game.Tests.PartyMemoria
 			return Session.Field<LocalizeUILabel>(plate, "title_localize_label").Key;
 		}
 
-		// The album: the story tab lists every still, a locked one untitled and untouchable; another tab lists only the
-		// stills found; a found still's plate picks it for replay.
+		// The album (Menu_Album), whose scene holds its menu main: its state script starts and makes the name board. The
+		// story tab lists every still, a locked one untitled and untouchable; another tab lists only the stills found; a
+		// found still's plate picks it for replay.
 		[Fact]
 		public void TheAlbumListsStillsByTabAndPicksAFoundOneForReplay()
 		{
 			using (var session = new Session())
 			{
 				Session.Texts("party_memoria", "album_sheet", "album_open", "story");
-				var main = Session.SceneObject<AlbumMain>("AlbumMain");
+				Scenes.MenuData();
+				var main = Scenes.Load<AlbumMain>("Menu_Album");
+				Session.Wait(() => GameObject.Find("NameBoard") != null);
 				// the stills as the album's list call takes them from the server: a found one names its picture
 				main.still_data_.Add(new StillData { still_id_ = 11, still_type_ = (int)StillCategory.NORMAL, still_fig_ = "3", select_id_ = 0 });
 				main.still_data_.Add(new StillData { still_id_ = 12, still_type_ = (int)StillCategory.NORMAL, still_fig_ = "0", select_id_ = 1 });
