@@ -1,10 +1,11 @@
 // Stand-in for the game's server (not rebuilt): takes every path the client posts to, in the client's wire format, and keeps
 // users, sessions and what each user set or reported in memory, and each account's limits, characters, memoria, items and
 // party presets from the data file at its creation, as they now stand: the presets as quest/set_party and set_party_speedrun
-// report them, the memoria and items as a powerup, evolution, limit break, awakening, lock or sale changes them at the
-// master dictionaries' prices (resources/data/master), the characters' intimacy and the items as a present adds and takes
-// them. The shops, login bonuses, speedrun areas, quests, presents' values and intimacy rewards that it offers and a new
-// account are its data file, game_data.json; other calls answer a success (result 1) alone. It is the resource server too:
+// report them, less a memoria that leaves the account, the memoria and items as a powerup, evolution, limit break,
+// awakening, lock or sale changes them at the master dictionaries' prices (resources/data/master), the items as a shop's
+// purchase changes them at its product's price, the characters' intimacy and the items as a present adds and takes them.
+// The shops, login bonuses, speedrun areas, quests, presents' values and intimacy rewards that it offers and a new account
+// are its data file, game_data.json; other calls answer a success (result 1) alone. It is the resource server too:
 // a GET answers the file of that path in the repository's resources folder, any other path an empty file.
 using System;
 using System.Collections.Generic;
@@ -42,6 +43,9 @@ namespace Server
 		const int MAGIC_STONE = 70400001;	//!< the item that a limit break without a material costs, one (MemoriaRaiseRackPage)
 		const int ITEM_KIND_PRESENT = 17;	//!< the master's item kind of a present (GameDefine.ITEM_KIND)
 		const int STRENGTHEN_STONE = 70200001;	//!< the powerup's stone, a third of which a sold memoria's levels give back (UserEquipParam.CalcSellValue)
+		const int FREE_GEM = 70100001;		//!< the gems given
+		const int PAID_GEM = 70100002;		//!< the gems bought with money
+		const int GEM = 70100003;			//!< the gems' total, which a price names: the free and the paid gems
 
 		class User
 		{
@@ -393,7 +397,7 @@ namespace Server
 				foreach (JsonNode sold in (fields.GetValueOrDefault("costume") + "," + fields.GetValueOrDefault("weapon")).Split(',', StringSplitOptions.RemoveEmptyEntries)
 					.Select(id => Memoria(user, long.Parse(id))).Where(m => m != null).ToList())
 				{
-					sold.Parent.AsArray().Remove(sold);
+					Remove(user, sold);
 					foreach (JsonNode item in Row("dismantle", "master_id", (int)sold["master_id"])?["item_list"].AsArray() ?? new JsonArray())
 						Give(user, (int)item["master_id"], (int)item["num"]);
 					Give(user, STRENGTHEN_STONE, Enumerable.Range(2, (int)sold["level"] - 1).Sum(level => (int)master_["powerup"][level - 1]["num"]) / 3);
@@ -426,6 +430,21 @@ namespace Server
 			case "shop/get_product_list":
 				// the data file's products of that shop
 				response["shop_item_list"] = Of(data_["products"], "manage_shop_id", Int(fields, "manage_shop_id"));
+				break;
+			case "shop/recover_item":
+				// the data file's product of that sale item paid at its price from the account's items and its items given;
+				// the account's items, and the user data to be fetched again (refresh_param 1)
+				JsonNode product = data_["products"].AsArray().FirstOrDefault(p => (int)p["sale_item_id"] == Int(fields, "sale_item_id"));
+				if (product == null || !Pay(user, new[] { new JsonObject { ["master_id"] = (int)product["pay_item_id"], ["num"] = (int)product["pay_count"] } }))
+				{
+					error = Error(COMMAND_OTHER, "The account cannot buy this product.");
+					break;
+				}
+				for (int i = 0; i < product["item_id"].AsArray().Count; i++) Give(user, (int)product["item_id"][i], (int)product["count"][i]);
+				response["diff_item"] = user.account["items"].DeepClone();
+				response["add_memoria"] = new JsonArray();
+				response["add_summon"] = new JsonArray();
+				response["refresh_param"] = 1;
 				break;
 			case "debug/cause_restart":
 			case "debug/cause_maintenance":
@@ -549,7 +568,7 @@ namespace Server
 				JsonNode material = Long(fields, "material_ids") == 0 ? null : Memoria(user, Long(fields, "material_ids"));
 				if (material == null && Long(fields, "material_ids") != 0) return "No such memoria.";
 				if (material == null && !Pay(user, new[] { new JsonObject { ["master_id"] = MAGIC_STONE, ["num"] = 1 } })) return "Not enough items.";
-				material?.Parent.AsArray().Remove(material);
+				if (material != null) Remove(user, material);
 				memoria["rack"] = Math.Min((int)memoria["rack"] + ((int?)material?["rack"] ?? 1), RACK_MAX);
 				break;
 			case "memoria/awake":
@@ -558,7 +577,7 @@ namespace Server
 					.Select(m => Memoria(user, long.Parse(m))).ToList();
 				if (awake == null) return "This memoria does not awaken.";
 				if (materials.Contains(null)) return "No such memoria.";
-				foreach (JsonNode used in materials) used.Parent.AsArray().Remove(used);
+				foreach (JsonNode used in materials) Remove(user, used);
 				memoria["master_id"] = (int)awake["after_memoria_id"];
 				break;
 			case "memoria/set_favorite":
@@ -575,6 +594,19 @@ namespace Server
 		static JsonNode Memoria(User user, long instance_id)
 		{
 			return user.account["costumes"].AsArray().Concat(user.account["weapons"].AsArray()).FirstOrDefault(m => (long)m["instance_id"] == instance_id);
+		}
+
+		/// <summary>
+		/// Takes a memoria out of the account, and out of each slot of its party and speedrun presets that holds it (0, as
+		/// in an empty slot).
+		/// </summary>
+		static void Remove(User user, JsonNode memoria)
+		{
+			memoria.Parent.AsArray().Remove(memoria);
+			foreach (JsonNode slot in user.account["party_presets"].AsArray().Concat(user.account["speedrun_presets"].AsArray().SelectMany(p => p["party"].AsArray()))
+				.SelectMany(party => party["party_data"].AsArray()))
+				foreach (string field in new[] { "costume", "weapon" })
+					if ((long)slot[field] == (long)memoria["instance_id"]) slot[field] = 0L;
 		}
 
 		/// <summary>
@@ -595,13 +627,24 @@ namespace Server
 		}
 
 		/// <summary>
-		/// Adds to (or, negative, takes from) the account's count of an item.
+		/// Adds to (or, negative, takes from) the account's count of an item; the gems' total is taken from the free gems
+		/// first, then the paid, and kept the sum of the two.
 		/// </summary>
 		static void Give(User user, int master_id, int num)
 		{
-			JsonNode item = user.account["items"].AsArray().FirstOrDefault(i => (int)i["master_id"] == master_id);
-			if (item == null) user.account["items"].AsArray().Add(item = new JsonObject { ["master_id"] = master_id, ["num"] = 0 });
-			item["num"] = (int)item["num"] + num;
+			if (master_id == GEM)
+			{
+				int free = Math.Min(Held(user, FREE_GEM), -num);
+				Give(user, FREE_GEM, -free);
+				Give(user, PAID_GEM, num + free);
+				return;
+			}
+			foreach (int id in master_id == FREE_GEM || master_id == PAID_GEM ? new[] { master_id, GEM } : new[] { master_id })
+			{
+				JsonNode item = user.account["items"].AsArray().FirstOrDefault(i => (int)i["master_id"] == id);
+				if (item == null) user.account["items"].AsArray().Add(item = new JsonObject { ["master_id"] = id, ["num"] = 0 });
+				item["num"] = (int)item["num"] + num;
+			}
 		}
 
 		/// <summary>

@@ -16,9 +16,9 @@ namespace Game.Tests
 			return Object.FindObjectOfType<T>();
 		}
 
-		/// The player's gems, friend points and medals (none of each: the master data lists them, the server's user data
-		/// holds none) and rank (the server's 1, of the master's rank table), as the game takes them with its user data
-		/// call; the texts of the name board's keys.
+		/// The player's gems, friend points and medals (the master data lists them; the server's user data holds the new
+		/// account's free gems and none of the others) and rank (the server's 1, of the master's rank table), as the game
+		/// takes them with its user data call; the texts of the name board's keys.
 		public static void MenuData(params string[] name_board_keys)
 		{
 			var master = new WebClient.Struct.AllDictionary();

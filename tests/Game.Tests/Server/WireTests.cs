@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.Json;
 using System.Threading;
 using UnityEngine;
@@ -35,6 +36,12 @@ namespace Game.Tests.ServerWire
 				JsonElement first = Post(server, "user/login", WebConfig.DUMMY_TYPE, ("auth_id", auth_id)).GetProperty("response");
 				string session_id = first.GetProperty("session_id").GetString(), key = first.GetProperty("encryption_key").GetString();
 				Assert.Equal(JsonValueKind.Null, Post(server, "home/get_info", key, ("session_id", session_id)).GetProperty("error").ValueKind);
+				// a memoria sold leaves the party preset that names it, its slot empty
+				Post(server, "quest/set_party", key, new[] { ("session_id", session_id), ("preset_num", "1") }
+					.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { ("party" + i + "_cos", i.ToString()), ("party" + i + "_weapon", (i + 4).ToString()) })).ToArray());
+				Post(server, "memoria/dismantle", key, ("session_id", session_id), ("costume", "2"));
+				Assert.Equal(new long[] { 1, 0, 3, 4 }, Post(server, "quest/get_party", key, ("session_id", session_id)).GetProperty("response").GetProperty("party_preset_data")[0]
+					.GetProperty("party_data").EnumerateArray().Select(slot => slot.GetProperty("costume").GetInt64()));
 
 				Post(server, "user/login", WebConfig.DUMMY_TYPE, ("auth_id", auth_id));
 				Assert.Equal(1, Post(server, "home/get_info", key, ("session_id", session_id)).GetProperty("error").GetProperty("command").GetInt32());

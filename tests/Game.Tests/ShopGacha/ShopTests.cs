@@ -47,8 +47,9 @@ namespace Game.Tests.ShopGacha
 			EngineLoop.RunFrame();
 		}
 
-		// The run of the README: the gem shop's stone costs gems that a new player lacks, so its shortage popup leads to
-		// the shop of gems, whose gems bought with money stay unpaid, and the refusal's OK closes it.
+		// The run of the README after its purchase: the gem shop's stone costs gems that the player lacks (the new
+		// account's spent), so its shortage popup leads to the shop of gems, whose gems bought with money stay unpaid, and
+		// the refusal's OK closes it.
 		[Fact]
 		public void GemsThatThePlayerLacksAreBoughtWithMoneyAndStayUnpaid()
 		{
@@ -82,21 +83,24 @@ namespace Game.Tests.ShopGacha
 			}
 		}
 
+		// The README's purchase: the new account's gems pay for the stone on the server, whose answer has the user data
+		// fetched again: the gems spent, the stone given.
 		[Fact]
 		public void GoodsPaidWithGemsAreBoughtOnTheServer()
 		{
 			using (var scene = new ShopGachaScene())
 			{
-				scene.Hold(500);
-				scene.MasterItems(GameDefine.StrengthenStoneID, kGem);
+				Scenes.HomeData();
 				Session.Texts("shop", "check_normal_buy");
 				var list = OpenShopList(ManageShopIDs.GemToItem);
+				Assert.Equal(100, scene.user_param.get_item_count(kGem));
 
 				Press("sale_prefab_(Clone)/collider_");
 				Press("shop_check_window_(Clone)/OkButton");
 
 				Session.Wait(() => list.GetComponentInChildren<ShopEndWindow>() != null && Opened());
 				Assert.Equal("buy_end", list.GetComponentInChildren<ShopEndWindow>().transform.Find("localize_").GetComponent<LocalizeUILabel>().Key);
+				Assert.Equal((0, 0, 21), (scene.user_param.get_item_count(kFreeGem), scene.user_param.get_item_count(kGem), scene.user_param.get_item_count(GameDefine.StrengthenStoneID)));
 				Press("shop_end_window_(Clone)/OkButton");
 				Session.Wait(() => list.GetComponentInChildren<ShopEndWindow>() == null);
 				Assert.Equal(Common.UI.ButtonState.All, scene.game_system_.button_system.state);
@@ -108,7 +112,7 @@ namespace Game.Tests.ShopGacha
 		{
 			using (var scene = new ShopGachaScene())
 			{
-				scene.Hold(500, (kMedal, 99));
+				scene.Hold(0, (kMedal, 99));
 				scene.MasterItems(GameDefine.StrengthenStoneID, kGem);
 				Session.Texts("shop", "check_normal_buy", "arena_shortage", "arena_shortage_text", "gem_shortage", "gem_shortage_text");
 				var list = OpenShopList(ManageShopIDs.GemToItem);
