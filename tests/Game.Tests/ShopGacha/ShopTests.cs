@@ -100,7 +100,7 @@ namespace Game.Tests.ShopGacha
 
 				Session.Wait(() => list.GetComponentInChildren<ShopEndWindow>() != null && Opened());
 				Assert.Equal("buy_end", list.GetComponentInChildren<ShopEndWindow>().transform.Find("localize_").GetComponent<LocalizeUILabel>().Key);
-				Assert.Equal((0, 0, 21), (scene.user_param.get_item_count(kFreeGem), scene.user_param.get_item_count(kGem), scene.user_param.get_item_count(GameDefine.StrengthenStoneID)));
+				Assert.Equal((0, 0, 21), (scene.user_param.free_gem, scene.user_param.get_item_count(kGem), scene.user_param.get_item_count(GameDefine.StrengthenStoneID)));
 				Press("shop_end_window_(Clone)/OkButton");
 				Session.Wait(() => list.GetComponentInChildren<ShopEndWindow>() == null);
 				Assert.Equal(Common.UI.ButtonState.All, scene.game_system_.button_system.state);

@@ -99,7 +99,7 @@ namespace Game.Tests.WebClientCalls
 		/// <summary>
 		/// Every request class goes out through its wrapper's own Request, with empty arguments but the user's session and
 		/// auth id, and comes back parsed to the wrapper's success handler; the server may refuse those that name an account,
-		/// a code, a party preset, a memoria or a present. Login (a new session) and the server's error triggers (debug/cause_*) have their own tests.
+		/// a code, a party preset, a memoria, a present or a product. Login (a new session) and the server's error triggers (debug/cause_*) have their own tests.
 		/// </summary>
 		[Fact]
 		public void EveryApiCallComesBackToItsSuccessHandler()
@@ -107,7 +107,7 @@ namespace Game.Tests.WebClientCalls
 			string auth_id = CreateUserAndLogin("dave").auth_id;
 			var own = new Dictionary<string, object> { ["auth_id"] = auth_id, ["session_id"] = user.session_id };
 			var refused = new[] { "user/inherit", "follow/find_user", "follow/add_user", "follow/release_user", "user/get_user_info", "quest/set_party", "quest/set_party_speedrun",
-				"memoria/powerup", "memoria/evolution", "memoria/skill_level", "memoria/awake", "memoria/set_favorite", "character/send_present" };
+				"memoria/powerup", "memoria/evolution", "memoria/skill_level", "memoria/awake", "memoria/set_favorite", "character/send_present", "shop/recover_item" };
 			Func<Type, bool> apart = t => t.Namespace == "WebClient.API.debug" && t.Name.StartsWith("cause")
 				|| t.Namespace == "WebClient.API.user" && t.Name.StartsWith("login");
 			Type[] types = typeof(ApiRequestBase).Assembly.GetTypes();
