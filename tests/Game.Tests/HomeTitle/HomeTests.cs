@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -23,22 +22,15 @@ namespace Game.Tests.HomeTitle
 				// the tutorial is told of each state once the state's Init and OnEnter have run
 				bool entered = false;
 				Session.game.tutorial_system.RegistCallback_OnCommunicationEnded("Home_home/top", () => entered = true);
-				var log = new StringWriter();
-				TextWriter console = Console.Error;
-				Console.SetError(log);
-				HomeMain home;
-				try
+				HomeMain home = null;
+				string log = Session.ErrorLog(() =>
 				{
 					home = LoadHome();
 					Session.Wait(() => entered);
-				}
-				finally
-				{
-					Console.SetError(console);
-				}
+				});
 
 				// a missing script (a warning) or method (a throw), a Lua error (its chunk's message) or a throw on the Home's start
-				Assert.DoesNotContain(log.ToString().Split('\n'), line => line.StartsWith("Exception") || line.StartsWith("Warning") || line.Contains("[string"));
+				Assert.DoesNotContain(log.Split('\n'), line => line.StartsWith("Exception") || line.StartsWith("Warning") || line.Contains("[string"));
 				Assert.Same(home.home_state_ctrl_, home.state_manager_.main_state_controller);
 				Assert.Same(home.home_state_ctrl_, home.menu_state_controller);
 				Assert.NotNull(home.state_manager_.GetComponent<MenuUIManager>());

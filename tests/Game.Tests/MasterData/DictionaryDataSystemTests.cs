@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using WebClient;
 using Xunit;
@@ -64,26 +63,26 @@ namespace Game.Tests.MasterData
 				EngineLoop.RunFrame();
 
 				string server_path = WebConfig.SERVER_PATH;
-				TextWriter error_out = Console.Error;
-				var log = new StringWriter();
+				string log;
 				var api = new getDictionaryAPI();
 				try
 				{
 					WebConfig.SERVER_PATH = server.base_url;
-					Console.SetError(log);
-					api.Request();
-					Assert.True(EngineLoop.RunUntil(() => api.is_end, 600));
-					EngineLoop.RunFrame();
+					log = Session.ErrorLog(() =>
+					{
+						api.Request();
+						Assert.True(EngineLoop.RunUntil(() => api.is_end, 600));
+						EngineLoop.RunFrame();
+					});
 				}
 				finally
 				{
 					WebConfig.SERVER_PATH = server_path;
-					Console.SetError(error_out);
 				}
 
 				// Nothing on the way from the answer into the tables went wrong.
 				Assert.False(api.is_error);
-				Assert.DoesNotContain("Dictionary", log.ToString());
+				Assert.DoesNotContain("Dictionary", log);
 				DictionaryDataSystem system = game_system.data_system.dictionary_data_system;
 				Assert.Equal(0, system.GetCharacterDictionaryDataNum());
 				Assert.Null(system.GetWeaponDictionary(300000101));

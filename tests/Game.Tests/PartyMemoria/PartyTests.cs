@@ -28,21 +28,14 @@ namespace Game.Tests.PartyMemoria
 		static PartyWindowManager Open()
 		{
 			GameSystem.instance.data_system.menu_system.set_preset_ = true;
-			var log = new StringWriter();
-			TextWriter console = System.Console.Error;
-			System.Console.SetError(log);
 			PartyWindowManager window = null;
-			try
+			string log = Session.ErrorLog(() =>
 			{
 				Scenes.Load<PartyMain>("Menu_Party");
 				Session.Wait(() => (window = Object.FindObjectOfType<PartyWindowManager>()) != null && Slots(window).Count == 4);
 				EngineLoop.RunFrames(30);
-			}
-			finally
-			{
-				System.Console.SetError(console);
-			}
-			Assert.DoesNotContain(log.ToString().Split('\n'), line => line.StartsWith("Exception") || line.StartsWith("Warning"));
+			});
+			Assert.DoesNotContain(log.Split('\n'), line => line.StartsWith("Exception") || line.StartsWith("Warning"));
 			return window;
 		}
 

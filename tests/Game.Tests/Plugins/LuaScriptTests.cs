@@ -126,19 +126,12 @@ namespace Game.Tests.Plugins
 			script.InitLua();
 			int top = script.lua_state.GetTop();
 
-			var log = new System.IO.StringWriter();
-			var console = System.Console.Error;
-			System.Console.SetError(log);
-			try
+			string log = Session.ErrorLog(() =>
 			{
 				script.CallMethod(crash);
 				script.CallMethod(wrong);
-			}
-			finally
-			{
-				System.Console.SetError(console);
-			}
-			var errors = log.ToString().Split('\n').Where(line => line.StartsWith("Error: ")).ToList();
+			});
+			var errors = log.Split('\n').Where(line => line.StartsWith("Error: ")).ToList();
 
 			Assert.Equal(2, errors.Count);
 			Assert.Equal(top, script.lua_state.GetTop());
