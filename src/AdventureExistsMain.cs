@@ -262,11 +262,11 @@ public class AdventureExistsMain : MonoBehaviour {
     // Lua scripts and quest text are looked up in separate folders under the same asset root.
     if( adventure_data_system.adventure_lua )
     {
-      path += "/data/adv/script/" + in_text_ + ".txt";
+      path += "/data/adv/script/" + in_text_ + ( in_text_.EndsWith( ".txt" ) ? "" : ".txt" );
     }
     else
     {
-      path += "/data/adv/quest/" + in_text_ + ".txt";
+      path += "/data/adv/quest/" + in_text_ + ( in_text_.EndsWith( ".txt" ) ? "" : ".txt" );
     }
 
     // テキストファイル存在確認
