@@ -40,7 +40,7 @@ public class AlphaAnimationLabel : BaseAnimation
             color.a = param;
             this.SetColor(color);
         }
-        else
+        else if (this.label_ != null)
         {
             this.SetColor(new Color(this.label_.color.r, this.label_.color.g, this.label_.color.b, param));
         }
@@ -53,19 +53,22 @@ public class AlphaAnimationLabel : BaseAnimation
     {
         base.Awake();
         float param = this.getParam(this.timer_);
+        if (this.label_ == null)
+        {
+            this.label_ = this.gameObject.GetComponent<UILabel>();
+        }
         if (this.label_ != null)
         {
             if (this.label_ is ExternalizedUILabel)
             {
-                // When the assigned label is not externalized, the label on this object replaces
-                // it, so any other assigned label is dropped.
+                // When no label is assigned, the label on this object is used; an assigned
+                // label is kept as it is.
                 this.label_ = this.label_ as ExternalizedUILabel;
                 this.set_col = Color.white;
                 this.set_col.a = param;
             }
             else
             {
-                this.label_ = this.gameObject.GetComponent<UILabel>();
                 this.set_col = new Color(this.label_.color.r, this.label_.color.g, this.label_.color.b, param);
             }
         }
