@@ -10,6 +10,8 @@ public class ArenaRecordPlate : MenuPrefabBase {
 	private int list_id_;
 	private ArenaRecordData data_;
 	private PoolSystem pool_;
+	private Transform costume_icon_tr_;
+	private Transform weapon_icon_tr_;
 	
 	[SerializeField] private Transform costume_parent_;
 	[SerializeField] private Transform weapon_parent_;
@@ -60,8 +62,11 @@ public class ArenaRecordPlate : MenuPrefabBase {
 		if (data_.defense_result_ == 0) {
 			defense = true;
 		}
-		Transform costume_tr = null;
-		costume_tr = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, costume_parent_);
+		Transform costume_tr = costume_icon_tr_;
+		if (costume_tr == null || costume_tr.parent != costume_parent_ || !costume_tr.gameObject.activeSelf) {
+			costume_tr = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, costume_parent_);
+			costume_icon_tr_ = costume_tr;
+		}
 		costume_tr.localScale = Vector3.one;
 		costume_tr.localPosition = Vector3.zero;
 		MenuCommonIcon costume_icon = costume_tr.GetComponent<MenuCommonIcon>();
@@ -71,8 +76,11 @@ public class ArenaRecordPlate : MenuPrefabBase {
 		if (costume_icon.gameObject.GetComponent<MenuDragScrollView>() == null) {
 			costume_icon.gameObject.AddComponent<MenuDragScrollView>();
 		}
-		Transform weapon_tr = null;
-		weapon_tr = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, weapon_parent_);
+		Transform weapon_tr = weapon_icon_tr_;
+		if (weapon_tr == null || weapon_tr.parent != weapon_parent_ || !weapon_tr.gameObject.activeSelf) {
+			weapon_tr = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, weapon_parent_);
+			weapon_icon_tr_ = weapon_tr;
+		}
 		weapon_tr.localScale = Vector3.one;
 		weapon_tr.localPosition = Vector3.zero;
 		MenuCommonIcon weapon_icon = weapon_tr.GetComponent<MenuCommonIcon>();
