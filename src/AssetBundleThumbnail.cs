@@ -27,7 +27,7 @@ public class AssetBundleThumbnail : TextureRequestorBase
     //==========================================
     // プロパティ.
     //==========================================
-    protected UITexture ui_texture { get { return ui_texture_ ?? icon_sprite_.ui_texture; } }
+    protected UITexture ui_texture { get { return ui_texture_ != null ? ui_texture_ : icon_sprite_.ui_texture; } }
 
     // コールバック関数.
     public System.Action on_load_call_back_;

@@ -35,7 +35,7 @@ public class MenuCommonIcon :TextureRequestorBase
     {
         get
         {
-            return ui_texture_ ?? icon_sprite_.ui_texture;
+            return ui_texture_ != null ? ui_texture_ : icon_sprite_.ui_texture;
         }
     }
 
