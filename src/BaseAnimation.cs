@@ -136,9 +136,8 @@ public class BaseAnimation : MonoBehaviour, IAnimation
 
     protected virtual void Update()
     {
-        // With time scale off, dividing by timeScale undoes it; a timeScale of 0 gives infinity or
-        // NaN.
-        float delta_time = !this.time_scale_ ? Time.deltaTime / Time.timeScale : Time.deltaTime;
+        // With time scale off, the unscaled delta time is used, so playback continues at timeScale 0.
+        float delta_time = !this.time_scale_ ? Time.unscaledDeltaTime : Time.deltaTime;
 
         // The end time is read each frame from the last curve key.
         float endTime = this.animation_.keys[this.animation_.length - 1].time;
