@@ -9,6 +9,7 @@ public class BattleEffectResourcesManager : MonoBehaviour
 
 	bool 					is_load_ = false;
 	bool 					is_loading_ = false;
+	Coroutine				load_coroutine_ = null;
 
 	Dictionary<string, List<string>>	effect_name_list_ = new Dictionary<string, List<string>>();
 
@@ -93,7 +94,7 @@ public class BattleEffectResourcesManager : MonoBehaviour
 		if (!is_loading_)
 		{
 			is_loading_ = true;
-			StartCoroutine(effect_load_());
+			load_coroutine_ = StartCoroutine(effect_load_());
 		}
 	}
 
@@ -102,6 +103,10 @@ public class BattleEffectResourcesManager : MonoBehaviour
 	/// </summary>
 	public void Unload()
 	{
+		if (load_coroutine_ != null)
+		{
+			StopCoroutine(load_coroutine_);
+		}
 		effect_data_.Unload();
 		is_loading_ = false;
 		is_load_ = false;
@@ -123,7 +128,7 @@ public class BattleEffectResourcesManager : MonoBehaviour
 		AssetsDataLoad.AssetsData summon_common_data = GetEffectLoadAssetData("ef_summons_common");
 		yield return StartCoroutine(assets_data_load.loadAsset(common_data));
 		yield return StartCoroutine(assets_data_load.loadAsset(summon_common_data));
-		foreach (KeyValuePair<string, List<string>> effect_name in effect_name_list_)
+		foreach (KeyValuePair<string, List<string>> effect_name in new List<KeyValuePair<string, List<string>>>(effect_name_list_))
 		{
 			if (effect_name.Value.Count > 0)
 			{
@@ -170,6 +175,7 @@ public class BattleEffectResourcesManager : MonoBehaviour
 			}
 		}
 		is_loading_ = false;
+		is_load_ = true;
 		// The queue is cleared only after every group has loaded; names added while loading are
 		// dropped here.
 		effect_name_list_.Clear();
