@@ -256,10 +256,20 @@ public class BattleResourcesManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Running load coroutines are not stopped here and weapon_anim_load_col_dic_ is not cleared.
+	/// Running weapon and enemy load coroutines are stopped and their stored entries cleared.
 	/// </summary>
 	public	void AnimatorAllUnload()
 	{
+		foreach(KeyValuePair<Weapon, System.Collections.IEnumerator> item3 in weapon_anim_load_col_dic_)
+		{
+			StopCoroutine(item3.Value);
+		}
+		weapon_anim_load_col_dic_.Clear();
+		foreach(KeyValuePair<int, System.Collections.IEnumerator> item4 in enemy_anim_load_col_dic_)
+		{
+			StopCoroutine(item4.Value);
+		}
+		enemy_anim_load_col_dic_.Clear();
 		weapon_list_.Clear();
 		enemy_list_.Clear();
 		foreach(KeyValuePair<Weapon, WeaponKindParam> item in weapon_anim_dic)
