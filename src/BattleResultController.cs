@@ -65,12 +65,12 @@ public class BattleResultController : MonoBehaviour
 		battle_data.total_drop_strength_stone += battle_result.total_drop_strength_stone;
 		
 		battle_data.total_player_attack_damage += battle_result.total_player_attack_damage;
-		// Per-battle maxima are added, not compared, so the quest totals hold the sum of each
-		// battle's max.
-		battle_data.max_player_attack_damage += battle_result.max_player_attack_damage;
+		// Per-battle maxima are compared, so the quest totals hold the largest single hit and hit
+		// count.
+		battle_data.max_player_attack_damage = Mathf.Max(battle_data.max_player_attack_damage, battle_result.max_player_attack_damage);
 		battle_data.total_player_attack_overkill_damage += battle_result.total_overkill_damage;
 		battle_data.total_player_attack_hit_count += battle_result.total_player_attack_hit;
-		battle_data.max_player_attack_hit_count += battle_result.max_player_attack_hit;
+		battle_data.max_player_attack_hit_count = Mathf.Max(battle_data.max_player_attack_hit_count, battle_result.max_player_attack_hit);
 		battle_data.total_kizuna_drive_count += battle_result.kizunadrive_count;
 		battle_data.total_chain_count += battle_result.total_chain_count;
 		battle_data.total_player_turn_count += battle_result.total_player_action_count;
