@@ -158,8 +158,11 @@ public class BattleSkillInformationPlate : MonoBehaviour
 		{
 		unlock_text_.text = "Empty";
 		}
-		// Unlike SetText, this does not null-check link_effect_mark_.
-		link_effect_mark_.SetActive(false);
+		// Like SetText, this null-checks link_effect_mark_.
+		if (link_effect_mark_ != null)
+		{
+			link_effect_mark_.SetActive(false);
+		}
 		skill_enpty.SetActive(false);
 		skill_fill.SetActive(true);
 		box_collider_.enabled = false;
