@@ -1661,12 +1661,12 @@ public class BattleStateManager : StateContextBase<BattleStateManager, BattleSta
 			summon_id = data_system.battle_data_system.summon_list_[data_system.user_param.select_party_id].summon_id;
 			id = data_system.dictionary_data_system.GetSummonDictionary(summon_id).skill_id;
 
-            // The summoner is swapped out for the player with player_number 0, who must be alive
-            // in player_list. tmp_chara is restored near the end of this coroutine.
+            // The summoner is swapped out for the player with player_number 0, or the first
+            // living player when that one has fallen. tmp_chara is restored near the end of this coroutine.
             CharacterControl tmp_chara = context.action_chara_;
 
             // プレイヤー１の位置に召喚演出
-            context.action_chara_ = context.player_list.Find(item => { return item.player_number == 0; } );
+            context.action_chara_ = context.player_list.Find(item => { return item.player_number == 0; } ) ?? context.player_list[0];
 
 			// The summon works on clones of the motion and attack data.
 			context.action_chara_.SelectSkill = data_system.resources_data_system.GerSummonsMotionParam(id).Clone();
@@ -2862,9 +2862,9 @@ public class BattleStateManager : StateContextBase<BattleStateManager, BattleSta
 			if(condition_kind == ConditionKind.kNONE){
 				return sortList[0];
 			}
-			for(int i = 0; i < sortList.Count; i++){
+			for(int i = sortList.Count - 1; i >= 0; i--){
 				if(sortList[i].CheckCondition(condition_kind) != influenced){
-					sortList.Remove(character_list[i]);
+					sortList.RemoveAt(i);
 				}
 			}
 
