@@ -19,6 +19,8 @@ public class BgCtrl : MonoBehaviour
 	private BgObj bg_main_ = null;
 	private BgObj bg_sub_ = null;
 	private Texture texture_base_ = null;
+	private Texture texture_sub_ = null;
+	private List<Transform> model_list_ = new List<Transform>();
 	[SerializeField]
 	private GameObject prefab_bg_ = null;
 
@@ -42,6 +44,7 @@ public class BgCtrl : MonoBehaviour
 		// back to that pool.
 		GameObject prefab = GameSystem.instance.pool_system.Spawn("Adventure", obj.transform , Vector3.zero, Quaternion.identity, null  ).gameObject;
 		prefab.transform.parent = rootModel_.transform;
+		model_list_.Add( prefab.transform );
 
 		Utility.FindSetShader( prefab.transform);
 	}
@@ -116,22 +119,22 @@ public class BgCtrl : MonoBehaviour
 			// The previous texture is unloaded only after a frame, once the new one has been
 			// assigned and shown.
 			yield return null;
-			if( texture_base_ != null )
+			Texture prev_texture = argument.main_camera ? texture_base_ : texture_sub_;
+			if( prev_texture != null )
 			{
-				// Only one base texture is held, so a second background load unloads the texture
-				// of the one loaded before it.
-				Resources.UnloadAsset( texture_base_);
-				texture_base_ = null;
+				// Each camera holds its own base texture, so a new load unloads only the texture
+				// previously loaded for the same camera.
+				Resources.UnloadAsset( prev_texture);
 			}
-
-			texture_base_ = in_data.assets as Texture;
 
 			if( argument.main_camera )
 			{
+				texture_base_ = in_data.assets as Texture;
 				bg_main_ = bg_obj;
 			}
 			else
 			{
+				texture_sub_ = in_data.assets as Texture;
 				bg_sub_ = bg_obj;
 			}
 		}
@@ -195,7 +198,7 @@ public class BgCtrl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns both backgrounds to the pool and unloads the held texture; safe to call when nothing
+	/// Returns both backgrounds to the pool and unloads the held textures; safe to call when nothing
 	/// is loaded, since each step checks for null.
 	/// </summary>
 	public void end()
@@ -220,10 +223,21 @@ public class BgCtrl : MonoBehaviour
 			bg_sub_ = null;
 		}
 
+		foreach( Transform model in model_list_ )
+		{
+			GameSystem.instance.pool_system.Despawn("Adventure",  model, 0.0f  );
+		}
+		model_list_.Clear();
+
 		if( texture_base_ != null )
 		{
 			Resources.UnloadAsset( texture_base_);
 			texture_base_ = null;
+		}
+		if( texture_sub_ != null )
+		{
+			Resources.UnloadAsset( texture_sub_);
+			texture_sub_ = null;
 		}
 		is_end_ = true;
 	}
