@@ -26,11 +26,11 @@ public class BillboardEffect : MonoBehaviour
 	{
 		if (target_ != null && (billboad_horizontal_ || billboad_vertical_))
 		{
-			// The rotation is applied to the target, not to this object; axes not enabled keep the
-			// target's previous angles.
-			euler_angle = target_.eulerAngles;
+			// The rotation is applied to this object; axes not enabled keep this
+			// object's previous angles.
+			euler_angle = cached_transform_.eulerAngles;
 			cached_transform_.LookAt(target_);
-			Vector3 new_angle = target_.eulerAngles;
+			Vector3 new_angle = cached_transform_.eulerAngles;
 			if (!billboad_horizontal_)
 			{
 				new_angle.y = euler_angle.y;
@@ -39,9 +39,9 @@ public class BillboardEffect : MonoBehaviour
 			{
 				new_angle.x = euler_angle.x;
 			}
-			// Roll is always kept, so the target never tilts sideways.
+			// Roll is always kept, so this object never tilts sideways.
 			new_angle.z = euler_angle.z;
-			target_.eulerAngles = new_angle;
+			cached_transform_.eulerAngles = new_angle;
 		}
 	}
 }
