@@ -31,10 +31,13 @@ public class BuffNameSpriteManager : BattleDamageBase
 	private bool buffname_text_flag_ = false;
 
 	/// <summary>
-	/// Every label spawned since the last clear; one end call despawns them all, so labels from
-	/// overlapping calls vanish when the first coroutine finishes.
+	/// Every label currently showing; each coroutine returns its own label, and the end call
+	/// despawns any that remain.
 	/// </summary>
 	private List<BattleUIBuffnameLabel> buffname_label_list_ = new List<BattleUIBuffnameLabel>();
+
+	// 実行中の表示コルーチンの数
+	private int buffname_display_count_ = 0;
 
 
 	protected override void Start()
@@ -44,8 +47,7 @@ public class BuffNameSpriteManager : BattleDamageBase
 
 	
 	/// <summary>
-	/// Read-only view of the flag; it turns false when any running label coroutine finishes, even
-	/// if others are still waiting.
+	/// Read-only view of the flag; it turns false when the last running label coroutine finishes.
 	/// </summary>
 	public bool buffname_text_flag
 	{
@@ -69,6 +71,7 @@ public class BuffNameSpriteManager : BattleDamageBase
 		}
 		
 		// 文字の表示が始まったら、trueにしてください。
+		buffname_display_count_++;
 		buffname_text_flag_ = true;
 		
 		// The flag is set before the coroutine runs, so it is already true during the camera wait.
@@ -201,7 +204,15 @@ public class BuffNameSpriteManager : BattleDamageBase
 		yield return new WaitForSeconds (2.0f);
 		
 		// 文字の表示が終わったらfalseにしてください。
-		BuffNamelabelEnd();
+		if (buffname_label_list_.Remove(target_buff_name_label))
+		{
+			damage_pool.Despawn(hit_label);
+		}
+		buffname_display_count_ = Mathf.Max(0, buffname_display_count_ - 1);
+		if (buffname_display_count_ == 0)
+		{
+			buffname_text_flag_ = false;
+		}
 	}
 
 	/// <summary>
@@ -210,6 +221,7 @@ public class BuffNameSpriteManager : BattleDamageBase
 	private void BuffNamelabelEnd()
 	{
 	    buffname_text_flag_ = false;
+	    buffname_display_count_ = 0;
 
         // ラベルの削除
 	    foreach (BattleUIBuffnameLabel buff_name_label in buffname_label_list_)
