@@ -19,11 +19,8 @@ public class ChallengeGetListAPI : MenuPrefabBase
 	private void OnSpawned ()
 	{
 		api_.on_succeeded += OnSuccess;
-		// The failure handler is a lambda, so OnDespawned cannot unsubscribe it and handlers add
-		// up across respawns.
-		api_.on_failed += (ErrorClass in_error) => {
-			NextState("Failure");
-		};
+		// The failure handler is a named method, so OnDespawned can unsubscribe it.
+		api_.on_failed += OnFailure;
 
 		api_.Request ();
 	}
@@ -44,8 +41,14 @@ public class ChallengeGetListAPI : MenuPrefabBase
         NextState("Success");
 	}
 
+	private void OnFailure(ErrorClass in_error)
+	{
+		NextState("Failure");
+	}
+
 	private void OnDespawned()
 	{ 
 		api_.on_succeeded -= OnSuccess;
+		api_.on_failed -= OnFailure;
 	}
 }
