@@ -17,6 +17,11 @@ public class ChallengeGetRewardAPI : MenuPrefabBase
 	/// </summary>
 	ChallengeAPI.ChallengeGetRewardAPI api_ = new ChallengeAPI.ChallengeGetRewardAPI();
 
+	/// <summary>
+	/// Whether the failure and end handlers are already attached to api_.
+	/// </summary>
+	bool api_handlers_set_ = false;
+
 	// ==============================
 	// 宣言閉じ
 
@@ -33,18 +38,23 @@ public class ChallengeGetRewardAPI : MenuPrefabBase
 		// SUCCESS
 		api_.on_succeeded += OnSuccess;
 
-		// FAILURE
-		api_.on_failed+= (error_in) => 
+		if( !api_handlers_set_ )
 		{
-			// 失敗したときのダイアログを表示
-			NextState( "Failure" );
-		};
+			api_handlers_set_ = true;
 
-		// END
-		api_.on_end += () => 
-		{
-			GameSystem.instance.loading.end();
-		};
+			// FAILURE
+			api_.on_failed+= (error_in) => 
+			{
+				// 失敗したときのダイアログを表示
+				NextState( "Failure" );
+			};
+
+			// END
+			api_.on_end += () => 
+			{
+				GameSystem.instance.loading.end();
+			};
+		}
 
 		// achievement_id_ is written by ChallengePlateManager when a plate or its get-item button
 		// is pressed, so this must run after that press.
