@@ -23,6 +23,11 @@ public class ChallengeResetFlagAPI : MenuPrefabBase
 	/// </summary>
 	ChallengeResetNewFlagAPI api_ = new ChallengeResetNewFlagAPI();
 
+	/// <summary>
+	/// 失敗・終了ハンドラ登録済みフラグ
+	/// </summary>
+	bool handlers_added_ = false;
+
 	// ==============================
 	// 宣言閉じ
 
@@ -43,18 +48,22 @@ public class ChallengeResetFlagAPI : MenuPrefabBase
 			// SUCCESS
 			api_.on_succeeded += RemoveNewOrder;
 			
-			// FAILURE
-			api_.on_failed+= (error_in) => 
+			if(!handlers_added_)
 			{
-				// 失敗したときのダイアログを表示
-				NextState( "Failure" );
-			};
-			
-			// END
-			api_.on_end += () => 
-			{
-				GameSystem.instance.loading.end();
-			};
+				// FAILURE
+				api_.on_failed+= (error_in) => 
+				{
+					// 失敗したときのダイアログを表示
+					NextState( "Failure" );
+				};
+				
+				// END
+				api_.on_end += () => 
+				{
+					GameSystem.instance.loading.end();
+				};
+				handlers_added_ = true;
+			}
 			
 			api_.Request( main_.category_type_ );
 		}
