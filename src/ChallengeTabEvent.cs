@@ -64,6 +64,8 @@ public class ChallengeTabEvent : ButtonObj
     {
         new_flag_ = false;
 
+        clear_num_ = 0;
+
         category_type_ = number;
 
         call_back_ = call_back;
@@ -94,6 +96,8 @@ public class ChallengeTabEvent : ButtonObj
             }
         }
         clear_num_text_.text = clear_num_.ToString();
+        clear_num_sprite_.gameObject.SetActive(true);
+        clear_num_text_.gameObject.SetActive(true);
 
         //得点がない場合は非表示
         if (clear_num_ <= 0)
@@ -138,6 +142,8 @@ public class ChallengeTabEvent : ButtonObj
     public void SetClearCount(int count)
     {
         clear_num_ = count;
+        clear_num_sprite_.gameObject.SetActive(true);
+        clear_num_text_.gameObject.SetActive(true);
         //0は非表示
         if (clear_num_ <= 0)
         {
