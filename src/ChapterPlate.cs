@@ -320,10 +320,12 @@ public class ChapterPlate : UnityEngine.MonoBehaviour
 
 				while (true)
 				{
-					if (!this.alpha_animation_.isEnd())
+					if (this.alpha_animation_.isEnd())
 					{
 						break;
 					}
+
+					yield return null;
 				}
 
 				yield return null;
