@@ -401,7 +401,7 @@ public class CharacterAiManager : MonoBehaviour {
 			List<CharacterControl> atack_target_list = new List<CharacterControl>(state_maanger_.GetForceList(atack_chara,MotionTarget.CurrentSide));
 			//自分を除外
 			for(int i=atack_target_list.Count-1;i>=0;i--){
-				if(atack_target_list[i] == atack_chara){
+				if(atack_target_list[i] == atack_chara && atack_target_list.Count > 1){
 					atack_target_list.RemoveAt(i);
 				}
 			}
@@ -458,13 +458,13 @@ public class CharacterAiManager : MonoBehaviour {
 			CharacterHitPoint hit_point = new CharacterHitPoint();
 			float current_rate = (float)target.CharaParam.hp_ / (float)target.CharaParam.max_hp_ * 100;
 			hit_point.character_control = target;
-			// Stores the missing percent, and the sort is ascending, so the character missing the
-			// least HP comes first. If nobody qualified, indexing [0] throws.
+			// Stores the missing percent, and the sort is descending, so the character missing the
+			// most HP comes first. If nobody qualified, indexing [0] throws.
 			hit_point.character_hp = 100 - (int)current_rate;
 			hit_point_list.Add(hit_point);
 		}
 		hit_point_list.Sort((CharacterHitPoint a,CharacterHitPoint b)=>{
-			return a.character_hp - b.character_hp;
+			return b.character_hp - a.character_hp;
 		});
 		Debug.Log("getHealingTarget = "+hit_point_list[0].character_control.name);
 		return hit_point_list[0].character_control;
