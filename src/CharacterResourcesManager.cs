@@ -1383,6 +1383,23 @@ public class CharacterResourcesManager : MonoBehaviour {
 
 				equipment_tf_list.Clear();
 			}
+			else
+			{
+				foreach ( Transform equipment in equipment_tf_list )
+				{
+					if ( equipment != null )
+					{
+						if ( spring_bone_setter_dic_.ContainsKey( equipment ) )
+						{
+							spring_bone_initializer_.RemoveSpringBoneSetter( spring_bone_setter_dic_[ equipment ] );
+						}
+
+						Destroy( equipment.gameObject );
+					}
+				}
+
+				equipment_tf_list.Clear();
+			}
 		}
 		
 		/// <summary>
