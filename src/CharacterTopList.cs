@@ -106,6 +106,8 @@ public class CharacterTopList : MonoBehaviour {
 
 		} else if (failure_ != null) {
 			Debug.Log( "CharaDataRequest Error : " + ((failure_ == null) ? "null" : failure_.message) );
+			game_system_.loading.end();
+			game_system_.button_system.state = ButtonState.Window;
 
 		} else {
 			Debug.Log( "CharaDataRequest Error : Unknown" );
@@ -142,12 +144,14 @@ public class CharacterTopList : MonoBehaviour {
       game_system_.sound_ctrl.SoundDataClear(voice_name);
 
       game_system_.data_system.menu_system.SelectedProfileData = this.CharaData;
-        // The loading indicator is ended only on success; on failure it stays up and the buttons
-        // stay Off.
+        // The loading indicator is ended here on success; the failure branch ends it too and
+        // returns the buttons to Window.
         game_system_.loading.end();
         this.NextState();
 		} else if (failure_ != null) {
 			Debug.Log( "CharaDataRequest Error : " + ((failure_ == null) ? "null" : failure_.message) );
+			game_system_.loading.end();
+			game_system_.button_system.state = ButtonState.Window;
 
 		} else {
 			Debug.Log( "CharaDataRequest Error : Unknown" );
