@@ -59,9 +59,9 @@ public class Button : UIButtonMessage {
   }
 
   public virtual void OnPress ( bool isPressed ){
-    // The position is taken again on every press event, so the release restores the position seen
-    // at that moment.
-    org_pos                   = cached_transform.localPosition;
+    // The position is taken on a press event only while the button is not pressed, so the release
+    // restores the position seen before the press.
+    if( !is_pressed_ ) org_pos = cached_transform.localPosition;
     if( isPressed &&
         button_system_ != null &&
         button_system_.isButtonState( state_ )
