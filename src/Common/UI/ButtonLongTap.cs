@@ -43,7 +43,9 @@ namespace Common.UI {
         SendLongTapEnd();
       }
 
-      org_pos             = gameObject.transform.localPosition; 
+      if( !is_pressed_ ){
+        org_pos           = gameObject.transform.localPosition; 
+      }
       if( isPressed &&
         button_system_ != null &&
         button_system_.isButtonState( state_ )
