@@ -51,7 +51,10 @@ public class ButtonMessageLongTap : ButtonSpriteLongTap {
     target_longTap_.SendMessage( functionName_longTap_ );
   }
   public override void SendLongTapEnd ( ){
-    if( functionName_longTapEnd_ == string.Empty )return;
+    if( functionName_longTapEnd_ == string.Empty ){
+      EndLongTap();
+      return;
+    }
     if( GameSystem.instance.button_manager.send_button_ )
       return;
     GameSystem.instance.button_manager.send_button_  = true;
@@ -59,8 +62,8 @@ public class ButtonMessageLongTap : ButtonSpriteLongTap {
       target_longTapEnd_      = gameObject;
     }
     target_longTapEnd_.SendMessage( functionName_longTapEnd_ );
-    // Clears the flag so the next press can fire a long tap again; if the send is skipped, the
-    // flag stays set.
+    // Clears the flag so the next press can fire a long tap again; if the send is skipped for an
+    // already used frame, the flag stays set.
     EndLongTap();
   }
 }
