@@ -105,7 +105,7 @@ namespace Common.UI {
 			}
 			
 			target_scroll_.minIndex = min_index;
-			target_scroll_.maxIndex = count - 1;
+			target_scroll_.maxIndex = min_index + count - 1;
 
 			if( target_scroll_.loop ) {
 				target_scroll_.ForceUpdateItem();
