@@ -128,7 +128,8 @@ namespace Common.UI
       for(int next = 0; next < tab_elements_.Count; next++)
       {
         var next_state = next == first_page_on_spawned_;
-        ChangePageState(next, next_state);
+        if(next_state || switch_option_ != SwitchPageOption.bySpawn)
+          ChangePageState(next, next_state);
         spawned_tab_buttons_[next].isSelected = next_state;
       }
 
