@@ -270,9 +270,9 @@ public class ConditionManager : MonoBehaviour {
 			damage = condition_calculation.GetBurnDamage(character_control);
 			break;
 		case ConditionKind.kBOMB:
-			// Bomb only does damage when some entry in the condition list has at most one turn
+			// Bomb only does damage when its own entry in the condition list has at most one turn
 			// left. Otherwise damage stays 0, but the hit motion and voice still play.
-			if (character_control.ConditionList.Exists(x => x.BuffTurn <= 1)) {
+			if (character_control.ConditionList.Exists(x => x.Condition_Mark == ConditionKind.kBOMB && x.BuffTurn <= 1)) {
 				damage = condition_calculation.GetBombDamage (character_control);
 			}
 			break;
@@ -282,8 +282,8 @@ public class ConditionManager : MonoBehaviour {
 			break;
 		case ConditionKind.kDEAD_COUNTDOWN:
 
-			// Dead countdown takes the whole current HP once some entry has at most one turn left.
-			if (character_control.ConditionList.Exists(x => x.BuffTurn <= 1)) {
+			// Dead countdown takes the whole current HP once its own entry has at most one turn left.
+			if (character_control.ConditionList.Exists(x => x.Condition_Mark == ConditionKind.kDEAD_COUNTDOWN && x.BuffTurn <= 1)) {
 				damage = character_control.CharaParam.hp_;
 			}
 			break;
