@@ -49,6 +49,8 @@ public class ConnectingCtrl : MonoBehaviour
 	
 	//---------------------------------------------------------
 	public void play () {
+		StopAllCoroutines ();
+		play_end_ = false;
 		StartCoroutine (playCoroutine());
 	}
 	
