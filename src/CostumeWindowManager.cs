@@ -31,6 +31,7 @@ public class CostumeWindowManager : MenuPrefabBase {
 
 	public void SetWindowData(UserEquipParam param)
 	{
+		Start();
 		window_.Open(param,null,call_back_);
 	}
 
