@@ -51,8 +51,8 @@ public class CountAnimation : MonoBehaviour
         this.is_play_ = true;
         while (true)
         {
-            // With speed_ 0 the else branch ends on the first step, because end ≥ now then holds
-            // when the two are equal.
+            // With speed_ 0 the else branch ends on the first step, at end, whichever way the
+            // count runs.
             this.now_ += this.speed_;
             // +方向に動いているとき
             if (this.speed_ > 0)
@@ -69,7 +69,7 @@ public class CountAnimation : MonoBehaviour
             else
             {
                 // 終了条件
-                if (this.end_ >= this.now_)
+                if (this.end_ >= this.now_ || this.speed_ == 0)
                 {
                     this.now_ = this.end_;
                     this.label_.text = this.now_.ToString(format_);
