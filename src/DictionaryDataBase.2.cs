@@ -69,6 +69,7 @@ public class DictionaryEquipBase : DictionaryAvatarBase
 	{
 		growth_id = in_data.growth_id;
 		parent_id = in_data.parent_id;
+		can_use_magicstone = in_data.can_use_magicstone;
 		skill_ = new List<int>( in_data.skill_ );
 		earn_skills_by_rarity_ = new List<EarnSkillData>( in_data.earn_skills_by_rarity_ );
 		match_list = new List<WebClient.Struct.TypeMatchData>( in_data.match_list );
