@@ -144,10 +144,10 @@ public class DictionaryDataEnemyParam : DictionaryDataBase<DictionaryParamEnemyP
 		
 		string	i_id = id.ToString();
 
-		// For 111011101, digits 1 and 4 give the states, digits 2 and 5 the high flags, digits 3-4
-		// and 7-8 the rates. Digit 4 is read both as a state and as part of the first rate.
-		string[] priority_state = new string[2] { i_id.Substring(1,1), i_id.Substring( 4, 1 ) };
-		string[] targetHighState = new string[2] { i_id.Substring(2,1), i_id.Substring( 5, 1 ) };
+		// For 111011101, digits 1 and 5 give the states, digits 2 and 6 the high flags, digits 3-4
+		// and 7-8 the rates.
+		string[] priority_state = new string[2] { i_id.Substring(1,1), i_id.Substring( 5, 1 ) };
+		string[] targetHighState = new string[2] { i_id.Substring(2,1), i_id.Substring( 6, 1 ) };
 		string[] priority = new string[2] { i_id.Substring(3,2), i_id.Substring( 7, 2 ) };
 		
 		for( int i = 0; i < 2; i++ )
