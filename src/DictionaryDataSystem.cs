@@ -1138,7 +1138,7 @@ public class DictionaryDataSystem : MonoBehaviour {
 	/// <summary>
 	/// Parses in two stages: the outer API envelope first, then the dictionary payload held as a
 	/// string in its response field. is_end stays false until both stages finish and SetDictionary
-	/// has run.
+	/// has run, or until a stage fails to parse.
 	/// </summary>
 	public System.Collections.IEnumerator	JsonParse(string in_json_text){
 		is_end_ = false;
@@ -1147,19 +1147,22 @@ public class DictionaryDataSystem : MonoBehaviour {
 		while(!thread_response.is_end) {
 			yield return null;
 		}
-		// The null check only logs. Execution carries on and the next line dereferences
-		// thread_response.data, so a failed outer parse still throws there.
+		// A failed outer parse is logged and ends the coroutine with is_end set.
 		if(thread_response.data == null) {
 			Debug.LogError("DictionaryDataSystem.JsonParse response Error!!");
+			is_end_ = true;
+			yield break;
 		}
 
 		ThreadJson<getDictionaryResponse>	thread_dictionary = thread_json_ctrl_.JsonParse<getDictionaryResponse>(thread_response.data.response);
 		while(!thread_dictionary.is_end) {
 			yield return null;
 		}
-		// If this stage fails, only a log is written and SetDictionary still receives null.
+		// If this stage fails, a log is written and the coroutine ends with is_end set.
 		if(thread_dictionary.data == null) {
 			Debug.LogError("DictionaryDataSystem.JsonParse dictionary Error!!");
+			is_end_ = true;
+			yield break;
 		}
 		this.SetDictionary(thread_dictionary.data);
 		is_end_ = true;
