@@ -167,9 +167,20 @@ public class DropItemData : UnityEngine.MonoBehaviour
 		this.enemy_data_.drop_item_list = info.drop_item_list;
 
 
-        original_character_id = dictionary_system.GetEnemyParam(info.enemy_id).OriginalCharacterID;
+        var enemy_param = dictionary_system.GetEnemyParam(info.enemy_id);
 
-        name_tag = string.Format("enemy_name_{0:D3}", original_character_id.ToString().Substring(4,3));
+        if (enemy_param.CheckHumanModel)
+		{
+			var avater_param = dictionary_system.GetEnemyAvatar(enemy_param.OriginalCharacterID);
+
+			name_tag = "character_name_" + (avater_param.character_id % 100).ToString("D2");
+		}
+        else
+		{
+			original_character_id = enemy_param.OriginalCharacterID;
+
+            name_tag = string.Format("enemy_name_{0:D3}", original_character_id.ToString().Substring(4,3));
+		}
 
         this.enemy_name_.text = GameSystem.instance.text_manager.GetTextData(name_tag).text;
 
