@@ -47,7 +47,7 @@ public class EmblemInformationManager : MonoBehaviour
 			return;
 		}
 
-		Transform   tmp_trans;
+		Transform   tmp_trans = null;
 
 		PoolSystem  pool        = GameSystem.instance.pool_system;
 
@@ -90,21 +90,24 @@ public class EmblemInformationManager : MonoBehaviour
 
 		set_effect_detail_one_.text = tm.GetTextData(tmp_key).text;
 
-		// Spawns a fresh icon from the pool on every call, but only the first spawn is kept in
+		// Spawns an icon from the pool only on the first call; later calls reuse the one kept in
 		// icon_.
-		tmp_trans = pool.Spawn
-			(
-				"Menu",
-				common_icon_,
-				Vector3.zero,
-				Quaternion.identity,
-				null
-			);
+		if( icon_ == null )
+		{
+			tmp_trans = pool.Spawn
+				(
+					"Menu",
+					common_icon_,
+					Vector3.zero,
+					Quaternion.identity,
+					null
+				);
 
-		// エンブレム
-		tmp_trans.parent = emblem_parent_;
-		tmp_trans.localPosition = Vector3.zero;
-		tmp_trans.localScale = Vector3.one;
+			// エンブレム
+			tmp_trans.parent = emblem_parent_;
+			tmp_trans.localPosition = Vector3.zero;
+			tmp_trans.localScale = Vector3.one;
+		}
 
 		// The first call caches the spawned icon; later calls reuse it and reactivate it, since
 		// ResetData hides it.
@@ -134,7 +137,7 @@ public class EmblemInformationManager : MonoBehaviour
 			return;
 		}
 
-		Transform   tmp_trans;
+		Transform   tmp_trans = null;
 
 		PoolSystem  pool        = GameSystem.instance.pool_system;
 
@@ -170,19 +173,22 @@ public class EmblemInformationManager : MonoBehaviour
 
 		set_effect_detail_one_.text = tm.GetTextData(tmp_key).text;
 
-		tmp_trans = pool.Spawn
-			(
-				"Menu",
-				common_icon_,
-				Vector3.zero,
-				Quaternion.identity,
-				null
-			);
+		if( icon_ == null )
+		{
+			tmp_trans = pool.Spawn
+				(
+					"Menu",
+					common_icon_,
+					Vector3.zero,
+					Quaternion.identity,
+					null
+				);
 
-		// エンブレム
-		tmp_trans.parent = emblem_parent_;
-		tmp_trans.localPosition = Vector3.zero;
-		tmp_trans.localScale = Vector3.one;
+			// エンブレム
+			tmp_trans.parent = emblem_parent_;
+			tmp_trans.localPosition = Vector3.zero;
+			tmp_trans.localScale = Vector3.one;
+		}
 
 		if( icon_ == null )
 		{
