@@ -58,7 +58,7 @@ public class Encryption
         rijndael.Key = key;
         rijndael.IV = iv;
         
-        byte[] decbuffer = System.Convert.FromBase64String(in_text);
+        byte[] decbuffer;
         ICryptoTransform decryptor = rijndael.CreateDecryptor();
         byte[] strBytes;
         
@@ -66,6 +66,7 @@ public class Encryption
 
         try 
         {
+            decbuffer = System.Convert.FromBase64String(in_text);
             strBytes = decryptor.TransformFinalBlock(decbuffer, 0, decbuffer.Length);
             decryptor.Dispose();
             return System.Text.Encoding.UTF8.GetString(strBytes);
