@@ -45,7 +45,7 @@ public class EpisodeMain : MemberBase<EpisodeMain>
 
 	protected override IEnumerator Initialize()
 	{
-		base.Initialize();
+		yield return StartCoroutine(base.Initialize());
 
 		// Records that the member screens were entered from Home. OnDestroy clears it unless the
 		// next scene is ADV.
