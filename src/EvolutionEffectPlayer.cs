@@ -72,7 +72,7 @@ public class EvolutionEffectPlayer : TimeLagSpawner
             // locator_x_ needs at least six entries for the frames.
             Vector3 locator = new Vector3(locator_x_[i], locator_y_);
             Vector3 scaled_locator = Vector3.Scale(locator, effect_position);
-            Vector3 rotated_locator = world_rotation * (world_position + scaled_locator);
+            Vector3 rotated_locator = world_position + world_rotation * scaled_locator;
             // Frames are mapped from the effect camera to the UI camera through screen space so
             // they line up across cameras.
             Vector3 screen_point = effect_camera_.WorldToScreenPoint(rotated_locator);
