@@ -44,9 +44,8 @@ public class EvolutionInformationManager : MonoBehaviour {
 		GameSystem system = GameSystem.instance;
 		EvolutionInformationDetail detail = null;
 		string flavor = string.Empty;
-		// param is read here before any null check, so the null default cannot reach the fallback
-		// below.
-		if(master_id_ != param.id)
+		// A null param leaves the rows already shown as they are.
+		if(param != null && master_id_ != param.id)
 		{
 			master_id_ = param.id;
 			// Returns the previous rows to the pool before spawning new ones, so rows never
@@ -99,7 +98,7 @@ public class EvolutionInformationManager : MonoBehaviour {
 		EvolutionInformationDetail detail = null;
 		string flavor = string.Empty;
 		
-		if(master_id_ != param.id)
+		if(param != null && master_id_ != param.id)
 		{
 			master_id_ = param.id;
 			ParentDespawned ();
