@@ -376,6 +376,11 @@ public class FigureModel : MonoBehaviour {
 			StopCoroutine(play_mouth_voice_enumerator_);
 			play_mouth_voice_enumerator_ = null;
 		}
+
+		if (one_shot_enumerator_ != null) {
+			StopCoroutine(one_shot_enumerator_);
+			one_shot_enumerator_ = null;
+		}
 		
 		FigureModelData.Param param = data_.param[type_];
 		setSprite(sprite_face_list_[1],param.pattern[1].sprite_name);
