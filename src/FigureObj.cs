@@ -21,6 +21,9 @@ public class FigureObj : MonoBehaviour
     private bool is_end_ = false;                   /// 終了したかどうか.
     private Texture texture_base_ = null;           /// ロードしたテクスチャ.
     private UIAtlas atlas_ = null;                  /// ロードしたアトラス.
+    private Coroutine eye_coroutine_ = null;        /// 瞬きコルーチン.
+    private Coroutine mouth_coroutine_ = null;      /// 口パクコルーチン.
+    private Coroutine voice_coroutine_ = null;      /// 口パクコルーチン(ボイス有).
 
     [SerializeField]
     private GameObject body_ = null;
@@ -285,7 +288,11 @@ public class FigureObj : MonoBehaviour
             }
         }
         // The started coroutine resets is_eye_ to false and runs until the next endEye.
-        StartCoroutine(playEyeCoroutine());
+        if (eye_coroutine_ != null)
+        {
+            StopCoroutine(eye_coroutine_);
+        }
+        eye_coroutine_ = StartCoroutine(playEyeCoroutine());
         yield return null;
     }
 
@@ -305,7 +312,11 @@ public class FigureObj : MonoBehaviour
                 break;
             }
         }
-        StartCoroutine(playMouthCoroutine());
+        if (mouth_coroutine_ != null)
+        {
+            StopCoroutine(mouth_coroutine_);
+        }
+        mouth_coroutine_ = StartCoroutine(playMouthCoroutine());
         yield return null;
     }
 
@@ -324,7 +335,11 @@ public class FigureObj : MonoBehaviour
                 break;
             }
         }
-        StartCoroutine(playMouthVoiceCoroutine(in_message_id));
+        if (voice_coroutine_ != null)
+        {
+            StopCoroutine(voice_coroutine_);
+        }
+        voice_coroutine_ = StartCoroutine(playMouthVoiceCoroutine(in_message_id));
         yield return null;
     }
 
