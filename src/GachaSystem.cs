@@ -557,9 +557,13 @@ public class GachaSystem : MonoBehaviour {
 
 				if (param.type_ == (int)GameDefine.ITEM_KIND.ITEM_KIND_COSTUME)
 				{
-					// Unlike the newer format, this path does not check for a missing entry before
-					// reading from it.
+					// As in the newer format, a pickup with no dictionary entry is skipped.
 					DictionaryCostume cos = GameSystem.instance.data_system.dictionary_data_system.GetCostumeDictionary(param.id_);
+					if (cos == null)
+					{
+						Debug.LogWarning("costume not found!! id = " + param.id_);
+						continue;
+					}
 					param.name_					= GetNameFromGachaId(param.id_, param.type_);
 					param.character_name_		= GetCharacterNameFromGachaIdVertical(param.id_, param.type_);
 					param.attr_					= -1;				//属性はキャラ特技になった
@@ -606,6 +610,11 @@ public class GachaSystem : MonoBehaviour {
 				else if (param.type_ == (int)GameDefine.ITEM_KIND.ITEM_KIND_WEAPON)
 				{
 					DictionaryWeapon weapon = GameSystem.instance.data_system.dictionary_data_system.GetWeaponDictionary(param.id_);
+					if (weapon == null)
+					{
+						Debug.LogWarning("weapon not found!! id = " + param.id_);
+						continue;
+					}
 					param.name_					= GetNameFromGachaId(param.id_, param.type_);
 					param.character_name_		= string.Empty;
 					param.attr_					=(int)weapon.attribute;
