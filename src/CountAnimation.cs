@@ -113,6 +113,7 @@ public class CountAnimation : MonoBehaviour
             StopCoroutine(this.playEnumerator_);
             this.playEnumerator_ = null;
         }
+        this.is_play_ = false;
         // Stopping always shows the end value.
         this.label_.text = this.end_.ToString(format_);
     }

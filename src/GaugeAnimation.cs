@@ -65,7 +65,7 @@ public class GaugeAnimation : MonoBehaviour
             else
             {
                 // 終了条件
-                if (this.end_ > this.now_)
+                if (this.end_ >= this.now_)
                 {
                     this.now_ = this.end_;
                     this.sprite_.fillAmount = this.now_;
@@ -110,7 +110,8 @@ public class GaugeAnimation : MonoBehaviour
             StopCoroutine(this.playEnumerator_);
             this.playEnumerator_ = null;
         }
-        // Sets speed_ rather than fillAmount, so stopping does not change what is shown.
-        this.speed_ = this.end_;
+        this.is_play_ = false;
+        // Shows the end value, so stopping leaves the gauge showing its target.
+        this.sprite_.fillAmount = this.end_;
     }
 }
