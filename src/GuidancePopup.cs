@@ -43,6 +43,7 @@ public class GuidancePopup : PopupBase
 		prev_state = button_system.state;
 		button_system.state = state_on_completely_opened;
 		is_initialized = false;
+		current_page_ = 0;
 		// Starts with zero height, so it doesn't show until opened.
 		transform.localScale = new Vector3(1, 0);
 		guide_messages_ = messages;
