@@ -60,7 +60,7 @@ public class HomeBanner : MenuBannerBase
 			plate_instances_ = endless_scroll_.children_objects.Select(child => child.GetComponent<HomeBannerPlate>()).ToList();
 
 		// リストに格納されている要素の数で%
-		int mod_index = real_index % banner_info_list_.Count;
+		int mod_index = ((real_index % banner_info_list_.Count) + banner_info_list_.Count) % banner_info_list_.Count;
 
 		plate_instances_[wrap_index].Init(this, scroll_view_, banner_textures_[mod_index], mod_index);
 	}

@@ -26,7 +26,7 @@ public class SpeedrunBanner : MenuBannerBase {
 	{
 		// real_index can run past the list size on an endless scroll; the modulo wraps it, e.g.
 		// real_index 7 with 3 banners shows banner 1.
-		int index = real_index % banner_info_list_.Count;
+		int index = ((real_index % banner_info_list_.Count) + banner_info_list_.Count) % banner_info_list_.Count;
 		now_index_ = index;
 		
 		// もし何もなかったらボタンを普通に使用できない状態にする
