@@ -501,6 +501,7 @@ public class HomeCharacterManager : MonoBehaviour
                 back_button_message_.functionName = string.Empty;
             }
             main_.touch_system.OnTapGameObject -= OpenWindow;
+            animation_.EndCallback -= EndAnime;
 
             if(reset_wait_ != null){
                 StopCoroutine(reset_wait_);
