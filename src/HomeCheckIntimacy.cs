@@ -87,12 +87,13 @@ public class HomeCheckIntimacy : MenuPrefabBase
         {
             now_rank = all_rank.GetIntimacyRank(param.get_character_data(data.master_id).feeling_point);
             // The rank before the increase is taken as the current rank minus data.intimacy; a
-            // result that fails Check opens nothing, yet the loop still waits for end_close, so it
-            // only moves on after some later close.
+            // result that fails Check opens nothing and the loop moves straight on to the next one.
             if(popup_.Check(data,(now_rank-data.intimacy), now_rank, true)){
                 popup_.Open();
 
                 popup_.close_callback += CloseWindow;
+            }else{
+                end_close = true;
             }
             while(true)
             {
