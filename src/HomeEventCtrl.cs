@@ -143,13 +143,13 @@ public class HomeEventCtrl : MonoBehaviour
 
 		//! 再生開始.
 		this.event_lua_ctrl_.init (lottery_index);
-		// Play is sent to event_lua_, while init and the other steps go to event_lua_ctrl_.
-		this.event_lua_.play();
+		// Play is sent to event_lua_ctrl_, the same controller as init and the other steps.
+		this.event_lua_ctrl_.play();
 
 		//! データ読込のチェック.
 		while (true)
 		{
-			if (this.event_lua_.is_play)
+			if (this.event_lua_ctrl_.is_play)
 				break;
 
 			yield return null;
