@@ -39,6 +39,12 @@ public class HomeMenuControl : MenuPrefabBase {
 		manager_ = main.home_character_manager;
 	}
 
+	void OnDestroy () {
+		if( touch_system_ != null ){
+			touch_system_.OnTapGameObject -= TapObject;
+		}
+	}
+
 	// オブジェクトタッチ時に呼ばれる
 	void TapObject(GameObject obj) {
 
