@@ -20,12 +20,8 @@ public class HomePackageData
 	public void SetData(int package_id,ShopItemData item_data)
 	{
 		int return_id = 0;
-		return_id = package_id_.Find(pack_id => pack_id == package_id);
-		// Find returns 0 when nothing matches, so an id of 0 would be added again on every call.
-		if (return_id == 0)
-		{
-			package_id_.Add(package_id);
-		}
+		return_id = package_id_.IndexOf(package_id);
+		// IndexOf returns -1 when nothing matches.
 		ShopItemData item = null;
 		
 		if (data_.Count != 0)
@@ -37,7 +33,7 @@ public class HomePackageData
 		// new data.
 		if (item == null)
 		{
-			data_.Add(item_data);
+			item = item_data;
 		}
 		else
 		{
@@ -48,6 +44,15 @@ public class HomePackageData
 					data.limit_max_pay_count = item_data.limit_max_pay_count;
 				}
 			}
+		}
+		if (return_id < 0)
+		{
+			package_id_.Add(package_id);
+			data_.Add(item);
+		}
+		else
+		{
+			data_[return_id] = item;
 		}
 	}
 	public bool CheckNeedStartAPI(int package_id)
