@@ -56,6 +56,8 @@ public class HomeUIManager : MenuPrefabBase
     this.pool_ = GameSystem.instance.pool_system;
 
     collider_list_.Clear();
+    anim_list_.Clear();
+    spawn_list_.Clear();
     
     CreateStarusBar();
     CreateUserData();
