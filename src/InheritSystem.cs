@@ -318,6 +318,10 @@ public class InheritSystem : MonoBehaviour {
 			if(register_api_.is_end){ break;}
 			yield return null;
 		}
+		if (register_api_.is_error)
+		{
+			is_error_ = true;
+		}
 	}
 
 	//##########################################################################
