@@ -263,12 +263,10 @@ public class LookatTargetViewMode : MonoBehaviour
     {
         //ズーム角度計算
         Vector3 new_pos = axis_.localPosition;
-        // This eases to_zoom_volume toward the axis's current z, which is the opposite direction
-        // to the root and camera easing. A pinch moves the axis only as far as half the remaining
-        // gap on the frame after.
+        // This eases the axis's z toward to_zoom_volume, covering config_speed of the remaining
+        // gap each frame, like the root easing.
         float spend = Mathf.Abs(to_zoom_volume - new_pos.z) * config_speed;
-        to_zoom_volume = Mathf.MoveTowards(to_zoom_volume, new_pos.z, spend);
-        new_pos.z = to_zoom_volume;
+        new_pos.z = Mathf.MoveTowards(new_pos.z, to_zoom_volume, spend);
         axis_.localPosition = new_pos;
     }
 
