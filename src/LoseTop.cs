@@ -61,6 +61,7 @@ public class LoseTop : MonoBehaviour
     void OnSpawned()
     {
         Debug.Log(" LoseTop OnSpawned");
+        is_close_ = false;
 		StartCoroutine(OpenCoroutine());
         GameSystem.instance.button_system.back_key.enabled = true;
         GameSystem.instance.button_system.back_key.Push(PushBackKey);
