@@ -38,9 +38,9 @@ namespace MelraLio
 		}
 		public static List<SummonData> SummonsesOrderBy(List<SummonData> own_summonses)
 		{
-			// The second OrderBy replaces the first rather than refining it, so the result is
-			// ordered by summon_id alone.
-			return own_summonses.OrderByDescending(summons => summons.limit_break).OrderBy(summons => summons.summon_id).ToList();
+			// Ties on limit_break are broken by summon_id, so the ranking is
+			// deterministic.
+			return own_summonses.OrderByDescending(summons => summons.limit_break).ThenBy(summons => summons.summon_id).ToList();
 		}
 
 		static private Team Single(List<UserEquipParam> ordered_costumes, List<UserEquipParam> ordered_weapons, List<SummonData> ordered_summonses)
