@@ -40,8 +40,10 @@ public class MemberMain : MemberBase<MemberMain> {
 
 		System.GC.Collect();
 
+		bool list_ready = false;
 		yield return StartCoroutine(CharaDataRequestCoroutine(
 			(success)=>{
+				list_ready = success;
 				if(!success){
 					// Without list data, the button to the view screen is hidden instead of
 					// pointing to nothing.
@@ -50,12 +52,14 @@ public class MemberMain : MemberBase<MemberMain> {
 			}
         ));
 		// Colliders stay off during the jump and fade so taps cannot reach members early.
-		memberListManager.SetMemberColliderActive(false);
+		if(list_ready)
+			memberListManager.SetMemberColliderActive(false);
 		if(GameSystem.instance.data_system.menu_system.isProfileBack){
 			GameSystem.instance.data_system.menu_system.isProfileBack = false;
 			// One frame is yielded so the grid has laid out before centering on the saved page.
 			yield return null;
-			memberListManager.JumpIndex(GameSystem.instance.data_system.menu_system.MemberGroupIndex);
+			if(list_ready)
+				memberListManager.JumpIndex(GameSystem.instance.data_system.menu_system.MemberGroupIndex);
 			// Gives the centering spring time to settle before the fade-in.
 			yield return new WaitForSeconds(0.2f);
 		}
@@ -64,7 +68,8 @@ public class MemberMain : MemberBase<MemberMain> {
 
 		yield return StartCoroutine(FadeIn());
 
-		memberListManager.SetMemberColliderActive(true);
+		if(list_ready)
+			memberListManager.SetMemberColliderActive(true);
 		var button_system = GameSystem.instance.button_system;
 
 		button_system.back_key.enabled = true;
