@@ -34,14 +34,18 @@ public class MenuAnimationManager : MonoBehaviour
 
     public void SetAnimation(GameObject in_obj)
     {
-        // Skips objects whose name is already registered; an object with no IMenuAnimationBase
-        // adds a null entry, which breaks later name lookups.
+        // Skips objects whose name is already registered, and objects with no IMenuAnimationBase.
         if(GetAnimation(in_obj.name) != null)
         {
             return;
         }
        
         var anim = in_obj.GetComponent<IMenuAnimationBase>();
+
+        if ((anim as UnityEngine.Object) == null)
+        {
+            return;
+        }
 
         anim_list_.Add(anim);
     }
