@@ -414,7 +414,7 @@ public class MenuCommonIcon :TextureRequestorBase
             this.open_detail_call_back_();
         }
 
-		if( IconKind.OTHER == icon_kind_ ) {
+		if( IconKind.OTHER == icon_kind_ || IconKind.MEMORIA == icon_kind_ ) {
 			if( equip_data_ == null ) {
 				return;
 			}
@@ -498,7 +498,7 @@ public class MenuCommonIcon :TextureRequestorBase
         }
 
 
-		if( IconKind.OTHER == icon_kind_ ) {
+		if( IconKind.OTHER == icon_kind_ || IconKind.MEMORIA == icon_kind_ ) {
 			detail_window_.GetComponent<WeaponWindowManager>().DeSpawnWindow();
 		}
 		
