@@ -145,6 +145,10 @@ public class MenuEquipIconBase : MenuIconBase
 			sub_icom_list_[1].gameObject.SetActive( true );
 			sub_icon_.widget_list_.Add( sub_icom_list_[0] );
 			sub_icon_.widget_list_.Add( sub_icom_list_[1] );
+		} else {
+			foreach( UIWidget sub_icom in sub_icom_list_ ) {
+				sub_icom.gameObject.SetActive( false );
+			}
 		}
 		
 		sub_icon_.Start();
