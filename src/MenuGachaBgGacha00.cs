@@ -38,8 +38,8 @@ public class MenuGachaBgGacha00 : MonoBehaviour
 		bool flag = false;
 
 		AnimatorStateInfo st = animator_.GetCurrentAnimatorStateInfo(0);
-		// Compares normalizedTime, counted in loops, with length, counted in seconds.
-		if( st.normalizedTime < (st.length) )
+		// Compares normalizedTime, counted in loops, with one full loop.
+		if( st.normalizedTime < 1.0f )
 		{
 			flag = true;
 		}
