@@ -378,12 +378,8 @@ public class MenuGachaEffect : MenuPrefabBase
 		Animator anim = ef_gacha_.GetComponent<Animator> ();
 		anim.Play (anim_name);
 
-		// Waits at most 1000 frames for AnimCapsule to finish, then carries on anyway (about 16.7
-		// s at 60 fps).
-		for(int timeout = 0; timeout < 1000; timeout++){
-			if(capsule_anim_end_){
-				break;
-			}
+		// Waits for AnimCapsule to finish.
+		while(!capsule_anim_end_){
 			yield return null;
 		}
 
@@ -393,6 +389,7 @@ public class MenuGachaEffect : MenuPrefabBase
 		SetShowCapsule (false);
 
 		//ローディング表示、画像取得	
+		is_scene_end_ = true;
 		StartCoroutine(LoadingGetNewMemoria(true));
 	}
 	
