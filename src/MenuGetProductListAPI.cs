@@ -32,11 +32,12 @@ public class MenuGetProductListAPI : MenuPrefabBase
     }
 
     void Begin() {
-        // If a connection is already running, all tasks are killed and no request is sent, so no
-        // state change follows.
+        // If a connection is already running, all tasks are killed and no request is sent, so the
+        // failure path ends loading and changes state.
         if (GameSystem.instance.api_manager.IsConnect())
         {
             GameSystem.instance.api_manager.killAllTask();
+            Failure(null);
             return;
         }
         string session_id = GameSystem.instance.data_system.user_param.session_id;
