@@ -396,6 +396,8 @@ public class MenuLauncherManager : MonoBehaviour
 				if (package_event_list_[i].info_.package_id == package_id)
 				{
 					GameSystem.instance.pool_system.Despawn("Menu", package_event_list_[i].transform);
+					package_launcher_list_.Remove(package_event_list_[i].transform);
+					package_collider_list_.Remove(package_event_list_[i].box_collider);
 					animation_list_.Remove(package_event_list_[i].info_.package_id);
 					package_event_list_.RemoveAt(i);
 				}
@@ -441,12 +443,13 @@ public class MenuLauncherManager : MonoBehaviour
 			animation_list_.Remove(icon.info_.package_id);
 		}
 		package_event_list_.Clear();
-		// package_launcher_list_ is not cleared here, so icons added by CreatePackageIcon are
-		// appended after the ones already despawned.
+		// package_launcher_list_ is cleared after the despawn, so it only holds icons added by
+		// CreatePackageIcon.
 		foreach (var trans in package_launcher_list_)
 		{
 			pool_.Despawn("Menu", trans);
 		}
+		package_launcher_list_.Clear();
 		CreatePackageIcon(true);
 		getProductListAPI API = new getProductListAPI();
 		API.manage_shop_id = 170500002;
@@ -536,5 +539,9 @@ public class MenuLauncherManager : MonoBehaviour
 			pool_.Despawn("Menu", trans);
 		}
 		package_launcher_list_.Clear();
+		animation_list_.Clear();
+		launcher_event_list_.Clear();
+		package_event_list_.Clear();
+		package_collider_list_.Clear();
 	}
 }
