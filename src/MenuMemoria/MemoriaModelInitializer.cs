@@ -140,6 +140,8 @@ namespace MenuMemoria
     /// <param name="weapon"></param>
     public void LoadMemoriaModel(UserEquipParam costume, UserEquipParam weapon)
     {
+      Release();
+
       // An instance_id of 0 means no weapon is equipped, so only the costume is shown.
       if (weapon.instance_id == 0)
       {
