@@ -134,7 +134,7 @@ public class MenuMemoriaSort
 			List<int> sort_order = GameSystem.instance.tutorial_system.force_party_sort_character;
 			if (sort_order == null) return in_list;
 			// Costumes whose character is not in the forced list are dropped.
-			var result = in_list.Where(costume => sort_order.Contains(costume.GetCharacterId_Short())).ToList();
+			var result = in_list.Where(costume => sort_order.Contains(costume.GetCharacterId_Short())).OrderBy(costume => sort_order.IndexOf(costume.GetCharacterId_Short())).ToList();
 			// When there are more matches than listed characters, only the first costume per
 			// character is kept.
 			if (result.Count > sort_order.Count)
