@@ -204,7 +204,7 @@ public class MenuPartyFollowWindow : PopupBase
         // 通信成功時コールバック
         api.on_succeeded += OnSelectSucceeded;
         // 失敗時は通常処理で
-        api.on_failed -= OnFailed;
+        api.on_failed += OnFailed;
         // 現在のフォロワーを保持
         GameSystem.instance.data_system.menu_system.follow_id_ = argument.friend_code;
         // 通信開始
@@ -229,7 +229,7 @@ public class MenuPartyFollowWindow : PopupBase
         // 通信成功時コールバック
         api.on_succeeded += OnDetailSucceeded;
         // 失敗時は通常処理で
-        api.on_failed -= OnFailed;
+        api.on_failed += OnFailed;
 
         // 通信開始
         api.Request( argument.friend_code );
@@ -252,7 +252,7 @@ public class MenuPartyFollowWindow : PopupBase
         // 通信成功時コールバック
         api.on_succeeded += OnOpenDetailSucceeded;
         // 失敗時は通常処理で
-        api.on_failed -= OnFailed;
+        api.on_failed += OnFailed;
 
         api.Request( argument.friend_code );
     }
@@ -298,5 +298,6 @@ public class MenuPartyFollowWindow : PopupBase
     //通信失敗時コールバック
     void OnFailed( WebClient.API.ErrorClass error ){
         GameSystem.instance.loading.end();
+        button_system.state = ButtonState.Window;
     }
 }
