@@ -254,7 +254,10 @@ public class MenuStateController : MonoBehaviour
             // Swaps only the file-name part of the current path, so "Menu/A/top.lua" with "list"
             // gives "Menu/A/list.lua". The new name carries no extension, so the result loses the
             // current one. A name containing "/" skips this and is used as a full path.
-            load_state_name = now_state_.Replace(current_file_name, state_name);
+            string current_dir_part
+                = now_state_.Substring(0, now_state_.Length - Path.GetFileName(now_state_).Length);
+            load_state_name = current_dir_part + state_name
+                + now_state_.Substring(current_dir_part.Length + current_file_name.Length);
         }
 
         // Set before the frame wait, so BackState called during the wait returns to the state
