@@ -251,7 +251,7 @@ public class MenuStatusBar : MenuPrefabBase
         SceneCtrl.SceneInformation current_scene = GameSystem.instance.scene_ctrl.current_scene;
         if (current_scene.name_ != "Menu_Shop")
         {
-            while (Fade.instance.is_end)
+            if (Fade.instance.is_end)
             {
                 GameSystem.instance.button_system.state = ButtonState.Off;
                 // The shop reads this id to pick its starting page, so it must be set before the
