@@ -189,8 +189,8 @@ public class MenuStrategy : MenuPrefabBase
 		if (GameSystem.instance.button_system.state == ButtonState.Normal || GameSystem.instance.button_system.state == ButtonState.All)
 		{
 			GameSystem.instance.button_system.state = ButtonState.Off;
-			// The handler is added on each tap that gets through; since buttons are off until the
-			// state changes, it normally runs once per request.
+			update_party_api_ = new dungeonUpdatePartyIndexAPI();
+			// Each tap that gets through makes a new request, so the handler runs once per request.
 			update_party_api_.on_succeeded += delegate
 			{
 				data_system.data_param.return_mission_ = 0;
