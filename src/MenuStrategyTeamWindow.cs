@@ -85,6 +85,7 @@ public class MenuStrategyTeamWindow : MonoBehaviour {
 		{
 			//編成されている場合（下線を表示）
 			non_select_label_object_.SetActive( true );
+			non_set_label_.gameObject.SetActive( false );
 			foreach( StrategyCharacterData icon in data.character_data_ )
 			{
 				//キャラクターアイコンのインスタンス化
