@@ -11,7 +11,7 @@ public class MenuSummonSort
     //召喚数所持アイテムをソートする機能
     public List<SummonData> RunSort(List<SummonData> in_list, SortType sort_type_)
     {
-        // Whatever sort_type_ is, the result below replaces this, so the final order is rarity
+        // When sort_type_ selects no order, the result below falls back to rarity
         // descending.
         IOrderedEnumerable<SummonData> order_result = null;
 
@@ -27,8 +27,11 @@ public class MenuSummonSort
         }
 
         // レア度順
-        order_result = in_list.OrderByDescending(eq => GameSystem.instance.data_system.dictionary_data_system.GetSummonDictionary(eq.summon_id).rarity)
-            .ThenByDescending(eq => GameSystem.instance.data_system.dictionary_data_system.GetSummonDictionary(eq.summon_id).rarity);
+        if (order_result == null)
+        {
+            order_result = in_list.OrderByDescending(eq => GameSystem.instance.data_system.dictionary_data_system.GetSummonDictionary(eq.summon_id).rarity)
+                .ThenByDescending(eq => GameSystem.instance.data_system.dictionary_data_system.GetSummonDictionary(eq.summon_id).rarity);
+        }
 
         // Listに戻す
         var result_list = order_result.ToList();
