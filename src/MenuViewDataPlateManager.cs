@@ -228,9 +228,11 @@ public class MenuViewDataPlateManager : MonoBehaviour {
 		param.popup_fixed_text_= "ロードが完了しました";
 		param.header_text_key_ = "data_create";
 		param.popup_text_key_ = "data_create_message";
+		// SetSelectState runs while this popup is still open, so the permission error that it may
+		// open replaces this popup once it has closed.
 		param.ok_call_back_ = ()=>{
-			popup.Close();
 			SetSelectState();
+			popup.Close();
 		};
 		SetFirstTimeTanslate();
 		OpenWindow(param);
@@ -252,6 +254,7 @@ public class MenuViewDataPlateManager : MonoBehaviour {
 			popup.Close();
 			SetSelectState();
 		};
+		OpenWindow(param);
 	}
 	///<summary>
 	///キャラをロードする
