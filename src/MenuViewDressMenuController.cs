@@ -69,7 +69,7 @@ public class MenuViewDressMenuController : MenuPrefabBase {
 		GameSystem system = GameSystem.instance;
 		GooglePlaySystem google_play_system = system.google_play_system;
 		if (!google_play_system.IsStoragePermitted()) {
-			RequestPermission();
+			SendStoragePermission();
 			flag = false;
 		}
 		return flag;
