@@ -13,11 +13,20 @@ public class MenuViewDressUpWindowSelectController : MenuSelectWindowController
     public void OnSpawned()
     {
         main_ = GameObject.Find( "CharacterViewMain" ).GetComponent<CharacterViewMain>();
-        // Subscribes on every spawn with no matching unsubscribe shown, so the handler can be
-        // added again each time.
+        // Subscribes on every spawn; any earlier subscription is removed first so the handler
+        // is only added once.
+        main_.change_character_.OnChangeSelectCharacterCallback -= CallSelectCharacterBack;
         main_.change_character_.OnChangeSelectCharacterCallback += CallSelectCharacterBack;
         SetWindowItem( window_mode_ );
 
+    }
+
+    private void OnDespawned()
+    {
+        if ( main_ != null )
+        {
+            main_.change_character_.OnChangeSelectCharacterCallback -= CallSelectCharacterBack;
+        }
     }
 
     private void CallSelectCharacterBack()
