@@ -673,9 +673,9 @@ public class MessageCtrl : MonoBehaviour {
 	// 再生
 	//---------------------------------------------------------------
 	public void play(int in_scene_no, int in_message_id, bool is_mouth){
-		// Only the reference is dropped here; a play coroutine that is already running keeps going
-		// alongside the new one.
+		// A play coroutine that is already running is stopped before the new one starts.
 		if(playEnumerator_ != null){
+			StopCoroutine(playEnumerator_);
 			playEnumerator_ = null;
 		}
 		
