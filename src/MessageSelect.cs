@@ -60,6 +60,7 @@ public class MessageSelect : MonoBehaviour {
       // Items stay hidden until open() is called.
       go.SetActive(false);
       MessageSelectItem item = go.GetComponent<MessageSelectItem>();
+      item.init( in_scene_no );
       // Frames on odd rows are mirrored, so the rows alternate.
       item.flipFrameSprite( (i%2) == 0 ? false : true );
       item_list_.Add(item);

@@ -16,7 +16,7 @@ public class MessageSelectItem : MonoBehaviour {
 
   // 選択フラグ返却
   public bool is_push {
-    // Set by push() and never cleared in this class.
+    // Set by push() and cleared by init().
     get{ return is_push_; }
   }
 
@@ -28,7 +28,7 @@ public class MessageSelectItem : MonoBehaviour {
   // 押された時の処理
   public void push()
   {
-    // Once set, the flag keeps reporting the item as chosen.
+    // Once set, the flag keeps reporting the item as chosen until init().
     is_push_ = true;
     GameSystem.instance.sound_ctrl.PlaySE("se_co_0014", false);
   }
@@ -36,6 +36,7 @@ public class MessageSelectItem : MonoBehaviour {
   // 初期化
   public void init( int in_scene_no )
   {
+    is_push_ = false;
   }
 
   // 終了
