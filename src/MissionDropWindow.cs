@@ -237,6 +237,7 @@ public class MissionDropWindow : PopupBase
         list_.Add(obj);
 
 		// Open runs at the end so the grid repositions after all rows exist.
+		enemy_list_ = data.enemy_list;
 		SetEnemyPlate(data.enemy_list, need_drop_item);
         Open();
     }
@@ -353,14 +354,15 @@ public class MissionDropWindow : PopupBase
         PoolSystem pool = GameSystem.instance.pool_system;
         DropItemLine d_l = null;
         Transform obj = null;
-		// enemy_info is never cleared inside the loop, so each floor's plate call receives every
-		// enemy added so far.
+		// enemy_info is cleared at the start of each floor, so each floor's plate call receives
+		// only that floor's enemy.
 		List<DictionaryEnemyInfo> enemy_info = new List<DictionaryEnemyInfo>();
 		DictionaryEnemyInfo info = new DictionaryEnemyInfo();
 		//現在無印をフロア数として扱っているので
 		//フロア数を表示することとする --一番触りやすそうだったから(汗
 		for(int i = 0; i < data.Count; i++)
 		{
+			enemy_info.Clear();
 			info = new DictionaryEnemyInfo();
 			info.enemy_id = data[i].enemy_id;
 			info.is_boss = data[i].is_boss;
