@@ -54,6 +54,8 @@ public class MissionEventPlate : MonoBehaviour
 		(List<WebClient.Struct.ReleaseStatus> mission_status, List<MissionResource> resources, int index_, List<MissionInfo> info)
 	{
 		List<BoostData> boost = new List<BoostData>();
+		boost_list_.Clear();
+		set_end_ = false;
 		bool[] label_kind = new bool[4];
 		// Grey until a release status matches index_, which marks the plate open.
 		close_sprite_.color = new Color(0.5f, 0.5f, 0.5f, 1);
@@ -209,8 +211,12 @@ public class MissionEventPlate : MonoBehaviour
 		int count = 0;
 		string text = string.Empty;
 		TextManager manager = GameSystem.instance.text_manager;
-		// If boost_list_ is still empty when the plate spawns, the loop never starts for that
+		// If boost_list_ is still empty once SetData has finished, the loop never starts for that
 		// spawn.
+		while(!set_end_)
+		{
+			yield return null;
+		}
 		if(boost_list_.Count != 0)
 		{
 			boost_label_.alpha = 1;
@@ -241,10 +247,11 @@ public class MissionEventPlate : MonoBehaviour
 				alpha_animation_.reverse();
 				while(true)
 				{
-					if(alpha_animation_.isEnd() == false)
+					if(alpha_animation_.isEnd())
 					{
 						break;
 					}
+					yield return null;
 				}
 				yield return null;
 			}
