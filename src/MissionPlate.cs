@@ -551,13 +551,14 @@ public class MissionPlate : MonoBehaviour
 
 				alpha_animation_.reverse();
 				
-				// This loop has no yield, so it runs within a single frame.
+				// Waits a frame at a time until the reverse animation has ended.
 				while ( true )
 				{
-					if( !alpha_animation_.isEnd() )
+					if( alpha_animation_.isEnd() )
 					{
 						break;
 					}
+					yield return null;
 				}
 				
 				yield return null;
