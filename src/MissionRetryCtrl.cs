@@ -19,7 +19,7 @@ public class MissionRetryCtrl : MonoBehaviour
 		private bool is_end_;
 
 		/// <summary>
-		/// Set by the button handlers and never cleared, so a second wait returns at once.
+		/// Set by the button handlers and cleared each time the dialog opens.
 		/// </summary>
 		private bool is_retry_;
 		private bool is_mission_;
@@ -103,6 +103,8 @@ public class MissionRetryCtrl : MonoBehaviour
 		IEnumerator openCoroutine()
 		{
 			is_open_ = false;
+			is_retry_ = false;
+			is_mission_ = false;
 
 			body_.SetActive(true);
 			label_title_.text = "続行確認";
