@@ -56,6 +56,9 @@ public class MissionSelectStory : MenuPrefabBase {
 	//生成する数字の種類
 	private List<int> disp_number = new List<int>();
 
+	//表示するプレートごとのストーリーインデックス(イベントとアドベント用)
+	private List<int> disp_story_index_ = new List<int>();
+
 	//前回の種類
 	private MissionType last_type_ = MissionType.None;
 
@@ -181,6 +184,7 @@ public class MissionSelectStory : MenuPrefabBase {
 
 		//作り直し
 		disp_number.Clear();
+		disp_story_index_.Clear();
 		open_list_.Clear();
 		
 		// Story mode fills disp_number and open_list_ in step, walking from the last story index
@@ -213,6 +217,7 @@ public class MissionSelectStory : MenuPrefabBase {
 				// disp_number may end up shorter than the story count.
 				if(CheckNotSameEvent(event_number,temp_event_list)) {
 					disp_number.Add(Seven.ID_Kind.Mission.ReturnResourceNumber(chapter_data.difficulty[0].secsion_list[0].mission_id));
+					disp_story_index_.Add(now_number_);
 					temp_event_list.Add(event_number);
 				}
 			}
@@ -226,6 +231,7 @@ public class MissionSelectStory : MenuPrefabBase {
 				event_number = Seven.ID_Kind.Mission.ReturnEventNumber(chapter_data.difficulty[0].secsion_list[0].mission_id);
 				if(CheckNotSameEvent(event_number,temp_event_list)) {
 					disp_number.Add(Seven.ID_Kind.Mission.ReturnResourceNumber(chapter_data.difficulty[0].secsion_list[0].mission_id));
+					disp_story_index_.Add(now_number_);
 					temp_event_list.Add(event_number);
 				}
 			}
@@ -314,8 +320,8 @@ public class MissionSelectStory : MenuPrefabBase {
 				disp_trans_list_[count].localScale = Vector3.one;
 
 				if(main_.mission_type == MissionType.Story) {
-					// In event and advent modes this index still assumes one plate per story; when
-					// SetData dropped duplicate events the two sequences can drift apart.
+					// Event and advent modes take the story index recorded in SetData, since
+					// duplicate events may be dropped there.
 					story = system.GetStoryDataDictionary(i-1);
 					disp_trans_list_[count].name = string.Format("Story{0:D2}",Seven.ID_Kind.Mission.ReturnStoryNumber(disp_number[count]));
 					disp_plate_list_[count].callBack_tap = PushPlate;
@@ -323,7 +329,7 @@ public class MissionSelectStory : MenuPrefabBase {
 					disp_plate_list_[count].SetData(main_.mission_system.mission_status,disp_number[count],story,open_list_[count]);
 				}
 				else if(main_.mission_type == MissionType.SpecialMission) {
-					story = main_.mission_system.GetEventStoryDataDictionary(i-1);
+					story = main_.mission_system.GetEventStoryDataDictionary(disp_story_index_[count]);
 
 					//イベント番号までのフォーマットで
 					disp_trans_list_[count].name = string.Format("Event{0:D4}",Seven.ID_Kind.Mission.ReturnEventNumber(disp_number[count]));
@@ -331,7 +337,7 @@ public class MissionSelectStory : MenuPrefabBase {
 					disp_plate_list_[count].SetData(main_.mission_system.mission_status,disp_number[count],story,mission_system.get_event_data_time_,main_.mission_system);
 				}
 				else {
-					story = main_.mission_system.GetAdventStoryDataDictionary(i-1);
+					story = main_.mission_system.GetAdventStoryDataDictionary(disp_story_index_[count]);
 
 					//イベント番号までのフォーマットで
 					disp_trans_list_[count].name = string.Format("Advent{0:D4}",Seven.ID_Kind.Mission.ReturnEventNumber(disp_number[count]));
@@ -364,11 +370,11 @@ public class MissionSelectStory : MenuPrefabBase {
 							disp_plate_list_[story_count].SetMainMissionAssetBundle(story);
 						}
 						else if(main_.mission_type == MissionType.SpecialMission) {
-							story = main_.mission_system.GetEventStoryDataDictionary(i);
+							story = main_.mission_system.GetEventStoryDataDictionary(disp_story_index_[story_count]);
 							disp_plate_list_[story_count].SetEventMissionAssetBundle(story);
 						}
 						else {
-							story = main_.mission_system.GetAdventStoryDataDictionary(i);
+							story = main_.mission_system.GetAdventStoryDataDictionary(disp_story_index_[story_count]);
 							disp_plate_list_[story_count].SetAdventMissionAssetBundle(story);
 						}
 					}
