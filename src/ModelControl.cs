@@ -281,8 +281,8 @@ public class ModelControl : MonoBehaviour
 	{
         if (enumerator_ != null)
         {
-            // Only drops the reference; any coroutine already running is not stopped and keeps
-            // moving alongside the new one. Use StopPlayCoroutine to stop it first.
+            // Stops any coroutine already running so it does not keep moving alongside the new one.
+            StopCoroutine(enumerator_);
             enumerator_ = null;
         }
 
@@ -294,6 +294,7 @@ public class ModelControl : MonoBehaviour
 	{
         if (enumerator_ != null)
         {
+            StopCoroutine(enumerator_);
             enumerator_ = null;
         }
 
@@ -453,14 +454,15 @@ public class ModelControl : MonoBehaviour
 	[SerializeField] RuntimeAnimatorController anim_ctrl_;
 
     /// <summary>
-    /// Like the other starters, this leaves any earlier movement coroutine running; only the
-    /// reference is replaced.
+    /// Like the other starters, this stops any earlier movement coroutine before starting the
+    /// new one.
     /// </summary>
     public void SetCharaPosTarget (Vector3 in_pos,float in_time,float in_swing)
 	{
 
         if (enumerator_ != null)
         {
+            StopCoroutine(enumerator_);
             enumerator_ = null;
         }
 
@@ -472,6 +474,7 @@ public class ModelControl : MonoBehaviour
 	{
         if (enumerator_ != null)
         {
+            StopCoroutine(enumerator_);
             enumerator_ = null;
         }
 
@@ -483,6 +486,7 @@ public class ModelControl : MonoBehaviour
 	{
         if (enumerator_ != null)
         {
+            StopCoroutine(enumerator_);
             enumerator_ = null;
         }
 
