@@ -25,8 +25,9 @@ public class ModelPrefabLoader : MonoBehaviour {
 
     public void LocatorReset()
     {
-        // Clears the cached locators; weapon_locator_list_ is not cleared here.
+        // Clears the cached locators and weapon_locator_list_.
         for (int i = 0; i < parents.Length; ++i) { parents[i] = null; }
+        weapon_locator_list_.Clear();
     }
 
 	public void WeaponActive(bool active)
@@ -125,8 +126,6 @@ public class ModelPrefabLoader : MonoBehaviour {
 			}else{
 				Debug.LogWarning("missing locator = " + obj_param.set_kind.ToString());
 
-				// ロード回数をマイナスする
-				loading_Count--;
 				return null;
 			}
 		}
@@ -164,9 +163,6 @@ public class ModelPrefabLoader : MonoBehaviour {
 		// Runs after the layer is copied from the parent, so the children end up on "Character".
 		Utility.SetLayerChildrens (getModelData, LayerMask.NameToLayer ("Character"));
 		
-		// ロード回数をマイナスする
-		loading_Count--;
-
 		return getModelData;
 
 	}
