@@ -175,7 +175,13 @@ public class MovieCtrl : MonoBehaviour {
 
 		while (true) {
 
-			// Waits for READY with no timeout. A file that never opens blocks here forever.
+			// Waits for READY with no timeout. A file that fails to open ends playback; one that stays unopened blocks here forever.
+			if (media_player_ctrl_.CurrentState == MediaPlayerCtrl.MEDIAPLAYER_STATE.ERROR) {
+
+				game_system.SleepEnable(true);
+				is_end_ = true;
+				yield break;
+			}
 			if (media_player_ctrl_.CurrentState == MediaPlayerCtrl.MEDIAPLAYER_STATE.READY) {
 
 				break;
