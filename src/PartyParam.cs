@@ -19,8 +19,9 @@ public class PartyParam
 	/// クローン生成
 	public PartyParam Clone()
 	{
-		// The member_id list is shared with the clone, not copied.
+		// The member_id list is copied so the clone does not share it.
 		var result = (PartyParam)MemberwiseClone();
+		result.member_id = new List<int>(member_id);
 		return result;
 	}
 }
