@@ -398,6 +398,10 @@ public class PartyWindowManager : MenuPrefabBase
 	/// </summary>
 	public void OpenErrorPopup(WebClient.API.ErrorClass in_error)
 	{
+		if (this.save_out_) {
+			game_system_.loading.end();
+			this.save_out_ = false;
+		}
 		PushErrorButton();
 
 		Enumerator_ = null;
@@ -559,6 +563,7 @@ public class PartyWindowManager : MenuPrefabBase
 	{
 		SavePreset(select_preset_);
 		save_preset_id_list_.Clear();
+		save_id_count = 0;
 
 		for (int i = 0; i < main_.preset_data_.Count; ++i)
 		{
@@ -639,8 +644,8 @@ public class PartyWindowManager : MenuPrefabBase
 	/// </summary>
 	private void SavePresetConnect()
 	{
-		// save_id_count is never reset in the shown code, so a second pass over this screen
-		// resumes from where the first left off.
+		// save_id_count is reset by SetParty, so each pass sends the queued presets from the
+		// start.
 		if (save_id_count < save_preset_id_list_.Count)
 		{
 			int id = save_preset_id_list_[save_id_count];
@@ -799,6 +804,9 @@ public class PartyWindowManager : MenuPrefabBase
 	public void SavePreset(int preset_id)
 	{
 		SetPartyId();
+		if (preset_id >= main_.preset_data_.Count) {
+			return;
+		}
 		for (int i = 0; i < main_.preset_data_[preset_id].party_data_.Count; i++)
 		{
 			if (party_data_list_.Count > i)
@@ -1391,7 +1399,9 @@ public class PartyWindowManager : MenuPrefabBase
 
 		if (summon_id != 0) {
 			var summon = this.game_system_.data_system.user_param.get_summon_instance_data(summon_id);
-			this.SelectSummon(summon);
+			if (summon != null) {
+				this.SelectSummon(summon);
+			}
 		}
 		this.SetTeamPower();
 	}
