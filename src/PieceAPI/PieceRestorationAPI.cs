@@ -29,6 +29,7 @@ namespace PieceAPI
             GameSystem.instance.request_get_package_list = true;
             GameSystem.instance.request_get_user_data = true;
 
+            api_ = new PieceRestoration();
             api_.on_succeeded += this.OnSuccess;
             api_.on_failed += delegate (WebClient.API.ErrorClass in_error) {
                 NextState("Failure");
