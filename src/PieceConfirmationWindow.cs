@@ -129,19 +129,31 @@ public class PieceConfirmationWindow : PopupBase
 		// Input stays off until the request ends, so the exchange cannot be sent twice.
 		GameSystem.instance.button_system.state = ButtonState.Off;
 		game_system_.loading.play();
+		api_.on_succeeded -= OnSuccess;
+		api_.on_failed    -= OnFailed;
+		api_.on_end       -= OnEnd;
 		api_.on_succeeded += OnSuccess;
-		// A failed request closes the window and goes back, just like the No button.
-		api_.on_failed    += ( ErrorClass in_error ) =>
-		{
-			Close( () =>
-			{
-				GameSystem.instance.button_system.state = ButtonState.Normal;
-				meun_base_.NextState( "BackButton" );
-			}
-			);
-		};
-		api_.on_end   += () => game_system_.loading.end();
+		api_.on_failed    += OnFailed;
+		api_.on_end       += OnEnd;
 		api_.Request( main_.recipe_data_.recipe_id_ );
+	}
+
+
+	// A failed request closes the window and goes back, just like the No button.
+	private void OnFailed( ErrorClass in_error )
+	{
+		Close( () =>
+		{
+			GameSystem.instance.button_system.state = ButtonState.Normal;
+			meun_base_.NextState( "BackButton" );
+		}
+		);
+	}
+
+
+	private void OnEnd()
+	{
+		game_system_.loading.end();
 	}
 
 
