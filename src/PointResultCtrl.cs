@@ -135,7 +135,7 @@ public class PointResultCtrl : MonoBehaviour {
 		is_end_ = false;
 
 		foreach(Transform tr in point_tr_list_) {
-			pool_system_.Despawn("Menu", tr, 0.0f);
+			pool_system_.Despawn("ArenaResult", tr, 0.0f);
 		}
 
 		is_end_ = true;
@@ -183,7 +183,7 @@ public class PointResultCtrl : MonoBehaviour {
 	}
 
 	public void AddItem(int item_id, int count) {
-		// Spawned from the ArenaResult pool but returned to the Menu pool in endCoroutine.
+		// Spawned from the ArenaResult pool and returned to the same pool in endCoroutine.
 		Transform	tr = pool_system_.Spawn("ArenaResult", point_prefab_, new Vector3(), new Quaternion(), point_parent_tr_);
 		// Position and scale are reset because a pooled instance can come back with values from
 		// its last use.
