@@ -175,6 +175,10 @@ public class ProfileMain : MemberBase<ProfileMain>
 		switch(sender)
 		{
 		case "AvaterButton":
+			if(CharaData == null)
+			{
+				return;
+			}
 			GameSystem.instance.data_system.menu_system.is_edit_avatar = true;
 			GameSystem.instance.data_system.menu_system.edit_chara = CharaData.master_id;
 			NextScene("Menu_ViewCharacter");
@@ -184,6 +188,10 @@ public class ProfileMain : MemberBase<ProfileMain>
 			NextScene("Menu_Episode");
 			break;
 		case "PresentButton":
+			if(CharaData == null)
+			{
+				return;
+			}
 			GameSystem.instance.data_system.menu_system.SelectedProfileData = this.CharaData;
 			NextScene("Menu_Present");
 			break;
