@@ -34,6 +34,7 @@ public class PutOnDrag : UIDragDropItem{
 			if( sp_ == null ) {
 				// Added on first use when none is assigned in the inspector.
 				sp_ = gameObject.AddComponent< SpringPosition >();
+				sp_.onFinished += Finished;
 			}
 			return sp_;
 		}
@@ -78,6 +79,7 @@ public class PutOnDrag : UIDragDropItem{
 		base.Start();
 		
 		if( sp_ != null ) {
+			sp_.onFinished -= Finished;
 			sp_.onFinished += Finished;
 		}
 	}
