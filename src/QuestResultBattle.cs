@@ -82,6 +82,7 @@ public class QuestResultBattle : MonoBehaviour
     public void stop()
     {
         stopCoroutine();
+        is_play_ = false;
 
         label_damage_num_.stop();
         label_hit_num_.stop();
