@@ -52,6 +52,7 @@ public class QuestResultCoin : MonoBehaviour
     public void stop()
     {
         stopCoroutine();
+        is_play_ = false;
 
         label_num_.stop();
     }
