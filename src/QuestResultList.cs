@@ -94,6 +94,7 @@ public class QuestResultList : MonoBehaviour
 	{
 		// コルーチンを停止
 		stopCoroutine();
+		is_play_ = false;
 
 		// 各種停止
 		foreach( QuestResultPlate plate in item_list_ )

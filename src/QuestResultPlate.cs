@@ -148,6 +148,7 @@ public class QuestResultPlate : MonoBehaviour
 	{
 		// コルーチンを停止
 		stopCoroutine();
+		is_play_ = false;
 
 		// 各種停止
 		foreach( QuestResultPlateItem plate in item_list_ )

@@ -98,6 +98,7 @@ public class QuestResultPlateItem : MonoBehaviour
 	{
 		// コルーチンを停止
 		stopCoroutine();
+		is_play_ = false;
 		
 		// 各種停止
 		label_num_.stop();
