@@ -72,6 +72,9 @@ public class QuestResultPlate : MonoBehaviour
 		// 項目数
 		int item_num = in_param.list.Count;
 
+		// 前回の項目をリストから外す
+		item_list_.Clear();
+
 		// 並びの作成
 		for( int i = 0; i < item_num; ++i )
 		{
