@@ -487,7 +487,7 @@ public class QuestSceneObj : MonoBehaviour
 
     public void loadCharaModel(Vector3 in_pos, Vector3 in_rot, Vector3 in_scl, int in_chara_id, bool is_download)
     {
-        StartCoroutine(loadCharaModelCoroutine(in_pos, in_rot, in_scl, in_chara_id, false));
+        StartCoroutine(loadCharaModelCoroutine(in_pos, in_rot, in_scl, in_chara_id, is_download));
     }
 
     public void loadItemModel(int in_item_id, Vector3 in_pos, Vector3 in_rot, Vector3 in_scl, bool is_download)
