@@ -88,8 +88,8 @@ public class ReferenceParamCalculation
                     }
                 }
                 break;
-            // Walks the list from the back, but still adds the index counted from the front, so
-            // for a character listed once this gives the same value as kBEFORE_ORDER.
+            // Walks the list from the back and adds the index counted from the back, so the last
+            // in line adds 0.
             case COMMAND_SKILL_PARAMETER.kAFTER_ORDER:
                 for (int param = 0; param < parameter_character.Count; param++)
                 {
@@ -97,7 +97,7 @@ public class ReferenceParamCalculation
                     {
                         if (parameter_character[param] == time_controller.order_control_list[ii].character_control)
                         {
-                            parameter += ii;
+                            parameter += time_controller.order_control_list.Count - 1 - ii;
                         }
                     }
                 }
