@@ -175,11 +175,12 @@ public class ResourcesSystem : MonoBehaviour
         StartCoroutine(loadingCount_Enumerator);
 
         int load_cnt = 0;
+        Coroutine[] load_coroutines = new Coroutine[data_list.Count];
 
         for (int i = 0; i < data_list.Count; i++)
         {
             AssetsDataLoad.AssetsData assets_data = data_list[i];
-            StartCoroutine(assets_data.loadcall(assets_data));
+            load_coroutines[i] = StartCoroutine(assets_data.loadcall(assets_data));
             load_cnt++;
             // After a batch is started, waits until every earlier item has finished before
             // starting more.
@@ -220,11 +221,10 @@ public class ResourcesSystem : MonoBehaviour
                 for (int j = 0; j < data_list.Count; j++)
                 {
                     assets_data = data_list[j];
-                    if (assets_data.loadcall != null)
+                    if (assets_data.loadcall != null && load_coroutines[j] != null)
                     {
-                        // Passes a new enumerator from loadcall rather than the one passed to
-                        // StartCoroutine.
-                        StopCoroutine(assets_data.loadcall(assets_data));
+                        // Stops the coroutine that was started for this item.
+                        StopCoroutine(load_coroutines[j]);
                     }
                 }
                 StopCoroutine(GC_Enumerator); //キャッシュのクリアを停止
@@ -232,8 +232,15 @@ public class ResourcesSystem : MonoBehaviour
                 break;            
             }
         }
+        while (is_cancel_ == false && data_list.Exists(d => d.is_end == false))
+        {
+            yield return null;
+        }
         //サーバーバージョンの保存.
-        version_data_ctrl.SaveData();
+        if (is_cancel_ == false)
+        {
+            version_data_ctrl.SaveData();
+        }
         yield return null;
         is_end_ = true;
         yield break;
