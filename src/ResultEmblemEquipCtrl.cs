@@ -210,9 +210,9 @@ public class ResultEmblemEquipCtrl : MonoBehaviour {
       avater_info_.emblem_not_set.SetActive(false);
 
       string sub_effect_name_0 = sub_weapon_param.GetSubEffectName(0);
-      // Name and number both come from GetSubEffectName, so each row's value label shows the same
-      // text as its name.
-      string sub_effect_num_0 = sub_weapon_param.GetSubEffectName(0);
+      // The name comes from GetSubEffectName and the number from GetSubEffectNum, so each row's
+      // value label shows the effect's value.
+      string sub_effect_num_0 = sub_weapon_param.GetSubEffectNum(0);
       // A row is hidden only when both strings are empty; a row with either one set stays visible.
       if (sub_effect_name_0 == string.Empty && sub_effect_num_0 == string.Empty) {
         avater_info_.param00_obj_.SetActive(false);
@@ -222,7 +222,7 @@ public class ResultEmblemEquipCtrl : MonoBehaviour {
         avater_info_.param00_num_.text = sub_effect_num_0;
       }
       string sub_effect_name_1 = sub_weapon_param.GetSubEffectName(1);
-      string sub_effect_num_1 = sub_weapon_param.GetSubEffectName(1);
+      string sub_effect_num_1 = sub_weapon_param.GetSubEffectNum(1);
       if (sub_effect_name_1 == string.Empty && sub_effect_num_1 == string.Empty) {
         avater_info_.param01_obj_.SetActive(false);
       } else {
@@ -231,7 +231,7 @@ public class ResultEmblemEquipCtrl : MonoBehaviour {
         avater_info_.param01_num_.text = sub_effect_num_1;
       }
       string sub_effect_name_2 = sub_weapon_param.GetSubEffectName(2);
-      string sub_effect_num_2 = sub_weapon_param.GetSubEffectName(2);
+      string sub_effect_num_2 = sub_weapon_param.GetSubEffectNum(2);
       if (sub_effect_name_2 == string.Empty && sub_effect_num_2 == string.Empty) {
         avater_info_.param02_obj_.SetActive(false);
       } else {
@@ -285,7 +285,7 @@ public class ResultEmblemEquipCtrl : MonoBehaviour {
       emblem_info_.emblem_detail.SetActive(true);
       emblem_info_.emblem_not_set.SetActive(false);
       string sub_effect_name_0 = main_weapon_param.GetSubEffectName(0);
-      string sub_effect_num_0 = main_weapon_param.GetSubEffectName(0);
+      string sub_effect_num_0 = main_weapon_param.GetSubEffectNum(0);
       if (sub_effect_name_0 == string.Empty && sub_effect_num_0 == string.Empty) {
         emblem_info_.param00_obj_.SetActive(false);
       } else {
@@ -294,7 +294,7 @@ public class ResultEmblemEquipCtrl : MonoBehaviour {
         emblem_info_.param00_num_.text = sub_effect_num_0;
       }
       string sub_effect_name_1 = main_weapon_param.GetSubEffectName(1);
-      string sub_effect_num_1 = main_weapon_param.GetSubEffectName(1);
+      string sub_effect_num_1 = main_weapon_param.GetSubEffectNum(1);
       if (sub_effect_name_1 == string.Empty && sub_effect_num_1 == string.Empty) {
         emblem_info_.param01_obj_.SetActive(false);
       } else {
@@ -303,7 +303,7 @@ public class ResultEmblemEquipCtrl : MonoBehaviour {
         emblem_info_.param01_num_.text = sub_effect_num_1;
       }
       string sub_effect_name_2 = main_weapon_param.GetSubEffectName(2);
-      string sub_effect_num_2 = main_weapon_param.GetSubEffectName(2);
+      string sub_effect_num_2 = main_weapon_param.GetSubEffectNum(2);
       if (sub_effect_name_2 == string.Empty && sub_effect_num_2 == string.Empty) {
         emblem_info_.param02_obj_.SetActive(false);
       } else {
