@@ -245,7 +245,7 @@ public class ResultEmblemInfoCtrl : MonoBehaviour
 			emblem_before_.emblem_not_set.SetActive(false);
 
 			string param00_name = equip_param.GetSubEffectName(0);
-			string param00_num = equip_param.GetSubEffectName(0);
+			string param00_num = equip_param.GetSubEffectNum(0);
 			// A sub-effect row is hidden only when both its name and its value are empty.
 			if(param00_name == string.Empty && param00_num == string.Empty)
 			{	
@@ -259,7 +259,7 @@ public class ResultEmblemInfoCtrl : MonoBehaviour
 			}
 
 			string param01_name = equip_param.GetSubEffectName(1);
-			string param01_num = equip_param.GetSubEffectName(1);
+			string param01_num = equip_param.GetSubEffectNum(1);
 			if(param01_name == string.Empty && param01_num == string.Empty)
 			{	
 				emblem_before_.param01_obj_.SetActive(false);
@@ -272,7 +272,7 @@ public class ResultEmblemInfoCtrl : MonoBehaviour
 			}
 
 			string param02_name = equip_param.GetSubEffectName(2);
-			string param02_num = equip_param.GetSubEffectName(2);
+			string param02_num = equip_param.GetSubEffectNum(2);
 			if(param02_name == string.Empty && param02_num == string.Empty)
 			{	
 				emblem_before_.param02_obj_.SetActive(false);
