@@ -215,7 +215,7 @@ public class ResultGetReward : MonoBehaviour
 		}
 		else
 		{
-			num2 = dictionaryUserRank.exp - userRankDictionary.exp;
+			num2 = dictionaryUserRank.exp - num;
 		}
 		still_ctrl_ = StillAdvFlowCtrl.instance;
 		if (battle_data_system.battle_type == BattleDataSystem.BATTLE_TYPE.QUEST)
@@ -225,8 +225,8 @@ public class ResultGetReward : MonoBehaviour
 			label_stone_.text = quest_data_system.result_data.material.ToString();
 			if (battle_data_system.battle_result.result == BattleDataSystem.BATTLE_RESULT.kCLEAR)
 			{
-				// Here num2 / num2 is 1 whenever num2 is non-zero, so this fill is always 0.
-				sprite_gauge_.fillAmount = (num2 == 0) ? 0f : 1f - (float)num2 / (float)num2;
+				// Fill is the share of the current rank's span already earned.
+				sprite_gauge_.fillAmount = (num2 == 0) ? 0f : 1f - (float)num2 / (float)(dictionaryUserRank.exp - userRankDictionary.exp);
 				sprite_title_.spriteName = "result_text_missionclear";
 				label_rank_.text = level.ToString();
 				label_exp_.text = $"{num:#,0}";
@@ -255,7 +255,7 @@ public class ResultGetReward : MonoBehaviour
 			}
 			else
 			{
-				sprite_gauge_.fillAmount = (num2 == 0) ? 0f : 1f - (float)num2 / (float)num2;
+				sprite_gauge_.fillAmount = (num2 == 0) ? 0f : 1f - (float)num2 / (float)(dictionaryUserRank.exp - userRankDictionary.exp);
 				sprite_title_.spriteName = "result_text_missionfailure";
 				label_rank_.text = level.ToString();
 				label_exp_.text = $"{num:#,0}";
@@ -416,11 +416,17 @@ public class ResultGetReward : MonoBehaviour
 					label_rank_.text = rank_num.ToString();
 					label_exp_.text = $"{next_rank.exp:#,0}";
 					label_next_.text = $"{0:#,0}";
-					rank_up_effect_.play();
+					if (rank_up_effect_ != null)
+					{
+						rank_up_effect_.play();
+					}
 					// Plays the rank-up effect for 2 s, then waits 1 s before counting toward the
 					// next rank.
 					yield return new WaitForSeconds(2f);
-					rank_up_effect_.stop();
+					if (rank_up_effect_ != null)
+					{
+						rank_up_effect_.stop();
+					}
 					yield return new WaitForSeconds(1f);
 					now_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num);
 					next_rank = null;
