@@ -152,7 +152,7 @@ public class SaleListBase : ShopStateCtrl
 		base.BuySuccess();
 		// Must match the branch in BuyItem: the pop-up that was opened receives the success call,
 		// or its reference is null.
-		if (manage_shop_id_ != ManageShopIDs.Payment_Package.Value && item_type != 19)
+		if (item_type != 19)
 		{
 			shop_check_.call_back_ = BuyResultWindow;
 			shop_check_.BuySuccess();
@@ -258,7 +258,7 @@ public class SaleListBase : ShopStateCtrl
 
 	public virtual IEnumerator BuyFailureWindow()
 	{
-		if (manage_shop_id_ != ManageShopIDs.Payment_Package.Value && item_type != 19)
+		if (item_type != 19)
 		{
 			yield return StartCoroutine(shop_check_.BuyFailure());
 		}
