@@ -215,7 +215,7 @@ public class SceneCtrl
 		}
 
 		// 新しいシーンへ
-		setScene( "Opening", true );
+		setScene( in_name, true );
 	}
 
 	//--------------------------------------
