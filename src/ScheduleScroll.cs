@@ -44,6 +44,7 @@ public class ScheduleScroll : MonoBehaviour {
         // ctrl_already_init is read here to skip repeat setup of the endless controller.
         if ( !ctrl_already_init ) {
             endless_ctrl_.Initialize( OnInitialize, OnSpawnedItem, "Schedule" );
+            ctrl_already_init = true;
         }
         schedules_ = schedules_to_show;
         // Range covers all rows including headers; setting the list before the range keeps
