@@ -95,7 +95,11 @@ public class ShopInitializer : MenuPrefabBase {
 			back_type = 0;
 			GameSystem.instance.pool_system.DespawnAll("Shop");
 		} else {
-			manager_.ResetShopData();
+			if(select_kind_ == ShopKind.Lua) {
+				simple_plate_.ResetShopData();
+			} else {
+				manager_.ResetShopData();
+			}
 			GameSystem.instance.button_system.state = ButtonState.All;
 		}
 	}
