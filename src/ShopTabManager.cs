@@ -47,7 +47,7 @@ public class ShopTabManager : MonoBehaviour {
 
     #region private memeber 
     /// <summary>
-    /// Only grows; SetTab never clears it, so calling SetTab again adds buttons to the old ones.
+    /// SetTab reuses these buttons in list order and hides any left over.
     /// </summary>
     private List<ShopTabButton> tab_button_
         = new List<ShopTabButton>(); //!< タブボタンのリスト
@@ -74,17 +74,30 @@ public class ShopTabManager : MonoBehaviour {
         int i = 0;
         foreach (WebClient.Struct.ShopInfo info in shop_info_)
         {
-            tr = pool_sys.Spawn("Shop", tab_buton_obj_.transform, Vector3.zero, Quaternion.identity);
-            tr.SetParent(tab_parent_);
-            // Placeholder y; grid_.Reposition below sets the final layout.
-            tr.localPosition = new Vector3(0, i, 0);
-            tr.localScale = Vector3.one;
-            button = tr.GetComponent<ShopTabButton>();
+            if (-i < tab_button_.Count)
+            {
+                // 既存のボタンを再利用
+                button = tab_button_[-i];
+                button.gameObject.SetActive(true);
+            }
+            else
+            {
+                tr = pool_sys.Spawn("Shop", tab_buton_obj_.transform, Vector3.zero, Quaternion.identity);
+                tr.SetParent(tab_parent_);
+                // Placeholder y; grid_.Reposition below sets the final layout.
+                tr.localPosition = new Vector3(0, i, 0);
+                tr.localScale = Vector3.one;
+                button = tr.GetComponent<ShopTabButton>();
+                tab_button_.Add(button);
+            }
             // Tab index is -i with i counting down, giving 0, 1, 2, ... in list order, which
             // matches ShopInfo indices.
             button.SetTab(-i, OnTapButton, info.manage_shop_id);
-            tab_button_.Add(button);
             i--;
+        }
+        for (int j = -i; j < tab_button_.Count; j++)
+        {
+            tab_button_[j].gameObject.SetActive(false);
         }
 
         grid_.Reposition();
