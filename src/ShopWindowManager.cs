@@ -86,6 +86,11 @@ public class ShopWindowManager : MonoBehaviour
         current_tab_index_ = tab_index;
         shop_info_ = shop_info;
 
+        foreach (Transform old_window in shop_list_)
+            old_window.gameObject.SetActive(false);
+        shop_list_.Clear();
+        list_script_.Clear();
+
         for (int i = 0; i < shop_info.Count; i++)
         {
             _window = pool_system.Spawn("Shop", list_, Vector3.zero, Quaternion.identity, sale_parent_);
