@@ -110,11 +110,12 @@ public class HomeBanner : MenuBannerBase
 				// If no shop ID matches the parsed number, the default is what gets stored.
 				var selected = ManageShopIDs.GemToItem; // デフォルト値
 
-				// The text after "Menu_Shop" must be an integer; Int32.Parse throws otherwise,
-				// e.g. "Menu_Shop12" gives 12.
+				// The text after "Menu_Shop" is the shop's number, e.g. "Menu_Shop12" gives 12; an empty
+				// or non-numeric suffix leaves the default.
 				string shop_order_str = jump_name.Substring(shop_string.Length, jump_name.Length - shop_string.Length);
 
-				int banner_order = Int32.Parse(shop_order_str);
+				int banner_order;
+				Int32.TryParse(shop_order_str, out banner_order);
 
 				// jump_name のShopを検索
 				foreach (ManageShopIDs shop_manage_id in ManageShopIDs.GemToItem)
@@ -143,7 +144,8 @@ public class HomeBanner : MenuBannerBase
 
 				string shop_order_str = jump_name.Substring(shop_string.Length, jump_name.Length - shop_string.Length);
 
-				int banner_order = Int32.Parse(shop_order_str);
+				int banner_order;
+				Int32.TryParse(shop_order_str, out banner_order);
 
 				// jump_name のShopを検索
 				foreach (ManageShopIDs shop_manage_id in ManageShopIDs.GemToItem)

@@ -32,9 +32,9 @@ public class SpeedrunBanner : MenuBannerBase {
 		// もし何もなかったらボタンを普通に使用できない状態にする
 		bool active = GameSystem.instance.data_system.speedrun_system.banner_data_list[ now_index_ ].jump_scene != string.Empty ? true : false;
 		
-		// real_index, not the wrapped index, is passed on, and PushBanner indexes
+		// The wrapped index is passed on, and PushBanner indexes
 		// banner_info_list_ directly with it.
-		banner_list_[ wrap_index ].SetData( banner_textures_[ now_index_ ], real_index, active  ,  this.PushBanner ) ;
+		banner_list_[ wrap_index ].SetData( banner_textures_[ now_index_ ], index, active  ,  this.PushBanner ) ;
 	}
 	
 	public void PushBanner( int index )
@@ -49,12 +49,13 @@ public class SpeedrunBanner : MenuBannerBase {
 		{
 			ManageShopIDs shop_manage_id = ManageShopIDs.GemToItem;
 			string id = scene.Substring( menu_shop.Length , scene.Length - menu_shop.Length );  
-			// int.Parse throws if the suffix is empty or not a number.
-			int int_id = int.Parse( id );
+			// An empty or non-numeric suffix leaves the default shop id.
+			int int_id;
+			bool parsed = int.TryParse( id, out int_id );
 			
 			foreach( ManageShopIDs i in ManageShopIDs.GemToItem )
 			{
-				if( int_id == ManageShopIDs.To_iOSBasedID(i) )
+				if( parsed && int_id == ManageShopIDs.To_iOSBasedID(i) )
 				{
 					shop_manage_id = i;
 					break;
