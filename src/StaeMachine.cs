@@ -552,9 +552,9 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
   private void RotVertical() {
     HomeCharacterControl.HomeRoomPositionManager.move to_rot = HomeCharacterControl.HomeRoomPositionManager.move.left;
     if (this.talk_target_.position_manager.GetPositionIndex[1] < this.position_manager.GetPositionIndex[1])
-      to_rot = HomeCharacterControl.HomeRoomPositionManager.move.front;
-    else
       to_rot = HomeCharacterControl.HomeRoomPositionManager.move.back;
+    else
+      to_rot = HomeCharacterControl.HomeRoomPositionManager.move.front;
     float aimAngle = this.GetAimAngle(this.thisTransform.position, this.talk_target_.thisTransform.position);
     this.RotateControl(to_rot, aimAngle, this.rotation_time);
   }
@@ -1321,10 +1321,12 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
       // Timers only advance once the camera has reported waiting for more than 0.25 seconds in a
       // row; any frame without it restarts that count.
       if (this.start_wait > 0.25f) {
-        // The next state is chosen before the clock moves, so OnUpdate still plays events on the
-        // old object after the switch.
-        if (this.wait_time < this.current_time)
+        // The next state is chosen before the clock moves, and this object then returns without
+        // playing events after the switch.
+        if (this.wait_time < this.current_time) {
           this.OnNextState();
+          return;
+        }
         this.current_time += Time.deltaTime;
         this.PlayFacial(this.current_time);
         this.PlayMotion(this.current_time);
