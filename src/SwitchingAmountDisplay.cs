@@ -31,6 +31,12 @@ public class SwitchingAmountDisplay : UnityEngine.MonoBehaviour
     // マスターIDリストからアイテム数を順次表示する
     public void SetMasterId(List<int> master_id)
     {
+        if(current_cor != null)
+        {
+            GameSystem.instance.coroutine_manager.Stop(current_cor);
+            current_cor = null;
+        }
+
         is_loop = false;
         l_master_id = master_id;
 
