@@ -43,7 +43,7 @@ public class SwitchingSprite : MonoBehaviour
         widget_list_[0].color = Color.white;
         for (int i = 1; i < widget_list_.Count; i++)
         {
-            widget_list_[i].color = new Color(0, 0, 0);
+            widget_list_[i].color = new Color(widget_list_[i].color.r, widget_list_[i].color.g, widget_list_[i].color.b, 0);
         }
     }
 
