@@ -35,7 +35,7 @@ public class ThreadSystem : MonoBehaviour
 		}
 		catch( Exception ex )
 		{
-			// Any other exception, for example one thrown by a job's calc_, ends the worker, and
+			// Any other exception, for example one thrown by a job's callback_, ends the worker, and
 			// no later job will run.
 			if ( ( ex is ThreadAbortException || ex is ThreadInterruptedException ) == false )
 			{
@@ -64,7 +64,14 @@ public class ThreadSystem : MonoBehaviour
 
 			if ( thread_process.is_end_ == false )
 			{
-				thread_process.calc_();
+				try
+				{
+					thread_process.calc_();
+				}
+				catch( Exception ex ) when ( ( ex is ThreadAbortException || ex is ThreadInterruptedException ) == false )
+				{
+					Debug.LogError( "Process Failed: " + ex.ToString() );
+				}
 				thread_process.is_end_ = true;
 				if( thread_process.callback_ != null )
 				{
