@@ -231,6 +231,8 @@ public class TitleCtrl : MonoBehaviour {
 		support_button_.gameObject.SetActive(false);
 		clear_cache_button_.gameObject.SetActive(false);
 		movie_play_button_.gameObject.SetActive(false);
+		start_button_.gameObject.SetActive(false);
+		label_touch_.gameObject.SetActive(false);
 		
 		// Controls not shown by itemActive are hidden too, so any left active by the scene are
 		// also hidden.
