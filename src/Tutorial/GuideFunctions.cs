@@ -495,7 +495,7 @@ namespace Tutorial
             var msg = id_to_spawned_object_[msg_box_id];
             var msg_box = msg.GetComponent<UpdatableMessageBox>();
 
-            if(msg_box is UpdatableMessageBox)
+            if(msg_box is UpdatableMessageBox && !(msg_box is UpdatableMessageBoxTeacher))
             {
                 msg_box.MoveNext();
                 yield break;
