@@ -219,13 +219,13 @@ MenuAPIBase<WebClient.API.quest.setPartyResponse, WebClient.API.quest.setPartyAP
 		this.Initialize();
 
         // The preset index is sent one higher than it is passed in, so preset 0 goes out as 1. The
-        // preset_name argument is never sent; an empty string takes its place.
+        // preset_name argument is sent as given.
         this.API_.Request(this.session_id, mission_id,
             member1_cos, member1_weapon,
             member2_cos, member2_weapon,
             member3_cos, member3_weapon,
             member4_cos, member4_weapon,
-            preset_id + 1, string.Empty, summon_id);
+            preset_id + 1, preset_name, summon_id);
 
 	}
 
