@@ -246,12 +246,12 @@ namespace Tutorial
 		bool IsHierarchyMatch(Transform target, string hierarchy)
 		{
 			// Drops the button's own name and walks parents from nearest up; a path longer than
-			// the real parent chain reaches a null parent and throws.
+			// the real parent chain does not match.
 			var reversed_hierarchy_names = hierarchy.Split('/').Reverse().Skip(1);
 			var button_transform = target.transform;
 			foreach(var hierarchy_name in reversed_hierarchy_names)
 			{
-				if(button_transform.parent.name == hierarchy_name)
+				if(button_transform.parent != null && button_transform.parent.name == hierarchy_name)
 				{
 					button_transform = button_transform.parent;
 
