@@ -72,9 +72,9 @@ public class UpdatableMessageBox : MonoBehaviour, IAnimatableGuideUI
 
         var max_string_with_linecount = max_string;
 
-        // Adds breaks to make max_line_count lines; e.g. 2 counted CRLFs give 1 added break, so 2
+        // Adds one break per counted CRLF; e.g. 2 counted CRLFs give 2 added breaks, so 3
         // lines are reserved.
-        for(int i = 1; i < max_line_count; i++)
+        for(int i = 0; i < max_line_count; i++)
         {
             max_string_with_linecount += "\r\n";
         }
