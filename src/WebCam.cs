@@ -32,9 +32,8 @@ public class WebCam : MonoBehaviour
             // iOSとAndroidはカメラの画像が反転し描画されているので予め反転
             if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                // This writes back the same Euler angles it just read, so the rotation does not
-                // change.
-                transform.localRotation = Quaternion.Euler(webcamTexture_transform.x, webcamTexture_transform.y, webcamTexture_transform.z);
+                // This turns the preview by 180 degrees on z so the camera image is pre-flipped.
+                transform.localRotation = Quaternion.Euler(webcamTexture_transform.x, webcamTexture_transform.y, webcamTexture_transform.z - 180);
             }
             // 左に端末を向けた場合は画像の上下を反転
             if (Screen.orientation == ScreenOrientation.LandscapeRight)
