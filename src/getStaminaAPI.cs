@@ -43,9 +43,9 @@ public class getStaminaAPI : MenuAPIBase<getStaminaResponse,WebClient.API.user.g
 			{
 				int recovery_time = menu_system.stamina_recover_time ;	// 回復時間
 				int subtract_time = user_param.last_login - menu_system.stamina_last_recover;	// 経過時間
-				// Seconds left to the next point, e.g. interval 300 with 420 elapsed gives -120 %
-				// 300 = -120, since C# keeps the dividend's sign.
-				menu_system.stamina_time = (recovery_time - subtract_time) % recovery_time;
+				// Seconds left to the next point, e.g. interval 300 with 420 elapsed gives 180;
+				// the interval is added back because C# keeps the dividend's sign.
+				menu_system.stamina_time = ((recovery_time - subtract_time) % recovery_time + recovery_time) % recovery_time;
 			}		
 		}
 		else
@@ -70,9 +70,9 @@ public class getStaminaAPI : MenuAPIBase<getStaminaResponse,WebClient.API.user.g
 			{
 				int recovery_time = menu_system.arena_point_recover_time ;	// 回復時間
 				int subtract_time = user_param.last_login - menu_system.arena_last_recover;	// 経過時間
-				// Same rule as stamina, including a negative result once more than one interval
+				// Same rule as stamina, staying non-negative once more than one interval
 				// has passed.
-				menu_system.arena_point_time = (recovery_time - subtract_time) % recovery_time;
+				menu_system.arena_point_time = ((recovery_time - subtract_time) % recovery_time + recovery_time) % recovery_time;
 			}	
 		}
 		else

@@ -77,8 +77,9 @@ public class getUserDataAPI : MenuAPIBase<getUserDataResponse, WebClient.API.use
                 int last_login = user_params.last_login;
                 int last_recover = menu_system.stamina_last_recover;
                 // Seconds left until the next point, measured from login time. Example: interval
-                // 300, login 1000, last recover 900 gives (300 - 100) % 300 = 200.
-                menu_system.stamina_time = (recv_time - (last_login- last_recover)) % recv_time;
+                // 300, login 1000, last recover 900 gives (300 - 100) % 300 = 200; the interval is
+                // added back because C# keeps the dividend's sign.
+                menu_system.stamina_time = ((recv_time - (last_login- last_recover)) % recv_time + recv_time) % recv_time;
             }
         }
         else
@@ -106,7 +107,7 @@ public class getUserDataAPI : MenuAPIBase<getUserDataResponse, WebClient.API.use
                 int last_recover = menu_system.arena_last_recover;
                 // Same countdown as stamina, using the arena interval and the time of the last
                 // arena recovery.
-                menu_system.arena_point_time = (recv_time - (last_login - last_recover)) % recv_time;
+                menu_system.arena_point_time = ((recv_time - (last_login - last_recover)) % recv_time + recv_time) % recv_time;
             }
         }
         else
