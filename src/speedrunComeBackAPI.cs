@@ -26,7 +26,18 @@ public class speedrunComeBackAPI : MenuAPIBase<WebClient.API.quest.questSpeedrun
 		var userParam = GameSystem.instance.data_system.user_param;
 
 		// res.point is credited to item 71000002 in the local inventory.
-		userParam.get_item_data(71000002).item_count += res.point;
+		var pointItem = userParam.get_item_data(71000002);
+		if (pointItem != null)
+		{
+			pointItem.item_count += res.point;
+		}
+		else
+		{
+			pointItem = new UserItemParam();
+			pointItem.id = 71000002;
+			pointItem.item_count = res.point;
+			userParam.item_list.Add(pointItem);
+		}
 		// An existing item has its count increased. An id not yet held gets a new UserItemParam.
 		foreach (var info in res.item_list)
 		{
