@@ -1,3 +1,4 @@
+using BattleParam;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,21 @@ namespace Game.Tests.Battle
 
 			Assert.Same(enemy.AttackParam, enemy.SelectSkill);
 			Assert.Same(weak, enemy.targetCtrl);
+		}
+
+		[Fact]
+		public void CharmedEnemyLeftAloneOnItsSideStillTakesATarget()
+		{
+			var scene = new BattleScene();
+			scene.Player("player", Attribute.Fire);
+			CharacterControl enemy = scene.Enemy("enemy", Attribute.Water);
+			enemy.ConditionList.Add(new BuffParameter { Condition_Mark = ConditionKind.kCHARM, BuffTurn = 1 });
+			CharacterAiManager ai = scene.data.ai_manager;
+			ai.BattleStart(scene.state);
+
+			ai.SetBadConditionTargetSkill(enemy);
+
+			Assert.Same(enemy, enemy.targetCtrl);
 		}
 	}
 }
