@@ -30,6 +30,23 @@ namespace Game.Tests.Battle
 		}
 
 		[Fact]
+		public void QuestKeepsTheLargestHitOfItsBattles()
+		{
+			var scene = new BattleScene();
+			BattleResultController result = scene.system.battle_result_controller;
+			result.max_player_attack_damage = 500;
+			result.max_player_attack_hit = 3;
+			result.BattleEndResultSet(scene.state);
+			result.max_player_attack_damage = 300;
+			result.max_player_attack_hit = 2;
+
+			result.BattleEndResultSet(scene.state);
+
+			Assert.Equal(500, scene.data.battle_result.max_player_attack_damage);
+			Assert.Equal(3, scene.data.battle_result.max_player_attack_hit_count);
+		}
+
+		[Fact]
 		public void NextWaveLoadsTheNextEnemyParty()
 		{
 			var scene = new BattleScene();
