@@ -67,5 +67,29 @@ namespace Game.Tests.Battle
 
 			Assert.Equal(BuffDebuffDetection.GUARD, scene.system.condition_manager_.CheckConditionInfection(ConditionKind.kSTUN, stun, chara));
 		}
+
+		// The death countdown takes the whole HP only when its own turns run out, not when another condition's do.
+		[Fact]
+		public void DeathCountdownTakesTheHpOnlyOnItsOwnLastTurn()
+		{
+			var scene = new BattleScene(true);
+			Session.Wait(() => scene.state.Machine.CurrentState is BattleStateManager.PlayerAttackCommandState);
+			scene.Debuff(ConditionKind.kDEAD_COUNTDOWN);
+			scene.data.conditionParam_dictionary[ConditionKind.kDEAD_COUNTDOWN].m_isHitEffectType = true;
+			CharacterControl enemy = Assert.Single(scene.state.enemy_list);
+			int hp = enemy.CharaParam.hp_;
+			enemy.ConditionList.Add(new BuffParameter { Condition_Mark = ConditionKind.kDEAD_COUNTDOWN, BuffTurn = 3 });
+			enemy.ConditionList.Add(new BuffParameter { Condition_Mark = ConditionKind.kATTACK_UP, BuffTurn = 1, Condition_Power = 20 });
+			ConditionManager manager = scene.system.condition_manager_;
+
+			manager.PlayProduction(enemy, ConditionKind.kDEAD_COUNTDOWN);
+			EngineLoop.RunFrames(5);
+			Assert.Equal(hp, enemy.CharaParam.hp_);
+
+			enemy.ConditionList[0] = new BuffParameter { Condition_Mark = ConditionKind.kDEAD_COUNTDOWN, BuffTurn = 1 };
+			manager.PlayProduction(enemy, ConditionKind.kDEAD_COUNTDOWN);
+			EngineLoop.RunFrames(5);
+			Assert.Equal(0, enemy.CharaParam.hp_);
+		}
 	}
 }
