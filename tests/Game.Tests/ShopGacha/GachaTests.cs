@@ -171,5 +171,23 @@ namespace Game.Tests.ShopGacha
 				Assert.Equal(new[] { 4, 1 }, selected.lineup_.ConvertAll(memoria => memoria.rare_));
 			}
 		}
+
+		[Fact]
+		public void OldFormatListLoadsAndSkipsAPickupThatTheMasterDataLacks()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				GachaSystem gacha_system = scene.game_system_.data_system.gacha_system;
+				var gacha = new GatshaListData { gatsha_schedule_id = 1, gatsha_lottery_id = 1001, type = 3, active_flg = 1, cost1 = 300 };
+				// a costume and a weapon pickup, neither of them in the master data
+				gacha.gatsha_pickup.Add(new GatshaData { sale_item_id = 20000199 });
+				gacha.gatsha_pickup.Add(new GatshaData { sale_item_id = 30000199 });
+
+				// the answer to tutorial/gatsha_list, as tutorialGatshaListAPI hands it on
+				Assert.True(gacha_system.ConvOldGachaData(new WebClient.API.tutorial.gatshaListResponse { gatsha_list = new List<GatshaListData> { gacha } }, 0f));
+				Assert.Single(gacha_system.gacha_data_list);
+				Assert.Empty(gacha_system.gacha_data_list[0].pickup_param_);
+			}
+		}
 	}
 }
