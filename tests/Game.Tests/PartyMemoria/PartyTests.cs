@@ -153,5 +153,18 @@ namespace Game.Tests.PartyMemoria
 				Assert.Equal(costumes.Select(c => c.id.GetCharacterId_Full()), Session.user.character_param.Select(c => c.character_id));
 			}
 		}
+
+		// The auto organization's summon ranking: the highest limit break first, the summon id only between equals.
+		[Fact]
+		public void AutoOrganizationRanksSummonsByLimitBreakFirst()
+		{
+			var summons = new List<WebClient.Struct.SummonData>
+			{
+				new WebClient.Struct.SummonData { summon_id = 1, limit_break = 0 },
+				new WebClient.Struct.SummonData { summon_id = 2, limit_break = 3 },
+				new WebClient.Struct.SummonData { summon_id = 3, limit_break = 3 },
+			};
+			Assert.Equal(new[] { 2, 3, 1 }, AutoOrganization.SummonsesOrderBy(summons).Select(s => s.summon_id));
+		}
 	}
 }
