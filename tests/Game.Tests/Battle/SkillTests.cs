@@ -28,5 +28,29 @@ namespace Game.Tests.Battle
 			Assert.Equal(2, damage.Count);
 			Assert.All(damage, hit => Assert.InRange(hit.total_damage, 1, 1000 * 2));
 		}
+
+		// A skill's power scaled by the user's place in the turn order, counted from the front or from the back
+		// (ReferenceParamCalculation): the first of three in line is 0 from the front and 2 from the back.
+		[Fact]
+		public void TurnOrderFromTheBackCountsFromTheLastInLine()
+		{
+			var scene = new BattleScene();
+			CharacterControl fast = scene.Player("fast", Attribute.Non, speed: 200);
+			CharacterControl middle = scene.Enemy("middle", Attribute.Non, speed: 100);
+			CharacterControl slow = scene.Enemy("slow", Attribute.Non, speed: 50);
+			TimeLineController time_line = scene.system.time_line_controller;
+			time_line.InitOrder(slow);
+			time_line.InitOrder(middle);
+			time_line.InitOrder(fast);
+			time_line.InitStartOrder();
+			Assert.Same(fast, time_line.order_control_list[0].character_control);
+
+			ReferenceParamCalculation reference = scene.game.battle_calculation_system.reference_parameter_aluclation;
+			var before = new BattleParam.SkillPowerParameterBase { player_attack_kind_ = COMMAND_SKILL_PARAMETER.kBEFORE_ORDER, target_ = COMMAND_SKILL_PARAMETER_TARGET.Myself };
+			var after = new BattleParam.SkillPowerParameterBase { player_attack_kind_ = COMMAND_SKILL_PARAMETER.kAFTER_ORDER, target_ = COMMAND_SKILL_PARAMETER_TARGET.Myself };
+			Assert.Equal(0f, reference.get_parameter(fast, fast, before));
+			Assert.Equal(2f, reference.get_parameter(fast, fast, after));
+			Assert.Equal(0f, reference.get_parameter(slow, slow, after));
+		}
 	}
 }
