@@ -114,6 +114,25 @@ namespace Game.Tests.PartyMemoria
 			}
 		}
 
+		// A stored team whose summon the user no longer holds is shown without it: the screen opens with no exception.
+		[Fact]
+		public void AStoredTeamWithASummonNoLongerHeldIsShown()
+		{
+			using (new Session())
+			{
+				Scenes.HomeData();
+				List<UserEquipParam> costumes = Session.user.costume_list, weapons = Session.user.weapon_list;
+				int summon_id = 999999;
+				Assert.Null(Session.user.summon_list.Find(summon => summon.summon_id == summon_id));
+				var team = new setPartyAPI();
+				team.Request(1000, costumes[0].instance_id, weapons[0].instance_id, 0, 0, 0, 0, 0, 0, summon_id, 0, string.Empty);
+				Session.Wait(() => team.is_end);
+
+				PartyWindowManager window = Open();
+				Assert.Equal(costumes[0].instance_id, Slots(window)[0].memoria_.costume_.instance_id);
+			}
+		}
+
 		// A team whose leader's slot is cleared is refused at the start, and nothing is saved.
 		[Fact]
 		public void TheStartWithNoLeaderIsRefused()
