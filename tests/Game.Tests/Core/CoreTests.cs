@@ -178,5 +178,21 @@ namespace Game.Tests.Core
 			Assert.Equal(42, result);
 			Assert.True(ended.is_end_);
 		}
+
+		// Unpacking data that is no gzip throws in the job's work: the job still ends, and the next job runs.
+		[Fact]
+		public void AJobWhoseWorkThrowsStillEndsAndTheNextJobRuns()
+		{
+			GameSystem system = StartGameSystem();
+			var zip = new ThreadZip();
+			zip.in_data = System.Text.Encoding.UTF8.GetBytes("not gzip");
+			zip.DeCompression();
+			bool next = false;
+
+			system.thread_system.EntryProcess(() => { next = true; });
+
+			Assert.True(EngineLoop.RunUntil(() => zip.is_end && next, 300));
+			Assert.Null(zip.out_data);
+		}
 	}
 }
