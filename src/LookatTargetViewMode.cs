@@ -367,9 +367,9 @@ public class LookatTargetViewMode : MonoBehaviour
 
             // Rotates the horizontal drag into the root's world yaw so the spring force follows
             // the screen's left and right. For example, at a yaw of 90 the x drag maps onto -z.
-            float y該rota_rad = 0.01745329f /* <- Mathf.Deg2Rad */ * root_tf_.eulerAngles.y;
-            forceVec.x = deltaMovement.x * Mathf.Cos(y該rota_rad);
-            forceVec.z = -deltaMovement.x * Mathf.Sin(y該rota_rad);
+            float y_rota_rad = 0.01745329f /* <- Mathf.Deg2Rad */ * root_tf_.eulerAngles.y;
+            forceVec.x = deltaMovement.x * Mathf.Cos(y_rota_rad);
+            forceVec.z = -deltaMovement.x * Mathf.Sin(y_rota_rad);
             forceVec.y = deltaMovement.y;
 
             springManagerAddForce(forceVec * rootMoveSpeed);
