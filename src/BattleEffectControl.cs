@@ -212,18 +212,18 @@ public class BattleEffectControl : EffectControlBase
 
 	private void SetMayaCameraMaxWaitTime(List<DamageData> EffectCopy)
 	{
-		float num = 0f;
+		float max_delay = 0f;
 		using (List<DamageData>.Enumerator enumerator = EffectCopy.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
 				DamageData damageData = enumerator.Current;
-				num = ((damageData.DelayTime <= num) ? num : damageData.DelayTime);
+				max_delay = ((damageData.DelayTime <= max_delay) ? max_delay : damageData.DelayTime);
 			}
 		}
 		// The camera hold covers the latest damage delay, the attribute effect delay and a 0.35s
 		// margin. Example: delays 0.2 and 0.8 with delay_time 0.4 give 0.8 + 0.4 + 0.35 = 1.55s.
-		this.manager_.maya_camera.WaitStart(num + this.attributeEffects.delay_time + 0.35f);
+		this.manager_.maya_camera.WaitStart(max_delay + this.attributeEffects.delay_time + 0.35f);
 	}
 
 	public void StartDamageEffect(MotionParamClass param, CharacterControl turn_character, CharacterControl random_target, DamageData damage_data)
@@ -231,7 +231,7 @@ public class BattleEffectControl : EffectControlBase
 		List<CharacterControl> chara_list = new List<CharacterControl>();
 		// When true, each target gets a random 0 to 0.15s offset so area hits do not land on the
 		// same frame; single-target and random-target hits stay unstaggered.
-		bool flag = true;
+		bool stagger = true;
 		switch (param.attackTarget)
 		{
 		case MotionTarget.Myself:
@@ -240,7 +240,7 @@ public class BattleEffectControl : EffectControlBase
 		case MotionTarget.Target:
 		case MotionTarget.CurrentTarget:
 			chara_list.Add(turn_character.targetCtrl);
-			flag = false;
+			stagger = false;
 			break;
 		case MotionTarget.CurrentSide:
 		case MotionTarget.DifferentSide:
@@ -252,7 +252,7 @@ public class BattleEffectControl : EffectControlBase
 			break;
 		case MotionTarget.DifferentRandom:
 		case MotionTarget.SecondaryEffect:
-			flag = false;
+			stagger = false;
 			if (random_target != null)
 			{
 				chara_list.Add(random_target);
@@ -262,7 +262,7 @@ public class BattleEffectControl : EffectControlBase
 		for (int i = 0; i < chara_list.Count; i++)
 		{
 			float wait_time = 0f;
-			if (flag)
+			if (stagger)
 			{
 				wait_time = this.RandomFloat;
 			}
@@ -464,21 +464,21 @@ public class BattleEffectControl : EffectControlBase
 			list.AddRange(this.manager_.dead_enemy_list);
 			break;
 		}
-		int num = 0;
+		int revive_order = 0;
 		foreach (CharacterControl characterControl in list)
 		{
 			// Each revived character starts effect_delay_per_character later than the previous
 			// one: 0, 0.2, 0.4s and so on.
-			float wait_time = this.effect_delay_per_character * (float)num;
-			int num2 = characterControl.CharaParam.CharacterModelID;
+			float wait_time = this.effect_delay_per_character * (float)revive_order;
+			int model_id = characterControl.CharaParam.CharacterModelID;
 			if (characterControl.CheckHumanModel)
 			{
 				// Voice names are the model ID padded to four digits, for example 7 becomes
 				// "0007".
-				string chara_name = num2.ToString("D4");
+				string chara_name = model_id.ToString("D4");
 				base.game_system.data_system.battle_data_system.voice_manager.Play(BattleVoiceManager.SOUNDTYPE.RECOVERY, chara_name, false, -1);
 			}
-			num++;
+			revive_order++;
 			int hp = 0;
 			if (param.attack_data.hp_effect_type_ == HP_EFFECT_TYPE.kFIXED_HITPOINT)
 			{
@@ -527,11 +527,11 @@ public class BattleEffectControl : EffectControlBase
 		bool result = false;
 		for (int i = 0; i < target_list.Count; i++)
 		{
-			float num = this.effect_delay_per_character * (float)i;
+			float wait_time = this.effect_delay_per_character * (float)i;
 			// A single target gets no stagger; for more targets the delay grows by 0.2s per index.
 			if (target_list.Count == 1)
 			{
-				num = 0f;
+				wait_time = 0f;
 			}
 			int characterModelID = target_list[i].CharaParam.CharacterModelID;
 			// No recovery voice plays when healing is blocked, or when the target shares the
@@ -557,7 +557,7 @@ public class BattleEffectControl : EffectControlBase
 			{
 				condition_check = true;
 			}
-			base.StartCoroutine(target_list[i].HealingCoroutines(recovery_hp, false, condition_check, num));
+			base.StartCoroutine(target_list[i].HealingCoroutines(recovery_hp, false, condition_check, wait_time));
 			result = true;
 		}
 		return result;
@@ -619,24 +619,24 @@ public class BattleEffectControl : EffectControlBase
 		// Removes duplicate targets while keeping the first-seen order, so a character named twice
 		// gets the buff only once.
 		List<CharacterControl> list = new List<CharacterControl>(original_target_list);
-		List<CharacterControl> list2 = new List<CharacterControl>();
+		List<CharacterControl> unique_targets = new List<CharacterControl>();
 		CharacterControl first_chara = null;
 		while (list.Count > 0)
 		{
 			first_chara = list.First<CharacterControl>();
-			list2.Add(first_chara);
+			unique_targets.Add(first_chara);
 			list.RemoveAll((CharacterControl item) => item == first_chara);
 		}
-		for (int i = 0; i < list2.Count; i++)
+		for (int i = 0; i < unique_targets.Count; i++)
 		{
-			CharacterControl characterControl = list2[i];
+			CharacterControl characterControl = unique_targets[i];
 			if (buff_param.Condition_Mark == ConditionKind.kDEAD)
 			{
 				characterControl.Dead();
 			}
-			else if (!this.manager_.battle_main.battle_system_control.damage_controller_.GetMissCheck(list2[i]) || this.manager_.battle_main.battle_system_control.damage_controller_.GetTotalDamage(list2[i]) > 0)
+			else if (!this.manager_.battle_main.battle_system_control.damage_controller_.GetMissCheck(unique_targets[i]) || this.manager_.battle_main.battle_system_control.damage_controller_.GetTotalDamage(unique_targets[i]) > 0)
 			{
-				float delayTime = this.GetDelayTime(list2.Count, i, ordinal_number);
+				float delayTime = this.GetDelayTime(unique_targets.Count, i, ordinal_number);
 				BuffDebuffDetection buffDebuffDetection = this.manager_.battle_main.battle_system_control.condition_manager_.GetBuffDebuffDetection(characterControl, buff_param.Condition_Mark);
 				ConditionKind condition_mark = ConditionKind.kNONE;
 				if (buffDebuffDetection == BuffDebuffDetection.HIT)
@@ -670,14 +670,14 @@ public class BattleEffectControl : EffectControlBase
 	{
 		// Delay = 0.2 × member index (0 when there is only one target) + 0.2 × ordinal. Example: 3
 		// targets, index 2, ordinal 1 gives 0.4 + 0.2 = 0.6s.
-		float num = this.effect_delay_per_character * (float)menber_order_number;
+		float delay = this.effect_delay_per_character * (float)menber_order_number;
 		if (target_number == 1)
 		{
-			num = 0f;
+			delay = 0f;
 		}
-		float num2 = this.effect_delay_per_character * (float)ordinal_number;
-		num += num2;
-		return num;
+		float ordinal_delay = this.effect_delay_per_character * (float)ordinal_number;
+		delay += ordinal_delay;
+		return delay;
 	}
 
 	private IEnumerator SetDamageEffect(CharacterControl control, DamageData data, CharacterControl target_ctrl, MotionParamClass param, float delay = 0f)
