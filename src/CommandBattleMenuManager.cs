@@ -165,8 +165,8 @@ public class CommandBattleMenuManager : BattleUIBase
 		this.button_dic_[go].wrap_index = wrap_index;
 		// Buttons count down through the skills as wrap_index rises; e.g. 3 skills: wrap 0 gives
 		// 3, wrap 1 gives 2, wrap 3 gives 0, wrap 4 gives 3 again.
-		int num = wrap_index % (this.target_.SkillParamList.Count + 1);
-		this.button_dic_[go].button_index = (this.target_.SkillParamList.Count - num);
+		int cycle_index = wrap_index % (this.target_.SkillParamList.Count + 1);
+		this.button_dic_[go].button_index = (this.target_.SkillParamList.Count - cycle_index);
 		this.SetButton(this.button_dic_[go]);
 	}
 
@@ -188,24 +188,24 @@ public class CommandBattleMenuManager : BattleUIBase
 		Color col = Color.white;
 		col.a = 0f;
 		int button_index = this.button_list_.IndexOf(this.button_dic_[target_obj]);
-		List<int> num = new List<int>();
+		List<int> hidden_wrap_indices = new List<int>();
 		// Up to two neighbours on each side are made fully transparent, one side per skill count:
 		// 1 skill hides one on the left; more than 3 skills hide two on the right.
 		if (this.target_.SkillParamList.Count > 0) {
-			int num2 = (this.target_.SkillParamList.Count <= 1) ? 1 : 2;
-			for (int j = 0; j < num2; j++) {
-				num.Add(this.GetLoopCount(button_index - j - 1));
+			int left_count = (this.target_.SkillParamList.Count <= 1) ? 1 : 2;
+			for (int j = 0; j < left_count; j++) {
+				hidden_wrap_indices.Add(this.GetLoopCount(button_index - j - 1));
 			}
 		}
 		if (this.target_.SkillParamList.Count > 2) {
-			int num3 = (this.target_.SkillParamList.Count <= 3) ? 1 : 2;
-			for (int k = 0; k < num3; k++) {
-				num.Add(this.GetLoopCount(button_index + k + 1));
+			int right_count = (this.target_.SkillParamList.Count <= 3) ? 1 : 2;
+			for (int k = 0; k < right_count; k++) {
+				hidden_wrap_indices.Add(this.GetLoopCount(button_index + k + 1));
 			}
 		}
-		for (int i = 0; i < num.Count; i++) {
+		for (int i = 0; i < hidden_wrap_indices.Count; i++) {
 			foreach (CommandBattleButtonControl command_battle_button_control in this.button_list_) {
-				if (num[i] == command_battle_button_control.wrap_index) {
+				if (hidden_wrap_indices[i] == command_battle_button_control.wrap_index) {
 					command_battle_button_control.SetTargetColor(col);
 				}
 			}
@@ -398,11 +398,11 @@ public class CommandBattleMenuManager : BattleUIBase
 		yield return null;
 		// Waits one frame at least, then polls until the loader marks the data finished.
 		while (true) {
-			bool flag        = true;
+			bool is_end      = true;
 			if (!data.is_end) {
-				flag = false;
+				is_end = false;
 			}
-			if (flag) {
+			if (is_end) {
 				break;
 			}
 			yield return null;
