@@ -30,8 +30,8 @@ public class LuaAdvWaitCommand
 			this.enumerator_ = this.coroutine(in_time);
 			this.adv_data_.lua_ctrl.SetLuaCoroutine(this.enumerator_, new Action(this.reset), false);
 		}
-		// lua_ret_ starts false, so the first call returns false even though the wait was just
-		// started.
+		// SetLuaCoroutine runs the wait to its first yield, which sets lua_ret_, so the first call
+		// returns true until the wait ends.
 		in_lua.PushBoolean(this.lua_ret_);
 		if (!this.lua_ret_)
 		{
