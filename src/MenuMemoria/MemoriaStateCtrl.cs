@@ -65,16 +65,16 @@ namespace MenuMemoria
         /// </summary>
         public void SettingEffectPlayCameraLayer(bool flag)
         {
-            int num = LayerMask.NameToLayer("Effect");
+            int effect_layer = LayerMask.NameToLayer("Effect");
             if (flag)
             {
                 // If the Effect layer does not exist, NameToLayer returns -1, and the shift then
                 // gives a wrong mask.
-                model_camera_.cullingMask &= ~(1 << num);
+                model_camera_.cullingMask &= ~(1 << effect_layer);
             }
             else
             {
-                model_camera_.cullingMask = model_camera_.cullingMask | (1 << num);
+                model_camera_.cullingMask = model_camera_.cullingMask | (1 << effect_layer);
             }
         }
 
@@ -122,10 +122,10 @@ namespace MenuMemoria
         {
             if(!is_model_pos_center_)
             {
-                var v3 = model_camera_.transform.localPosition;
+                var local_position = model_camera_.transform.localPosition;
                 float down_scale_rate = (float)Screen.width / Screen.height;
-                var y = (float)(down_scale_rate * -0.691);
-                this.model_camera_.transform.localPosition = new Vector3(y, v3.y, v3.z); 
+                var camera_x = (float)(down_scale_rate * -0.691);
+                this.model_camera_.transform.localPosition = new Vector3(camera_x, local_position.y, local_position.z); 
             }
 
             base.LateUpdate();
