@@ -64,12 +64,12 @@ public class MenuStrategy : MenuPrefabBase
 		team_manager_.CreateTeamWindow(main_);
 		difficulty_.text = GameSystem.instance.text_manager.GetTextData("stage").text;
 		floor_text_.text = main_.system.area_data_list[main_.system.select_area_data].name;
-		int num = main_.floor_;
+		int shown_floor = main_.floor_;
 		// On the first floor, or when not returning, the floor being shown is the next one, so the
 		// stored floor index is advanced by one.
-		if (num == 0 || !main_.system.is_return)
+		if (shown_floor == 0 || !main_.system.is_return)
 		{
-			num++;
+			shown_floor++;
 		}
 		TextManager.TextData textData = null;
 		// A result that is neither clear nor zero means the run failed, so the button reads as
@@ -119,11 +119,11 @@ public class MenuStrategy : MenuPrefabBase
 		Transform transform = null;
 		int info_id = main_.system.floor_data.info_id;
 		MenuStrategyAreaButton menuStrategyAreaButton = null;
-		int num = 0;
+		int floor_index = 0;
 		foreach (FloorInfo floor in main_.system.area_data_list[main_.system.select_area_data].floor_list)
 		{
 			transform = pool_system.Spawn("Menu", area_button_trans_, Vector3.zero, Quaternion.identity, area_grid_.transform);
-			transform.localPosition = new Vector3((float)(0 + num), 0f, 0f);
+			transform.localPosition = new Vector3((float)(0 + floor_index), 0f, 0f);
 			transform.localScale = Vector3.one;
 			menuStrategyAreaButton = transform.GetComponent<MenuStrategyAreaButton>();
 			// The label shows only the last two digits of the mission id, e.g. 30412 gives 12.
@@ -136,7 +136,7 @@ public class MenuStrategy : MenuPrefabBase
 			{
 				menuStrategyAreaButton.SetBox();
 			}
-			num++;
+			floor_index++;
 		}
 		// The bar spans the gaps between buttons, 115 units each: five floors give a width of 460.
 		// With a single floor there is no gap, so the width is left unchanged.
