@@ -96,8 +96,8 @@ public class MenuStrategyCharacterIcon : MonoBehaviour
 	public void SetHPGauge(StrategyCharacterData data)
 	{
 		// A max HP of zero gives a ratio of infinity or NaN.
-		float num = (float)data.now_hp_ / (float)data.max_hp_;
-		hp_gauge_.width = (int)(hp_gauge_width_ * num);
+		float hp_rate = (float)data.now_hp_ / (float)data.max_hp_;
+		hp_gauge_.width = (int)(hp_gauge_width_ * hp_rate);
 		if (hp_gauge_.width > (int)hp_gauge_width_)
 		{
 			hp_gauge_.width = (int)hp_gauge_width_;

@@ -147,10 +147,10 @@ public class MenuStrategyTeamManager : MonoBehaviour {
 		//そのウィンドウについてるアイコンの取得
 		List< BattleParam.CharacterParam > char_param = GameSystem.instance.data_system.battle_data_system.GetPartyData( select_party_.number ).param_list;
 		// The window is indexed by party number, which assumes window order equals party numbers.
-		int num = select_party_.number;
+		int party_number = select_party_.number;
 
 		//ウィンドウの更新
-		window_list_[num].UpdateIcon( value, char_param, call_back, effect );
+		window_list_[party_number].UpdateIcon( value, char_param, call_back, effect );
 	}
 	//============================================================
 
