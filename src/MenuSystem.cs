@@ -311,10 +311,10 @@ public class MenuSystem : MonoBehaviour
 			arena_point_time = UpdatePauseTime(arena_point, max_arena_point, arena_point_time, UpDateArenaPoint);
 		}
 
-		private float UpdatePauseTime(int num, int max ,float time ,CountCallBack call_back)
+		private float UpdatePauseTime(int point, int max ,float time ,CountCallBack call_back)
 		{
 			// At or above the cap, the timer is left alone, and paused time adds no points.
-			if (num < max) 
+			if (point < max) 
 			{
 				float sub_second = 0f;
 				try 

@@ -64,14 +64,14 @@ public class MenuViewDataPlateManager : MonoBehaviour {
 	private void SpawnPlate(){
 		// Pads the saved slot list up to five entries so slot indexing from 0 to 4 never goes out
 		// of range; a list already longer than five is kept and gets one plate per entry.
-		int num = GameSystem.instance.data_system.user_param.view_mode_avatar_save_data.Count;
-		if(num < 5){
-			for(int i = num; i < 5;i++){
+		int slot_count = GameSystem.instance.data_system.user_param.view_mode_avatar_save_data.Count;
+		if(slot_count < 5){
+			for(int i = slot_count; i < 5;i++){
 				GameSystem.instance.data_system.user_param.view_mode_avatar_save_data.Add(new AvatarSaveList());
 			}
 		}
-		num = GameSystem.instance.data_system.user_param.view_mode_avatar_save_data.Count;
-		for(int i = 0;i < num;++i){
+		slot_count = GameSystem.instance.data_system.user_param.view_mode_avatar_save_data.Count;
+		for(int i = 0;i < slot_count;++i){
 			var prefab = GameSystem.instance.pool_system.Spawn("Menu",spawn_prefab_,Vector3.zero,Quaternion.identity,plate_root_.transform);
 			prefab.localPosition = Vector3.zero;
 			prefab.localScale = Vector3.one;

@@ -65,14 +65,14 @@ public class MenuViewDressMenuController : MenuPrefabBase {
 	}
 
 	private bool RequestPermission(){
-		bool flag = true;
+		bool is_permitted = true;
 		GameSystem system = GameSystem.instance;
 		GooglePlaySystem google_play_system = system.google_play_system;
 		if (!google_play_system.IsStoragePermitted()) {
 			SendStoragePermission();
-			flag = false;
+			is_permitted = false;
 		}
-		return flag;
+		return is_permitted;
 	}
 
 	//写真を保存しますかダイアログを出す
