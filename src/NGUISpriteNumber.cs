@@ -94,9 +94,9 @@ public class NGUISpriteNumber : UINumberBase
             // "num_0" to "num_9".
             var name_tenban = sprite.spriteName.Substring(0, sprite.spriteName.Length - 1);
             sprite_number_name_list.Clear();
-            for (int num = 0; num < 10; num++)
+            for (int digit = 0; digit < 10; digit++)
             {
-                string set_name = name_tenban + num.ToString();
+                string set_name = name_tenban + digit.ToString();
 
                 sprite_number_name_list.Add(set_name);
             }
@@ -112,19 +112,19 @@ public class NGUISpriteNumber : UINumberBase
             SpriteLoad();
         }
         //表示に必要な桁数
-        int digit_value = GetDigit(number, 10);
+        int digit_count = GetDigit(number, 10);
         number_list.Clear();
         //最下位の桁を0番目とした時の各桁の数値を格納
-        for (int i = 0; digit_value > i; i++)
+        for (int i = 0; digit_count > i; i++)
         {
             // Index 0 is the ones digit; e.g. 305 gives [5, 0, 3].
             number_list.Add(GetDigitNumber(number, (int)Mathf.Pow(10, i)));
         }
         //必要なスプライト数の作成
-        if (digit_value > sprite_list.Count)
+        if (digit_count > sprite_list.Count)
         {
             // Sprites are only ever added, never destroyed; spare ones are just hidden.
-            while (digit_value > sprite_list.Count)
+            while (digit_count > sprite_list.Count)
             {
                 sprite_list.Add(UnityEngine.Object.Instantiate(sprite_prefab_));
                 sprite_list[sprite_list.Count - 1].cachedTransform.SetParent(number_parent_, false);

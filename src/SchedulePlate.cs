@@ -70,9 +70,9 @@ public class SchedulePlate : MonoBehaviour {
         // The shadow stays hidden until the banner texture arrives, so it never shows behind an
         // empty banner.
         shadow_object_.SetActive( false );
-        int num = Seven.ID_Kind.Mission.ReturnEventNumber( schedule.mission_id );
+        int event_number = Seven.ID_Kind.Mission.ReturnEventNumber( schedule.mission_id );
         // The event number is zero-padded to four digits, e.g. 7 gives "title_advent_1340007".
-        string asset_name = "title_advent_134" + string.Format( "{0:D4}", num );
+        string asset_name = "title_advent_134" + string.Format( "{0:D4}", event_number );
         tex_loader_.LoadTexture( "AssetBundle/Banner/MissionBanners/EpisodeTitle/advent/", asset_name, asset_name, true, LoadTextureEnd );
     }
     private void LoadTextureEnd() {
