@@ -1609,7 +1609,7 @@ public class PartyWindowManager : MenuPrefabBase
 		preset_page_list_.SetViewPage(select_preset_);
 	}
 
-	private void PushCostButton(bool flag)
+	private void PushCostButton(bool function_state)
 	{
 		PushStartButton();
 	}
