@@ -100,23 +100,23 @@ public class QuestMainMenu : PopupBase
 		//データシステムのアクセサ
 		BattleDataSystem batt_sys = GameSystem.instance.data_system.battle_data_system;
 
-		int num = batt_sys.GetItemRarityNum( item_rarelity );
+		int drop_count = batt_sys.GetItemRarityNum( item_rarelity );
 		// ステートがゲームプレイ中であれば
 		// BattleStateManagerのドロップアイテム取得数を現在の数に加算する
 		if( battle_state_manager != null )
 		{
 			// Adds the drops picked up in the current battle, which are not yet in the data system
 			// totals.
-			num += battle_state_manager.battle_main.battle_system_control.GetDropItemNumber( item_rarelity );
+			drop_count += battle_state_manager.battle_main.battle_system_control.GetDropItemNumber( item_rarelity );
 		}
 		// 上限を超えないようにする
 		const int max_count = 99;
-		if( num > max_count )
+		if( drop_count > max_count )
 		{
-			num = max_count;
+			drop_count = max_count;
 		}
 
-		return num;
+		return drop_count;
 	}
 
 	/// <summary>

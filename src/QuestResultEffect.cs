@@ -10,11 +10,11 @@ public class QuestResultEffect : MonoBehaviour {
     //-------------------------
 
     public void setText(string in_text) {
-        int num = 0;
+        int char_index = 0;
 
         foreach(UILabel label in label_list_) {
-            label.text = in_text.Substring(num, 1);
-            num++;
+            label.text = in_text.Substring(char_index, 1);
+            char_index++;
 
         }
     }

@@ -39,16 +39,15 @@ public class QuestResultSkip : Common.UI.Button
 
 	public override bool push()
 	{
-		string text = "QuestResultSkip.push";
-		Debug.Log(text.Red());
-		bool flag = base.push();
-		if (flag)
+		Debug.Log("QuestResultSkip.push".Red());
+		bool is_ret = base.push();
+		if (is_ret)
 		{
 			// The flag is set only when the base push accepts the press, so a rejected press never
 			// counts as a skip.
 			StartCoroutine(skipCoroutine());
 		}
-		return flag;
+		return is_ret;
 	}
 
 	private IEnumerator skipCoroutine()
