@@ -117,7 +117,7 @@ public class QuestResultStateCtrl : StateContextBase<QuestResultStateCtrl, Quest
 			QuestDataSystem quest_data_system = game_system_.data_system.quest_data_system;
 			// The list is cleared first so a repeated result does not duplicate recipes.
 			game_system_.data_system.menu_system.piece_list_.Clear();
-			int num = 0;
+			int list_index = 0;
 			foreach (RestorationData item in res.restoration_list)
 			{
 				PieceRecipeData pieceRecipeData = new PieceRecipeData();
@@ -127,9 +127,9 @@ public class QuestResultStateCtrl : StateContextBase<QuestResultStateCtrl, Quest
 				pieceRecipeData.exchange_item_id_ = item.change_item_id;
 				// select_id_ is the zero-based position in the server's list, e.g. the third entry
 				// gets 2.
-				pieceRecipeData.select_id_ = num;
+				pieceRecipeData.select_id_ = list_index;
 				GameSystem.instance.data_system.menu_system.piece_list_.Add(pieceRecipeData);
-				num++;
+				list_index++;
 			}
 			quest_data_system.result_data.is_piece = false;
 			EndApi();

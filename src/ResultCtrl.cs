@@ -582,11 +582,11 @@ public class ResultCtrl : MonoBehaviour {
 			Utility.SetLayerAll( rank_up_effect_.gameObject.transform, LayerMask.NameToLayer("Effect") );
 			rank_up_effect_.stop();
 			
-			int num = quest_data_system.result_data.drop.Count;
+			int drop_count = quest_data_system.result_data.drop.Count;
 			float space = 120.0f;
-			// Centres num icons 120 apart around x = 0. Example: with 3 icons, top_x is -120,
+			// Centres drop_count icons 120 apart around x = 0. Example: with 3 icons, top_x is -120,
 			// giving -120, 0, 120. With 2 icons, top_x is -60, giving -60 and 60.
-			float top_x = -( space * (num/2) - ((num+1)%2) * (space/2.0f) );
+			float top_x = -( space * (drop_count/2) - ((drop_count+1)%2) * (space/2.0f) );
 			
 			int i = 0;
 			foreach( QuestDataSystem.ItemData item in quest_data_system.result_data.drop )
