@@ -196,26 +196,26 @@ public class ResultGetReward : MonoBehaviour
 		{
 			now_max_rank = true;
 		}
-		DictionaryUserRank userRankDictionary = instance.data_system.dictionary_data_system.GetUserRankDictionary(user_param.level);
-		DictionaryUserRank dictionaryUserRank = null;
+		DictionaryUserRank now_rank = instance.data_system.dictionary_data_system.GetUserRankDictionary(user_param.level);
+		DictionaryUserRank next_rank = null;
 		if (!now_max_rank)
 		{
-			dictionaryUserRank = instance.data_system.dictionary_data_system.GetUserRankDictionary(user_param.level + 1);
+			next_rank = instance.data_system.dictionary_data_system.GetUserRankDictionary(user_param.level + 1);
 		}
 		int level = user_param.level;
-		int num = user_param.exp;
-		int num2 = 0;
+		int exp_num = user_param.exp;
+		int next_num = 0;
 		// With no next-rank entry, experience is pinned to the current rank's threshold and the
 		// rank is treated as maximum.
-		if (dictionaryUserRank == null)
+		if (next_rank == null)
 		{
-			num = userRankDictionary.exp;
+			exp_num = now_rank.exp;
 			now_max_rank = true;
-			num2 = 0;
+			next_num = 0;
 		}
 		else
 		{
-			num2 = dictionaryUserRank.exp - num;
+			next_num = next_rank.exp - exp_num;
 		}
 		still_ctrl_ = StillAdvFlowCtrl.instance;
 		if (battle_data_system.battle_type == BattleDataSystem.BATTLE_TYPE.QUEST)
@@ -226,11 +226,11 @@ public class ResultGetReward : MonoBehaviour
 			if (battle_data_system.battle_result.result == BattleDataSystem.BATTLE_RESULT.kCLEAR)
 			{
 				// Fill is the share of the current rank's span already earned.
-				sprite_gauge_.fillAmount = (num2 == 0) ? 0f : 1f - (float)num2 / (float)(dictionaryUserRank.exp - userRankDictionary.exp);
+				sprite_gauge_.fillAmount = (next_num == 0) ? 0f : 1f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
 				sprite_title_.spriteName = "result_text_missionclear";
 				label_rank_.text = level.ToString();
-				label_exp_.text = $"{num:#,0}";
-				label_next_.text = $"{num2:#,0}";
+				label_exp_.text = $"{exp_num:#,0}";
+				label_next_.text = $"{next_num:#,0}";
 				rank_up_effect_ = instance.pool_system.Spawn("QuestResult", rank_up_effect_prefab_.transform, Vector3.zero, Quaternion.identity, null).GetComponent<ParticleCtrl>();
 				rank_up_effect_.gameObject.transform.parent = null;
 				rank_up_effect_.gameObject.transform.localPosition = new Vector3(0f, 0f, 0f);
@@ -238,28 +238,28 @@ public class ResultGetReward : MonoBehaviour
 				Utility.SetLayerAll(rank_up_effect_.gameObject.transform, LayerMask.NameToLayer("Effect"));
 				rank_up_effect_.stop();
 				int count = quest_data_system.result_data.drop.Count;
-				float num3 = 120f;
+				float space = 120f;
 				// Centers the row of icons 120 units apart; 3 drops give a start of -120 (x =
 				// -120, 0, 120), and 2 drops give -60 (x = -60, 60).
-				float num4 = 0f - (num3 * (float)(count / 2) - (float)((count + 1) % 2) * (num3 / 2f));
-				int num5 = 0;
-				foreach (QuestDataSystem.ItemData current in quest_data_system.result_data.drop)
+				float top_x = 0f - (space * (float)(count / 2) - (float)((count + 1) % 2) * (space / 2f));
+				int icon_index = 0;
+				foreach (QuestDataSystem.ItemData item in quest_data_system.result_data.drop)
 				{
-					float x = num4 + num3 * (float)num5;
+					float x = top_x + space * (float)icon_index;
 					Vector3 in_pos = new Vector3(x, 0f, 0f);
-					int drop_id = current.drop_id;
-					int rarity = current.rarity;
-					CreateIcon(drop_id, rarity, in_pos, current.drop_cnt);
-					num5++;
+					int drop_id = item.drop_id;
+					int rarity = item.rarity;
+					CreateIcon(drop_id, rarity, in_pos, item.drop_cnt);
+					icon_index++;
 				}
 			}
 			else
 			{
-				sprite_gauge_.fillAmount = (num2 == 0) ? 0f : 1f - (float)num2 / (float)(dictionaryUserRank.exp - userRankDictionary.exp);
+				sprite_gauge_.fillAmount = (next_num == 0) ? 0f : 1f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
 				sprite_title_.spriteName = "result_text_missionfailure";
 				label_rank_.text = level.ToString();
-				label_exp_.text = $"{num:#,0}";
-				label_next_.text = $"{num2:#,0}";
+				label_exp_.text = $"{exp_num:#,0}";
+				label_next_.text = $"{next_num:#,0}";
 			}
 		}
 		else if (battle_data_system.battle_type == BattleDataSystem.BATTLE_TYPE.SPEED_RUN)
@@ -268,7 +268,7 @@ public class ResultGetReward : MonoBehaviour
 			get_exp_ = speedrun_system.result_data.get_exp;
 			if (speedrun_system.is_success)
 			{
-				if (dictionaryUserRank == null)
+				if (next_rank == null)
 				{
 					sprite_gauge_.fillAmount = 0f;
 				}
@@ -276,44 +276,44 @@ public class ResultGetReward : MonoBehaviour
 				{
 					// Fill is the share of the current rank's span already earned; for example a
 					// span of 1,000 with 250 still needed gives 0.75.
-					sprite_gauge_.fillAmount = 1f - (float)num2 / (float)(dictionaryUserRank.exp - userRankDictionary.exp);
+					sprite_gauge_.fillAmount = 1f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
 				}
 				label_rank_.text = level.ToString();
-				label_exp_.text = $"{num:#,0}";
-				label_next_.text = $"{num2:#,0}";
+				label_exp_.text = $"{exp_num:#,0}";
+				label_next_.text = $"{next_num:#,0}";
 				rank_up_effect_ = instance.pool_system.Spawn("SpeedrunResult", rank_up_effect_prefab_.transform, Vector3.zero, Quaternion.identity, null).GetComponent<ParticleCtrl>();
 				rank_up_effect_.gameObject.transform.parent = null;
 				rank_up_effect_.gameObject.transform.localPosition = new Vector3(0f, 0f, 0f);
 				rank_up_effect_.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 				Utility.SetLayerAll(rank_up_effect_.gameObject.transform, LayerMask.NameToLayer("Effect"));
 				rank_up_effect_.stop();
-				int count2 = speedrun_system.get_item_data.Count;
-				float num6 = 120f;
-				float num7 = 0f - (num6 * (float)(count2 / 2) - (float)((count2 + 1) % 2) * (num6 / 2f));
-				int num8 = 0;
-				foreach (GetItemData current2 in speedrun_system.get_item_data)
+				int count = speedrun_system.get_item_data.Count;
+				float space = 120f;
+				float top_x = 0f - (space * (float)(count / 2) - (float)((count + 1) % 2) * (space / 2f));
+				int icon_index = 0;
+				foreach (GetItemData item in speedrun_system.get_item_data)
 				{
-					float x2 = num7 + num6 * (float)num8;
-					Vector3 in_pos2 = new Vector3(x2, 0f, 0f);
-					int drop_id2 = current2.drop_id;
-					int rarity2 = current2.rarity;
-					CreateIcon(drop_id2, rarity2, in_pos2, current2.drop_cnt);
-					num8++;
+					float x = top_x + space * (float)icon_index;
+					Vector3 in_pos = new Vector3(x, 0f, 0f);
+					int drop_id = item.drop_id;
+					int rarity = item.rarity;
+					CreateIcon(drop_id, rarity, in_pos, item.drop_cnt);
+					icon_index++;
 				}
 			}
 			else
 			{
-				if (dictionaryUserRank == null)
+				if (next_rank == null)
 				{
 					sprite_gauge_.fillAmount = 0f;
 				}
 				else
 				{
-					sprite_gauge_.fillAmount = 1f - (float)num2 / (float)(dictionaryUserRank.exp - userRankDictionary.exp);
+					sprite_gauge_.fillAmount = 1f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
 				}
 				label_rank_.text = level.ToString();
-				label_exp_.text = $"{num:#,0}";
-				label_next_.text = $"{num2:#,0}";
+				label_exp_.text = $"{exp_num:#,0}";
+				label_next_.text = $"{next_num:#,0}";
 			}
 		}
 		if (scale_anime_frame_ != null && scale_anime_icon_ != null)
@@ -460,9 +460,9 @@ public class ResultGetReward : MonoBehaviour
 	{
 		is_play_ = true;
 		icon_body_.SetActive(true);
-		foreach (GameObject current in capsule_list_)
+		foreach (GameObject capsule in capsule_list_)
 		{
-			current.SetActive(true);
+			capsule.SetActive(true);
 		}
 		// At max rank the whole rank-up block is skipped and the screen goes straight to the
 		// capsules.
@@ -550,32 +550,32 @@ public class ResultGetReward : MonoBehaviour
 					game_system.data_system.menu_system.arena_point = now_rank.arena;
 				}
 			}
-			int num = 0;
-			int num2 = 0;
+			int exp_num = 0;
+			int next_num = 0;
 			if (game_system.data_system.battle_data_system.battle_type == BattleDataSystem.BATTLE_TYPE.QUEST)
 			{
 				if (next_rank == null)
 				{
-					num = now_rank.exp;
-					num2 = 0;
+					exp_num = now_rank.exp;
+					next_num = 0;
 				}
 				else
 				{
-					num = quest_data_system.result_data.total_exp;
-					num2 = next_rank.exp - quest_data_system.result_data.total_exp;
+					exp_num = quest_data_system.result_data.total_exp;
+					next_num = next_rank.exp - quest_data_system.result_data.total_exp;
 				}
 			}
 			else if (game_system.data_system.battle_data_system.battle_type == BattleDataSystem.BATTLE_TYPE.SPEED_RUN)
 			{
 				if (next_rank == null)
 				{
-					num = now_rank.exp;
-					num2 = 0;
+					exp_num = now_rank.exp;
+					next_num = 0;
 				}
 				else
 				{
-					num = speedrun_system.result_data.total_exp;
-					num2 = next_rank.exp - speedrun_system.result_data.total_exp;
+					exp_num = speedrun_system.result_data.total_exp;
+					next_num = next_rank.exp - speedrun_system.result_data.total_exp;
 				}
 			}
 			if (next_rank == null)
@@ -584,14 +584,14 @@ public class ResultGetReward : MonoBehaviour
 			}
 			else
 			{
-				sprite_gauge_.fillAmount = 1f - (float)num2 / (float)(next_rank.exp - now_rank.exp);
+				sprite_gauge_.fillAmount = 1f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
 			}
 			label_rank_.text = rank_num.ToString();
-			label_exp_.text = $"{num:#,0}";
-			label_next_.text = $"{num2:#,0}";
+			label_exp_.text = $"{exp_num:#,0}";
+			label_next_.text = $"{next_num:#,0}";
 			// user.exp must be written after the loop, since the loop compares against the old
 			// user.exp.
-			user.exp = num;
+			user.exp = exp_num;
 			if (rank_up_effect_ != null)
 			{
 				rank_up_effect_.stop();
@@ -716,14 +716,14 @@ public class ResultGetReward : MonoBehaviour
 	{
 		Debug.Log("in_icon_id, " + in_icon_id + "_____ int in_rarity," + in_rarity);
 		GameSystem instance = GameSystem.instance;
-		string null_str = string.Empty;
+		string pool_tag = string.Empty;
 		if (instance.data_system.battle_data_system.battle_type == BattleDataSystem.BATTLE_TYPE.QUEST)
 		{
-			null_str = "QuestResult";
+			pool_tag = "QuestResult";
 		}
 		else if (instance.data_system.battle_data_system.battle_type == BattleDataSystem.BATTLE_TYPE.SPEED_RUN)
 		{
-			null_str = "SpeedrunResult";
+			pool_tag = "SpeedrunResult";
 		}
 		int kind = Seven.GetDictionaryKind(in_icon_id);
 		// Kind 3 uses prefab 2, kind 2 uses prefab 1, and everything else uses prefab 0; piece ids
@@ -733,16 +733,16 @@ public class ResultGetReward : MonoBehaviour
 		{
 			prefab_index = 2;
 		}
-		GameObject item = instance.pool_system.Spawn(null_str, icon_prefab_list_[prefab_index].transform, Vector3.zero, Quaternion.identity, null).gameObject;
-		item.transform.parent = icon_body_.transform;
-		item.transform.localPosition = in_pos;
-		item.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-		Utility.SetLayerAll(item.transform, LayerMask.NameToLayer("UIMain"));
+		GameObject icon_obj = instance.pool_system.Spawn(pool_tag, icon_prefab_list_[prefab_index].transform, Vector3.zero, Quaternion.identity, null).gameObject;
+		icon_obj.transform.parent = icon_body_.transform;
+		icon_obj.transform.localPosition = in_pos;
+		icon_obj.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+		Utility.SetLayerAll(icon_obj.transform, LayerMask.NameToLayer("UIMain"));
 		// The panel depth is raised by 100 for the icon only.
-		Utility.AddPanelDepth(item.transform, 100);
-		item.SetActive(value: false);
+		Utility.AddPanelDepth(icon_obj.transform, 100);
+		icon_obj.SetActive(value: false);
 		IconData iconData = new IconData();
-		iconData.obj = item;
+		iconData.obj = icon_obj;
 		iconData.id = in_icon_id;
 		iconData.equip.instance_id = 0L;
 		iconData.equip.id = in_icon_id;
@@ -768,22 +768,22 @@ public class ResultGetReward : MonoBehaviour
 		icon_list_.Add(iconData);
 		// in_rarity is used directly as an index into the effect and capsule prefab lists, so it
 		// must be within their range.
-		GameObject item2 = instance.pool_system.Spawn(null_str, effect_prefab_list_[in_rarity].transform, Vector3.zero, Quaternion.identity, null).gameObject;
-		item2.transform.parent = icon_body_.transform;
-		item2.transform.localPosition = in_pos;
-		item2.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-		Utility.SetLayerAll(item2.transform, LayerMask.NameToLayer("UIMain"));
+		GameObject effect_obj = instance.pool_system.Spawn(pool_tag, effect_prefab_list_[in_rarity].transform, Vector3.zero, Quaternion.identity, null).gameObject;
+		effect_obj.transform.parent = icon_body_.transform;
+		effect_obj.transform.localPosition = in_pos;
+		effect_obj.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+		Utility.SetLayerAll(effect_obj.transform, LayerMask.NameToLayer("UIMain"));
 		// Keeps the particle effect drawn in front of the NGUI widgets.
-		item2.AddComponent<RenderFrontThanNGUI>();
-		item2.SetActive(value: false);
-		effect_list_.Add(item2);
-		GameObject item3 = instance.pool_system.Spawn(null_str, capsule_prefab_list_[in_rarity].transform, Vector3.zero, Quaternion.identity, null).gameObject;
-		item3.transform.parent = icon_body_.transform;
-		item3.transform.localPosition = in_pos;
-		item3.transform.localScale = new Vector3(1f, 1f, 1f);
-		Utility.SetLayerAll(item3.transform, LayerMask.NameToLayer("UIMain"));
-		item3.SetActive(value: false);
-		capsule_list_.Add(item3);
+		effect_obj.AddComponent<RenderFrontThanNGUI>();
+		effect_obj.SetActive(value: false);
+		effect_list_.Add(effect_obj);
+		GameObject capsule_obj = instance.pool_system.Spawn(pool_tag, capsule_prefab_list_[in_rarity].transform, Vector3.zero, Quaternion.identity, null).gameObject;
+		capsule_obj.transform.parent = icon_body_.transform;
+		capsule_obj.transform.localPosition = in_pos;
+		capsule_obj.transform.localScale = new Vector3(1f, 1f, 1f);
+		Utility.SetLayerAll(capsule_obj.transform, LayerMask.NameToLayer("UIMain"));
+		capsule_obj.SetActive(value: false);
+		capsule_list_.Add(capsule_obj);
 	}
 
 	/// <summary>
