@@ -1686,8 +1686,8 @@ public class PartyWindowManager : MenuPrefabBase
 					game_system_.button_system.state = ButtonState.All;
 					d_window.SetAllEnemyPlate(in_response.area_list, true, "drop_details", int.Parse(mission_id.ToString().Substring(4, 3)), still_num_);
 				};
-				int n = mission_id / 100;
-				api.Request(n);
+				int area_id = mission_id / 100;
+				api.Request(area_id);
 			}
 		}
 		else
