@@ -161,13 +161,13 @@ public class SelectMissionType : MenuPrefabBase
 		// The enum value gives the text key suffix and, minus one, the index into asset and
 		// mission_type_status, so None (0) cannot be used for a plate.
 		plate.simple_explain.Key = SIMPLE_EXPLAIN_TEXT_KEY + (int)plate.type;
-		int num = (int)plate.type;
+		int type_no = (int)plate.type;
 		// The banner name is the type number padded to two digits, e.g. Speedrun (4) gives
 		// "banner_mission_010004".
-		asset[ num - 1 ].LoadTexture( "AssetBundle/Banner/", "missiontop", "banner_mission_0100" + string.Format( "{0:D2}", num ), true, null );
+		asset[ type_no - 1 ].LoadTexture( "AssetBundle/Banner/", "missiontop", "banner_mission_0100" + string.Format( "{0:D2}", type_no ), true, null );
 		
 		//到達度合いと報酬受け取り有無でラベルを付ける
-		SetStatusFlag( main_.mission_type_status[ num - 1 ] );
+		SetStatusFlag( main_.mission_type_status[ type_no - 1 ] );
 
 		//表示するかどうか
 		SetStatusObjectActive( plate );
