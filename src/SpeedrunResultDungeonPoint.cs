@@ -59,13 +59,13 @@ public class SpeedrunResultDungeonPoint : MonoBehaviour
 		// Total runs from now to now + add, and the gain label runs from add to 0, so both finish
 		// together; for example now 1,200 and add 300 count 1,200→1,500 and 300→0.
 		int now = in_param.now;
-		int num = in_param.add;
+		int add = in_param.add;
 		label_num_total_.now = now;
-		label_num_total_.end = now + num;
+		label_num_total_.end = now + add;
 		label_num_total_.frame = in_frame;
 		label_num_total_.format = "#,0";
 		label_num_total_.init();
-		label_num_get_.now = num;
+		label_num_get_.now = add;
 		label_num_get_.end = 0;
 		label_num_get_.frame = in_frame;
 		label_num_get_.format = "#,0";
