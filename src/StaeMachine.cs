@@ -384,8 +384,8 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
   public void VoiceLoaded() {
     // The modulo keeps the last seven digits and D4 pads to at least four; for example id 10000012
     // gives vo_home_0012.
-    string str = "vo_home_" + (this.character_id % 10000000).ToString("D4");
-    GameSystem.instance.sound_ctrl.SoundDataClear(str);
+    string voice_name = "vo_home_" + (this.character_id % 10000000).ToString("D4");
+    GameSystem.instance.sound_ctrl.SoundDataClear(voice_name);
     this.voice_load_ = true;
   }
 
@@ -420,13 +420,12 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
   }
 
   public float GetAimAngle(Vector3 p1, Vector3 p2) {
-    float num1 = p2.x - p1.x;
-    float num2 = p2.z - p1.z;
+    float dx = p2.x - p1.x;
+    float dz = p2.z - p1.z;
     // The z delta is negated and 90 added so that a target straight ahead along z maps onto
     // Unity's yaw convention; 57.29578 converts radians to degrees.
-    float num3 = Mathf.Atan2(-num2, num1);
-    float num4 = num3 * 57.29578f + 90f;
-    return num4;
+    float yaw_rad = Mathf.Atan2(-dz, dx);
+    return yaw_rad * 57.29578f + 90f;
   }
 
   public void AdvCharacterMouthTalk() {
@@ -502,11 +501,11 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
   public void ExitAdvState() {
     if (!this.adv_state)
       return;
-    bool flag = false;
+    bool reparented = false;
     // The spring-bone reset at the end runs only when the character really changes parent, because
     // only then does the world pose jump.
     if (this.thisTransform.parent != this.character_arrangement_.model_parent) {
-      flag = true;
+      reparented = true;
       this.thisTransform.parent = this.character_arrangement_.model_parent;
     }
     this.thisTransform.localPosition = this.position_manager.GetPostion();
@@ -516,7 +515,7 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
     this.character_resources_manager_.EyeLook((Transform) null);
     this.motion_ctrl.AnimatorPlay("idle", true);
     this.SetState<HomeCharacterControl.HomeCharacterAdvEndState>();
-    if (!flag)
+    if (!reparented)
       return;
     this.character_resources_manager_.SpringBonePositionReset();
   }
@@ -560,30 +559,30 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
   }
 
   public void Rotation() {
-    int num1 = 5;
+    int tolerance = 5;
     Vector3 localEulerAngles = this.talk_target_.thisTransform.localEulerAngles;
-    float num2 = (float) System.Math.Abs(System.Math.Floor((double) (localEulerAngles.y - this.thisTransform.localEulerAngles.y)));
+    float heading_gap = (float) System.Math.Abs(System.Math.Floor((double) (localEulerAngles.y - this.thisTransform.localEulerAngles.y)));
     // Headings within 5 degrees of opposite count as already facing each other.
-    if (num2 >= 180 - num1 && num2 <= 180 + num1) {
+    if (heading_gap >= 180 - tolerance && heading_gap <= 180 + tolerance) {
       // move minus one packs the facing into two bits: bit 2 picks the z axis (front, back) and
       // bit 1 flips the step sign (left, back step by minus one).
-      int num3 = (int) this.position_manager.to_move - 1;
-      int num4 = num3 & 2;
-      int num5 = num3 & 1;
-      int num6 = 1;
-      if (num5 > 0)
-        num6 *= -1;
-      int[] positionIndex1 = this.position_manager.GetPositionIndex;
-      int[] positionIndex2 = this.talk_target_.position_manager.GetPositionIndex;
-      if (num4 > 0) {
+      int move_bits = (int) this.position_manager.to_move - 1;
+      int z_axis = move_bits & 2;
+      int negative = move_bits & 1;
+      int step = 1;
+      if (negative > 0)
+        step *= -1;
+      int[] own_index = this.position_manager.GetPositionIndex;
+      int[] target_index = this.talk_target_.position_manager.GetPositionIndex;
+      if (z_axis > 0) {
         // When the target is the adjacent cell in the direction already faced, no turn is needed
         // and the rotation flag is cleared at once.
-        if (positionIndex1[0] == positionIndex2[0] && positionIndex1[1] + num6 == positionIndex2[1]) {
+        if (own_index[0] == target_index[0] && own_index[1] + step == target_index[1]) {
           this.is_rotation = false;
           return;
         }
       }
-      else if (positionIndex1[0] + num6 == positionIndex2[0] && positionIndex1[1] == positionIndex2[1]) {
+      else if (own_index[0] + step == target_index[0] && own_index[1] == target_index[1]) {
         this.is_rotation = false;
         return;
       }
@@ -596,23 +595,23 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
   }
 
   public Vector3 GetAngle(HomeCharacterControl.HomeRoomPositionManager.move to_move) {
-    Vector3 zero = Vector3.zero;
+    Vector3 angle = Vector3.zero;
     // non and any other value leave yaw at 0, the same as back.
     switch (to_move) {
       case HomeCharacterControl.HomeRoomPositionManager.move.right:
-        zero.y = 90f;
+        angle.y = 90f;
         break;
       case HomeCharacterControl.HomeRoomPositionManager.move.left:
-        zero.y = -90f;
+        angle.y = -90f;
         break;
       case HomeCharacterControl.HomeRoomPositionManager.move.front:
-        zero.y = 180f;
+        angle.y = 180f;
         break;
       case HomeCharacterControl.HomeRoomPositionManager.move.back:
-        zero.y = 0.0f;
+        angle.y = 0.0f;
         break;
     }
-    return zero;
+    return angle;
   }
 
   private IEnumerator RotWait(Vector3 rot, float rot_time) {
@@ -730,12 +729,11 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
     }
 
     protected override string GetFileName(int character_id) {
-      string str1 = "vo_common_" + (character_id % 10000000).ToString("D4");
+      string voice_name = "vo_common_" + (character_id % 10000000).ToString("D4");
       // The voice callback may arrive before or after the script steps; load waits for both before
       // setting adv_load_.
-      GameSystem.instance.sound_ctrl.SoundDataLoadList("voice/common/", str1, new Action(this.CallBack));
-      string str2 = "loginbonus_event_" + (character_id % 100).ToString("D3");
-      return str2;
+      GameSystem.instance.sound_ctrl.SoundDataLoadList("voice/common/", voice_name, new Action(this.CallBack));
+      return "loginbonus_event_" + (character_id % 100).ToString("D3");
     }
 
     public override void OnUpdate(HomeCharacterControl context) {
@@ -771,20 +769,20 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
     }
 
     protected override string GetFileName(int character_id) {
-      string str1 = "vo_home_" + (character_id % 10000000).ToString("D4");
-      GameSystem.instance.sound_ctrl.SoundDataLoadList("voice/home/", str1, new Action(this.CallBack));
+      string voice_name = "vo_home_" + (character_id % 10000000).ToString("D4");
+      GameSystem.instance.sound_ctrl.SoundDataLoadList("voice/home/", voice_name, new Action(this.CallBack));
       // Unlike the other scripts this uses seven digits padded to three; id 12 gives
       // home_event_012.
-      string str2 = "home_event_" + (character_id % 10000000).ToString("D3");
-      string str3 = "_a";
+      string file_name = "home_event_" + (character_id % 10000000).ToString("D3");
+      string suffix = "_a";
       int feelingPoint = GameSystem.instance.data_system.user_param.get_character_data(character_id).feeling_point;
       int intimacyRank = GameSystem.instance.data_system.dictionary_data_system.IntimacyRank.GetIntimacyRank(feelingPoint);
       // Suffix rises with intimacy rank: below 15 is _a, 15 to 34 is _b, 35 and above is _c.
       if (intimacyRank >= 35)
-        str3 = "_c";
+        suffix = "_c";
       else if (intimacyRank >= 15)
-        str3 = "_b";
-      return str2 + str3;
+        suffix = "_b";
+      return file_name + suffix;
     }
 
     public override void OnUpdate(HomeCharacterControl context) {
@@ -1173,10 +1171,7 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
       if (this.target_ != null)
         characterControlList.Add(this.target_);
       // Seated neighbours are excluded from talk partners.
-      characterControlList.RemoveAll(item => {
-        bool local_1 = true;
-        return item.is_desc == local_1;
-      });
+      characterControlList.RemoveAll(item => item.is_desc);
       if (characterControlList.Count > 0)
         this.target_ = characterControlList[UnityEngine.Random.Range(0, characterControlList.Count)];
       if (this.target_ != null) {
@@ -1241,19 +1236,19 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
       base.OnNextState();
       // int Range excludes 99, so rolls run 0 to 98; probabilities are cumulative bands, for
       // example talk 20 and move 30 give talk for 0 to 19 and move for 20 to 49.
-      int num1 = UnityEngine.Random.Range(0, 99);
-      int num2 = 0 + probabilityDic[HomeWaitProbabilityParam.HomeState.Talk].probability_;
-      if (num1 < num2) {
+      int roll = UnityEngine.Random.Range(0, 99);
+      int talk_end = 0 + probabilityDic[HomeWaitProbabilityParam.HomeState.Talk].probability_;
+      if (roll < talk_end) {
         this.Owner.SetState<HomeCharacterControl.HomeCharacterTalkState>();
       } else {
-        int num3 = num2 + probabilityDic[HomeWaitProbabilityParam.HomeState.Move].probability_;
-        if (num1 < num3) {
+        int move_end = talk_end + probabilityDic[HomeWaitProbabilityParam.HomeState.Move].probability_;
+        if (roll < move_end) {
           this.Owner.SetState<HomeCharacterControl.HomeCharacterMoveState>();
         } else {
           // Sitting is only offered on odd x columns and even z rows, which are desk-side cells.
           if (!this.Owner.position_manager.is_desk && !this.Owner.position_manager.is_pathway) {
-            int num4 = num3 + probabilityDic[HomeWaitProbabilityParam.HomeState.SitDown].probability_;
-            if (num1 < num4) {
+            int sit_down_end = move_end + probabilityDic[HomeWaitProbabilityParam.HomeState.SitDown].probability_;
+            if (roll < sit_down_end) {
               this.Owner.SetState<HomeCharacterControl.HomeCharacterSitDownStartState>();
               return;
             }
@@ -1306,8 +1301,8 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
       // With no entries the random wait time from the start and end range stays in effect.
       if (homeCharacterStateDataList.Count <= 0)
         return;
-      int index1 = UnityEngine.Random.Range(0, homeCharacterStateDataList.Count);
-      HomeCharacterStateData homeCharacterStateData = homeCharacterStateDataList[index1];
+      int pick = UnityEngine.Random.Range(0, homeCharacterStateDataList.Count);
+      HomeCharacterStateData homeCharacterStateData = homeCharacterStateDataList[pick];
       // float Range is inclusive, so wait is between end time and end time plus random add.
       this.wait_time = UnityEngine.Random.Range(homeCharacterStateData.state_end_time_, homeCharacterStateData.state_end_time_ + homeCharacterStateData.state_random_add_time_);
       context.facial_data.AddRange((IEnumerable<HomeCharacterStateData.FacialData>) homeCharacterStateData.facial_data_list_);
@@ -1446,8 +1441,8 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
                 case LookState.Angle:
                   // Stored angle x and y are swapped into yaw and negated pitch for the head look
                   // root.
-                  Vector3 vector3 = new Vector3(-this.Owner.lookat_data[index].target_angle_.y, this.Owner.lookat_data[index].target_angle_.x, 0.0f);
-                  this.Owner.head_look_root_.localEulerAngles = vector3;
+                  Vector3 head_angle = new Vector3(-this.Owner.lookat_data[index].target_angle_.y, this.Owner.lookat_data[index].target_angle_.x, 0.0f);
+                  this.Owner.head_look_root_.localEulerAngles = head_angle;
                   this.Owner.character_resources_manager_.HeadLook(this.Owner.head_look_anchor_);
                   break;
                 case LookState.MainCamera:
@@ -1459,10 +1454,10 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
                   this.Owner.character_resources_manager_.EyeLook((Transform) null);
                   break;
                 case LookState.Angle:
-                  Vector3 vector3 = new Vector3(-this.Owner.lookat_data[index].target_eye_angle_.y, this.Owner.lookat_data[index].target_eye_angle_.x, 0.0f);
+                  Vector3 eye_angle = new Vector3(-this.Owner.lookat_data[index].target_eye_angle_.y, this.Owner.lookat_data[index].target_eye_angle_.x, 0.0f);
                   // Head and eye angle modes share one root, so the eye angle overrides a head
                   // angle set in the same event.
-                  this.Owner.head_look_root_.localEulerAngles = vector3;
+                  this.Owner.head_look_root_.localEulerAngles = eye_angle;
                   this.Owner.character_resources_manager_.EyeLook(this.Owner.head_look_anchor_);
                   break;
                 case LookState.MainCamera:
