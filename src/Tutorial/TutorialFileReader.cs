@@ -59,10 +59,10 @@ namespace Tutorial
             tutorial_data.order = order;
             tutorial_data.script = file_text;
 
-            var tmp = Utility.SplitByString( Path.GetFileName( load_path ), "__" );
-            // tmp keeps the extension, so target_scene would read "Home.txt" where the bundle
+            var split_name = Utility.SplitByString( Path.GetFileName( load_path ), "__" );
+            // split_name keeps the extension, so target_scene would read "Home.txt" where the bundle
             // version gives "Home".
-            tutorial_data.target_scene = tmp[ 2 ];
+            tutorial_data.target_scene = split_name[ 2 ];
 
             return tutorial_data;
         }
