@@ -540,8 +540,8 @@ namespace Tutorial
 
         string Colored(string msg, string col_name, bool bold)
         {
-            var mm = col_name == null ? msg : msg.Coloring(col_name);
-            return bold ? mm.Bold() : mm;
+            var colored_msg = col_name == null ? msg : msg.Coloring(col_name);
+            return bold ? colored_msg.Bold() : colored_msg;
         }
 
         void OnDestroy()
