@@ -67,14 +67,14 @@ public class UnisonFaceCameraController : MonoBehaviour
 				}
 				
 				// More than four conscious members would run past the four camera slots.
-				for (int num = 0; num < display_chara_num; num++) 
+				for (int object_num = 0; object_num < display_chara_num; object_num++) 
 				{
-					float width = camera_width - (0.2f * num);
-					face_camera[num].face_camera.rect = new Rect(width,face_camera[num].face_camera.rect.y,face_camera[num].face_camera.rect.width,face_camera[num].face_camera.rect.height);
-					Transform modelTransform = kizuna_player_list[num].BattleMotion.modelTransform;
+					float width = camera_width - (0.2f * object_num);
+					face_camera[object_num].face_camera.rect = new Rect(width,face_camera[object_num].face_camera.rect.y,face_camera[object_num].face_camera.rect.width,face_camera[object_num].face_camera.rect.height);
+					Transform modelTransform = kizuna_player_list[object_num].BattleMotion.modelTransform;
 					// Each camera is attached to its member's model so it follows that face.
-					union_attack_face_camera_pos[num].SetParent(modelTransform,false);
-					union_attack_face_camera_pos[num].gameObject.SetActive(flag);
+					union_attack_face_camera_pos[object_num].SetParent(modelTransform,false);
+					union_attack_face_camera_pos[object_num].gameObject.SetActive(flag);
 				}
 				// The slide-ins are started one frame apart.
 				StartCoroutine("TransformUnionAttackCamera",display_chara_num);
