@@ -88,10 +88,10 @@ namespace WebClient.Struct {
 		public static UserItemParam ToItemParam( this IUserItem item )
 		{
 			// The result is a new, separate object that does not track the source.
-			var cash = new UserItemParam();
-			cash.id = item.master_id;
-			cash.item_count = item.num;
-			return cash;
+			var item_param = new UserItemParam();
+			item_param.id = item.master_id;
+			item_param.item_count = item.num;
+			return item_param;
 		}
 	}
 }
