@@ -639,15 +639,15 @@ public class AbilityController
 					{
 					// The kind must appear in the target's killer_kind_list.
 					case 1:	//ID対象の場合
-						bool flag = false;
+						bool has_kind = false;
 						foreach( int kind in in_target_param.killer_kind_list )
 						{
 							if( kind == t_kind )
 							{
-								flag = true;
+								has_kind = true;
 							}
 						}
-						if( flag == false )
+						if( has_kind == false )
 						{
 							t_type_flag[ count ] = false;
 						}
@@ -736,9 +736,9 @@ public class AbilityController
 		}
 
 		//ターゲットは対象外か
-		foreach( bool flag in t_type_flag )
+		foreach( bool target_ok in t_type_flag )
 		{
-			if( !flag ) return false;
+			if( !target_ok ) return false;
 		}
 
 		return true;
