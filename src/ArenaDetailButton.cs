@@ -9,12 +9,12 @@ public class ArenaDetailButton : ButtonSprite {
 	public override bool push()
 	{
 		// The popup is closed only when the base button accepts the press.
-		bool flag = base.push();
-		if(flag == true)
+		bool accepted = base.push();
+		if(accepted == true)
 		{
 			ArenaPlayerDetailPopup manager = target_.GetComponent<ArenaPlayerDetailPopup>();
 			manager.PushOKButton();
 		}
-		return flag;
+		return accepted;
 	}
 }
