@@ -606,12 +606,10 @@ public class ArenaSystem : MonoBehaviour
 	// スコアから勲章の名称を取得
 	public string GetDecorationNameFromScore(int in_score)
 	{
-		string ret = string.Empty;
 		// The rank dictionary maps a score to a rank entry; the entry's rank feeds the symbol
 		// lookup below.
 		DictionaryArenaRank param = GameSystem.instance.data_system.dictionary_data_system.GetArenaRankDictionary(in_score);
-		ret = GetDecorationName(param.rank);
-		return ret;
+		return GetDecorationName(param.rank);
 	}
 
 	// 威厳章種別から、勲章の名称を作成
@@ -773,7 +771,7 @@ public class ArenaSystem : MonoBehaviour
 	// コンバート（対戦相手情報）
 	public bool ConvGetRivalInfoData(getRivalInfoResponse res)
 	{
-		int num = 0;
+		int index = 0;
 
 		// Clears the existing list instead of replacing it when one exists, so outside holders of
 		// the same list reference see the new party.
@@ -789,13 +787,13 @@ public class ArenaSystem : MonoBehaviour
         foreach (OpponentMemoria param in res.arena_rival_info.equip_set_data)
 			{
 				ArenaEnemySoloData sender = new ArenaEnemySoloData ();
-				sender.index_ = num;
+				sender.index_ = index;
 				
 				sender.costume_ = new UserEquipParam (param.costume_equip_data);
 				sender.weapon_ = new UserEquipParam (param.weapon_equip_data);
 				this.select_enemy_party.Add (sender);
 				
-				num++;
+				index++;
 			}
 		return true;
 	}
@@ -1015,7 +1013,7 @@ public class ArenaSystem : MonoBehaviour
 	/// </summary>
 	private bool ConvGetRankingListData(List<ArenaUserRanking> arena_user_ranking, int update_time)
 	{
-		int num = 0;
+		int row_count = 0;
 
 		ranking_list_ = new List<ArenaRankingData>();
 		
@@ -1038,8 +1036,8 @@ public class ArenaSystem : MonoBehaviour
 			
 			ranking_list_.Add(data);
 			
-			num++;
-			if (num >= this.RANKING_VIEW_WIDTH)
+			row_count++;
+			if (row_count >= this.RANKING_VIEW_WIDTH)
 			{
 				break;
 			}
