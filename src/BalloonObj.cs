@@ -588,23 +588,23 @@ public class BalloonObj : MonoBehaviour
 		bool in_tag = false;
 		for (int i = in_index + 1; i < in_org.Length; i++)
 		{
-			string text = string.Empty + in_org[i];
-			bool flag = this.IsTextTag(text, in_tag);
-			if (flag != in_tag || flag)
+			string character = string.Empty + in_org[i];
+			bool is_tag = this.IsTextTag(character, in_tag);
+			if (is_tag != in_tag || is_tag)
 			{
-				in_tag = flag;
+				in_tag = is_tag;
 			}
-			else if (text == "\n")
+			else if (character == "\n")
 			{
 				in_text += "\n";
 			}
-			else if (text == "\r")
+			else if (character == "\r")
 			{
 				continue;
 			}
 			else if (is_set)
 			{
-				in_text += text;
+				in_text += character;
 			}
 			else
 			{
