@@ -123,18 +123,18 @@ public class BattlUITresureBoxInfo : BattleUIBase
         get_effect.Add(new_panal);
         // Effects are only added and never removed, so each index stays valid for its delayed
         // destroy.
-        int num = get_effect.Count - 1;
-        get_effect[num].transform.parent = treasure_item_body[(int)treasure_num].transform;
-        get_effect[num].gameObject.transform.localPosition = new Vector3(0, 0, 1);
+        int effect_index = get_effect.Count - 1;
+        get_effect[effect_index].transform.parent = treasure_item_body[(int)treasure_num].transform;
+        get_effect[effect_index].gameObject.transform.localPosition = new Vector3(0, 0, 1);
 
         // A coroutine cannot start on an inactive object, so the effect is destroyed right away.
         if (gameObject.activeSelf)
         {
-            StartCoroutine(DeleteEffect(num));
+            StartCoroutine(DeleteEffect(effect_index));
         }
         else
         {
-            Destroy(get_effect[num]);
+            Destroy(get_effect[effect_index]);
         }
     }
 
