@@ -513,25 +513,25 @@ namespace Battle.UI
 		//待ち時間メニュー設定変更コールバック.
 		void WaitTimeCallBack()
 		{
-			bool flag = false;
+			bool show_wait_time = false;
 			if( GameSystem.instance.data_system.user_param.show_battle_wait_time )
 			{
-				flag = true;
+				show_wait_time = true;
 			}else
 			{
-				flag = false;
+				show_wait_time = false;
 			}
 
 			//全部のアイコン.
 			foreach( BattleOrderIcon icon in icon_dic_.Values )
 			{
-				icon.WaitTimeRender( flag );
+				icon.WaitTimeRender( show_wait_time );
 			}
 			
 			//バトルメニュー.
 			if( ui_control != null )
 			{
-				ui_control.command_battle_menu_manager.WaitTimeRender( flag );
+				ui_control.command_battle_menu_manager.WaitTimeRender( show_wait_time );
 			}
 		}
 		
@@ -548,9 +548,9 @@ namespace Battle.UI
 			
 			// The sprite name uses the attack attribute padded to two digits, e.g. 3 gives
 			// "battle_elements_icon_03".
-			string str = "battle_elements_icon_" + ((int)active_ctrl.CharaParam.attribute_attack_).ToString( "D2" );
+			string sprite_name = "battle_elements_icon_" + ((int)active_ctrl.CharaParam.attribute_attack_).ToString( "D2" );
 			
-			attribute_icon_sprite_.spriteName = str;
+			attribute_icon_sprite_.spriteName = sprite_name;
 		}
 	}
 }
