@@ -122,9 +122,9 @@ public class BattleBackupSystem : MonoBehaviour
                 break;
             yield return null;
         }
-        string data_text1 = thread_json.text;
+        string json_text = thread_json.text;
 
-        ThreadFile thread_file = thread_file_ctrl_.FileWriteText(in_file_path, in_file_name, data_text1);
+        ThreadFile thread_file = thread_file_ctrl_.FileWriteText(in_file_path, in_file_name, json_text);
         while (true)
         {
             if (thread_file.is_end)
