@@ -346,7 +346,7 @@ using UnityEngine;
 
 		// The upper bound is passed as the running total, so the draw may reach the total
 		// depending on BattleRandom.Range's bound rule.
-		int num = BattleRandom.Range( 0, have_priority);
+		int draw = BattleRandom.Range( 0, have_priority);
 		int all_priority = 0;
 		select_chain_bonus = null;
 		for ( int ii = 0; ii < chain_bonus_lottery_list.Count; ii++)
@@ -354,7 +354,7 @@ using UnityEngine;
 			all_priority += chain_bonus_lottery_list[ii].priority;
 			// Uses <=, so a draw equal to a running total picks that entry. Example: weights 10
 			// and 30, a draw of 10 picks the first and 11 picks the second.
-			if ( num <= all_priority )
+			if ( draw <= all_priority )
 			{
 				select_chain_bonus = chain_bonus_lottery_list[ii];
 				// Counts the hit so hit_limit in chain_bonus_check can exclude this bonus in later
