@@ -18,11 +18,11 @@ public class BattleConditionInformationPlate : MonoBehaviour
 		buff_param_ = param;
 
 		string buff_turn = GameSystem.instance.text_manager.GetTextData("battle", "remaining").text;
-		string num = buff_param_.Value.BuffTurn.ToString();
+		string turn_count = buff_param_.Value.BuffTurn.ToString();
 		string turn = GameSystem.instance.text_manager.GetTextData("battle", "turn").text;
 		// Reads as remaining text + turn count + turn text, for example a prefix, "3" and a
 		// suffix.
-		condition_buff_turn_label_text_.text = buff_turn + num + turn;
+		condition_buff_turn_label_text_.text = buff_turn + turn_count + turn;
 
 		string text_key = "condition_";
 		// The text key and the icon name both come from Condition_Mark padded to five digits, so
