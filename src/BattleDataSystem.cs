@@ -166,15 +166,15 @@ public class BattleDataSystem : MonoBehaviour
 	//--------------------------------------
 	public int GetItemRarityNum( int in_rarity )
 	{
-		int num = 0;
+		int count = 0;
 		foreach( BattleParam.DropItem item in battle_result.drop_item_list )
 		{
 			if( in_rarity == item.reality[ 0 ] )
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -213,12 +213,12 @@ public class BattleDataSystem : MonoBehaviour
 	//--------------------------------------
 	public BattleParam.BattleParameter GetBattleParameter( BattleParam.CharacterParam in_param )
 	{
-		var dictionary = in_param.CheckPlayer() ? resources_manager_.player_battle_parameter : resources_manager_.enemy_battle_parameter;
+		var battle_parameters = in_param.CheckPlayer() ? resources_manager_.player_battle_parameter : resources_manager_.enemy_battle_parameter;
 		BattleParam.BattleParameter battle_parameter;
-		if( !dictionary.TryGetValue( in_param, out battle_parameter ) )
+		if( !battle_parameters.TryGetValue( in_param, out battle_parameter ) )
 		{
 			battle_parameter = new BattleParam.BattleParameter();
-			dictionary.Add( in_param, battle_parameter );
+			battle_parameters.Add( in_param, battle_parameter );
 		}
 		return battle_parameter;
 	}
