@@ -312,56 +312,56 @@ public class BattleDebugSystem : MonoBehaviour
 		return enemy_attack_damage_rate / 100;
 	}
 
-	private void DamageRender(bool flag)
+	private void DamageRender(bool render)
 	{
-		TextBoxRender(flag);
+		TextBoxRender(render);
 		// Must stay after TextBoxRender, which reads this flag's old value to decide whether to
 		// show or hide the shared box.
-		debug_damage_render = flag;
+		debug_damage_render = render;
 	}
 
-	private void DialogRender(bool flag)
+	private void DialogRender(bool render)
 	{
-		TextBoxRender(flag);
-		debug_dialog_render = flag;
+		TextBoxRender(render);
+		debug_dialog_render = render;
 	}
 
-	private void SelectSkillRender(bool flag)
+	private void SelectSkillRender(bool render)
 	{
-		TextBoxRender(flag);
-		select_skill_render = flag;
+		TextBoxRender(render);
+		select_skill_render = render;
 	}
 
-	private void CharacterParamRender(bool flag)
+	private void CharacterParamRender(bool render)
 	{
-		TextBoxRender(flag);
-		debug_character_parameter = flag;
+		TextBoxRender(render);
+		debug_character_parameter = render;
 	}
 
-	private void CharacterResistanceRender(bool flag)
+	private void CharacterResistanceRender(bool render)
 	{
-		TextBoxRender(flag);
-		debug_character_resistance = flag;
+		TextBoxRender(render);
+		debug_character_resistance = render;
 	}
 
 	/// <summary>
 	/// Toggles only the per-fighter debug text on the HP gauges and does not touch the shared text
 	/// box; fighters without a gauge are skipped.
 	/// </summary>
-	private void CharacterSimpleParamRender(bool flag)
+	private void CharacterSimpleParamRender(bool render)
 	{
 		foreach (CharacterControl chara in main_.battle_state.player_list)
 		{
 			if (chara.HPGauge != null)
 			{
-				chara.HPGauge.debug_param.gameObject.SetActive(flag);
+				chara.HPGauge.debug_param.gameObject.SetActive(render);
 			}
 		}
 		foreach (CharacterControl chara in main_.battle_state.enemy_list)
 		{
 			if (chara.HPGauge != null)
 			{
-				chara.HPGauge.debug_param.gameObject.SetActive(flag);
+				chara.HPGauge.debug_param.gameObject.SetActive(render);
 			}
 		}
 	}
