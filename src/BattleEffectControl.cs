@@ -366,7 +366,7 @@ public class BattleEffectControl : EffectControlBase
 
 	private void StartBuffSkillEffectPassive(CharacterControl control, PassiveActionSkillMotionParam param, ConditionKind buff_kind, List<CharacterControl> target_list, int ordinal_number)
 	{
-		bool flag = true;
+		bool show_log = true;
 		// Add or Remove is decided only by the last entry of UseCnditionParam, and its turn and
 		// power are used for every call, whichever buff_kind is passed. An empty list does
 		// nothing.
@@ -393,7 +393,7 @@ public class BattleEffectControl : EffectControlBase
 		{
 			this.RemoveCondition(target_list, buff_kind);
 		}
-		if (flag && !this.manager_.passive_now)
+		if (show_log && !this.manager_.passive_now)
 		{
 			this.manager_.battle_main.ui_control.battle_log_manager.SetTarktLog(this.manager_);
 		}
@@ -403,12 +403,12 @@ public class BattleEffectControl : EffectControlBase
 	{
 		if (purpose_type == UsePurposeType.Add)
 		{
-			BattleParam.BuffParameter buff_param2 = default(BattleParam.BuffParameter);
-			buff_param2.Condition_Mark = buff_param.condition_id;
-			buff_param2.BuffTurn = buff_param.condition_turn;
-			buff_param2.Condition_Power = buff_param.condition_power;
-			buff_param2.Employer = this.manager_.action_chara_;
-			this.SetCondition(control, target_list, buff_param2, self_check, ordinal_number);
+			BattleParam.BuffParameter buff = default(BattleParam.BuffParameter);
+			buff.Condition_Mark = buff_param.condition_id;
+			buff.BuffTurn = buff_param.condition_turn;
+			buff.Condition_Power = buff_param.condition_power;
+			buff.Employer = this.manager_.action_chara_;
+			this.SetCondition(control, target_list, buff, self_check, ordinal_number);
 		}
 		else if (purpose_type == UsePurposeType.Remove)
 		{
