@@ -58,15 +58,15 @@ public class BattleResourcesManager : MonoBehaviour {
 	/// </summary>
 	public bool passive_skill_is_load {
 		get{
-			bool flag = true;
+			bool all_loaded = true;
 
 			foreach (var item in passive_controlor_load_flag_dic_) {
 				if (!item.Value) {
-					flag = false;
+					all_loaded = false;
 				}
 			}
 
-			return flag;
+			return all_loaded;
 		}
 	}
 
@@ -260,14 +260,14 @@ public class BattleResourcesManager : MonoBehaviour {
 	/// </summary>
 	public	void AnimatorAllUnload()
 	{
-		foreach(KeyValuePair<Weapon, System.Collections.IEnumerator> item3 in weapon_anim_load_col_dic_)
+		foreach(KeyValuePair<Weapon, System.Collections.IEnumerator> weapon_load in weapon_anim_load_col_dic_)
 		{
-			StopCoroutine(item3.Value);
+			StopCoroutine(weapon_load.Value);
 		}
 		weapon_anim_load_col_dic_.Clear();
-		foreach(KeyValuePair<int, System.Collections.IEnumerator> item4 in enemy_anim_load_col_dic_)
+		foreach(KeyValuePair<int, System.Collections.IEnumerator> enemy_load in enemy_anim_load_col_dic_)
 		{
-			StopCoroutine(item4.Value);
+			StopCoroutine(enemy_load.Value);
 		}
 		enemy_anim_load_col_dic_.Clear();
 		weapon_list_.Clear();
@@ -278,9 +278,9 @@ public class BattleResourcesManager : MonoBehaviour {
 		}
 		weapon_anim_dic.Clear();
 		weapon_anim_load_flag_dic_.Clear();
-		foreach(KeyValuePair<int, EnemyKindParam> item2 in enemy_anim_dic)
+		foreach(KeyValuePair<int, EnemyKindParam> enemy_anim in enemy_anim_dic)
 		{
-			item2.Value.Unload();
+			enemy_anim.Value.Unload();
 		}
 		enemy_anim_dic.Clear();
 		enemy_anim_load_flag_dic_.Clear();
