@@ -165,14 +165,14 @@ public class BattleResultController : MonoBehaviour
 	// アイテムを種類ごとに取得
 	public int GetItemRarityNum(int type)
 	{
-		int num = 0;
+		int count = 0;
 		for ( int ii = 0; ii < get_item.Count; ii++)
 		{
 			// Compares only the first entry of each item's reality array.
 			if ( type == get_item[ii].reality[0])
-				num++;
+				count++;
 		}
 
-		return num;
+		return count;
 	}
 }
