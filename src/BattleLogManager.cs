@@ -287,9 +287,9 @@ public class BattleLogManager : BattleUIBase {
 			id_text += "1";
 		}
 
-		TextManager.TextData text = GameSystem.instance.text_manager.GetTextData(category, id_text);
+		TextManager.TextData text_data = GameSystem.instance.text_manager.GetTextData(category, id_text);
 
-		return text.text;
+		return text_data.text;
 	}
 
 
