@@ -25,10 +25,10 @@ public class ActionMarker : MonoBehaviour
 			// becomes 2.
 			pos.y /= 2;
 			// Projects through the battle camera to the screen, then back into UI camera space.
-			Vector3 temp = target_.GetManager.maya_camera.mayacamera.WorldToScreenPoint(pos);
-	        Vector3 temp2 = target_.GetManager.battle_main.ui_camera.ScreenToWorldPoint(temp);
+			Vector3 screen_pos = target_.GetManager.maya_camera.mayacamera.WorldToScreenPoint(pos);
+	        Vector3 ui_pos = target_.GetManager.battle_main.ui_camera.ScreenToWorldPoint(screen_pos);
 			
-			circle_action_tf_.position = temp2;
+			circle_action_tf_.position = ui_pos;
 		}
 	}
 
