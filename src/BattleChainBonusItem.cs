@@ -36,9 +36,9 @@ public class BattleChainBonusItem : BattleUIBase
 		mTrans = transform;
 	}
 
-	private void CaleBack(float val)
+	private void CaleBack(float speed)
 	{
-		speed_ = val;
+		speed_ = speed;
 	}
 
 	public void RouletteStart()
