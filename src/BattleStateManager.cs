@@ -791,7 +791,7 @@ public class BattleStateManager : StateContextBase<BattleStateManager, BattleSta
 		StartCoroutine(SetFerverAura(player_list, flag));
 	}
 
-	private IEnumerator SetFerverAura(List<CharacterControl> player_list, bool flag)
+	private IEnumerator SetFerverAura(List<CharacterControl> player_list, bool show)
 	{
 		// Each character's aura starts 0.2 s after the previous one.
 		float AuraRenderWait = 0.2f;
@@ -802,8 +802,8 @@ public class BattleStateManager : StateContextBase<BattleStateManager, BattleSta
 
 		for(int i = player_list.Count - 1; i >= 0; --i){
 			yield return new WaitForSeconds(AuraRenderWait);
-			player_list[i].SetFerverAura(flag);
-			if(flag){
+			player_list[i].SetFerverAura(show);
+			if(show){
 				StartCoroutine(SetColor(player_list[i], Color.white, ChengeColor, 20f));
 				GameSystem game_system = GameSystem.instance;
 				game_system.sound_ctrl.PlaySE("se_bt_0015", false);
@@ -2980,8 +2980,8 @@ public class BattleStateManager : StateContextBase<BattleStateManager, BattleSta
 			else{
 				if(Owner.select_target_enemy == null){
 					// This branch needs at least one condition entry on the skill.
-					ConditionKind temp = skill_param.attack_data.conditionParam[0].condition_id;
-					Owner.select_target_enemy = GetEffectiveTarget(Owner.enemy_list , temp , false);
+					ConditionKind condition = skill_param.attack_data.conditionParam[0].condition_id;
+					Owner.select_target_enemy = GetEffectiveTarget(Owner.enemy_list , condition , false);
 
 				}
 
