@@ -177,13 +177,13 @@ public class ChallengePlateManager : MonoBehaviour
 	private void SpawnPlate()
 	{
 		// At most spawn_num_ plates are created; the scroll recycles them for the remaining rows.
-		int num = spawn_num_;
+		int plate_count = spawn_num_;
 		if( dis_data_list_.Count < spawn_num_ )
 		{
-			num = dis_data_list_.Count;
+			plate_count = dis_data_list_.Count;
 		}
 
-		for( int i = 0; i < num; ++i )
+		for( int i = 0; i < plate_count; ++i )
 		{
 			Transform spawn = pool_.Spawn( "Menu",
 			                               spawn_prefab_, Vector3.zero,
