@@ -16,12 +16,12 @@ public class ClassRoomChairManager : MonoBehaviour {
             // Children must be named "prefix_number"; a name without an underscore or with a
             // non-numeric second part throws.
             string[] split = child.name.Split('_');
-            int num = int.Parse(split[1]);
+            int row = int.Parse(split[1]);
             // Negative row numbers are skipped, which lets a child stay under chars_object_
             // without becoming a chair.
-            if(num >= 0)
+            if(row >= 0)
             {
-                chars_list_[num].Add(child.gameObject.AddComponent<ClassRoomChairContorol>());
+                chars_list_[row].Add(child.gameObject.AddComponent<ClassRoomChairContorol>());
             }
         }
 
@@ -29,8 +29,8 @@ public class ClassRoomChairManager : MonoBehaviour {
         {
             // Ordinal name order within a row, so "x_1_10" sorts before "x_1_2".
             list.Sort(
-                delegate (ClassRoomChairContorol obj1, ClassRoomChairContorol obj2) {
-                    return string.Compare(obj1.name, obj2.name);
+                delegate (ClassRoomChairContorol a, ClassRoomChairContorol b) {
+                    return string.Compare(a.name, b.name);
                 }
             );
 
