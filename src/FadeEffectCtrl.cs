@@ -25,23 +25,23 @@ public class FadeEffectCtrl : MonoBehaviour {
 
 	void Start()
 	{
-		GameObject obj1 = GameObject.Instantiate(fade_effect_prefab_) as GameObject;
-		obj1.transform.parent = body_.transform;
-		obj1.transform.localPosition = Vector3.one;
-		obj1.transform.localScale = new Vector3(400,400,400);
-		fade_effect_ = obj1.GetComponent<FadeEffect>();
+		GameObject fade_effect_obj = GameObject.Instantiate(fade_effect_prefab_) as GameObject;
+		fade_effect_obj.transform.parent = body_.transform;
+		fade_effect_obj.transform.localPosition = Vector3.one;
+		fade_effect_obj.transform.localScale = new Vector3(400,400,400);
+		fade_effect_ = fade_effect_obj.GetComponent<FadeEffect>();
 
-		GameObject obj2 = GameObject.Instantiate(failure_effect_prefab_) as GameObject;
-		obj2.transform.parent = body_.transform;
-		obj2.transform.localPosition = Vector3.one;
-		obj2.transform.localScale = new Vector3(400,400,400);
-		failure_effect_ = obj2.GetComponent<FadeEffect>();
+		GameObject failure_effect_obj = GameObject.Instantiate(failure_effect_prefab_) as GameObject;
+		failure_effect_obj.transform.parent = body_.transform;
+		failure_effect_obj.transform.localPosition = Vector3.one;
+		failure_effect_obj.transform.localScale = new Vector3(400,400,400);
+		failure_effect_ = failure_effect_obj.GetComponent<FadeEffect>();
 
-		GameObject obj3 = GameObject.Instantiate(floor_effect_prefab_) as GameObject;
-		obj3.transform.parent = body_.transform;
-		obj3.transform.localPosition = Vector3.one;
-		obj3.transform.localScale = new Vector3(400,400,400);
-		floor_effect_ = obj3.GetComponent<FadeEffect>();
+		GameObject floor_effect_obj = GameObject.Instantiate(floor_effect_prefab_) as GameObject;
+		floor_effect_obj.transform.parent = body_.transform;
+		floor_effect_obj.transform.localPosition = Vector3.one;
+		floor_effect_obj.transform.localScale = new Vector3(400,400,400);
+		floor_effect_ = floor_effect_obj.GetComponent<FadeEffect>();
 	}
 
 	public void fadeEffect()
