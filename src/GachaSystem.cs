@@ -218,18 +218,18 @@ public class GachaSystem : MonoBehaviour {
 				param.price_cost_		= price_list.pay_item_count;
 				param.get_item_num_		= price_list.pull_count;
 
-				string text = string.Empty;
+				string button_text = string.Empty;
 				// A single pull uses its own text. Any other count goes through the
 				// "gacha_gacha_n" format, e.g. 10 fills {0} with 10.
 				if (param.get_item_num_ == 1)
-					text = GameSystem.instance.text_manager.GetTextData("gacha_gacha_1").text;
+					button_text = GameSystem.instance.text_manager.GetTextData("gacha_gacha_1").text;
 				else
 				{
-					text =  GameSystem.instance.text_manager.GetTextData("gacha_gacha_n").text;
-					text = string.Format(text, param.get_item_num_);
+					button_text =  GameSystem.instance.text_manager.GetTextData("gacha_gacha_n").text;
+					button_text = string.Format(button_text, param.get_item_num_);
 				}
 
-				param.button_text_ = text;
+				param.button_text_ = button_text;
 				param.event_text_		= string.Empty;
 				param.price_down_		= false;
 
@@ -683,8 +683,6 @@ public class GachaSystem : MonoBehaviour {
 
 	public bool ConvGachaLineupData(WebClient.API.gatsha.getLineUpResponse res)
 	{
-		WebClient.API.gatsha.getLineUpResponse data = res;
-
 		// Every gacha's lineup is cleared, but only the selected lottery is filled again.
 		foreach (MenuGachaData lineup_data in gacha_data_list_)
 		{
@@ -694,7 +692,7 @@ public class GachaSystem : MonoBehaviour {
 		int lineup_num = 0;
 		// Each id is added once, to the first gacha whose lottery id matches select_lineup_id. The
 		// break stops it going into duplicate gacha entries.
-		foreach (int id in data.lineup)
+		foreach (int id in res.lineup)
 		{
 			foreach (MenuGachaData lineup_data in gacha_data_list_)
 			{
@@ -750,9 +748,6 @@ public class GachaSystem : MonoBehaviour {
 
 	public bool ConvOldGachaLineupData(WebClient.API.gatsha.lineupResponse res)
 	{
-		WebClient.API.gatsha.lineupResponse data = null;
-		data = res;
-
 		foreach (MenuGachaData lineup_data in gacha_data_list_)
 		{
 			lineup_data.lineup_.Clear();
@@ -760,7 +755,7 @@ public class GachaSystem : MonoBehaviour {
 
 		// Each entry goes to the first gacha with a matching lottery id. Entries with no match are
 		// dropped.
-		foreach (var lineup in data.gatsha)
+		foreach (var lineup in res.gatsha)
 		{
 			foreach (MenuGachaData lineup_data in gacha_data_list_)
 			{
@@ -1267,26 +1262,22 @@ public class GachaSystem : MonoBehaviour {
 
 	public string GetWeaponSkillNameFromId(int id)
 	{
-		string key = GetNameFromId("skill_name_", id);
-		return key;
+		return GetNameFromId("skill_name_", id);
 	}
 
 	public string GetSubSkillNameFromId(int id)
 	{
-		string key = GetNameFromId("skill_name_", id);
-		return key;
+		return GetNameFromId("skill_name_", id);
 	}
 
 	public string GetPassiveActionNameFromId(int id)
 	{
-		string key = GetNameFromId("passive_name_", id);
-		return key;
+		return GetNameFromId("passive_name_", id);
 	}
 
 	public string GetAbilityNameFromId(int id)
 	{
-		string key = GetNameFromId("ability_name_", id);
-		return key;
+		return GetNameFromId("ability_name_", id);
 	}
 
 
