@@ -271,9 +271,9 @@ public class HomeArenaRewardReward : MenuPrefabBase {
 	private bool IsLoadFigure() {
 		return figure_ctrl_.is_load;
 	}
-	private void SetFigureActive(bool flag) {
+	private void SetFigureActive(bool is_active) {
 		foreach(FigureModel figure in figure_ctrl_.figure_model_list) {
-			figure.is_active = flag;
+			figure.is_active = is_active;
 		}
 	}
 	private void SetFigureType(FigureModelData.Type type) {
