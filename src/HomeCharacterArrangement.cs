@@ -381,8 +381,7 @@ public class HomeCharacterArrangement : MonoBehaviour {
   /// <param name="y_pos">Y位置</param>
   /// <param name="height">基礎身長</param>
   public Vector3 GetChairAnchorPosition(int x_pos, int y_pos, int height) {
-    var position = model_parent_.InverseTransformPoint(chair_manaegr_.chars_list_[x_pos][y_pos/2].GetAnchor(height).position);
-    return position;
+    return model_parent_.InverseTransformPoint(chair_manaegr_.chars_list_[x_pos][y_pos/2].GetAnchor(height).position);
   }
   /// <summary>
   /// すでに別のキャラクターが使っている座標以外の座標を取得する
@@ -449,26 +448,26 @@ public class HomeCharacterArrangement : MonoBehaviour {
     // Collects free cells moving outward from the given cell along one axis, stopping at the first
     // used cell in each direction.
     List<int> result = new List<int>();
-    int num = horizontal ? fix_num_X + 1 : fix_num_Y + 1;
-    while (num < (horizontal ? pos_x_count : pos_y_count)) {
-      if (!(horizontal ? used_pos_list[num, fix_num_Y] : used_pos_list[fix_num_X, num])) {
-        result.Add(num);
+    int scan_pos = horizontal ? fix_num_X + 1 : fix_num_Y + 1;
+    while (scan_pos < (horizontal ? pos_x_count : pos_y_count)) {
+      if (!(horizontal ? used_pos_list[scan_pos, fix_num_Y] : used_pos_list[fix_num_X, scan_pos])) {
+        result.Add(scan_pos);
       }
       else {
         break;
       }
-      num++;
+      scan_pos++;
     }
-    num = horizontal ? fix_num_X - 1 : fix_num_Y - 1;
+    scan_pos = horizontal ? fix_num_X - 1 : fix_num_Y - 1;
     // The downward scan stops before index 0, so cell 0 is never returned.
-    while(num > 0) {
-      if (!(horizontal ? used_pos_list[num, fix_num_Y] : used_pos_list[fix_num_X, num])) {
-        result.Add(num);
+    while(scan_pos > 0) {
+      if (!(horizontal ? used_pos_list[scan_pos, fix_num_Y] : used_pos_list[fix_num_X, scan_pos])) {
+        result.Add(scan_pos);
       }
       else {
         break;
       }
-      num--;
+      scan_pos--;
     }
       
     return result;
