@@ -125,10 +125,10 @@ public class HomeCharacterManager : MonoBehaviour
         // Spawned once and reused; if the pool system is null on the first call, skip_button_
         // stays null and the next line throws.
         if(skip_button_ == null && game_system_.pool_system != null){
-            var obj = game_system_.pool_system.Spawn("Menu",skip_button_prefab, Vector3.zero, Quaternion.identity, main_.prefab_manager_.GetAnchor(Anchor.TopRight));
-            obj.localScale = Vector3.one;
-            obj.localPosition = Vector3.zero;
-            skip_button_ = obj.GetComponent<LoginBonusSkipButton>();
+            var skip_button_tr = game_system_.pool_system.Spawn("Menu",skip_button_prefab, Vector3.zero, Quaternion.identity, main_.prefab_manager_.GetAnchor(Anchor.TopRight));
+            skip_button_tr.localScale = Vector3.one;
+            skip_button_tr.localPosition = Vector3.zero;
+            skip_button_ = skip_button_tr.GetComponent<LoginBonusSkipButton>();
         }
         skip_button_.button_obj_.state = ButtonState.Normal;
 
@@ -453,9 +453,9 @@ public class HomeCharacterManager : MonoBehaviour
             AnimReverseAndCamera();
 
             if(back_button_message_ == null){
-                GameObject obj = main_.prefab_manager_.GetPrefab("BackButton");
-                back_button_message_ = obj.GetComponent<UIButtonMessage>();
-                menu_base_ = obj.GetComponent<MenuPrefabBase>();
+                GameObject back_button_obj = main_.prefab_manager_.GetPrefab("BackButton");
+                back_button_message_ = back_button_obj.GetComponent<UIButtonMessage>();
+                menu_base_ = back_button_obj.GetComponent<MenuPrefabBase>();
             }
             back_button_message_.target = gameObject;
             back_button_message_.functionName= "ReturnHome";
