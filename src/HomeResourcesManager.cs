@@ -30,8 +30,7 @@ public class HomeResourcesManager : MonoBehaviour
     public List<int> GetNewCharacterList() {
       List<UserCharacterParam> param = GameSystem.instance.data_system.user_param.character_param.FindAll(
         item => {
-          bool flag = true;
-          return item.new_flag_ == flag;
+          return item.new_flag_;
         }
       );
       new_list_.Clear();
@@ -98,9 +97,9 @@ public class HomeResourcesManager : MonoBehaviour
         GenericUtility.RandomizeSelf<UserCharacterParam>(all_use_character_list);
         var total = capacity - create_list.Count;
         if (total > 0 && all_use_character_list.Count > 0) {
-          for (int num = (total <= all_use_character_list.Count ? total : all_use_character_list.Count); 0 < num; num--) {
-            create_list.Add(all_use_character_list[num - 1].character_id);
-            all_use_character_list.Remove(all_use_character_list[num - 1]);
+          for (int picks_left = (total <= all_use_character_list.Count ? total : all_use_character_list.Count); 0 < picks_left; picks_left--) {
+            create_list.Add(all_use_character_list[picks_left - 1].character_id);
+            all_use_character_list.Remove(all_use_character_list[picks_left - 1]);
             if (all_use_character_list.Count <= 0) {
               use_character_list_ = new List<int>(create_list);
               return SetUseCharacterList();
