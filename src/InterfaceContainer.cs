@@ -38,24 +38,24 @@ public abstract class InterfaceContainer<T> : InterfaceContainerBase
     
 	protected override bool Validate(Object asset)
 	{
-        bool flag = false;
+        bool is_valid = false;
 
         // When T is a component type, a GameObject is accepted if it carries a T, not only a T
         // itself.
         if(this.IsTypeComponent() && asset is GameObject)
         {
-            flag = (asset as GameObject).GetComponent(typeof(T)) != null;
+            is_valid = (asset as GameObject).GetComponent(typeof(T)) != null;
         }
         else
         {
-            flag = (asset) is T;
+            is_valid = (asset) is T;
         }
 
-		if(!flag)
+		if(!is_valid)
 		{
 			Debug.LogWarning(typeof(T).Name + "型以外は設定できないよ");
 		}
-		return flag;
+		return is_valid;
 	}
 	protected override Object GetValidComponent(Object asset)
 	{
