@@ -139,14 +139,14 @@ public class MemberListManager : MonoBehaviour {
 		/// スクロールピン生成
 		for (int i = 0; i < groupCount ; i++) {
 
-			Transform temp = GameSystem.instance.pool_system.Spawn( "Menu" , scroll_pin_prefab_ , Vector3.zero , Quaternion.identity , pin_parent_ );
+			Transform pin_tr = GameSystem.instance.pool_system.Spawn( "Menu" , scroll_pin_prefab_ , Vector3.zero , Quaternion.identity , pin_parent_ );
 
 			// Pins are spaced 50 apart and centred on zero: 3 pages give -50, 0, 50.
 			float poa = -1f * SCROLL_PIN_LENGTH / 4f * ( groupCount - 1 ) +  SCROLL_PIN_LENGTH / 2f * i;
-			temp.localPosition = new Vector3( poa , 0 ,0);
-			temp.localScale = Vector3.one;
+			pin_tr.localPosition = new Vector3( poa , 0 ,0);
+			pin_tr.localScale = Vector3.one;
 
-			pin_list_.Add( temp.GetComponent<ScrollPin>() );
+			pin_list_.Add( pin_tr.GetComponent<ScrollPin>() );
 		}
 
 		/// 名前の後ろのエリアの生成
@@ -158,13 +158,13 @@ public class MemberListManager : MonoBehaviour {
 
 		// Called directly so the counter and pins are correct before any scroll ends.
 		OnSpringEnd();
-		int num = 0;
+		int member_index = 0;
 		// Relies on MemberControllList having the same order as Members.
 		foreach(var MemberObject in MemberControllList){
 
-			if(Members[num].status != 0)
-				MemberObject.SetSilhouette(Members[num] , NotOpenID.Contains( Members[num].master_id ) );
-			num++;
+			if(Members[member_index].status != 0)
+				MemberObject.SetSilhouette(Members[member_index] , NotOpenID.Contains( Members[member_index].master_id ) );
+			member_index++;
 		}
 
 		GameSystem.instance.loading.end();
@@ -236,13 +236,13 @@ public class MemberListManager : MonoBehaviour {
 	}
 
 	public void SetMemberColliderActive( bool active ){
-		int num = 0;
+		int member_index = 0;
 
 		if(active){
 			foreach(var member in MemberControllList ){
 				// Enabling restores each member's saved flag, so locked members stay untappable.
-				member.memberCollider.enabled = member_collider_active_list_[num];
-				num++;
+				member.memberCollider.enabled = member_collider_active_list_[member_index];
+				member_index++;
 			}
 			scroll_area_.enabled = active;
 		}
