@@ -391,8 +391,8 @@ public class MenuCommonIcon :TextureRequestorBase
 	{
 		TextManager text_manager = GameSystem.instance.text_manager;
 		
-		TextManager.TextData temp_data = text_manager.GetTextData( in_text_key );
-		icon_text_.text = temp_data.text;
+		TextManager.TextData text_data = text_manager.GetTextData( in_text_key );
+		icon_text_.text = text_data.text;
 	}
 	
 	public void SetBoxCollider( bool flag )
@@ -533,11 +533,11 @@ public class MenuCommonIcon :TextureRequestorBase
 	
 	//	装備データ未確定用
 	private UserEquipParam ResetEquipParam( int master_id, int rare ) {
-		UserEquipParam temp = new UserEquipParam();
-		temp.id     = master_id;
-		temp.rare   = rare;
+		UserEquipParam equip_param = new UserEquipParam();
+		equip_param.id     = master_id;
+		equip_param.rare   = rare;
 
-		return temp;
+		return equip_param;
 	}
 
     virtual public void SetButtonState(ButtonState in_state)
