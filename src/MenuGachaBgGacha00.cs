@@ -35,16 +35,16 @@ public class MenuGachaBgGacha00 : MonoBehaviour
 
 	public bool IsAnime()
 	{
-		bool flag = false;
+		bool is_playing = false;
 
 		AnimatorStateInfo st = animator_.GetCurrentAnimatorStateInfo(0);
 		// Compares normalizedTime, counted in loops, with one full loop.
 		if( st.normalizedTime < 1.0f )
 		{
-			flag = true;
+			is_playing = true;
 		}
 
-		return flag;
+		return is_playing;
 	}
 	//アニメの秒数が欲しい時は記載
 	public float GetAnimeTime()
