@@ -13,8 +13,8 @@ public class MenuGachaLotteryConnect : MenuPrefabBase
 
 	public override void Init ()
 	{
-		GameObject obj = GameObject.Find("MenuGachaMain");
-		main_ = obj.GetComponent<MenuGachaMain>();
+		GameObject gacha_main_obj = GameObject.Find("MenuGachaMain");
+		main_ = gacha_main_obj.GetComponent<MenuGachaMain>();
 		gacha_system = GameSystem.instance.data_system.gacha_system;
 
 		gacha_system.lottery_fail = false;
@@ -30,9 +30,9 @@ public class MenuGachaLotteryConnect : MenuPrefabBase
 	private IEnumerator DummyCoroutine()
 	{
 		int index = gacha_system.select_button_id;
-		int num = gacha_system.select_data.button_param_[index].get_item_num_;
+		int pull_count = gacha_system.select_data.button_param_[index].get_item_num_;
 
-		gacha_system.DummyGachaLotteryData (num);
+		gacha_system.DummyGachaLotteryData (pull_count);
 		yield return null;
 	}
 
@@ -41,18 +41,18 @@ public class MenuGachaLotteryConnect : MenuPrefabBase
 	{
 		int index = gacha_system.select_button_id;
 		int schedule_id = gacha_system.select_data.lottery_id_;
-		int num = gacha_system.select_data.button_param_[index].get_item_num_;
+		int pull_count = gacha_system.select_data.button_param_[index].get_item_num_;
 		int price_type = gacha_system.select_data.button_param_[index].price_type_;
 		int price_cost = gacha_system.select_data.button_param_[index].price_cost_;
 		int price_id = gacha_system.select_data.button_param_[index].price_id_;
 		//1回ガチャ
-		num = 1;
+		pull_count = 1;
 		I_APICommon lotteryAPI_ = null;
 
 		if ( GameSystem.instance.tutorial_system.is_newbie_tutorial == false )
 		{
 			var api = new gatshaPullAPI();
-			api.Request(schedule_id, num, price_id);
+			api.Request(schedule_id, pull_count, price_id);
 			lotteryAPI_ = api;
 		}
 		else
