@@ -62,7 +62,7 @@ public class MenuGachaShortageWindow : PopupBase
         string window_text = text_manager.GetTextData("gacha_item_shortage").text;
         string sp_name = string.Empty;
 
-        int num = 0;
+        int item_count = 0;
 
         title_text_.text = gacha_system_.select_data.title_;
 
@@ -81,8 +81,8 @@ public class MenuGachaShortageWindow : PopupBase
                 myitem_icon_.spriteName = sp_name;
                 
                 // The count is read from item 70100003, while the name comes from 70100001.
-                num = up.get_item_data(70100003).item_count;
-                myitem_text_.text = string.Empty + num;
+                item_count = up.get_item_data(GachaSystem.ITEM_ID_GEM).item_count;
+                myitem_text_.text = string.Empty + item_count;
 
                 GameSystem.instance.button_system.back_key.enabled = true;
                 GameSystem.instance.button_system.back_key.Push(PushNoButton);
@@ -102,8 +102,8 @@ public class MenuGachaShortageWindow : PopupBase
                 sp_name = "common_icon_ticket_01";
                 myitem_icon_.spriteName = sp_name;
 
-                num = 0;
-                myitem_text_.text = string.Empty + num;
+                item_count = 0;
+                myitem_text_.text = string.Empty + item_count;
 
                 GameSystem.instance.button_system.back_key.enabled = true;
                 GameSystem.instance.button_system.back_key.Push(PushOKButton);
@@ -121,8 +121,8 @@ public class MenuGachaShortageWindow : PopupBase
                 myitem_icon_.spriteName = sp_name;
 
                 // Throws when the user has no entry 70600001, because Find returns null.
-                num = up.item_list.Find(s_ => s_.id == 70600001).item_count;
-                myitem_text_.text = string.Empty + num;
+                item_count = up.item_list.Find(s_ => s_.id == GachaSystem.ITEM_ID_FRIEND).item_count;
+                myitem_text_.text = string.Empty + item_count;
 
                 GameSystem.instance.button_system.back_key.enabled = true;
                 GameSystem.instance.button_system.back_key.Push(PushOKButton);
