@@ -40,10 +40,10 @@ public class MenuLoginBonusIconManager : MonoBehaviour {
 		main_ = ( LoginBonusMain )MenuMainBase.current_scene_main;
 		// アイコンを生成
 		foreach ( Transform parent in parent_list_ ) {
-			Transform obj = GameSystem.instance.pool_system.Spawn("Menu", icon_prefab_, Vector3.zero, Quaternion.identity, parent);
-			obj.localPosition = Vector3.zero;
-			obj.localScale = Vector3.one;
-			MenuLoginBonusIcon icon = obj.GetComponent<MenuLoginBonusIcon>();
+			Transform icon_tr = GameSystem.instance.pool_system.Spawn("Menu", icon_prefab_, Vector3.zero, Quaternion.identity, parent);
+			icon_tr.localPosition = Vector3.zero;
+			icon_tr.localScale = Vector3.one;
+			MenuLoginBonusIcon icon = icon_tr.GetComponent<MenuLoginBonusIcon>();
 			icon.CreateIcon();
 			icon_list_.Add( icon );
 		}
