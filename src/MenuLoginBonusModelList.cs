@@ -788,30 +788,30 @@ public class MenuLoginBonusModelList : MenuPrefabBase
     #region IsLoading
     bool IsLoading()
 	{
-		bool flag = false;
+		bool is_loading = false;
 
 		if(IsModelLoading() == true)
 		{
-			flag = true;
+			is_loading = true;
 		}		
 		if(IsBannerLoading() == true)
 		{
-			flag = true;
+			is_loading = true;
 		}
 		if(IsVoiceLoading() == true)
 		{
-			flag = true;
+			is_loading = true;
 		}
 		if(button_cooltime_ > 0)
 		{
-			flag = true;
+			is_loading = true;
 		}
 
 		if(is_page_moving_ == true){
-			flag = true;
+			is_loading = true;
 		}
 
-		return flag;
+		return is_loading;
 	}
 	bool IsModelLoading() {
 		bool ret = false;
@@ -829,14 +829,14 @@ public class MenuLoginBonusModelList : MenuPrefabBase
 	}
 	bool IsVoiceLoading()
 	{
-		bool flag = false;
+		bool is_loading = false;
 		
 		if(is_voice_loading_count_ > 0)
 		{
-			flag = true;
+			is_loading = true;
 		}
 		
-		return flag;
+		return is_loading;
 	}
     #endregion
     #endregion
