@@ -56,20 +56,20 @@ namespace MenuMemoria {
 			after_dictionary_ = main_.GetDictionary(awake_.after_memoria_id);
 
 			// ステータス
-			BattleParam.EquipmentParam s = GetStatus();
+			BattleParam.EquipmentParam status = GetStatus();
 
 			// メモリア
 			SetMemoriaIcon(0, equip_param_.id);
 			SetMemoriaIcon(1, awake_.after_memoria_id);
 
 			// 最大HP
-			label[1].text = s.max_hp_.ToString("#,0");
+			label[1].text = status.max_hp_.ToString("#,0");
 
 			// 攻撃力
-			label[2].text = s.attack_.ToString("#,0");
+			label[2].text = status.attack_.ToString("#,0");
 
 			// 防御力
-			label[3].text = s.defense_.ToString("#,0");
+			label[3].text = status.defense_.ToString("#,0");
 
 			// スキル
 			IsSameSkillID();
@@ -198,14 +198,14 @@ namespace MenuMemoria {
 			memoria_icon_list_.Clear();
 			
 			foreach(Transform parent in memoria_icon_parent_list_) {
-				Transform t = null;
-				t = pool.Spawn("Memoria", icon_prefab_,
+				Transform icon_tr = null;
+				icon_tr = pool.Spawn("Memoria", icon_prefab_,
 					Vector3.zero, Quaternion.identity, parent
 				);
-				t.localPosition = Vector3.zero;
-				t.localScale = Vector3.one * 0.7f;
+				icon_tr.localPosition = Vector3.zero;
+				icon_tr.localScale = Vector3.one * 0.7f;
 
-				memoria_icon_list_.Add(t.GetComponent<MenuCommonIcon>());
+				memoria_icon_list_.Add(icon_tr.GetComponent<MenuCommonIcon>());
 			}
 		}
 		void SetMemoriaIcon(int index, int item_id) {
@@ -221,14 +221,14 @@ namespace MenuMemoria {
 			skill_icon_list_.Clear();
 			
 			foreach(Transform parent in skill_icon_parent_list_) {
-				Transform t = null;
-				t = pool.Spawn("Memoria", icon_prefab_,
+				Transform icon_tr = null;
+				icon_tr = pool.Spawn("Memoria", icon_prefab_,
 					Vector3.zero, Quaternion.identity, parent
 				);
-				t.localPosition = Vector3.zero;
-				t.localScale = Vector3.one * 0.4f;
+				icon_tr.localPosition = Vector3.zero;
+				icon_tr.localScale = Vector3.one * 0.4f;
 
-				skill_icon_list_.Add(t.GetComponent<MenuCommonIcon>());
+				skill_icon_list_.Add(icon_tr.GetComponent<MenuCommonIcon>());
 			}
 		}
 		void SetSkillIcon(int index, int item_id) {
@@ -244,21 +244,21 @@ namespace MenuMemoria {
 			item_icon_list_.Clear();
 			
 			foreach(Transform parent in item_icon_parent_list_) {
-				Transform t = null;
-				t = pool.Spawn("Memoria", icon_prefab_,
+				Transform icon_tr = null;
+				icon_tr = pool.Spawn("Memoria", icon_prefab_,
 					Vector3.zero, Quaternion.identity, parent
 				);
-				t.localPosition = Vector3.zero;
-				t.localScale = Vector3.one * 0.7f;
+				icon_tr.localPosition = Vector3.zero;
+				icon_tr.localScale = Vector3.one * 0.7f;
 
-				item_icon_list_.Add(t.GetComponent<MenuCommonIcon>());
+				item_icon_list_.Add(icon_tr.GetComponent<MenuCommonIcon>());
 			}
 		}
-		void SetItemIcon(int index, int item_id, bool flag) {
+		void SetItemIcon(int index, int item_id, bool is_ok) {
 			MenuCommonIcon mci = item_icon_list_[index];
 			mci.SetIcon(item_id, false);
 			Color c;
-			if(flag) {
+			if(is_ok) {
 				c = Color.white;
 			} else {
 				c = Color.gray;
@@ -267,11 +267,11 @@ namespace MenuMemoria {
 			mci.SetColor(c, false);
 		}
 
-		void SetItemText(UILabel label, int item_rack, bool flag) {
+		void SetItemText(UILabel label, int item_rack, bool is_ok) {
 			label.text = item_rack > 0 ? "精錬度 " + item_rack : "---";
 
 			Color c;
-			if(flag) {
+			if(is_ok) {
 				c = Color.black;
 			} else {
 				c = Color.red;
@@ -284,7 +284,7 @@ namespace MenuMemoria {
 		/// excluding the item being awakened, and every such copy has rack at least ruck.
 		/// </summary>
 		bool IsTargetMemoriaCost(DicAwakeMaterialData cost) {
-			List<UserEquipParam> list = new List<UserEquipParam>();
+			List<UserEquipParam> material_list = new List<UserEquipParam>();
 			List<int> rack_list = new List<int>();
 			foreach(var param in memoria_list_) {
 				if(param.id != cost.master_id) {
@@ -295,15 +295,15 @@ namespace MenuMemoria {
 					continue;
 				}
 				// Skips duplicate instance ids in case an item appears in both combined lists.
-				if(list.Exists(_s => { return _s.instance_id == param.instance_id; })) {
+				if(material_list.Exists(_s => { return _s.instance_id == param.instance_id; })) {
 					continue;
 				}
 
-				list.Add(param);
+				material_list.Add(param);
 				rack_list.Add(param.rack);
 			}
 
-			if(list.Count < cost.num) {
+			if(material_list.Count < cost.num) {
 				return false;
 			}
 
@@ -315,22 +315,22 @@ namespace MenuMemoria {
 				}
 			}
 
-			main_.arosal_list.AddRange(list);
+			main_.arosal_list.AddRange(material_list);
 			return true;
 		}
 
 		bool IsSameSkillID() {
 			List<int> skill_list = dictionary_equip_.skill_;
-			List<int> skill_list_a = after_dictionary_.skill_;
+			List<int> after_skill_list = after_dictionary_.skill_;
 
 			before_skill_id_= 0;
 			after_skill_id_ = 0;
 
 			for(int i=0; i<skill_list.Count; i++) {
 				// Assumes the awakened skill list is at least as long as the current one.
-				if(skill_list[i] != skill_list_a[i]) {
+				if(skill_list[i] != after_skill_list[i]) {
 					before_skill_id_ = skill_list[i];
-					after_skill_id_ = skill_list_a[i];
+					after_skill_id_ = after_skill_list[i];
 					return true;
 				}
 			}
