@@ -91,9 +91,9 @@ namespace MenuMemoria
 			return ret;
 		}
 
-		private void SetButton(bool flag,UISprite button, UISprite icon, UILabel text)
+		private void SetButton(bool is_on,UISprite button, UISprite icon, UILabel text)
 		{
-			if(flag)
+			if(is_on)
 			{
 				button.spriteName = "common_button_02_on";
 				icon.enabled = true;
