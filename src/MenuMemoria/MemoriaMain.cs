@@ -249,10 +249,10 @@ namespace MenuMemoria
                 else
                 {
                     // 絵の再解決が必要な種別が選択されているとき
-                    var tmp = equip_selector.window_mode_;
+                    var shown_mode = equip_selector.window_mode_;
                     equip_selector.window_mode_ = new_kind;
                     equip_selector.SetWindowItem(equip_selector.window_type);
-                    equip_selector.window_mode_ = tmp;
+                    equip_selector.window_mode_ = shown_mode;
                     // The final pass restores the shown mode, and passing false skips resolving
                     // images a second time.
                     equip_selector.SetWindowItem(equip_selector.window_type, false);  // KindOfMemoriaが違うので、絵を再解決しない
@@ -515,11 +515,11 @@ namespace MenuMemoria
             // Assumes at most one item of the same kind is marked main, so the loop stops after
             // clearing the first one. Any kind other than Costume or Weapon leaves the list empty
             // and only sets the flag.
-            foreach (UserEquipParam tmp in equip_list)
+            foreach (UserEquipParam equip in equip_list)
             {
-                if (tmp.is_main == true)
+                if (equip.is_main == true)
                 {
-                    tmp.is_main = false;
+                    equip.is_main = false;
                     break;
                 }
             }
