@@ -17,11 +17,6 @@ public class ChallengeGetRewardAPI : MenuPrefabBase
 	/// </summary>
 	ChallengeAPI.ChallengeGetRewardAPI api_ = new ChallengeAPI.ChallengeGetRewardAPI();
 
-	/// <summary>
-	/// Whether the failure and end handlers are already attached to api_.
-	/// </summary>
-	bool api_handlers_set_ = false;
-
 	// ==============================
 	// 宣言閉じ
 
@@ -38,23 +33,11 @@ public class ChallengeGetRewardAPI : MenuPrefabBase
 		// SUCCESS
 		api_.on_succeeded += OnSuccess;
 
-		if( !api_handlers_set_ )
-		{
-			api_handlers_set_ = true;
+		// FAILURE
+		api_.on_failed += OnFailure;
 
-			// FAILURE
-			api_.on_failed+= (error_in) => 
-			{
-				// 失敗したときのダイアログを表示
-				NextState( "Failure" );
-			};
-
-			// END
-			api_.on_end += () => 
-			{
-				GameSystem.instance.loading.end();
-			};
-		}
+		// END
+		api_.on_end += OnEnd;
 
 		// achievement_id_ is written by ChallengePlateManager when a plate or its get-item button
 		// is pressed, so this must run after that press.
@@ -78,11 +61,23 @@ public class ChallengeGetRewardAPI : MenuPrefabBase
 
 	}
 	
+	void OnFailure( WebClient.API.ErrorClass error_in )
+	{
+		// 失敗したときのダイアログを表示
+		NextState( "Failure" );
+	}
+
+	void OnEnd()
+	{
+		GameSystem.instance.loading.end();
+	}
+
 //	///////////////////////////////////////////////////////////////////////////
 	// 終了時処理
 	void OnDespawned()
 	{
-		// Only the success handler is detached here.
 		api_.on_succeeded -= OnSuccess;
+		api_.on_failed -= OnFailure;
+		api_.on_end -= OnEnd;
 	}
 }

@@ -23,11 +23,6 @@ public class ChallengeResetFlagAPI : MenuPrefabBase
 	/// </summary>
 	ChallengeResetNewFlagAPI api_ = new ChallengeResetNewFlagAPI();
 
-	/// <summary>
-	/// 失敗・終了ハンドラ登録済みフラグ
-	/// </summary>
-	bool handlers_added_ = false;
-
 	// ==============================
 	// 宣言閉じ
 
@@ -48,22 +43,11 @@ public class ChallengeResetFlagAPI : MenuPrefabBase
 			// SUCCESS
 			api_.on_succeeded += RemoveNewOrder;
 			
-			if(!handlers_added_)
-			{
-				// FAILURE
-				api_.on_failed+= (error_in) => 
-				{
-					// 失敗したときのダイアログを表示
-					NextState( "Failure" );
-				};
-				
-				// END
-				api_.on_end += () => 
-				{
-					GameSystem.instance.loading.end();
-				};
-				handlers_added_ = true;
-			}
+			// FAILURE
+			api_.on_failed += OnFailure;
+			
+			// END
+			api_.on_end += OnEnd;
 			
 			api_.Request( main_.category_type_ );
 		}
@@ -120,10 +104,23 @@ public class ChallengeResetFlagAPI : MenuPrefabBase
 		NextState("Success");
 	}
 	
+	void OnFailure( WebClient.API.ErrorClass error_in )
+	{
+		// 失敗したときのダイアログを表示
+		NextState( "Failure" );
+	}
+
+	void OnEnd()
+	{
+		GameSystem.instance.loading.end();
+	}
+
 	///////////////////////////////////////////////////////////////////////////
 	// 終了時処理
 	void OnDespawned()
 	{
 		api_.on_succeeded -= RemoveNewOrder;
+		api_.on_failed -= OnFailure;
+		api_.on_end -= OnEnd;
 	}
 }
