@@ -47,7 +47,7 @@ public class EmblemInformationManager : MonoBehaviour
 			return;
 		}
 
-		Transform   tmp_trans = null;
+		Transform   tmp_trans;
 
 		PoolSystem  pool        = GameSystem.instance.pool_system;
 
@@ -90,8 +90,8 @@ public class EmblemInformationManager : MonoBehaviour
 
 		set_effect_detail_one_.text = tm.GetTextData(tmp_key).text;
 
-		// Spawns an icon from the pool only on the first call; later calls reuse the one kept in
-		// icon_.
+		// Only the first call spawns an icon from the pool and caches it; later calls reuse it and
+		// reactivate it, since ResetData hides it.
 		if( icon_ == null )
 		{
 			tmp_trans = pool.Spawn
@@ -107,12 +107,7 @@ public class EmblemInformationManager : MonoBehaviour
 			tmp_trans.parent = emblem_parent_;
 			tmp_trans.localPosition = Vector3.zero;
 			tmp_trans.localScale = Vector3.one;
-		}
 
-		// The first call caches the spawned icon; later calls reuse it and reactivate it, since
-		// ResetData hides it.
-		if( icon_ == null )
-		{
 			icon_ = tmp_trans.GetComponent<MenuCommonIcon>();
 			icon_.SetIcon( param.symbol[0].master_id, false );
 		}
@@ -137,7 +132,7 @@ public class EmblemInformationManager : MonoBehaviour
 			return;
 		}
 
-		Transform   tmp_trans = null;
+		Transform   tmp_trans;
 
 		PoolSystem  pool        = GameSystem.instance.pool_system;
 
@@ -188,10 +183,7 @@ public class EmblemInformationManager : MonoBehaviour
 			tmp_trans.parent = emblem_parent_;
 			tmp_trans.localPosition = Vector3.zero;
 			tmp_trans.localScale = Vector3.one;
-		}
 
-		if( icon_ == null )
-		{
 			icon_ = tmp_trans.GetComponent<MenuCommonIcon>();
 			icon_.SetIcon( param.symbol[0].master_id, false );
 		}
