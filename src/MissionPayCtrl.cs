@@ -324,8 +324,7 @@ public class MissionPayCtrl : MonoBehaviour
 						// Paying item 70100001 also adds the same count to item 70100003.
 						if(game_system.data_system.speedrun_system.first_clear_bonus.id == 70100001)
 						{
-							UserItemParam recoin_item = game_system.data_system.user_param.get_item_data(70100003);
-							int potential_recoin_num = (null != recoin_item) ? recoin_item.item_count : 0;
+							int potential_recoin_num = game_system.data_system.user_param.get_item_count(70100003);
 							game_system.data_system.user_param.set_item_data(
 								70100003, 
 								potential_recoin_num + get_num);
@@ -343,8 +342,7 @@ public class MissionPayCtrl : MonoBehaviour
 					// here.
 					if(game_system.data_system.quest_data_system.result_data.nodeath_reward[0].id == 70100001)
 					{
-						UserItemParam recoin_item = game_system.data_system.user_param.get_item_data(70100003);
-						int potential_recoin_num = (null != recoin_item) ? recoin_item.item_count : 0;
+						int potential_recoin_num = game_system.data_system.user_param.get_item_count(70100003);
 						game_system.data_system.user_param.set_item_data(
 							70100003, 
 							potential_recoin_num + get_num);
