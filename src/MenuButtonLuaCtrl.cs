@@ -99,9 +99,6 @@ public class MenuButtonLuaCtrl : LuaScriptCtrl
             yield return null;
         }
 
-        // play() starts the loop coroutine here, before button_make has finished.
-        play();
-
         //
         // 初期化処理終了待ち.
         //
@@ -114,6 +111,8 @@ public class MenuButtonLuaCtrl : LuaScriptCtrl
             }
             yield return null;
         }
+
+        play();
 
         //!< ロード終了.
         is_load_ = true;
