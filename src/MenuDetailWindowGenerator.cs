@@ -209,6 +209,7 @@ public class MenuDetailWindowGenerator : MonoBehaviour
             case 8:
             case 26:
                 detail_kind_ = IconKind.SKILL;
+                skill_data_  = new SkillStatus( 1, 1, in_master_id, 1, false );
             break;
             case 7:
                 detail_kind_ = IconKind.ITEM;
