@@ -32,9 +32,7 @@ public class MenuLoginBounsTabController : TabController
 		if (in_active)
 		{
 			sprite_.spriteName = active_sprite_name_;
-			// Active uses the normal text params and inactive the active ones; the lists are
-			// crossed compared with the sprite names.
-			foreach (var param_object_type in normal_text_param_)
+			foreach (var param_object_type in active_text_param_)
 			{
 				text_.param_objects_.Add(param_object_type);
 			}
@@ -42,7 +40,7 @@ public class MenuLoginBounsTabController : TabController
 		else
 		{
 			sprite_.spriteName = normal_sprite_name_;
-			foreach (var param_object_type in active_text_param_)
+			foreach (var param_object_type in normal_text_param_)
 			{
 				text_.param_objects_.Add(param_object_type);
 			}
