@@ -140,10 +140,9 @@ public class MenuUIManager : MonoBehaviour
         {
             main_.prefab_manager_.CreateAsset(loaded_asset, path, anchor);
 
-            // This uses the name field of the component, not a Lua argument, because CreateAsset
-            // takes no element name from Lua.
+            // The element is named after path, as the prefab manager's CreateAsset names it.
             SetStateController(
-                name,
+                path,
                 state
             );
         }
