@@ -35,12 +35,11 @@ public class MenuViewDressUpMainButtonManager : MenuPrefabBase
     public void Start() 
     {
 
-        // Registers itself on CharacterViewMain so other screens can reach this bar. This runs
-        // even in avatar-edit mode, after the object has been deactivated.
+        // Registers itself on CharacterViewMain so other screens can reach this bar, in
+        // avatar-edit mode too.
         main_ = GameObject.Find( "CharacterViewMain" ).GetComponent<CharacterViewMain>();
 
-        // In avatar-edit mode the name board shows the edit title and this bar is hidden. Awake
-        // also deactivates it in that mode.
+        // In avatar-edit mode the name board shows the edit title and this bar is hidden.
         if ( GameSystem.instance.data_system.menu_system.is_edit_avatar )
         {
 
@@ -253,10 +252,6 @@ public class MenuViewDressUpMainButtonManager : MenuPrefabBase
             foreach(var sprite in sprite_)
                 sprite.color = new Color(0.5f,0.5f,0.5f);
         }
-    }
-    public void Awake()
-    {
-        gameObject.SetActive(!GameSystem.instance.data_system.menu_system.is_edit_avatar);
     }
 
     /// <summary>
