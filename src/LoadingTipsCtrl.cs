@@ -54,8 +54,8 @@ public class LoadingTipsCtrl : MonoBehaviour
 
     bool is_tips_ = false;      //  ヒント中
     /// <summary>
-    /// Set by stop(); reset at the start of each play, so a stop() that comes before play starts is
-    /// lost.
+    /// Set by stop(); reset when play() starts a new run, so a stop() during its init or load still
+    /// ends it once the card is shown.
     /// </summary>
     bool play_end_ = false;     
     /// <summary>
@@ -215,7 +215,6 @@ public class LoadingTipsCtrl : MonoBehaviour
 
         this.body_.SetActive(true);
         GameSystem.instance.now_loading.play();
-        this.play_end_ = false;
 
         Fade.instance.fade_in( 500 );
         while( true )
@@ -372,6 +371,7 @@ public class LoadingTipsCtrl : MonoBehaviour
         this.end_fade_ = in_end_fade;
         if( !this.is_tips_ )
         {
+            this.play_end_ = false;
             this.StartCoroutine( this.playCoroutine( in_color , in_category , in_end_fade ) );
         }
     }

@@ -108,6 +108,22 @@ namespace Game.Tests.Core
 			Assert.Equal(1, no);
 		}
 
+		// A screen that is ready while the loading card still loads its category stops it then: the card, once up,
+		// closes on that stop.
+		[Fact]
+		public void ALoadingCardStoppedWhileItLoadsClosesOnceUp()
+		{
+			using (new Session())
+			{
+				LoadingTipsCtrl tips = GameSystem.instance.loading_tips_ctrl;
+				tips.play(Color.black, (int)LoadingTipsCtrl.LOADING_TYPE.SIMPLE, true);
+				tips.stop();
+
+				Session.Wait(() => tips.is_play);
+				Session.Wait(() => !tips.is_play);
+			}
+		}
+
 		[Fact]
 		public void SavedDataIsReadBackAfterAChange()
 		{
