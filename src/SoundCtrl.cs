@@ -689,10 +689,9 @@ public class SoundCtrl : MonoBehaviour
             this.audio_bgm_[0].enumerator = null;
             yield break;
         }
-        this.ClearBGM(in_name);
         yield return StartCoroutine(this.loadBGMCoroutine(in_tag,in_path, in_name));
         // If a BGM is still playing after the load, it fades to zero first and the new one then
-        // starts at bgm_volume_.
+        // starts at bgm_volume_; ClearBGM empties the source only after that fade.
         if (this.IsPlayBGM() == true)
         {
             float v = this.bgm_volume_;
@@ -713,6 +712,7 @@ public class SoundCtrl : MonoBehaviour
                 yield return null;
             }
         }
+        this.ClearBGM(in_name);
         this.PlayBGM(in_name, in_loop, this.bgm_volume_);
         this.audio_bgm_[0].enumerator = null;
     }
