@@ -204,7 +204,8 @@ public class TextureLoadManager : MonoBehaviour
     void NotifyRequestorsTextureIsLoaded(string texture_key, Texture2D loaded_texture)
     {
         // Splits waiting requests into those for this key (true) and all others (false); only the
-        // others stay queued.
+        // others stay queued. The notified ones leave the live list after their callbacks, so a
+        // request that a callback makes stays queued and one that it releases stays out.
         var requestors_separated_by_retention = waiting_requests_.GroupBy(req => req.texture_key == texture_key)
                                                                  .ToDictionary(each_group => each_group.Key, each_group => each_group.ToList());
 
@@ -222,17 +223,14 @@ public class TextureLoadManager : MonoBehaviour
 
             if (hold_on_memory)
             {
-                textures_on_memory_.Add(texture_key, loaded_texture);
+                // A callback may have asked for this key again, whose own load then caches it too.
+                textures_on_memory_[texture_key] = loaded_texture;
             }
         }
 
-        if (requestors_separated_by_retention.ContainsKey(false))
+        if (requestors_separated_by_retention.ContainsKey(true))
         {
-            waiting_requests_ = requestors_separated_by_retention[false];
-        }
-        else
-        {
-            waiting_requests_.Clear();
+            waiting_requests_.RemoveAll(requestors_separated_by_retention[true].Contains);
         }
     }
 
