@@ -184,7 +184,7 @@ public class OpeningStateCtrl : StateContextBase<OpeningStateCtrl,OpeningStateCt
 				}
 				yield return null;
 
-				// Flag is cleared and persisted only after a successful save, so an interrupted
+				// Flag is cleared and persisted once the save has ended, so an interrupted
 				// run reloads next launch.
 				user_param.is_game_version = false;
 				game_system.data_system.SaveParam();
