@@ -49,7 +49,7 @@ public class HomeSceneCtrl : QuestSceneCtrl
 	{
 		// Each command checks model_ctrl_ for null and does nothing without a model.
 		if (this.model_ctrl_ != null)
-			this.model_ctrl_.SetCharaMoveRot( in_rot, in_chara_id);
+			this.model_ctrl_.transform.eulerAngles = in_rot;
 	}
 	//! 指示.
 	public override void SetCharaScl(int character_id, Vector3 in_scl, int in_chara_id)

@@ -103,6 +103,31 @@ namespace Game.Tests.PartyMemoria
 			}
 		}
 
+		// A present event's scene command that turns the character (to 30 degrees, character id 1) sets the model's
+		// rotation, as the quest's scenes do, and it stays there.
+		[Fact]
+		public void APresentEventsRotationCommandTurnsTheCharacterToTheAngle()
+		{
+			using (var session = new Session())
+			{
+				PresentMain present = PresentScreen();
+				HomeEventCtrl events = present.AdvMain.home_event_ctrl;
+				Session.Field<HomeEventLuaLoadCtrl>(events, "event_lua_load_ctrl_").CreateLuaText(new AssetsDataLoad.AssetsData { text =
+					"local event = {}\n" +
+					"function event.quest_event_make() return true end\n" +
+					"function event.quest_event_download() return true end\n" +
+					"function event.quest_event_load() return true end\n" +
+					"function event.set_lottery_index(index) end\n" +
+					"function event.quest_event_loop() return not scene.set_chara_rot(1, 0, 30, 0) end\n" +
+					"return event\n" });
+				events.play(0);
+				Session.Wait(() => events.is_play);
+				EngineLoop.RunFrames(5);
+
+				Assert.Equal(30f, present.AdvMain.home_scene_ctrl.model_ctrl_.transform.eulerAngles.y, 3);
+			}
+		}
+
 		// The profile's present button opens the character's presents, with its present event from the resource server made
 		// ready to play, and its rewards by intimacy (the server's one, at 100), whose list opens and closes.
 		[Fact]
