@@ -177,9 +177,8 @@ public class PresentModelController : MonoBehaviour {
 		}
 		//実行
 		home_event_ctrl.load ();
-		// Waits on is_end again; if end() has already set it, this loop exits at once.
 		while (true) {
-			if (home_event_ctrl.is_end) {
+			if (home_event_ctrl.is_load) {
 				break;
 			}
 			yield return null;
