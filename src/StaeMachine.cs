@@ -869,9 +869,7 @@ public class HomeCharacterControl : StateContextBase<HomeCharacterControl, HomeC
       while (!home_event_ctrl.is_end)
         yield return null;
       home_event_ctrl.load();
-      // This wait reuses is_end, which the end step already set, so it does not wait for the load
-      // step itself.
-      while (!home_event_ctrl.is_end)
+      while (!home_event_ctrl.is_load)
         yield return null;
       while (!this.voice_load_)
         yield return null;
