@@ -254,12 +254,10 @@ public class HomeLoginBonusADVControl : MonoBehaviour {
 			yield return null;
 		}
 		
-		// This wait also checks is_end, which was already set by the previous step, so it passes
-		// on the first frame.
 		home_event_ctrl.load();
 		
 		while ( true ) {
-			if ( home_event_ctrl.is_end ) { break; }
+			if ( home_event_ctrl.is_load ) { break; }
 			yield return null;
 		}
 	}
