@@ -9,6 +9,6 @@ namespace BattleParams
 		/// Lives in BattleParams, not BattleParam.
 		/// </summary>
 		[SerializeField]
-		public DialogueParams param_ = new DialogueParams();
+		public DialogueParams param_;
 	}
 }
