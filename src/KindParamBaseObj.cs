@@ -10,5 +10,5 @@ public class KindParamBaseObj : ScriptableObject
 	/// Asset wrapper that holds one KindParamBase.
 	/// </summary>
 	[SerializeField]
-	public KindParamBase param_ = new KindParamBase();
+	public KindParamBase param_;
 }
