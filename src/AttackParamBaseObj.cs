@@ -7,5 +7,5 @@ public class AttackParamBaseObj : ScriptableObject
 	/// Asset wrapper that holds one AttackParamBase.
 	/// </summary>
 	[SerializeField]
-	public AttackParamBase param_ = new AttackParamBase();
+	public AttackParamBase param_;
 }

@@ -8,5 +8,5 @@ public class EffectsParamObj : ScriptableObject
 	/// Asset wrapper for the effect parameters.
 	/// </summary>
 	[SerializeField]
-	public EffectsParam param_ = new EffectsParam();
+	public EffectsParam param_;
 }

@@ -8,5 +8,5 @@ public class EnemyKindParamObj : ScriptableObject
 	/// Asset wrapper for the enemy kind settings.
 	/// </summary>
 	[SerializeField]
-	public EnemyKindParam param_ = new EnemyKindParam();
+	public EnemyKindParam param_;
 }

@@ -8,6 +8,6 @@ public class MotionParamObj : ScriptableObject
 	/// Wraps a single MotionParam as its own asset.
 	/// </summary>
 	[SerializeField]
-	public MotionParam param_ = new MotionParam();
+	public MotionParam param_;
 
 }

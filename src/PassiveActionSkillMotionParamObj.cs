@@ -7,5 +7,5 @@ public class PassiveActionSkillMotionParamObj : ScriptableObject
 	/// Holds one passive action skill motion parameter as an editable asset.
 	/// </summary>
 	[SerializeField]
-	public PassiveActionSkillMotionParam param_ = new PassiveActionSkillMotionParam();
+	public PassiveActionSkillMotionParam param_;
 }

@@ -8,5 +8,5 @@ public class SubSkillParamObj : ScriptableObject
 	/// Asset wrapper for the sub skill parameters.
 	/// </summary>
 	[SerializeField]
-	public SubSkillParam param_ = new SubSkillParam();
+	public SubSkillParam param_;
 }

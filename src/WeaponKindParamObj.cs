@@ -8,6 +8,6 @@ public class WeaponKindParamObj : ScriptableObject
 	/// Asset wrapper for the weapon kind parameters.
 	/// </summary>
 	[SerializeField]
-	public WeaponKindParam param_ = new WeaponKindParam();
+	public WeaponKindParam param_;
 
 }
