@@ -229,11 +229,10 @@ public class AbilityController
 		//ターゲットパーティの参照
 		foreach( CharacterControl trigger_target in target_party )
 		{
+			int t_count = 0;	//カウンタ
 			//アビリティ効果リストの参照
 			foreach( DictionaryAbility t_ability in trigger_target.CharaParam.ability_list )
 			{
-				int t_count = 0;	//カウンタ
-
 				//アビリティリストの参照
 				foreach( AbilityData t_ability_data in t_ability.ability_list )
 				{
@@ -254,8 +253,10 @@ public class AbilityController
 						//特殊能力上昇
 						SetAbilityAddBuff( t_ability_data, t_turn, p, in_character_control );
 					}
-					++t_count;
 				}
+				// t_count advances once per ability, so it indexes the matching entry in
+				// ability_lvup_param_list.
+				++t_count;
 			}
 		}
 	}

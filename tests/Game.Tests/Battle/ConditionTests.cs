@@ -68,6 +68,26 @@ namespace Game.Tests.Battle
 			Assert.Equal(BuffDebuffDetection.GUARD, scene.system.condition_manager_.CheckConditionInfection(ConditionKind.kSTUN, stun, chara));
 		}
 
+		// A battle-start ability (trigger 208) takes the growth bonus of its own place in the owner's ability list.
+		[Fact]
+		public void BattleStartAbilityTakesItsOwnGrowthBonus()
+		{
+			var scene = new BattleScene(true);
+			Session.Wait(() => scene.state.Machine.CurrentState is BattleStateManager.PlayerAttackCommandState);
+			scene.Condition(ConditionKind.kGUTS, BuffDeBuffType.BUFF);
+			CharacterControl enemy = Assert.Single(scene.state.enemy_list);
+			var guts = new AbilityData { kind = (int)ABILITY_PARAM_TYPE.kENCHANT_TURN_GUTS, value = 1, turn = 1, rate = 100 };
+			enemy.CharaParam.ability_list.Add(new DictionaryAbility { id = 1, place = 1, target_list = { 401 } });
+			enemy.CharaParam.ability_list.Add(new DictionaryAbility { id = 2, place = 1, trigger = { new TriggerData { type = 208 } }, ability_list = { guts }, target_list = { 401 } });
+			enemy.CharaParam.ability_lvup_param_list.Add(new SkillLvupParameter());
+			enemy.CharaParam.ability_lvup_param_list.Add(new SkillLvupParameter { auto_skill_condition_turn = new[] { 2, 0, 0, 0 } });
+
+			scene.data.ability_control.CalcAbilityBattle(enemy.CharaParam, scene.state.player_list, scene.state.enemy_list, enemy);
+			EngineLoop.RunFrames(2);
+
+			Assert.Equal(3, Assert.Single(enemy.ConditionList, buff => buff.Condition_Mark == ConditionKind.kGUTS).BuffTurn);
+		}
+
 		// The death countdown takes the whole HP only when its own turns run out, not when another condition's do.
 		[Fact]
 		public void DeathCountdownTakesTheHpOnlyOnItsOwnLastTurn()
