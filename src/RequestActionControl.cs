@@ -20,19 +20,14 @@ public class RequestActionControl
     // 全員に指定した状態を付与する
     public void AllSetRequestAction(List<CharacterControl> PlayerList, int RequestNumber)
     {
-        // One shared object is added to every list, so all holders share the same residual_turn.
-        CharacterControl.RequestAction data = new CharacterControl.RequestAction();
-        data.request_action_id = RequestNumber;
-        data.residual_turn = 5;
-
         for (int i = PlayerList.Count - 1; i >= 0; i--)
         {
-            // Adds once per existing entry, so a character with no request actions gets nothing,
-            // and one with n entries gets n references.
-            for (int j = PlayerList[i].request_action.Count - 1; j >= 0; j--)
-            {
-                PlayerList[i].request_action.Add(data);
-            }
+            // Each character gets an entry of its own: SubtractALLResidualTurn counts down the
+            // entries of every holder, so a shared one would run out once per holder.
+            CharacterControl.RequestAction data = new CharacterControl.RequestAction();
+            data.request_action_id = RequestNumber;
+            data.residual_turn = 5;
+            PlayerList[i].request_action.Add(data);
         }
     }
 
