@@ -21,8 +21,8 @@ public class ResultCtrl : MonoBehaviour {
 		
 		public void SetIcon()
 		{
-			// Kinds 2 and 1 both go through MenuEquipIcon. Any other kind uses MenuCommonIcon, so
-			// the prefab in obj has to carry the component that matches its kind.
+			// Kinds 2 and 3 both go through MenuEquipIcon, as CreateIcon spawns their own prefabs
+			// for them. Any other kind uses MenuCommonIcon, on the prefab of slot 0.
 			int icon_kind = Seven.GetDictionaryKind(id);
 			switch(icon_kind)
 			{
@@ -31,7 +31,7 @@ public class ResultCtrl : MonoBehaviour {
 				buki_icon.InitIcon(equip);
 				break;
 				
-			case 1:
+			case 3:
 				MenuEquipIcon shield_icon = obj.GetComponent<MenuEquipIcon>();
 				shield_icon.InitIcon(equip);
 				break;
