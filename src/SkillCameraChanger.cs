@@ -196,15 +196,14 @@ public class SkillCameraChanger : MonoBehaviour
 		
 		if (enemy_side == false)
 		{
-			// Sizes above MIDDLE get index 0 here, the reverse of the index order used in
-			// GetChangeCameraName.
+			// Sizes above MIDDLE take the large variant at index 1, as in GetChangeCameraName.
 			if(enemy_size > EnemySize.MIDDLE)
 			{
-				camera_name = secondary_effect_enemy_camera_name[0];//敵陣演出
+				camera_name = secondary_effect_enemy_camera_name[1];//敵陣演出
 			}
 			else
 			{
-				camera_name = secondary_effect_enemy_camera_name[1];//敵陣演出
+				camera_name = secondary_effect_enemy_camera_name[0];//敵陣演出
 			}
 		}
 		else

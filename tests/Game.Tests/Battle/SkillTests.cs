@@ -29,6 +29,21 @@ namespace Game.Tests.Battle
 			Assert.All(damage, hit => Assert.InRange(hit.total_damage, 1, 1000 * 2));
 		}
 
+		// A secondary effect played on the enemy side frames a large enemy with the large-enemy camera.
+		[Fact]
+		public void SecondaryEffectOnALargeEnemyTakesTheLargeEnemyCamera()
+		{
+			var scene = new BattleScene();
+			scene.state.action_chara_ = scene.Player("attacker", Attribute.Non);
+			scene.Enemy("large", Attribute.Non);
+			scene.state.last_target_ = MotionTarget.SecondaryEffect;
+			scene.state.model_root.enemy_size = EnemySize.LARGE;
+
+			scene.system.skill_camera_controller.SecondaryEffectSetCamera();
+
+			Assert.True(scene.state.maya_camera.MayaAnimator.GetCurrentAnimatorStateInfo(0).IsName("SecondaryEffectEnemy_l"));
+		}
+
 		// A skill's power scaled by the user's place in the turn order, counted from the front or from the back
 		// (ReferenceParamCalculation): the first of three in line is 0 from the front and 2 from the back.
 		[Fact]
