@@ -84,26 +84,26 @@ public class Team{
     }
     /// <summary>
     /// With a summon, both leader pieces are checked first and the higher result is returned when
-    /// both are OK; this path reads slot 0 without a null check and so needs a leader.
+    /// either fails; this path reads slot 0 without a null check and so needs a leader.
     /// </summary>
     public RequirementTuple.PairableResult is_requirement_passed {
         get {
             if (summon != null) {
                 var costume_pass = summon.IsPairableWith(costumes[0].id);
                 var weapons_pass = summon.IsPairableWith(weapons[0].id);
-                if (costume_pass == RequirementTuple.PairableResult.OK && weapons_pass == RequirementTuple.PairableResult.OK) {
+                if (costume_pass != RequirementTuple.PairableResult.OK || weapons_pass != RequirementTuple.PairableResult.OK) {
                     return Utility.Max(costume_pass, weapons_pass);
                 }
             }
             // For each filled slot the costume and weapon check each other, and the first slot
-            // where either check is OK gives the result.
+            // where either check fails gives the result.
             for (var i = 0; i < Team.max_number_in_team; ++i) {
                 if (costumes[i] == null || weapons[i] == null) {
                     continue;
                 }
                 var c_req_pass = costumes[i].requirement.IsPairableWith(weapons[i].id);
                 var w_req_pass = weapons[i].requirement.IsPairableWith(costumes[i].id);
-                if (c_req_pass == RequirementTuple.PairableResult.OK || w_req_pass == RequirementTuple.PairableResult.OK){
+                if (c_req_pass != RequirementTuple.PairableResult.OK || w_req_pass != RequirementTuple.PairableResult.OK){
                     return Utility.Max(c_req_pass, w_req_pass);
                 }
             }

@@ -173,6 +173,25 @@ namespace Game.Tests.PartyMemoria
 			}
 		}
 
+		// A team whose second costume asks for another weapon than the one it holds misses a required equip, though the
+		// leader's pair asks for nothing.
+		[Fact]
+		public void ATeamFailsOnALaterSlotMissingItsRequiredWeapon()
+		{
+			using (new Session())
+			{
+				foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "resources", "data", "master")))
+					GameSystem.instance.data_system.dictionary_data_system.SetDictionaryType(File.ReadAllText(file));
+				GameSystem.instance.data_system.dictionary_data_system.SetDictionaryType("{\"response\": {\"dictionary\": {\"requirement\": [{\"content_id\": 20002001, \"content_id_pair\": 30000021}]}}}");
+				var inventory = new getAllInventoryAPI();
+				inventory.Request();
+				Session.Wait(() => inventory.is_end);
+
+				var team = new Team(null, Session.user.costume_list.Take(4).ToList(), Session.user.weapon_list.Take(4).ToList());
+				Assert.Equal(Validation.TeamValidationResult.MissingRequiredEquip, Validation.ValidateTeam(team));
+			}
+		}
+
 		// The auto organization's summon ranking: the highest limit break first, the summon id only between equals.
 		[Fact]
 		public void AutoOrganizationRanksSummonsByLimitBreakFirst()
