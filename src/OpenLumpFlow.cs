@@ -118,6 +118,7 @@ public class OpenLumpFlow : MenuPrefabBase {
 		var empty_response = new getAllResponse();
 		empty_response.item_info = new List<ItemInfo>() ;
 		empty_response.memoria_info = new List<EquipIntPair>() ;
+		empty_response.summon_info = new List<SummonData>() ;
 		WindowCallBack on_closed = null ;
 		on_closed = () => {
 			GameSystem.instance.pool_system.Despawn( "Menu", spawned_popup, 0.0f ) ;

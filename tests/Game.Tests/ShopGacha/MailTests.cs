@@ -63,6 +63,22 @@ namespace Game.Tests.ShopGacha
 		}
 
 		[Fact]
+		public void OpeningAllOfAnEmptyBoxOpensTheEmptyResult()
+		{
+			using (var scene = new ShopGachaScene())
+			{
+				MailListHolder holder = OpenMailbox(scene).mail_list_holder;
+				holder.SetMailListSource(new List<GiftData>());
+				var flow = Session.SceneObject<OpenLumpFlow>("OpenLumpFlow");
+				flow.transform.SetParent(holder.transform, false);
+				EngineLoop.RunFrame();
+
+				flow.SendMessage("OnSpawned");
+				Assert.Contains(Object.FindObjectsOfType<OpenLumpPopup>(), popup => popup.is_open);
+			}
+		}
+
+		[Fact]
 		public void DeletingTheReadMailHoldsTheBackKeyUntilTheServerHasAnswered()
 		{
 			using (var scene = new ShopGachaScene())
