@@ -145,6 +145,9 @@ public class WebViewSystem : MonoBehaviour
             }                
         }
 
-        web_view_obj_.Destroy();
+        if (!body_.activeSelf)
+        {
+            web_view_obj_.Destroy();
+        }
     }
 }
