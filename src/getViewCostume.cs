@@ -134,8 +134,16 @@ public class getViewCostume {
 		is_error_ = true;
 		is_end_   = true;
 
-        // Failure sends the request again with the same character, and retries have no limit;
-        // is_error_ and is_end_ stay true unless Init runs again.
-        Request (character_id_);
+        // Failure sends the request again with the same character once the player has pressed OK on
+        // the failure popup, as the menus' API calls do; is_error_ and is_end_ stay true unless Init
+        // runs again.
+        PopupSystem popup = GameSystem.instance.popup_system;
+        PopupParam param = new PopupParam();
+        param.popup_mode_ = PopupMode.Error;
+        param.header_text_key_ = "common_API_failed";
+        param.popup_text_key_ = "common_API_ask_retry";
+        param.ok_call_back_ = () => popup.Close( () => Request (character_id_) );
+        popup.param_ = param;
+        popup.OpenWindow();
     }
 }

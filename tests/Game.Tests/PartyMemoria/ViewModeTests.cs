@@ -42,5 +42,23 @@ namespace Game.Tests.PartyMemoria
 				Assert.False(menu.is_edit_avatar);
 			}
 		}
+
+		// A character's pose data asked for while the server can't be reached: the request waits on the failure popup for
+		// the player's retry, in place of being sent again at once and without end.
+		[Fact]
+		public void AFailedPoseDataRequestWaitsForThePlayersRetry()
+		{
+			using (var session = new Session())
+			{
+				session.server.Stop();
+				var api = new getViewCostume();
+				api.Init();
+				api.Request(3);
+
+				Assert.True(EngineLoop.RunUntil(() => Session.game.popup_system.is_popup_open, 300));
+				EngineLoop.RunFrames(30);
+				Assert.Empty(Object.FindObjectsOfType<WebClient.HttpRequest>());
+			}
+		}
 	}
 }
