@@ -83,6 +83,7 @@ public class WebViewSystem : MonoBehaviour
         web_view_obj_.SetVisibility(false);
 
         body_.SetActive(false);
+        scheme_call_back_ = null;
     }
 
     public void Close()
