@@ -226,10 +226,7 @@ public class TextureLoadManager : MonoBehaviour
                 // A callback may have asked for this key again, whose own load then caches it too.
                 textures_on_memory_[texture_key] = loaded_texture;
             }
-        }
 
-        if (requestors_separated_by_retention.ContainsKey(true))
-        {
             waiting_requests_.RemoveAll(requestors_separated_by_retention[true].Contains);
         }
     }
