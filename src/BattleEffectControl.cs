@@ -847,8 +847,9 @@ public class BattleEffectControl : EffectControlBase
 		this.manager_.battle_main.ui_control.damage_sprite_manager.SetDamage(set_effect, damage.damage, advantage, false, damage.blind);
 		this.DespawnEffect(set_effect, 0.6f);
 		int hp = target_ctrl.CharaParam.hp_ - damage.damage;
-		// Guts leaves the target at 1 HP instead of 0 or less, and does so again on later lethal
-		// hits because kPlayed also qualifies.
+		// Guts leaves the target at 1 HP instead of 0 or less. While kPlayed it holds on later lethal
+		// hits, until a guts step of BattleAfterConditionState (the action's first target, or the
+		// actor) sets kInability and removes it; DamageController.SetKill keeps a kPlayed target alive.
 		if (target_ctrl.CheckCondition(ConditionKind.kGUTS) && hp <= 0 && (target_ctrl.GutsFlags == GutsFlagsKind.kNotPlayed || target_ctrl.GutsFlags == GutsFlagsKind.kPlayed))
 		{
 			target_ctrl.CharaParam.hp_ = 1;
