@@ -143,10 +143,10 @@ public class CumulativePointWindow : PopupBase {
 		//現在地取得
 		var temp_point_value = reward_list[tab_index].total_value;
 		var reward_index = 0;
-		// Counts the rewards before the first one whose reward_value exceeds the total points. It
-		// compares reward_value, not point; for values [10,50,100] and total 60 it gives index 2.
+		// Counts the rewards before the first one whose required points exceed the total points,
+		// so the scroll goes to the first reward not yet reached.
 		foreach(var reward in reward_list[tab_index].reward_list) {
-			if(reward.reward_value > temp_point_value) 
+			if(reward.point > temp_point_value) 
 			{break;}
 
 			reward_index++;
