@@ -88,6 +88,8 @@ public class CumulativePointWindow : PopupBase {
 		reward_list = GameSystem.instance.data_system.mission_system.point_reward_list;
 
 		//ボタンの最大枚数決定
+		// InitTab highlights tab 0, so a reopened window starts on tab 0 too.
+		tab_index = 0;
 		tab_manager_.InitTab(
 			ChangeReward,
 			reward_list.Select(reward => Seven.GetName(reward.item_id)).ToList()
