@@ -125,6 +125,12 @@ public class MenuStrategyReturnWindow : PopupBase
 			title_label_.text = GameSystem.instance.text_manager.GetTextData("return_window").text;
 			detail_label_.text = GameSystem.instance.text_manager.GetTextData("confirm_reward").text;
 		}
+		// A pooled window used again gives its earlier icons back to the pool before the new ones are spawned.
+		foreach (Transform icon in icon_trans_list_)
+		{
+			pool_system.Despawn("Menu", icon);
+		}
+		icon_trans_list_.Clear();
 		foreach (GetItemData drop in drop_list)
 		{
 			transform = pool_system.Spawn("Menu", icon_, Vector3.zero, Quaternion.identity, grid_.transform);

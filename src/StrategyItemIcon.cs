@@ -32,18 +32,18 @@ public class StrategyItemIcon : MonoBehaviour {
 	//============================================================
 	public void SetIcon( GetItemData data )
 	{
-		// Each SetIcon overload runs only once per instance; later calls leave the first icon and
-		// count as they are.
+		// The icon is spawned once per instance; a pooled instance used again shows the new item and
+		// count on it. The other SetIcon overloads run only once per instance.
+		MenuCommonIcon icon = null;
 		if( icon_trans_ == null )
 		{
-			MenuCommonIcon icon = null;
 			icon_trans_ = GameSystem.instance.pool_system.Spawn( "Menu", common_icon_, Vector3.zero, Quaternion.identity, parent_ );
 			icon_trans_.localPosition = Vector3.zero;
 			icon_trans_.localScale = Vector3.one;
-			icon = icon_trans_.GetComponent<MenuCommonIcon>();
-			icon.SetIcon( data.drop_id );
-			count_label_.text = data.drop_cnt.ToString();
 		}
+		icon = icon_trans_.GetComponent<MenuCommonIcon>();
+		icon.SetIcon( data.drop_id );
+		count_label_.text = data.drop_cnt.ToString();
 	}
 	//============================================================
 

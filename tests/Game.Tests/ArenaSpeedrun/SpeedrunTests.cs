@@ -226,6 +226,23 @@ namespace Game.Tests.ArenaSpeedrun
 			}
 		}
 
+		// The return window as the retire window's prefab and the result screen hold it, with its item icons.
+		static Transform ReturnWindowPrefab()
+		{
+			Transform icon = Session.Prefab<StrategyItemIcon>("Icon", i =>
+				Session.SetField(i, "common_icon_", Session.Prefab<MenuCommonIcon>("CommonIcon")));
+			return Session.Prefab<MenuStrategyReturnWindow>("ReturnWindow", w =>
+			{
+				Session.Animated(w);
+				Session.SetField(w, "icon_", icon);
+				Session.SetField(w, "window_", Session.Prefab<MenuWindowBase>("Window"));
+				var scroll = new GameObject("Scroll");
+				scroll.transform.parent = w.transform;
+				EngineLoop.MakeComponent<UIPanel>(scroll);
+				Session.SetField(w, "scroll_", EngineLoop.MakeComponent<UIScrollView>(scroll));
+			});
+		}
+
 		// A floor cleared: the window offers the return, which keeps everything gathered in the run as its drops, and
 		// the come-back call to the server ends the run.
 		[Fact]
@@ -244,19 +261,7 @@ namespace Game.Tests.ArenaSpeedrun
 				window.SetActive(false);
 				var retire = EngineLoop.MakeComponent<MenuStrategyRetireWindow>(window);
 				Session.Animated(retire);
-				// the return window that the retire window's prefab holds, with its item icons
-				Transform icon = Session.Prefab<StrategyItemIcon>("Icon", i =>
-					Session.SetField(i, "common_icon_", Session.Prefab<MenuCommonIcon>("CommonIcon")));
-				Session.SetField(retire, "return_window_trans_", Session.Prefab<MenuStrategyReturnWindow>("ReturnWindow", w =>
-				{
-					Session.Animated(w);
-					Session.SetField(w, "icon_", icon);
-					Session.SetField(w, "window_", Session.Prefab<MenuWindowBase>("Window"));
-					var scroll = new GameObject("Scroll");
-					scroll.transform.parent = w.transform;
-					EngineLoop.MakeComponent<UIPanel>(scroll);
-					Session.SetField(w, "scroll_", EngineLoop.MakeComponent<UIScrollView>(scroll));
-				}));
+				Session.SetField(retire, "return_window_trans_", ReturnWindowPrefab());
 				window.SetActive(true);
 				EngineLoop.RunFrames(5);
 
@@ -275,6 +280,41 @@ namespace Game.Tests.ArenaSpeedrun
 				Assert.False(call.is_error);
 				// no next floor was opened: the last dungeon stays
 				Assert.Equal(160100101, GameSystem.instance.data_system.user_param.last_dungeon_id);
+			}
+		}
+
+		// The return window is pooled: one given back to the menus' pool and spawned again for the next floor's result,
+		// as the result screen spawns it, shows that result's items alone, its earlier icons gone back to the pool and
+		// those taken from it again showing their new item.
+		[Fact]
+		public void ReturnWindowSpawnedAgainShowsOnlyTheNewItems()
+		{
+			using (new Session())
+			{
+				Session.Texts("menu_speedrun", "get_reward", "get_reward_text");
+				for (int id = 70200001; id <= 70200003; ++id)
+					GameSystem.instance.data_system.dictionary_data_system.item.param.list_.Add(new DicItem { id = id, item_id = id, icon_id = 1 });
+				PoolSystem pool = GameSystem.instance.pool_system;
+				Transform prefab = ReturnWindowPrefab();
+				MenuStrategyReturnWindow first = null;
+				foreach (int[] drops in new[] { new[] { 70200001, 3, 70200002, 5 }, new[] { 70200003, 1 }, new[] { 70200001, 2 } })
+				{
+					var window = pool.Spawn("Menu", prefab, Vector3.zero, Quaternion.identity, null).GetComponent<MenuStrategyReturnWindow>();
+					Assert.Same(first ?? window, window);
+					first = window;
+					var list = new List<GetItemData>();
+					for (int i = 0; i < drops.Length; i += 2) list.Add(new GetItemData { drop_id = drops[i], drop_cnt = drops[i + 1] });
+					window.SetItemIcon(list, 1);
+					EngineLoop.RunFrames(5);
+
+					Transform grid = Session.Field<UIGrid>(window, "grid_").transform;
+					var shown = Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i)).Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<StrategyItemIcon>());
+					Assert.Equal(drops, shown.SelectMany(icon => new[] {
+						Session.Field<int>(Session.Field<Transform>(icon, "icon_trans_").GetComponent<MenuCommonIcon>(), "master_id_"),
+						int.Parse(Session.Field<UILabel>(icon, "count_label_").text) }));
+					pool.Despawn("Menu", window.transform);
+					EngineLoop.RunFrames(2);
+				}
 			}
 		}
 
