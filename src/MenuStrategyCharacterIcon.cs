@@ -111,8 +111,8 @@ public class MenuStrategyCharacterIcon : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Tweens HP from the current value to the value in param_, with buttons off and a hit effect
-	/// over the gauge. Waits one second after the tween before calling back.
+	/// Tweens HP from the current value to the value in param_, with buttons off and the effect, if
+	/// one is given, over the gauge. Waits one second after the tween before calling back.
 	/// </summary>
 	private IEnumerator HPGaugeAnimation(StrategyCharacterData data, int value, BattleParam.CharacterParam param_, Transform effect)
 	{
@@ -124,12 +124,16 @@ public class MenuStrategyCharacterIcon : MonoBehaviour
 		animation_.param_end_ = param_.hp_;
 		animation_.playSpeed = animation_max_speed_;
 		GameSystem.instance.button_system.state = ButtonState.Off;
-		trans = system.Spawn("Menu", effect, Vector3.zero, Quaternion.identity, base.transform);
-		trans.SetParent(hp_gauge_.transform);
-		trans.localPosition = Vector3.zero;
-		trans.localScale = Vector3.one;
-		// Keeps the particle effect drawn in front of NGUI widgets.
-		trans.gameObject.AddComponent<RenderFrontThanNGUI>();
+		// The effect is optional (the shop's heal gives none); the gauge tweens without it.
+		if (effect != null)
+		{
+			trans = system.Spawn("Menu", effect, Vector3.zero, Quaternion.identity, base.transform);
+			trans.SetParent(hp_gauge_.transform);
+			trans.localPosition = Vector3.zero;
+			trans.localScale = Vector3.one;
+			// Keeps the particle effect drawn in front of NGUI widgets.
+			trans.gameObject.AddComponent<RenderFrontThanNGUI>();
+		}
 		animation_.play();
 		yield return null;
 		while (true)

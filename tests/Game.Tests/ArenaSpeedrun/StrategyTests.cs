@@ -63,6 +63,89 @@ namespace Game.Tests.ArenaSpeedrun
 			}
 		}
 
+		// The shop's healing item (item 1) used on a team from the team choice that follows its buy: each member's HP rises
+		// by 500 up to its maximum, the team's gauges rise to it, and the menu's teams take it on.
+		[Fact]
+		public void HealingItemRaisesTheTeamsGaugesToItsHealedHP()
+		{
+			using (new Session())
+			{
+				Scenes.HomeData();
+				DataSystem data = GameSystem.instance.data_system;
+				SpeedrunSystem speedrun = data.speedrun_system;
+				// the first team: two of the new account's memoria, one hurt by 100, one left with 1 HP
+				var memoria = new PartyMemoriaIdList();
+				for (int i = 0; i < 2; ++i) memoria.memoria_id_list_.Add(new PartyMemoriaId { costume_ = data.user_param.costume_list[i].instance_id, weapon_ = data.user_param.weapon_list[i].instance_id });
+				data.battle_data_system.party_data_list_.Add(memoria);
+				List<BattleParam.CharacterParam> members = data.battle_data_system.GetPartyData(0).param_list;
+				members[0].hp_ = members[0].max_hp_ - 100;
+				members[1].hp_ = 1;
+				var healed = members.ConvertAll(member => System.Math.Min(member.hp_ + 500, member.max_hp_));
+				for (int i = 1; i <= 4; ++i) data.dictionary_data_system.strategy_shop.param.list_.Add(new DictionaryStrategyShop { id = i, item_id = i, num = 1 });
+				data.dictionary_data_system.item.param.list_.Add(new DicItem { id = kPotion, item_id = kPotion, icon_id = 1 });
+				Session.Texts("menu_speedrun", "Item_" + kPotion, "stage", "strategy_return_button");
+				var area = new DungeonData { name = "area" };
+				area.floor_list.Add(new FloorInfo { mission_id = 160100101 });
+				speedrun.area_data_list = new List<DungeonData> { new DungeonData { status = -1 }, area };
+				speedrun.select_area_data = 1;
+
+				// the strategy menu's teams, as its first state and its floor make them
+				var main = Session.SceneObject<StrategyMain>("StrategyMain");
+				var anchors = new Transform[9];
+				for (int i = 0; i < anchors.Length; ++i) anchors[i] = new GameObject(((Anchor)i).ToString()).transform;
+				Session.SetField(main.prefab_manager_, "anchors_", anchors);
+				Session.SceneObject<StrategyDataController>("StrategyDataController");
+				EngineLoop.RunFrame();
+				Transform team_window = Session.Prefab<MenuStrategyTeamWindow>("TeamWindow", window =>
+				{
+					Session.SetField(window, "icon_prefab_", Session.Prefab<MenuStrategyCharacterIcon>("CharacterIcon", icon =>
+					{
+						Session.SetField(icon, "icon_trans_", Session.Prefab<MenuCharacterIcon>("Icon", c => EngineLoop.MakeComponent<ButtonObj>(c.gameObject)));
+						Session.SetField(icon, "hp_gauge_width_", 100f);
+						Session.Animated(icon);
+					}));
+					for (int i = 0; i < 4; ++i) window.parent_list_.Add(new GameObject("Parent" + i).transform);
+				});
+				var menu_object = new GameObject("MenuStrategy");
+				menu_object.SetActive(false);
+				var menu = EngineLoop.MakeComponent<MenuStrategy>(menu_object);
+				Session.SetField(Session.Field<MenuStrategyTeamManager>(menu, "team_manager_"), "window_prefab_", team_window);
+				Session.SetField(menu, "area_button_trans_", Session.Prefab<MenuStrategyAreaButton>("AreaButton"));
+				menu_object.SetActive(true);
+				EngineLoop.RunFrame();
+
+				// the shop, whose healing item is bought
+				var products = Session.SceneObject<MenuGetProductListAPI>("MenuGetProductListAPI");
+				Session.Wait(() => speedrun.menuGetProductListAPI != null);
+				for (int i = 0; i < 3; ++i)
+				{
+					var goods = new ShopItemData { pay_count = 50, limit_max_pay_count = 2, buy_limit_flg = 1 };
+					goods.item_id.Add(kPotion);
+					products.Response.shop_item_list.Add(goods);
+				}
+				var shop_object = new GameObject("MenuStrategyShop");
+				shop_object.SetActive(false);
+				EngineLoop.MakeComponent<MenuStrategyShop>(shop_object).prefab_ = Session.Prefab<MenuStrategyShopPlate>("Plate");
+				shop_object.SetActive(true);
+				EngineLoop.RunFrame();
+				main.shop_plate_list[0].PushPlate();
+				Assert.Equal(1, main.select_item_.shop_data.item_id);
+
+				// the team choice, on the first team
+				var select_object = new GameObject("MenuStrategyShopSelectWindow");
+				select_object.SetActive(false);
+				var select = EngineLoop.MakeComponent<MenuStrategyShopSelectWindow>(select_object);
+				Session.SetField(Session.Field<MenuStrategyTeamManager>(select, "team_manager_"), "window_prefab_", team_window);
+				select_object.SetActive(true);
+				EngineLoop.RunFrame();
+
+				select.PushOKButton();
+				Assert.Equal(healed, members.ConvertAll(member => member.hp_));
+				Session.Wait(() => GameSystem.instance.button_system.state == ButtonState.Window);
+				Assert.Equal(healed, main.party_data_[0].character_data_.ConvertAll(member => member.now_hp_));
+			}
+		}
+
 		// The strategy menu's first state: the teams of the three parties as the battles left them, a party without
 		// members counted out, and the shop's goods, whose buy counts start again on the first floor.
 		[Fact]
