@@ -355,29 +355,30 @@ public class ResultCtrl : MonoBehaviour {
 		UserParam user = game_system.data_system.user_param;
 		int rank_num = user.level;
 		DictionaryUserRank now_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary( rank_num );	// 現在のランク
+		DictionaryUserRank next_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary( rank_num + 1 );	// １ランク後
 		
 		// get_exp_ was used up by the animation, so it is read again from the quest result.
 		get_exp_ = quest_data_system.result_data.exp;
 		
-		// Moves up ranks until the rank's exp threshold is above user exp plus gained exp, which
+		// Moves up ranks while user exp plus gained exp reaches the next rank's exp threshold, which
 		// finds the rank that holds the final total.
 		while( true )
 		{
-			if( now_rank.exp > ( user.exp + get_exp_ ) )
+			if( next_rank.exp > ( user.exp + get_exp_ ) )
 			{
 				break;
 			}
 			
 			rank_num ++;
 			now_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary( rank_num );
+			next_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary( rank_num + 1 );
 		}
 		
 		int exp_num = quest_data_system.result_data.total_exp;
 		// The gauge and labels are set from total_exp, so they end up correct whether the
 		// animation ran to the end or was skipped.
-		int next_num = now_rank.exp - quest_data_system.result_data.total_exp;
+		int next_num = next_rank.exp - quest_data_system.result_data.total_exp;
 		
-		DictionaryUserRank next_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary( rank_num + 1 );
 		sprite_gauge_.fillAmount = 1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
 		label_rank_.text = rank_num.ToString();
 		label_exp_.text = String.Format( "{0:#,0}", exp_num );

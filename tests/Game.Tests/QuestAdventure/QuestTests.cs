@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using WebClient;
@@ -97,6 +98,55 @@ namespace Game.Tests.QuestAdventure
 
 				Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Menu_Mission", 1200));
 			}
+		}
+
+		// The quest result's rank panel (QuestResultCtrl, the panel prefab that QuestResultMain holds) after a cleared quest:
+		// the rank table of the game's master data (rank 1 alone) with the ranks above it from rank_exp, a user of that
+		// rank and exp, and the result's exp as the server's quest_result answers it. The panel is made as its prefab
+		// makes it, with its rank-up effect; Init fills it from the user's rank.
+		static QuestResultCtrl RankPanel(int level, int exp, int gain, params int[] rank_exp)
+		{
+			GameSystem game_system = Stage.Start();
+			DataSystem data = game_system.data_system;
+			foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "resources", "data", "master")))
+				data.dictionary_data_system.SetDictionaryType(File.ReadAllText(file));
+			for (int i = 0; i < rank_exp.Length; ++i)
+				data.dictionary_data_system.user_rank.param.list_.Add(new DictionaryUserRank { user_rank = i + 2, exp = rank_exp[i] });
+			data.user_param.level = level;
+			data.user_param.exp = exp;
+			data.quest_data_system.is_success = true;
+			data.quest_data_system.result_data.exp = gain;
+			data.quest_data_system.result_data.total_exp = exp + gain;
+			// the result screen's pool, which the panel spawns its rank-up effect from
+			game_system.pool_system.CreateTag("QuestResult");
+			var panel = Session.SceneObject<QuestResultCtrl>("QuestResultCtrl");
+			Session.SetField(panel, "rank_up_effect_prefab_", Session.Prefab<ParticleCtrl>("RankUpEffect").gameObject);
+			panel.Init();
+			return panel;
+		}
+
+		static void AssertGauge(ResultCtrl panel, string rank, string exp, string next, float fill)
+		{
+			Assert.Equal(rank, Session.Field<UILabel>(panel, "label_rank_").text);
+			Assert.Equal(exp, Session.Field<UILabel>(panel, "label_exp_").text);
+			Assert.Equal(next, Session.Field<UILabel>(panel, "label_next_").text);
+			Assert.Equal(fill, Session.Field<UISprite>(panel, "sprite_gauge_").fillAmount, 3);
+		}
+
+		// Ranks 2, 3 and 4 from 100, 400 and 1000 exp: the gauge, played to its end or skipped by a tap, ends on the rank
+		// whose span holds the new total, with the exp to the rank after it.
+		[Theory]
+		[InlineData(150, 60, true, "2", "210", "190", 1 - 190f / 300)]	// within rank 2, skipped
+		[InlineData(150, 300, false, "3", "450", "550", 1 - 550f / 600)]	// past rank 3's threshold, a rank-up played
+		public void ResultGaugeEndsOnTheRankThatHoldsTheNewTotal(int exp, int gain, bool tap, string rank, string total, string next, float fill)
+		{
+			QuestResultCtrl panel = RankPanel(2, exp, gain, 100, 400, 1000);
+
+			panel.play();
+			if (tap) panel.push();
+
+			Session.Wait(() => panel.is_play);
+			AssertGauge(panel, rank, total, next, fill);
 		}
 	}
 }
