@@ -301,6 +301,12 @@ public class ResultCtrl : MonoBehaviour {
 					now_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary( rank_num );
 					next_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary( rank_num + 1 );
 					
+					// The top rank has no next rank: the gauge stays full with 0 to next.
+					if( next_rank == null )
+					{
+						break;
+					}
+					
 					// The new gap is measured from the exp counted so far. Any overshoot from the
 					// last step carries into the next rank.
 					next_num = next_rank.exp - exp_num;
@@ -361,10 +367,11 @@ public class ResultCtrl : MonoBehaviour {
 		get_exp_ = quest_data_system.result_data.exp;
 		
 		// Moves up ranks while user exp plus gained exp reaches the next rank's exp threshold, which
-		// finds the rank that holds the final total.
+		// finds the rank that holds the final total. The top rank has no next rank: its gauge shows
+		// full with 0 to next.
 		while( true )
 		{
-			if( next_rank.exp > ( user.exp + get_exp_ ) )
+			if( next_rank == null || next_rank.exp > ( user.exp + get_exp_ ) )
 			{
 				break;
 			}
@@ -377,9 +384,9 @@ public class ResultCtrl : MonoBehaviour {
 		int exp_num = quest_data_system.result_data.total_exp;
 		// The gauge and labels are set from total_exp, so they end up correct whether the
 		// animation ran to the end or was skipped.
-		int next_num = next_rank.exp - quest_data_system.result_data.total_exp;
+		int next_num = ( next_rank == null ) ? 0 : next_rank.exp - quest_data_system.result_data.total_exp;
 		
-		sprite_gauge_.fillAmount = 1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
+		sprite_gauge_.fillAmount = ( next_rank == null ) ? 1.0f : 1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
 		label_rank_.text = rank_num.ToString();
 		label_exp_.text = String.Format( "{0:#,0}", exp_num );
 		label_next_.text = String.Format( "{0:#,0}", next_num );
@@ -545,7 +552,8 @@ public class ResultCtrl : MonoBehaviour {
 		
 		int rank_num = user.level;
 		int exp_num = user.exp;
-		int next_num = next_rank.exp - user.exp;
+		// The top rank has no next rank: its gauge shows full with 0 to next.
+		int next_num = ( next_rank == null ) ? 0 : next_rank.exp - user.exp;
 		int coin_num = quest_data_system.result_data.gold;
 		int stone_num = quest_data_system.result_data.material;
 		
@@ -555,7 +563,7 @@ public class ResultCtrl : MonoBehaviour {
 		{
 			label_title_.text = "ミッション完了";
 			
-			sprite_gauge_.fillAmount = 1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
+			sprite_gauge_.fillAmount = ( next_rank == null ) ? 1.0f : 1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
 			label_rank_.text = rank_num.ToString();
 			label_exp_.text = String.Format( "{0:#,0}", exp_num );
 			label_next_.text = String.Format( "{0:#,0}", next_num );
@@ -606,7 +614,7 @@ public class ResultCtrl : MonoBehaviour {
 		{
 			label_title_.text = "ミッション失敗";
 			
-			sprite_gauge_.fillAmount = 1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
+			sprite_gauge_.fillAmount = ( next_rank == null ) ? 1.0f : 1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp);
 			label_rank_.text = rank_num.ToString();
 			label_exp_.text = String.Format( "{0:#,0}", exp_num );
 			label_next_.text = String.Format( "{0:#,0}", next_num );

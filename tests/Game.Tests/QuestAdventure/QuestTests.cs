@@ -148,5 +148,23 @@ namespace Game.Tests.QuestAdventure
 			Session.Wait(() => panel.is_play);
 			AssertGauge(panel, rank, total, next, fill);
 		}
+
+		// The top rank has no rank after it: a user at it (rank 1, the top of the game's master data) and one whom the
+		// gain carries into it (rank 4 of ranks from 100, 400 and 1000 exp) see the gauge full with 0 to next, and the
+		// gauge plays to its end by itself.
+		[Fact]
+		public void AtTheTopRankTheResultGaugeIsFullWithNothingToNext()
+		{
+			QuestResultCtrl top = RankPanel(1, 0, 30);
+			AssertGauge(top, "1", "0", "0", 1);
+			top.play();
+			Session.Wait(() => top.is_play);
+			AssertGauge(top, "1", "30", "0", 1);
+
+			QuestResultCtrl up = RankPanel(3, 900, 200, 100, 400, 1000);
+			up.play();
+			Session.Wait(() => up.is_play);
+			AssertGauge(up, "4", "1,100", "0", 1);
+		}
 	}
 }
