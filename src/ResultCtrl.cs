@@ -241,8 +241,7 @@ public class ResultCtrl : MonoBehaviour {
 	/// <summary>
 	/// Fills the gauge toward the result in steps of 1/30 of the exp still needed per frame, and
 	/// plays the rank-up effect at each boundary. Example: 3000 exp needed gives rate 100, so the
-	/// gauge fills in 30 frames. If the gap is under 30, rate is 0 and the loop does not advance
-	/// until a tap stops it.
+	/// gauge fills in 30 frames. A gap under 30 moves 1 exp a frame.
 	/// </summary>
 	private IEnumerator rankUpCoroutine()
 	{
@@ -267,7 +266,7 @@ public class ResultCtrl : MonoBehaviour {
 		int next_num = next_rank.exp - user.exp;
 		
 		int up_time = 30;
-		int rate = next_num / up_time;
+		int rate = Mathf.Max( next_num / up_time, 1 );
 		
 		while (true)
 		{
@@ -310,7 +309,7 @@ public class ResultCtrl : MonoBehaviour {
 					// The new gap is measured from the exp counted so far. Any overshoot from the
 					// last step carries into the next rank.
 					next_num = next_rank.exp - exp_num;
-					rate = next_num / up_time;
+					rate = Mathf.Max( next_num / up_time, 1 );
 				}
 			}
 			else

@@ -138,6 +138,7 @@ namespace Game.Tests.QuestAdventure
 		[Theory]
 		[InlineData(150, 60, true, "2", "210", "190", 1 - 190f / 300)]	// within rank 2, skipped
 		[InlineData(150, 300, false, "3", "450", "550", 1 - 550f / 600)]	// past rank 3's threshold, a rank-up played
+		[InlineData(380, 10, false, "2", "390", "10", 1 - 10f / 300)]	// within rank 2, under 30 exp short of rank 3
 		public void ResultGaugeEndsOnTheRankThatHoldsTheNewTotal(int exp, int gain, bool tap, string rank, string total, string next, float fill)
 		{
 			QuestResultCtrl panel = RankPanel(2, exp, gain, 100, 400, 1000);
