@@ -59,12 +59,16 @@ namespace UnityEngine
 			for (int i = 0; i < n && !quitRequested; ++i) RunFrame();
 		}
 
-		/// Runs frames until done() holds (checked before each frame) or max_frames have run; tells whether done() held.
+		/// Runs frames until done() holds (checked before each frame) or max_frames have run and the time that they take on
+		/// a device (30 a second) has passed; tells whether done() held. Frames don't sleep here, so past max_frames each
+		/// frame sleeps a millisecond: the game's own threads (ThreadSystem's file jobs) get the time that a device gives them.
 		public static bool RunUntil(Func<bool> done, int max_frames)
 		{
-			for (int i = 0; i < max_frames; ++i)
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; i < max_frames || clock.ElapsedMilliseconds < max_frames * 1000L / 30; ++i)
 			{
 				if (done()) return true;
+				if (i >= max_frames) System.Threading.Thread.Sleep(1);
 				RunFrame();
 			}
 			return done();
